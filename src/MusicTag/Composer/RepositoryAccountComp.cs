@@ -1,0 +1,37 @@
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+
+namespace MusicTag.Composer
+{
+    internal class RepositoryAccountComp : SplitContainer
+    {
+        /// <summary>
+        /// The control argument must derive from Control, or the cast throws InvalidCastException.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void CheckAdvisor(object control, ControlStyles style, bool value)
+        {
+            ((Control)control).SetStyle(style, value);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object AddAdvisor(object container)
+        {
+            // A non-SplitContainer argument throws InvalidCastException; null throws
+            // NullReferenceException.
+            return ((SplitContainer)container).Panel2;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static bool RateAdvisor()
+        {
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static bool ViewAdvisor()
+        {
+            return false;
+        }
+    }
+}

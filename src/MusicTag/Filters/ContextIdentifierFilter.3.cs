@@ -1,0 +1,6 @@
+using System.Windows.Forms;
+
+namespace MusicTag.Filters
+{
+    internal partial class ContextIdentifierFilter : Form { }
+}

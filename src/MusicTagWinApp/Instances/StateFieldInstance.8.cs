@@ -1,0 +1,532 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using MusicTag;
+using MusicTag.Consumers;
+using MusicTag.Models;
+using MusicTagWinApp.Descriptors;
+using MusicTagWinApp.ExtInterfaces;
+using MusicTagWinApp.Structs;
+using MusicTagWinApp.Containers;
+using MusicTagWinApp.Listeners;
+using MusicTagWinApp.Properties;
+using MusicTagWinApp.Exporters;
+using MusicTag.Components;
+using MusicTag.Readers;
+using MusicTag.Structs;
+using MusicTag.Managers;
+using MusicTag.Composer;
+using MusicTag.States;
+using MusicTag.Serialization;
+
+namespace MusicTagWinApp.Instances
+{
+    partial class StateFieldInstance : Form
+    {
+        void RateInterceptor(object init, EventArgs caller)
+        {
+            Func<string, string, bool> func = PostStub;
+
+            // Both fields are checked in order; if the track field fails, the disc field is never
+            // checked and the handler returns before any confirmation.
+            if (!func("trackstr", Resources.InitDic()) || !func("discstr", Resources.RestartDic()))
+            {
+                return;
+            }
+
+            // Confirmation is asked only when more than one item is selected; a single selection
+            // goes straight to the write.
+            if (_ConsumerSystem.SelectedItems.Count > 1)
+            {
+                if (!DatabaseMapper.VisitContainer($"{string.Format(Resources.ResolveMap(), _ConsumerSystem.SelectedItems.Count)}{"\n"}{CancelInterceptor()}"))
+                {
+                    return;
+                }
+            }
+
+            // Every field's current text goes into the map, keyed by the field's key, so Add
+            // throws if two fields share a key.
+            Dictionary<string, object> dic = new Dictionary<string, object>();
+            foreach (var item in QueryStub())
+            {
+                dic.Add(item.Key, item.Value.Text);
+            }
+
+            var itemInfos = SetupDescriptor();
+            var checkState = PushDescriptor(itemInfos);
+            // A null state means the user backed out, so nothing is written and no progress window
+            // is opened.
+            if (!checkState.HasValue)
+            {
+                return;
+            }
+            bool validOp = checkState.Value;
+
+            // With one item the picture list comes from the loaded message field; with several it
+            // comes from the shared list, and an empty shared list adds no entry at all.
+            if (itemInfos.Count() == 1)
+            {
+                if (m_MessageField != null)
+                {
+                    var literal = RevertPage(m_MessageField, "allpicturedata") as List<ConfigDescriptorState.TestsRegistry>;
+                    dic.Add("allpicturedata", literal);
+                }
+            }
+            else if (itemInfos.Count() > 1)
+            {
+                if (m_UtilsField != null)
+                {
+                    if (m_UtilsField.Any())
+                    {
+                        dic.Add("allpicturedata", m_UtilsField);
+                    }
+                }
+                else
+                {
+                    // With no shared list, an empty list is still added under the picture key,
+                    // which differs from the case above where an empty shared list adds nothing.
+                    dic.Add("allpicturedata", new List<ConfigDescriptorState.TestsRegistry>());
+                }
+            }
+            else
+            {
+                // Zero items means nothing to write, so the handler stops before creating the
+                // progress window.
+                return;
+            }
+
+            MerchantSystemContainer frmProgress = new MerchantSystemContainer(SelectGlobal());
+            // InvokeInterceptor is async void and returns at its first await, so the progress
+            // window is shown while the write is still running.
+            InvokeInterceptor(itemInfos, frmProgress, dic, validOp, _WrapperField);
+            InitPage(frmProgress);
+        }
+
+
+        void ResolveInterceptor(object instance, EventArgs token)
+        {
+            // The first list wins: when it has entries the second list is not offered, even if it
+            // has entries too.
+            if (MusicTagWinApp.Listeners.WrapperTagListener.SortTag().Any())
+            {
+                if (DatabaseMapper.VisitContainer($"{string.Format(Resources.SortMap(), MusicTagWinApp.Listeners.WrapperTagListener.SortTag().Count)}{"\n"}{MusicTagWinApp.Listeners.WrapperTagListener.ResolveTag()}"))
+                {
+                    MerchantSystemContainer frmProgress = new MerchantSystemContainer(SelectGlobal());
+                    LogoutInterceptor(frmProgress);
+                    frmProgress.CheckSystem();
+                }
+            }
+            else if (MusicTagWinApp.Listeners.WrapperTagListener.CancelTag.Any())
+            {
+                if (DatabaseMapper.VisitContainer($"{string.Format(Resources.AssetMap(), MusicTagWinApp.Listeners.WrapperTagListener.CancelTag.Count)}{"\n"}{MusicTagWinApp.Listeners.WrapperTagListener.AssetTag()}"))
+                {
+                    MerchantSystemContainer frmProgress = new MerchantSystemContainer(SelectGlobal());
+                    ChangeInterceptor(frmProgress);
+                    frmProgress.CheckSystem();
+                }
+            }
+            else
+            {
+                // With neither list holding entries, the menu item and its related control are
+                // turned off.
+                expressionSystem.Enabled = false;
+                IncludePage(methodSystem, false);
+            }
+        }
+
+        void ValidateInterceptor(object res, EventArgs ord)
+        {
+            StartInterceptor("menuStrip1.Batch.ReformatTimetag");
+        }
+
+        void AssetInterceptor(object sender, EventArgs attr)
+        {
+            StartInterceptor("menuStrip1.Batch.RemoveTimetag");
+        }
+
+        void GetInterceptor(object key, EventArgs map)
+        {
+            StartInterceptor("menuStrip1.Batch.DeleteLinesOfBlankText");
+        }
+
+        void SortInterceptor(object config, EventArgs col)
+        {
+            StartInterceptor("menuStrip1.Batch.DeleteHeadTags");
+        }
+
+        void CreateInterceptor(object reference, EventArgs connection)
+        {
+            StartInterceptor("menuStrip1.Batch.ImportLrcFile");
+        }
+
+        void TestInterceptor(object def, EventArgs pred)
+        {
+            // The confirmation lists the count and at most ten names; the read starts only if the
+            // user accepts.
+            if (DatabaseMapper.VisitContainer($"{string.Format((string)PrepareValue(), _ConsumerSystem.SelectedItems.Count)}{"\n"}{CancelInterceptor()}"))
+            {
+                MerchantGlobal[] stubs = SetupDescriptor();
+                var checkState = PushDescriptor(stubs);
+                if (!checkState.HasValue)
+                {
+                    return;
+                }
+                bool isChs2Cht = checkState.Value;
+
+                MerchantSystemContainer frmProgress = new MerchantSystemContainer(SelectGlobal());
+                CountInterceptor(stubs, frmProgress, isChs2Cht);
+                frmProgress.CheckSystem();
+            }
+        }
+
+
+
+        /// <summary>
+        /// Builds the name list for confirmation prompts: the first ten selected names, one per
+        /// line, then "..." if there are more. With 12 selected, 10 names and "..." are shown; with
+        /// 10, no "..." is added.
+        /// </summary>
+        string CancelInterceptor()
+        {
+            StringBuilder stringBuilder = new StringBuilder();
+
+            int ord = 0;
+            foreach (ListViewItem item in _ConsumerSystem.SelectedItems)
+            {
+                // The check runs before appending, so an eleventh item is only detected, never
+                // printed.
+                if (ord == 10)
+                {
+                    stringBuilder.Append("...");
+                    break;
+                }
+
+                stringBuilder.Append(item.Text + "\n");
+                ord++;
+            }
+
+            return stringBuilder.ToString();
+        }
+
+
+        async void IncludeInterceptor(ValueTuple<string, string, int>[] itemInfos, MerchantSystemContainer frmProgress, bool isChs2Cht)
+        {
+            using (TagExtractor tagExtractor = new TagExtractor(new BufferQueueManager())
+            {
+                progressQueue = frmProgress.progressQueue,
+                percentQueue = frmProgress.percentQueue
+            })
+            {
+                // The cancel button calls into the extractor, so it must be wired before the
+                // extraction starts to take effect.
+                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagExtractor.Cancel()));
+
+                // The done callback closes the progress state once extraction ends, whether it ran
+                // to the end or was cancelled.
+                await tagExtractor.StartExtract(
+
+                    itemInfos,
+                    tagExtractor.GetCheckState(_WrapperField, isChs2Cht),
+                    new Action(() => frmProgress.ExitUpdate())
+                );
+            }
+        }
+
+
+        /// <summary>
+        /// 设置文件标签
+        /// </summary>
+        async void InvokeInterceptor(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress, Dictionary<string, object> valueMap, bool canCancelFileReadonly, bool needUpdatePictureResolution = false)
+        {
+            using (TagExchanger tagChanger = new TagExchanger(new BufferQueueManager()
+            {
+                skipCancelFileReadonly = canCancelFileReadonly,
+                needUpdatePictureResolution = needUpdatePictureResolution,
+            })
+            {
+                progressQueue = frmProgress.progressQueue,
+                percentQueue = frmProgress.percentQueue
+            })
+            {
+                // This cancels through the token rather than a Cancel method, so the exchanger has
+                // to check the token while it runs.
+                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagChanger.cancelToken.Cancel()));
+
+                await tagChanger.StartChange(
+                    itemInfos,
+                    valueMap,
+                    new Action(() => frmProgress.ExitUpdate())
+                );
+            }
+        }
+
+        async void LogoutInterceptor(MerchantSystemContainer frmProgress)
+        {
+            using (TagTransfer tagConverter = new TagTransfer(new BufferQueueManager())
+            {
+                progressQueue = frmProgress.progressQueue,
+                percentQueue = frmProgress.percentQueue
+            })
+            {
+                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagConverter.Cancel()));
+
+                await tagConverter.StartConvert(
+                    ListValidator.ConvertListToArray(MusicTagWinApp.Listeners.WrapperTagListener.SortTag()),
+                    new Action(() => frmProgress.ExitUpdate())
+                );
+            }
+        }
+
+        async void ChangeInterceptor(MerchantSystemContainer frmProgress)
+        {
+            using (TagSwitch tagConverter = new TagSwitch(new BufferQueueManager())
+            {
+                progressQueue = frmProgress.progressQueue,
+                percentQueue = frmProgress.percentQueue
+            })
+            {
+                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagConverter.Cancel()));
+
+                await tagConverter.StartSwitch(
+                    ListValidator.ConvertListToArray(MusicTagWinApp.Listeners.WrapperTagListener.SortTag()),
+                    new Action(() => frmProgress.ExitUpdate())
+                );
+            }
+        }
+
+
+        /// <summary>
+        /// 获取文件标签
+        /// </summary>
+        async void CountInterceptor(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress, bool canCancelFileReadonly)
+        {
+            using (TagObtainer tagReader = new TagObtainer(new BufferQueueManager()
+            { skipCancelFileReadonly = canCancelFileReadonly })
+            {
+                progressQueue = frmProgress.progressQueue,
+                percentQueue = frmProgress.percentQueue
+            })
+            {
+                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagReader.Cancel()));
+
+                await tagReader.StartReader(
+                    itemInfos,
+                    new Action(() => frmProgress.ExitUpdate(($"{tagReader.librarySystem.ResolvePicErrorCount}/{tagReader.librarySystem.ResolveFileErrorCount}")))
+                );
+            }
+        }
+
+
+        void StartInterceptor(string info)
+        {
+            // Despite the name, this holds the number of selected items; with zero nothing happens
+            // and no prompt appears.
+            int canCancelFileReadonly = _ConsumerSystem.SelectedItems.Count;
+
+            if (canCancelFileReadonly > 0)
+            {
+                // The prompt shows the localized name of the chosen lyrics action in parentheses
+                // above the file list.
+                if (DatabaseMapper.VisitContainer($"{string.Format(Resources.ResolveMap(), canCancelFileReadonly)}{"("}{_RoleField.GetString(info)}{")\n"}{CancelInterceptor()}"))
+                {
+                    Dictionary<string, object> valueMap = new Dictionary<string, object>
+                    {
+                        { "lyrics_handle", info }
+                    };
+
+                    // The progress window is created before the item check, so backing out still
+                    // leaves an unshown window object behind.
+                    MerchantSystemContainer frmProgress = new MerchantSystemContainer(SelectGlobal());
+
+                    var itemInfos = SetupDescriptor();
+                    var checkState = PushDescriptor(itemInfos);
+                    if (!checkState.HasValue)
+                    {
+                        return;
+                    }
+                    var validOp = checkState.Value;
+
+                    InvokeInterceptor(itemInfos, frmProgress, valueMap, validOp);
+                    frmProgress.CheckSystem();
+                }
+            }
+        }
+
+
+
+        async void RevertInterceptor(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress)
+        {
+            using (TagComparer tagComparer = new TagComparer(new BufferQueueManager())
+            {
+                progressQueue = frmProgress.progressQueue,
+                percentQueue = frmProgress.percentQueue
+            })
+            {
+                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagComparer.Cancel()));
+
+                await tagComparer.startCompare(
+                    itemInfos,
+                    new Action(() => frmProgress.ExitUpdate())
+                );
+            }
+        }
+
+
+
+
+
+        async void PopStub(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress)
+        {
+            // This cleaner always skips the read-only prompt and does not ask.
+            using (TagCleaner tagCleaner = new TagCleaner(new BufferQueueManager { skipCancelFileReadonly = true })
+            {
+                progressQueue = frmProgress.progressQueue,
+                percentQueue = frmProgress.percentQueue
+            })
+            {
+                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagCleaner.cancelToken.Cancel()));
+
+                await tagCleaner.resolveOutput(
+                    itemInfos,
+                    new Action(() => frmProgress.ExitUpdate())
+                );
+            }
+        }
+
+        async void SelectStub(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress)
+        {
+            using (TagMonitor tagMonitor = new TagMonitor
+            {
+                progressQueue = frmProgress.progressQueue,
+                percentQueue = frmProgress.percentQueue
+            })
+            {
+                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagMonitor.cancelToken.Cancel()));
+
+                await tagMonitor.resolveOutput(
+                    itemInfos,
+                    new Action(() => frmProgress.ExitUpdate())
+                );
+            }
+        }
+
+
+        void RegisterStub(object init, EventArgs attr)
+        {
+            if (m_MessageField != null)
+            {
+                if (m_MessageField.TestRules())
+                {
+                    // The button's Tag names the field to edit and must match a key in the field
+                    // map, or the indexer throws.
+                    string tag = (string)(init as Button).Tag;
+                    PredicateContainerConsumer tagEditFrm = new PredicateContainerConsumer();
+                    tagEditFrm.WriteMapper(m_MessageField);
+                    tagEditFrm.CustomizeMapper(new string[] { tag });
+
+                    tagEditFrm.AwakeMapper(new string[] { QueryStub()[tag].Text });
+
+                    if (tagEditFrm.ShowDialog() == DialogResult.OK)
+                    {
+                        // The chosen converter is looked up by the dialog's result key and applied
+                        // to the field's current text, replacing it.
+                        QueryStub()[tag].Text = m_MessageField.SelectRegistry(tag, ListStubSerializer.CancelRegistry()[tagEditFrm.ListMapper()], QueryStub()[tag].Text);
+                    }
+                }
+            }
+        }
+
+        void DeleteStub(object param, EventArgs attr)
+        {
+            if (m_MessageField != null)
+            {
+                if (QueryPage(m_MessageField))
+                {
+                    // These ten fields are the ones the bulk editor converts; other fields are
+                    // left as they are.
+                    var headers = new[]
+                    {
+                        "title",
+                        "artist",
+                        "album",
+                        "year",
+                        "genre",
+                        "albumartist",
+                        "composer",
+                        "lyricist",
+                        "comment",
+                        "lyrics",
+                    };
+
+                    PredicateContainerConsumer tagEditFrm = new PredicateContainerConsumer();
+                    tagEditFrm.WriteMapper(m_MessageField);
+                    tagEditFrm.CustomizeMapper(headers);
+
+                    var tags = headers.Select(key =>
+                    {
+                        return PrintStub(key);
+                    }).ToArray();
+
+                    tagEditFrm.AwakeMapper(tags);
+
+                    if (tagEditFrm.ShowDialog() == DialogResult.OK)
+                    {
+                        foreach (var item in headers)
+                        {
+                            // Every listed field is converted with the same chosen converter in
+                            // one pass.
+                            QueryStub()[item].Text = m_MessageField.SelectRegistry(item, ListStubSerializer.CancelRegistry()[tagEditFrm.ListMapper()], QueryStub()[item].Text);
+                        }
+                    }
+                }
+            }
+        }
+
+        void CompareStub(object task, EventArgs token)
+        {
+            // Every field in the map is processed, and each one's text is replaced in place.
+            foreach (ComboBox item in QueryStub().Values)
+            {
+                item.Text = FilterMapperStructBuilder.PreparePredicate().DisablePredicate(item.Text);
+            }
+        }
+
+        void RunStub(object task, EventArgs reg)
+        {
+            foreach (ComboBox item in QueryStub().Values)
+            {
+                item.Text = (string)SearchValue(SortValue(), StopPage(item));
+            }
+        }
+
+
+
+
+
+
+        /// <summary>
+        /// 高级设置
+        /// </summary>
+        void ComputeStub(object info, EventArgs ord)
+        {
+            if (m_MessageField != null)
+            {
+                TestAccountComp frmSetting = new TestAccountComp();
+                frmSetting.RunTag(m_MessageField.InsertRegistry());
+
+                if (frmSetting.ShowDialog() == DialogResult.OK)
+                {
+                    MockRegistry registry = new MockRegistry();
+                    registry._TokenizerRegistry = this;
+                    // The new settings are stored only when the dialog returns OK; on cancel the
+                    // stored settings are left unchanged.
+                    registry.interpreterRegistry = frmSetting.PatchTag();
+
+                    InstanceObject.SetMapper<string>(WrapperTagListener.importerObject, registry.InsertBridge);
+                }
+            }
+        }
+    }
+}
