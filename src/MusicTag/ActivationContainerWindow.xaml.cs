@@ -165,6 +165,32 @@ namespace MusicTag
 		/// Event handler for the activate request of the ActivationUserControl.
 		/// This event handler is fired when the user activates the product
 		/// </summary>
+		/// <summary>
+		/// The code passed the prefix check: it names the licence from now on. A code the licence
+		/// library already knows (DNA_Query above zero) goes to reactivation, any other to the
+		/// first activation.
+		/// </summary>
+		private void _trialExpiredUserControl_OnActivateClicked(object sender, EventArgs e)
+		{
+			_cdmName = _trialExpiredUserControl.ActivationCode.Trim();
+			mainGrid.Children.Clear();
+
+			if (DNAWrapper.DNA_Query(DNAProtection.ProductKey, _cdmName) > 0)
+			{
+				_reactivationUserControl = new ReactivationUserControl(_productName, _cdmName);
+				_reactivationUserControl.OnReActivateProductClicked += new EventHandler(_reactivationUserControl_OnReactivateClicked);
+				_reactivationUserControl.Margin = new Thickness(0, 0, mainGrid.Margin.Right, mainGrid.Margin.Bottom);
+				mainGrid.Children.Add(_reactivationUserControl);
+			}
+			else
+			{
+				_activationUserControl = new ActivationUserControl(_productName, _cdmName);
+				_activationUserControl.OnActivateFirstTimeClick += new EventHandler(_activationUserControl_OnActivateClicked);
+				_activationUserControl.Margin = new Thickness(0, 0, mainGrid.Margin.Right, mainGrid.Margin.Bottom);
+				mainGrid.Children.Add(_activationUserControl);
+			}
+		}
+
 		private void _activationUserControl_OnActivateClicked(object sender, EventArgs e)
 		{
 			// The wait cursor is restored at the end only if the activation call and result

@@ -362,5 +362,15 @@ namespace MusicTag
 		{
 			Init(artist, title, album, mbid, dfi, tmdc);
 		}
+
+		private void Init(String artist, String title, String album, String mbid, DatabaseFileIdentifier dfi, TaggedMusicDataContainer tmdc)
+		{
+			_artist = artist;
+			_title = title;
+			_album = album;
+			_mbid = mbid;
+			_dfi = dfi;
+			_tmdc = tmdc;
+		}
 	}
 }

@@ -60,7 +60,7 @@ namespace MusicTag
         {
             // Save is allowed only when at least one of the three segments is something other than
             // None.
-            this.buttonSave.IsEnabled = this.fileNameStructureUserControl.FileNameStructure.Any(pathSegment => pathSegment.SegmentType != PathSegmentType.None);
+            this.buttonSave.IsEnabled = this.fileNameStructureUserControl.FileNameStructure.Any(pathSegment => pathSegment.SegmentType != EPathSegmentTypes.None);
         }
     }
 }

@@ -139,6 +139,11 @@ namespace MusicTag
                 }
                 return false;
             }
+            set
+            {
+                txtIdentifier.Visibility = value ? Visibility.Collapsed : Visibility.Visible;
+                tbIdentifier.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
+            }
         }
 
         /// <summary>
@@ -149,6 +154,12 @@ namespace MusicTag
             get
             {
                 return knownTagDetail;
+            }
+            set
+            {
+                // A known tag that may not be edited shows its value read-only.
+                knownTagDetail = value;
+                tbValue.IsReadOnly = value != null && !value.AllowEdit;
             }
         }
 
@@ -241,7 +252,7 @@ namespace MusicTag
 
             // Empty text is never flagged, so a numeric tag may be left blank. For an integer tag,
             // "12" passes and "12a" or "1.5" is flagged.
-            if (text != null && text.Length > 0 && knownTagDetail != null && knownTagDetail.TagType == TagTypeEnum.IntegerType)
+            if (text != null && text.Length > 0 && knownTagDetail != null && knownTagDetail.TagType == KnownTagType.IntegerType)
             {
                 int i;
 

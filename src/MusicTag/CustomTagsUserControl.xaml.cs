@@ -190,6 +190,14 @@ namespace MusicTag
             }
         }
 
+        /// <summary>
+        /// True when a tag value was changed since the active file was loaded.
+        /// </summary>
+        public bool DidChange
+        {
+            get { return ModifiedCustomTagValues.Count > 0; }
+        }
+
         #endregion
 
         #region Private

@@ -570,8 +570,8 @@ namespace MusicTag
                                     !reader.IsDBNull(mark_idx))
                                 {
                                     ReturnValue.Add(new CustomTagValue(
-                                        reader.GetString(value_idx),
                                         reader.GetString(name_idx),
+                                        reader.GetString(value_idx),
                                         reader.GetInt32(mark_idx) == 1
                                     ));
                                 }

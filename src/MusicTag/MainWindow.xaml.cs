@@ -113,6 +113,17 @@ namespace MusicTag
             Console.WriteLine(e.DebugInfo.ToString() + StatusText.bvb(1304) + e.Description);
         }
 
+        /// <summary>
+        /// Replaces the services control with the tag editor, built on the fingerprinting object
+        /// that has just been created.
+        /// </summary>
+        void OnFingerprintingReady()
+        {
+            mainGrid.Children.Remove(servicesControl);
+            musicTagControl = new MusicTagUserControl(fingerprinting);
+            mainGrid.Children.Add(musicTagControl);
+        }
+
         void OnFingerprintingTimedOut()
         {
             servicesControl.rg();

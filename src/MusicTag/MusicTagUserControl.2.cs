@@ -5,12 +5,8 @@ using System.Windows;
 using System.Windows.Threading;
 using System.IO;
 using System.Collections.Generic;
-using MusicBeePlugin;
 using System.Linq;
 using WMPLib;
-using TaggedMusicData;
-using TaggedMusicData.ExtendedTagLib;
-using TaggedMusicData.Serialization;
 using was.fingerprint;
 
 namespace MusicTag

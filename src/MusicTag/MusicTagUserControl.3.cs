@@ -9,7 +9,7 @@ using was.fingerprint;
 
 namespace MusicTag
 {
-    public partial class MusicTagUserControl : UserControl, IComponentConnector
+    public partial class MusicTagUserControl : UserControl
     {
         private sealed partial class ScanCompleteContext
         {

@@ -114,8 +114,11 @@ namespace MusicTag
         void OnFingerprintInitialized(object sender, OnInitializeEventArgs e)
         {
             // Initialization is reported from outside the UI thread, so it is marshalled through
-            // the dispatcher before dataDisplay is touched.
-            this.Dispatcher.Invoke(() => { dataDisplay.OnFingerprintInitalizeHandler(e); });
+            // the dispatcher before the online status is shown.
+            InitializeContext context = new InitializeContext();
+            context.Owner = this;
+            context.InitArgs = e;
+            this.Dispatcher.Invoke(new Action(context.ApplyInitResult));
         }
         #endregion
 
@@ -271,9 +274,7 @@ namespace MusicTag
                 directoryScanner = new DirectoryFileScanByType();
                 directoryScanner.SearchOptions = System.IO.SearchOption.AllDirectories;
                 directoryScanner.Path = path;
-                // This is a regular expression, not a wildcard: each alternative matches any name
-                // ending in the given extension.
-                directoryScanner.SearchPattern = ".*\\.m4a|.*\\.mp3|.*\\.oga|.*\\.ogg|.*\\.flac";
+                directoryScanner.SearchPattern = "*.m4a|*.mp3|*.oga|*.ogg|*.flac";
                 directoryScanner.OnSearchComplete += OnDirectoryScanComplete;
                 directoryScanner.BeginSearch();
             }
@@ -282,15 +283,18 @@ namespace MusicTag
 
         #region 'OnDirectoryScanComplete' method callback
         /// <summary>
-        /// The completion callback can arrive off the UI thread, so the hand-off to dataDisplay
-        /// goes through Dispatcher.Invoke. It is also dropped whenever isBusy is true, so the busy
-        /// flag decides whether the display hears about the result.
+        /// The completion callback can arrive off the UI thread, so the scanned files are added to
+        /// the list through Dispatcher.Invoke. It is also dropped whenever isBusy is true, so the
+        /// busy flag decides whether the list hears about the result.
         /// </summary>
         void OnDirectoryScanComplete(object sender, DirectoryFileScanByTypeCompleteEventArguments e)
         {
             if (!isBusy)
             {
-                this.Dispatcher.Invoke(() => { dataDisplay.OnEndSearchForFilesByExtensionTypeHandler(this, e); });
+                ScanCompleteContext context = new ScanCompleteContext();
+                context.ScanArgs = e;
+                context.Owner = this;
+                this.Dispatcher.Invoke(new Action(context.LoadScannedFiles));
             }
         }
         #endregion

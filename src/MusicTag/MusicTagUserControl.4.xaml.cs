@@ -258,7 +258,7 @@ namespace MusicTag
             // set DownloadTagsAttempted on every file in the list, so moving that call or the loop
             // changes which paths are sent.
             IEnumerable<string> filePaths = list.Cast<TaggedMusicFile>().Where(fileOut => !fileOut.DownloadTagsAttempted && !fileOut.SetArtworkOnly 
-            && !fileOut.IsReadOnly && !fileOut.IsCorrupted && !fileOut.IsVisible).Select(fileOut => fileOut.FilePath);
+            && !fileOut.IsReadOnly && !fileOut.IsCorrupted && fileOut.IsVisible).Select(fileOut => fileOut.FilePath);
             List<int> offlineDatabaseTrackIdList = new List<int>();
             foreach (TaggedMusicFile file in list)
             {
@@ -289,7 +289,7 @@ namespace MusicTag
             // File removal stays disabled once the request has been sent.
             buttonRemoveFiles.IsEnabled = false;
             contextMenuFilesRemoveFiles.IsEnabled = false;
-            abs = true;
+            isProcessing = true;
             UpdateProgressDisplay(StatusText.bvb(865));
             RefreshTopRowLayout();
         }
@@ -338,9 +338,9 @@ namespace MusicTag
         {
             FingerprintState state = new FingerprintState();
             state.Owner = this;
-            state.all = e;
+            state.DataArgs = e;
             IncrementProgressIfState(StatusText.bvb(850));
-            if (state.all == null || state.all.MetadataList == null || state.all.MetadataList.Count == 0)
+            if (state.DataArgs == null || state.DataArgs.MetadataList == null || state.DataArgs.MetadataList.Count == 0)
             {
                 this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(state.ShowNoTagsMessage));
                 return;

@@ -344,7 +344,7 @@ namespace MusicTag
 		{
 			//Set it
 			IsBusy = e;
-			abs = e;
+			isProcessing = e;
 			// Notifications stay suppressed for the whole busy period. Clearing busy turns them
 			// back on before the selected action runs.
 			taggedFiles.SetNotificationsSuppressed(e);

@@ -291,6 +291,11 @@ namespace MusicTag
             popupRemoveTags.Child = removeTagsPanel;
             root.Children.Add(popupRemoveTags);
 
+            // The list shows the files through the collection view source the constructor looks up.
+            var fileListSource = new System.Windows.Data.CollectionViewSource();
+            Resources[StatusText.bvb(1474)] = fileListSource;
+            listBoxFiles.SetBinding(ItemsControl.ItemsSourceProperty, new System.Windows.Data.Binding { Source = fileListSource });
+
             Content = root;
         }
 

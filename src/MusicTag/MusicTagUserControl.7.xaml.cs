@@ -148,7 +148,7 @@ namespace MusicTag
 
         private void RefreshFilterDisplay()
         {
-            aff(true);
+            SetControlsEnabled(true);
             SetBusyState(false);
             SetSelectingFilesVisibility(false);
         }

@@ -47,61 +47,6 @@ namespace MusicTag
         private string currentState = "";
         private DashedBorderAdorner dropAdorner;
 
-        internal Grid gridLeft;
-        internal RowDefinition viewStatusRow;
-        internal Grid gridTopRowLeft;
-        internal Button buttonScanFolder;
-        internal Button buttonAddFiles;
-        internal Button buttonRemoveFiles;
-        internal Button buttonSelectAll;
-        internal Grid gridFilterDescription;
-        internal Label labelCancelFilter;
-        internal Grid gridListFiles;
-        internal ListBox listBoxFiles;
-        internal MenuItem contextMenuFilesAddFiles;
-        internal MenuItem contextMenuFilesRemoveFiles;
-        internal MenuItem contextMenuFilesDownload;
-        internal MenuItem contextMenuFilesSaveChanges;
-        internal MenuItem contextMenuFilesRevertTags;
-        internal MenuItem contextMenuGuessTitleFromFileName;
-        internal MenuItem contextMenuChangeFileNameFromTags;
-        internal MenuItem contextMenuAutoNumberSelectedTracks;
-        internal MenuItem contextMenuFilesOpenLocation;
-        internal MenuItem contextMenuFilesRemoveTags;
-        internal Grid gridAddFilesHere;
-        internal Border borderFilesHere;
-        internal TextBlock textBlockAddFilesHere;
-        internal Grid gridLoadingFileList;
-        internal System.Windows.Forms.PictureBox pictureBoxLoading;
-        internal Button buttonLoadFilesCancel;
-        internal Grid gridSelectingFiles;
-        internal System.Windows.Forms.PictureBox pictureBoxSelecting;
-        internal Grid gridFilteringFiles;
-        internal System.Windows.Forms.PictureBox pictureBoxFiltering;
-        internal GridSplitter splitterVertical;
-        internal Grid gridRightHandSide;
-        internal Grid gridTopRowRight;
-        internal Button buttonDownload;
-        internal Button buttonSaveChanges;
-        internal Grid gridDownloadProgressDisplay;
-        internal Label labelDownloadProgress;
-        internal ProgressBar progressBarDownloadProgress;
-        internal System.Windows.Controls.Image image1;
-        internal Button buttonCancelProgress;
-        internal Grid tagContent;
-        internal Grid gridStatusBar;
-        internal Label labelFileCount;
-        internal Label labelOnlineStatus;
-        internal System.Windows.Controls.Image imageOnlineStatus;
-        internal System.Windows.Controls.Primitives.Popup popupSaveOnClose;
-        internal TextBlock labelPopup;
-        internal Button buttonPopupSaveYes;
-        internal Button buttonPopupSaveNo;
-        internal System.Windows.Controls.Primitives.Popup popupRemoveTags;
-        internal TextBlock labelPopup2;
-        internal Button buttonPopupRemoveYes;
-        internal Button buttonPopupRemoveNo;
-
         /// <summary>
         /// Explicit accessors keep subscribers in the private delegate field, which is what code
         /// raising the event has to invoke.
@@ -272,6 +217,8 @@ namespace MusicTag
 
         internal void ShutdownFingerprinting()
         {
+            isStopping = true;
+
             // Only present once a scan has started. It is cancelled before the fingerprinter shuts
             // down, so the scanner stops handing over files first.
             if (directoryScanner != null)

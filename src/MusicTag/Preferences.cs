@@ -18,6 +18,16 @@ namespace MusicTag {
                     new PathSegmentDescription(Settings.Default.fileNameChangePreferenceIndexThree)
                 };
             }
+            // Stores the three indexes and saves at once; failures are swallowed like LastLoadPath's.
+            set {
+                try {
+                    Settings.Default.fileNameChangePreferenceIndexOne = value[0].SegmentValueIndex;
+                    Settings.Default.fileNameChangePreferenceIndexTwo = value[1].SegmentValueIndex;
+                    Settings.Default.fileNameChangePreferenceIndexThree = value[2].SegmentValueIndex;
+                    Settings.Default.Save();
+                } catch (Exception ) {
+                }
+            }
         }
 
         /// <summary>

@@ -10,7 +10,6 @@ using System.Windows.Media.Imaging;
 using TagLib;
 
 using was.media;
-using was.net.aws.artsearch.Amazon.ECS;
 
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using DataFormats = System.Windows.DataFormats;
@@ -24,6 +23,7 @@ using Resources = MusicTag.Properties.Resources;
 using IPicture = TagLib.IPicture;
 using Picture = TagLib.Picture;
 using PictureType = TagLib.PictureType;
+using TextBox = System.Windows.Controls.TextBox;
 using TagLib.Mpeg;
 
 namespace MusicTag
@@ -68,7 +68,7 @@ namespace MusicTag
         private Grid gridTextTags;
         private ScrollViewer scrollViewer;
         private Label labelTitle;
-        private TextBox textBoxTitle;
+        internal TextBox textBoxTitle;
         private Label labelArtist;
         private TextBox textBoxArtist;
         private Label labelAlbum;
@@ -80,8 +80,8 @@ namespace MusicTag
         private Label labelYear;
         private TextBox textBoxYear;
         private Label labelTrackNumber;
-        private TextBox textBoxTrackNumber;
-        private TextBox textBoxTrackCount;
+        internal TextBox textBoxTrackNumber;
+        internal TextBox textBoxTrackCount;
         private Label labelDiscNumber;
         private TextBox textBoxDiscNumber;
         private TextBox textBoxDiscCount;

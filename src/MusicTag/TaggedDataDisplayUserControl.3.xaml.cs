@@ -223,16 +223,16 @@ namespace MusicTag
 
                     var artQueryResults = this.artworkSearchHandler(this, trackInformation);
                     // if we have art, enable the revert button on the artwork control
-                    if (artQueryResults.CoverArtExists)
+                    if (artQueryResults.IsAvailable)
                     {
                         this.buttonRevertArtwork.IsEnabled = true;
 
                         // now display whatever it is we have
-                        if (artQueryResults.CoverArt != null)
+                        if (artQueryResults.Artwork != null)
                         {
                             // Cloned so that disposing the display bitmap below leaves the
                             // handler's image untouched.
-                            bitmap = (System.Drawing.Image)artQueryResults.CoverArt.Clone();
+                            bitmap = (System.Drawing.Image)artQueryResults.Artwork.Clone();
                         }
                     }
                     else
@@ -301,6 +301,7 @@ namespace MusicTag
                 try
                 {
                     ImageToBitmapSource.SetImageSourceUsingImage(bitmap, this.imageArtwork, desired);
+                    this.artworkSource = this.imageArtwork.Source;
 
                     // The bitmap is not used after conversion, so it is released here.
                     bitmap.Dispose();

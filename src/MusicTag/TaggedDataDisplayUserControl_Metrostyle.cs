@@ -203,7 +203,7 @@ namespace MusicTag
                 // database is not asked for its artwork.
                 if (this.currentFile.DatabaseTrackId != -1)
                 {
-                    CoverArtRequestHandler handler = this.artworkSearchHandler;
+                    ArtworkSearchDelegate handler = this.artworkSearchHandler;
                     if (handler != null)
                     {
                         DatabaseEventArguments taret = new DatabaseEventArguments();
@@ -286,7 +286,7 @@ namespace MusicTag
                 DatabaseFileIdentifier tag = new DatabaseFileIdentifier(tmfile.DatabaseTrackId, tmfile.SelectedMatchIndex);
                 if (tmfile.DatabaseTrackId != -1)
                 {
-                    CoverArtRequestHandler handler = this.artworkSearchHandler;
+                    ArtworkSearchDelegate handler = this.artworkSearchHandler;
                     if (handler != null)
                     {
                         DatabaseEventArguments taret = new DatabaseEventArguments();

@@ -68,7 +68,6 @@ namespace MusicTagWinApp
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public FormPosSizeInfo()
 		{
-			InvokeAdvisor(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

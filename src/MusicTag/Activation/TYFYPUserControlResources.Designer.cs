@@ -82,5 +82,11 @@ namespace MusicTag.Activation {
                 return ResourceManager.GetString("lblSubHead", resourceCulture);
             }
         }
+            
+        internal static string TYFYPUserControl_WelcomeText {
+            get {
+                return ResourceManager.GetString("TYFYPUserControl_WelcomeText", resourceCulture);
+            }
+        }
     }
 }

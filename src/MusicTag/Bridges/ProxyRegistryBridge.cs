@@ -9,7 +9,7 @@ namespace MusicTag.Bridges
     /// Matches the shell's IShellItem. COM calls methods by slot position, so their order must not
     /// change.
     /// </summary>
-    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("43826D1E-E718-42EE-BC55-A1E261C37BFE")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("43826D1E-E718-42EE-BC55-A1E261C37BFE")]
     interface ProxyRegistryBridge
     {
         void ResolveTest();

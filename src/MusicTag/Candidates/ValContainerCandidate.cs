@@ -10,6 +10,12 @@ namespace MusicTag.Candidates
         string iteratorStub;
         string[] threadStub;
 
+        public ValContainerCandidate(string word, string[] values)
+        {
+            iteratorStub = word;
+            threadStub = values;
+        }
+
         public string CompareError()
         {
             return iteratorStub;

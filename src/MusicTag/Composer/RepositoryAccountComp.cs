@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
@@ -11,7 +12,7 @@ namespace MusicTag.Composer
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CheckAdvisor(object control, ControlStyles style, bool value)
         {
-            ((Control)control).SetStyle(style, value);
+            typeof(Control).GetMethod("SetStyle", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { style, value });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

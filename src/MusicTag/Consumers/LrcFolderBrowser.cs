@@ -9,9 +9,9 @@ using System.Windows.Forms;
 
 namespace MusicTag.Consumers {
     /// <summary>
-    /// This class is for choosing the directory to save lrc files.
+    /// This class is for choosing the directories to list.
     /// </summary>
-    internal class LrcFolderBrowser {
+    internal class DecoratorContainerConsumer {
         /// <summary>
         /// This object lets us ask for a customized dialog.
         /// </summary>
@@ -25,13 +25,13 @@ namespace MusicTag.Consumers {
         /// </summary>
         private string m_ICurrentLrcDefaultDirectory;
         /// <summary>
-        /// This is true/false.
+        /// The check box state: include subfolders, on until the user clears it.
         /// </summary>
-        private bool m_bAlsoSaveLrcBesideMusicFile;
+        private bool m_bAlsoSaveLrcBesideMusicFile = true;
         /// <summary>
         /// This is the list of all selected file names (folders).
         /// </summary>
-        private readonly List<string> m_lStringSelectedLrcFile;
+        private readonly List<string> m_lStringSelectedLrcFile = new List<string>();
 
         /// <summary>
         /// Returns the absolute path of the folder displayed when this dialog is opened.
@@ -64,16 +64,16 @@ namespace MusicTag.Consumers {
         }
 
         /// <summary>
-        /// Returns whether to save the lyric file beside the Music file or not.
+        /// Returns whether the chosen folders include their subfolders.
         /// </summary>
-        /// <returns>True/false, depending on whether to save the lyric file beside the Music file or not</returns>
+        /// <returns>The state of the check box at the last accepted pick</returns>
         public bool GetAlsoSaveLrcBesideMusicFile() {
             return m_bAlsoSaveLrcBesideMusicFile;
         }
         /// <summary>
-        /// Sets whether to save the lyric file beside the Music file or not to `saveLrcBesideMusicFile`.
+        /// Sets whether the chosen folders include their subfolders.
         /// </summary>
-        /// <param name="saveLrcBesideMusicFile">True/false, depending on whether to save the lyric file beside the Music file or not</param>
+        /// <param name="saveLrcBesideMusicFile">The state of the check box</param>
         private void SetAlsoSaveLrcBesideMusicFile(bool saveLrcBesideMusicFile) {
             m_bAlsoSaveLrcBesideMusicFile = saveLrcBesideMusicFile;
         }
@@ -82,24 +82,24 @@ namespace MusicTag.Consumers {
         /// Returns the list of the selected directories.
         /// </summary>
         /// <returns>The list of the selected directories</returns>
-        public List<string> GetSelectedPaths() {
+        public List<string> MapTag() {
             return m_lStringSelectedLrcFile;
         }
 
         /// <summary>
-        /// Show a dialog to choose the output directory of Lyric Files, owned by the active form.
+        /// Show a dialog to choose the directories, owned by the active form.
         /// </summary>
         /// <param name="multiSelect">Whether more than one folder may be selected</param>
-        /// <param name="showSaveBesideCheckBox">Whether to show the `save beside the music file` check box</param>
+        /// <param name="showSaveBesideCheckBox">Whether to show the `include subfolders` check box</param>
         /// <returns>Cancel if not selected; OK if selected</returns>
-        public DialogResult ShowDialog(bool multiSelect, bool showSaveBesideCheckBox = true) => ShowDialog(Form.ActiveForm, multiSelect, showSaveBesideCheckBox);
+        public DialogResult ForgotTag(bool multiSelect, bool showSaveBesideCheckBox = true) => ShowDialog(Form.ActiveForm, multiSelect, showSaveBesideCheckBox);
 
         /// <summary>
-        /// Show a dialog to choose the output directory of Lyric Files.
+        /// Show a dialog to choose the directories.
         /// </summary>
         /// <param name="owner">The owner of the dialog</param>
         /// <param name="multiSelect">Whether more than one folder may be selected</param>
-        /// <param name="showSaveBesideCheckBox">Whether to show the `save beside the music file` check box</param>
+        /// <param name="showSaveBesideCheckBox">Whether to show the `include subfolders` check box</param>
         /// <returns>Cancel if not selected; OK if selected</returns>
         public DialogResult ShowDialog(IWin32Window owner, bool multiSelect, bool showSaveBesideCheckBox = true) {
             // Windows Vista and later report a major version of 6 or higher. Only those get the
@@ -115,7 +115,7 @@ namespace MusicTag.Consumers {
         /// <returns>Cancel if user deny; OK if user accept</returns>
         private DialogResult ShowLegacyDialog(IWin32Window owner) {
             // The classic folder browser can return only one folder and has no check box. The
-            // save-beside flag is therefore left as it was.
+            // subfolder flag is therefore left as it was.
             using (var dialog = new FolderBrowserDialog()) {
                 if (GetInitialDirectory() != null) {
                     dialog.SelectedPath = GetInitialDirectory();
@@ -124,7 +124,7 @@ namespace MusicTag.Consumers {
                     return DialogResult.Cancel;
                 // The path is appended to the shared list, so it collects alongside paths from
                 // earlier calls.
-                GetSelectedPaths().Add(dialog.SelectedPath);
+                MapTag().Add(dialog.SelectedPath);
                 return DialogResult.OK;
             }
         }
@@ -134,7 +134,7 @@ namespace MusicTag.Consumers {
         /// </summary>
         /// <param name="owner">Dialog owner</param>
         /// <param name="multiSelect">Whether more than one folder may be selected</param>
-        /// <param name="showSaveBesideCheckBox">Whether to show the `save beside the music file` check box</param>
+        /// <param name="showSaveBesideCheckBox">Whether to show the `include subfolders` check box</param>
         /// <returns>Cancel if user deny; OK if user accept</returns>
         private DialogResult ShowVistaDialog(IWin32Window owner, bool multiSelect, bool showSaveBesideCheckBox) {
             var dialog = new FileOpenDialogRCW() as IFileOpenDialog;
@@ -184,7 +184,7 @@ namespace MusicTag.Consumers {
                         // The string was allocated by the shell with CoTaskMemAlloc. The finally
                         // frees it even if the add throws, and it must not be read after
                         // FreeCoTaskMem.
-                        GetSelectedPaths().Add(Marshal.PtrToStringAuto(pszString));
+                        MapTag().Add(Marshal.PtrToStringAuto(pszString));
                     } finally {
                         Marshal.FreeCoTaskMem(pszString);
                     }
@@ -192,7 +192,7 @@ namespace MusicTag.Consumers {
             }
             // Selected paths are appended, never cleared, so paths from earlier calls on the same
             // instance stay in the list and count toward this test.
-            if (GetSelectedPaths().Any()) {
+            if (MapTag().Any()) {
                 bool also = false;
                 var customize = m_IFileAdvanced2;
                 // With no check box added on this call, also stays false and the saved flag is
@@ -213,7 +213,7 @@ namespace MusicTag.Consumers {
         internal static object GetOSVersion(object os) => ((OperatingSystem)os).Version;
 
         /// <summary>
-        /// Returns the text of the `save beside the music file` check box.
+        /// Returns the text of the `include subfolders` check box.
         /// </summary>
         /// <returns>The check box text from the resources</returns>
         internal static object GetSaveBesideCheckBoxText() => MusicTagWinApp.Properties.Resources.ClonePredicate();

@@ -32,6 +32,11 @@ namespace MusicTag.Consumers
         private ColumnHeader m_ParamsObject;
         private ColumnHeader valueObject;
 
+        public PredicateContainerConsumer()
+        {
+            VisitMapper();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteMapper(
             ConfigDescriptorState spec)

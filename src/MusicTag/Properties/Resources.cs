@@ -172,5 +172,60 @@ namespace MusicTag.Properties
                 return (Bitmap)ResourceLookup.GetObject(StringTable.bvb(15999), resourceCulture);
             }
         }
+            internal static string ClearingAll
+        {
+            get
+            {
+                return ResourceLookup.GetString("ClearingAll", resourceCulture);
+            }
+        }
+
+        internal static string FlacFileExtension
+        {
+            get
+            {
+                return ResourceLookup.GetString("FlacFileExtension", resourceCulture);
+            }
+        }
+
+        internal static string ReadingTags
+        {
+            get
+            {
+                return ResourceLookup.GetString("ReadingTags", resourceCulture);
+            }
+        }
+
+        internal static string StatusTextAttemptingToDownloadCoverArtImage
+        {
+            get
+            {
+                return ResourceLookup.GetString("StatusTextAttemptingToDownloadCoverArtImage", resourceCulture);
+            }
+        }
+
+        internal static string StatusTextCoverArtImageRetrieved
+        {
+            get
+            {
+                return ResourceLookup.GetString("StatusTextCoverArtImageRetrieved", resourceCulture);
+            }
+        }
+
+        internal static string StatusTextNoCoverArtImageFound
+        {
+            get
+            {
+                return ResourceLookup.GetString("StatusTextNoCoverArtImageFound", resourceCulture);
+            }
+        }
+
+        internal static string Undo
+        {
+            get
+            {
+                return ResourceLookup.GetString("Undo", resourceCulture);
+            }
+        }
     }
 }

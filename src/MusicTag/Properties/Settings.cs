@@ -80,5 +80,84 @@ namespace MusicTag.Properties
                 this[StringTable.bvb(16132)] = value;
             }
         }
+            [UserScopedSetting]
+        [DebuggerNonUserCode]
+        public string AmazonAccessKeyId
+        {
+            get
+            {
+                return (string)this["AmazonAccessKeyId"];
+            }
+            set
+            {
+                this["AmazonAccessKeyId"] = value;
+            }
+        }
+
+        [UserScopedSetting]
+        [DebuggerNonUserCode]
+        public string AmazonSecretAccessKey
+        {
+            get
+            {
+                return (string)this["AmazonSecretAccessKey"];
+            }
+            set
+            {
+                this["AmazonSecretAccessKey"] = value;
+            }
+        }
+
+        [UserScopedSetting]
+        [DebuggerNonUserCode]
+        public string AmazonAssociateTag
+        {
+            get
+            {
+                return (string)this["AmazonAssociateTag"];
+            }
+            set
+            {
+                this["AmazonAssociateTag"] = value;
+            }
+        }
+
+        /// <summary>
+        /// Address format of the cover art service's release search: {0} the access token, {1} the
+        /// artist id, {2} the escaped track title; empty turns the search off.
+        /// </summary>
+        [UserScopedSetting]
+        [DebuggerNonUserCode]
+        [DefaultSettingValue("")]
+        public string CoverArtReleaseSearch
+        {
+            get
+            {
+                return (string)this["CoverArtReleaseSearch"];
+            }
+            set
+            {
+                this["CoverArtReleaseSearch"] = value;
+            }
+        }
+    
+        /// <summary>
+        /// Where the number of the latest version is published (a web address or a file); empty
+        /// turns the update check off.
+        /// </summary>
+        [UserScopedSetting]
+        [DebuggerNonUserCode]
+        [DefaultSettingValue("")]
+        public string LatestVersionSource
+        {
+            get
+            {
+                return (string)this["LatestVersionSource"];
+            }
+            set
+            {
+                this["LatestVersionSource"] = value;
+            }
+        }
     }
 }

@@ -1,7 +1,5 @@
-using MusicTagWinApp.Mapper;
 using MusicTagWinApp.Properties;
 using MusicTagWinApp.Structs;
-using MusicTagWinApp.Utils;
 
 namespace MusicTag.Serialization
 {

@@ -83,7 +83,8 @@ namespace MusicTag.Services
             return ((AssemblyName)a).Version;
         }
 
-        public static readonly string server = "https://updates.example/musictag/version.html";
+        // The version page; the WebBaseUrl setting points it elsewhere (MusicTagWinApp.Web.WebSearcher.Url).
+        public static string server => MusicTagWinApp.Web.WebSearcher.Url("https://updates.example/musictag/version.html");
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static async void ConcatToken(bool ignorevalue, Action pred)
         {

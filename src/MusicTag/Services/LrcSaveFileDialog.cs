@@ -14,7 +14,7 @@ namespace MusicTag.Services {
 	/// <summary>
 	/// This class is for choosing the full file name to save lrc files.
 	/// </summary>
-	internal class LrcSaveFileDialog {
+	internal class UtilsObject {
 		#region Fileds
 		/// <summary>
 		/// This object lets us ask for a customized dialog.
@@ -44,14 +44,14 @@ namespace MusicTag.Services {
 		/// Returns the absolute path of the folder displayed when this dialog is opened.
 		/// </summary>
 		/// <returns>The absolute path of the folder displayed</returns>
-		public string GetInitialDirectory() {
+		public string RemoveTag() {
 			return m_sInitialDirectory;
 		}
 		/// <summary>
 		/// Sets the absolute path of the folder displayed when this dialog is opened to `initialDirectory`.
 		/// </summary>
 		/// <param name="initialDirectory">The absolute path of the folder displayed</param>
-		public void SetInitialDirectory(string initialDirectory) {
+		public void ViewTag(string initialDirectory) {
 			m_sInitialDirectory = initialDirectory;
 		}
 
@@ -59,14 +59,14 @@ namespace MusicTag.Services {
 		/// Returns the default file name (also the response).
 		/// </summary>
 		/// <returns>The default file name (also the response)</returns>
-		public string GetFileName() {
+		public string VerifyTag() {
 			return m_sFileName;
 		}
 		/// <summary>
 		/// Sets the default file name (also the response) to `fileName`.
 		/// </summary>
 		/// <param name="fileName">The default file name (also the response)</param>
-		public void SetFileName(string fileName) {
+		public void ListTag(string fileName) {
 			m_sFileName = fileName;
 		}
 
@@ -89,7 +89,7 @@ namespace MusicTag.Services {
 		/// Show a dialog to ask user to input a output file name.
 		/// </summary>
 		/// <returns>Cancel if not selected; OK if selected</returns>
-		public DialogResult ShowDialog() => ShowDialog(Form.ActiveForm);
+		public DialogResult WriteTag() => ShowDialog(Form.ActiveForm);
 
 		/// <summary>
 		/// Show a dialog to ask user to input a output file name.
@@ -139,20 +139,20 @@ namespace MusicTag.Services {
 			}
 			dialog.SetFileTypes((uint)type.Count, type.ToArray());
 			var ifolder = typeof(ProxyRegistryBridge).GUID;
-			if (GetInitialDirectory() != null) {
-				if (InstanceSystemContainer.CalcListener(GetInitialDirectory(), IntPtr.Zero, ref ifolder, out ProxyRegistryBridge item) == 0) {
+			if (RemoveTag() != null) {
+				if (InstanceSystemContainer.CalcListener(RemoveTag(), IntPtr.Zero, ref ifolder, out ProxyRegistryBridge item) == 0) {
 					dialog.SetFolder(item);
 				}
 			}
-			if (GetFileName() != null) {
-				dialog.SetFileName(GetFileName());
+			if (VerifyTag() != null) {
+				dialog.SetFileName(VerifyTag());
 			}
 			// A canceled dialog, a failed result or a missing file system path all come back as
 			// Cancel. On Cancel, the file name and encoding keep their earlier values.
 			if (dialog.Show(owner.Handle) != 0 || dialog.GetResult(out ProxyRegistryBridge item2) != 0 || item2.AssetTest(SIGDN.SIGDN_FILESYSPATH, out IntPtr pszString) != 0 || pszString == IntPtr.Zero)
 				return DialogResult.Cancel;
 			try {
-				SetFileName(Marshal.PtrToStringAuto(pszString));
+				ListTag(Marshal.PtrToStringAuto(pszString));
 				// The combo index is used directly to look up the presets. It relies on the items
 				// having been added with indices 0..n-1 in list order.
 				customize.GetSelectedControlItem(1100, out int result);
@@ -176,15 +176,15 @@ namespace MusicTag.Services {
 			var dialog = new SaveFileDialog() {
 				Filter = "Lrc file (*.lrc)|*.lrc"
 			};
-			if (GetInitialDirectory() != null) {
-				dialog.InitialDirectory = GetInitialDirectory();
+			if (RemoveTag() != null) {
+				dialog.InitialDirectory = RemoveTag();
 			}
-			if (GetFileName() != null) {
-				dialog.FileName = GetFileName();
+			if (VerifyTag() != null) {
+				dialog.FileName = VerifyTag();
 			}
 			if (dialog.ShowDialog(owner) != DialogResult.OK)
 				return DialogResult.Cancel;
-			SetFileName(dialog.FileName);
+			ListTag(dialog.FileName);
 			Encoding = (string)GetDefaultEncoding(MusicTagWinApp.Properties.Settings.Default);
 			return DialogResult.OK;
 		}

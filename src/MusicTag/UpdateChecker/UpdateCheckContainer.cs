@@ -141,6 +141,13 @@ namespace MusicTag.UpdateChecker
             }
         }
 
+        private void UpdateAvailable()
+        {
+            updateProgressContainer.Children.Clear();
+            this.UpdateLayout();
+            updateProgressContainer.Children.Add(this.updateAvailable);
+        }
+
         private void UpdateNotAvailable()
         {
             updateProgressContainer.Children.Clear();

@@ -1,5 +1,4 @@
 using MusicTag.Candidates;
-using MusicTag.Mocks;
 using MusicTag.Readers;
 using MusicTag.States;
 using MusicTagWinApp.Common;
@@ -52,7 +51,7 @@ namespace MusicTagWinApp.Adapter
 
 		private System.ComponentModel.IContainer components;
 		private FlowLayoutPanel flowLayoutPanel1;
-		private Container listView;
+		private MusicTagWinApp.Roles.Container listView;
 		private ColumnHeader colCheckBox;
 		private ColumnHeader colItem;
 		private ColumnHeader colOverwrite;
@@ -96,6 +95,32 @@ namespace MusicTagWinApp.Adapter
 		#endregion
 
 		#region FORM_INIT
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public InterceptorDescriptorAdapter()
+		{
+			autoMatchCondition = new Dictionary<string, (string, bool)>();
+			runningCounter = new AccountDescriptorAdapter();
+			finishedQueue = new ConcurrentQueue<ProccesorStub>();
+			processingFiles = new ConcurrentDictionary<string, bool>();
+			waitLock = new object();
+			coverFiles = new ContextRulesSchema();
+			errorPage = new Page();
+			// Combo label -> the write mode key stored in the AutoMatchTagsCondition setting.
+			writeModes = new Dictionary<string, string>()
+			{
+				{ Properties.Resources.SaveToTag, "SaveToTag" },
+				{ Properties.Resources.SaveToFile, "SaveToFile" },
+				{ Properties.Resources.SaveToTagAndFile, "SaveToTagAndFile" }
+			};
+			ComputeObject();
+			LogoutToken();
+			InvokeToken();
+			tbWebSearchThreadCount.Value = Properties.Settings.Default.AutoMatchTagsWebSearchThreadCount;
+			cbDontDownloadLyricWithInstrumentInTitle.Checked = Properties.Settings.Default.DontDownloadLyricWithInstrumentInTitle;
+			RegisterObject(this, EventArgs.Empty);
+			ChangeToken();
+		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void InvokeToken()
@@ -402,7 +427,7 @@ namespace MusicTagWinApp.Adapter
 		{
 			this.components = new System.ComponentModel.Container();
 			this.flowLayoutPanel1 = new FlowLayoutPanel();
-			this.listView = new Container();
+			this.listView = new MusicTagWinApp.Roles.Container();
 			this.colCheckBox = new ColumnHeader();
 			this.colItem = new ColumnHeader();
 			this.colWriteMode = new ColumnHeader();
@@ -665,7 +690,6 @@ namespace MusicTagWinApp.Adapter
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public AdapterStub(string[] last)
 			{
-				InitRole(this);
 				_CreatorStub = last;
 			}
 
@@ -950,6 +974,35 @@ namespace MusicTagWinApp.Adapter
 			#endregion
 
 			#region Method
+
+			/// <summary>
+			/// A worker: it copies the run's settings (the conditions as its own copy, since it
+			/// drops keys from them), takes the next path and reads and searches it, on a thread
+			/// of its own when parallel. It counts as running before it asks for a path, so the
+			/// writing loop never sees zero while a path is being handed out.
+			/// </summary>
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public ProccesorStub(InterceptorDescriptorAdapter owner, bool parallel, CancellationTokenSource cts, bool canCancelFileReadonly)
+			{
+				_DispatcherStub = owner;
+				m_ProcessStub = new Dictionary<string, (string, bool)>(owner.CollectObject);
+				refStub = owner.ConcatObject();
+				m_DatabaseStub = owner.ForgotObject();
+				factoryStub = parallel;
+				merchantStub = owner.SetObject();
+				m_InstanceStub = owner.CalculateObject();
+				testsStub = cts;
+				m_ClientStub = owner.UpdateObject();
+				m_ConnectionStub = canCancelFileReadonly;
+				RunAttribute().AddError();
+				string path = owner.pathQueue.NewError();
+				if (path != null)
+				{
+					ValidateError(path);
+					return;
+				}
+				RunAttribute().DestroyError();
+			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private void ValidateError(string path)
@@ -1585,7 +1638,6 @@ namespace MusicTagWinApp.Adapter
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public SchemaContainer()
 				{
-					ValidateObserver(this);
 				}
 
 				[MethodImpl(MethodImplOptions.NoInlining)]
@@ -2158,7 +2210,7 @@ namespace MusicTagWinApp.Adapter
 
 			[MethodImpl(MethodImplOptions.NoInlining)] internal static object NewRole(object a, object b) => ((ListView.ListViewItemCollection)a).Add((ListViewItem)b);
 
-			[MethodImpl(MethodImplOptions.NoInlining)] internal static void ComputeRole(object a, object b, object c) => ((Container)a).ResetQueue((Control)b, (UtilsTagListener)c);
+			[MethodImpl(MethodImplOptions.NoInlining)] internal static void ComputeRole(object a, object b, object c) => ((MusicTagWinApp.Roles.Container)a).ResetQueue((Control)b, (UtilsTagListener)c);
 
 			[MethodImpl(MethodImplOptions.NoInlining)] internal static object WriteRole(object a) => ((ComboBox)a).Items;
 

@@ -25,6 +25,21 @@ namespace MusicTagWinApp.Adapter
         /// </summary>
         byte _ServerStub = 0x1;
 
+        /// <summary>
+        /// The root of a tree: no char, no value.
+        /// </summary>
+        public ListenerDescriptorAdapter()
+        {
+        }
+
+        /// <summary>
+        /// A key node for the binary search over the children; only the char counts.
+        /// </summary>
+        public ListenerDescriptorAdapter(char param)
+        {
+            structStub = param;
+        }
+
         public ListenerDescriptorAdapter(char param, int idxcaller, T state)
         {
             structStub = param;

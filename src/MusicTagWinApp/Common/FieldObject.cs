@@ -20,7 +20,7 @@ namespace MusicTagWinApp.Common
         /// <summary>
         /// Entries taken off the view and waiting to be removed from the shared list on OK.
         /// </summary>
-        private readonly List<ListViewFileSetting.FileInfo> tagObject = new List<ListViewFileSetting.FileInfo>();
+        private readonly List<ListViewFileSettingFileInfo> tagObject = new List<ListViewFileSettingFileInfo>();
         private bool m_MapperObject = false;
         private IContainer descriptorObject;
         private FlowLayoutPanel _InterceptorObject;
@@ -34,6 +34,12 @@ namespace MusicTagWinApp.Common
         private Button _ContainerObject;
         private ContextMenuStrip _ListenerObject;
         private ToolStripMenuItem _ComparatorObject;
+
+        public FieldObject()
+        {
+            ExcludeSystem();
+        }
+
         /// <summary>
         /// Fills the last.
         /// </summary>
@@ -50,7 +56,7 @@ namespace MusicTagWinApp.Common
             return _SystemObject;
         }
 
-        private List<ListViewFileSetting.FileInfo> MoveSystem()
+        private List<ListViewFileSettingFileInfo> MoveSystem()
         {
             return tagObject;
         }
@@ -142,7 +148,7 @@ namespace MusicTagWinApp.Common
         {
             foreach (ListViewItem item in _StubObject.Items)
             {
-                var lvf = item.Tag as ListViewFileSetting.FileInfo;
+                var lvf = item.Tag as ListViewFileSettingFileInfo;
                 // Equal values mean the checkbox and the stored state disagree, since a checked
                 // item is an enabled folder; only real differences set the changed flag.
                 if (lvf.Disabled == item.Checked)
@@ -198,7 +204,7 @@ namespace MusicTagWinApp.Common
             {
                 // Removed rows are remembered in a pending list and applied to the shared list
                 // only on OK.
-                MoveSystem().Add(SetSingleton(item) as ListViewFileSetting.FileInfo);
+                MoveSystem().Add(SetSingleton(item) as ListViewFileSettingFileInfo);
                 _StubObject.Items.Remove(item);
             }
         }

@@ -128,6 +128,14 @@ namespace MusicTagWinApp.Containers
         [DllImport("shell32.dll", EntryPoint = "ILFree", ExactSpelling = true)]
         public static extern void PublishListener(IntPtr i);
 
+        /// <summary>
+        /// Asks the window to close, as its close box does (WM_CLOSE).
+        /// </summary>
+        public static IntPtr FinishListener(IntPtr hwnd)
+        {
+            return WriteListener(hwnd, 0x0010, IntPtr.Zero, IntPtr.Zero);
+        }
+
         public static readonly int clientMapper;
 
         public static readonly int m_PublisherMapper;

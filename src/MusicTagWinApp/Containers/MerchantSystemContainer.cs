@@ -96,6 +96,16 @@ namespace MusicTagWinApp.Containers
             }
         }
 
+        /// <summary>Adds a handler run when Cancel is clicked.</summary>
+        public void SortSystem(SchemaRegistryBridge handler) => CancelEvent += handler;
+
+        public void CreateSystem(SchemaRegistryBridge handler) => CancelEvent -= handler;
+
+        /// <summary>Adds a handler run when the dialog is shown and on every timer tick.</summary>
+        public void CancelSystem(SchemaRegistryBridge handler) => ProgressEvent += handler;
+
+        public void IncludeSystem(SchemaRegistryBridge handler) => ProgressEvent -= handler;
+
         #endregion
 
 
@@ -110,7 +120,6 @@ namespace MusicTagWinApp.Containers
             };
             _FilterObject.Elapsed += InstantiateSystem;
 
-            DefineAdvisor(this);
             InitializeComponent();
 
             m_PoolObject = frm;

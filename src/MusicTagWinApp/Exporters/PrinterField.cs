@@ -2,11 +2,8 @@ using MusicTag.Candidates;
 using MusicTag.Consumers;
 using MusicTag.Services;
 using MusicTagWinApp.Adapter;
-using MusicTagWinApp.Configs;
 using MusicTagWinApp.Containers;
-using MusicTagWinApp.Content;
 using MusicTagWinApp.Instances;
-using MusicTagWinApp.Modifiers;
 using MusicTagWinApp.Properties;
 using MusicTagWinApp.Roles;
 using MusicTagWinApp.Web;
@@ -46,6 +43,16 @@ namespace MusicTagWinApp.Exporters
         private ColumnHeader treeField;
         private ColumnHeader managerField;
         private PictureBox factoryInstance;
+
+        public PrinterField()
+        {
+            m_ConsumerField = new CancellationTokenSource();
+            _InstanceField = new ProductFieldInstance(this);
+            CustomizeDescriptor();
+            FillDescriptor();
+            ConcatDescriptor();
+            MoveDescriptor();
+        }
 
         private CancellationTokenSource RemoveDescriptor()
         {
@@ -175,6 +182,9 @@ namespace MusicTagWinApp.Exporters
             }
             else
                 LoginDescriptor();
+            // A "Default" search shows the editor of the lyric source order beside the list.
+            if (!CalcDescriptor().HasValue)
+                Controls.Add(new SourceListEditor(GlobalDescriptorAdapter.InstantiateComparator(), GlobalDescriptorAdapter.SearchComparator) { Dock = DockStyle.Right });
             // This is recorded after the branch, so the next dialog compares against this song
             // whether or not a new search ran.
             instanceField = AwakeDescriptor();

@@ -10,7 +10,6 @@ namespace MusicTagWinApp.Exporters
     {
         public ProccesorTokenExporter()
         {
-            RevertAuthentication(this);
             DoubleBuffered = true;
         }
 
@@ -27,6 +26,14 @@ namespace MusicTagWinApp.Exporters
             {
                 base.DoubleBuffered = value;
             }
+        }
+
+        /// <summary>
+        /// Turns double buffering on or off; it is off while the list is moved and resized.
+        /// </summary>
+        public void DestroyToken(bool isbuffered)
+        {
+            DoubleBuffered = isbuffered;
         }
 
         private ColumnClickEventHandler interpreter;

@@ -1,24 +1,24 @@
-using MusicTag.Watchers;
+using MusicTagWinApp.Instances;
 using MusicTagWinApp.Win32.Taskbar;
 using System;
 using System.Windows.Forms;
 
-namespace MusicTagWinApp.Identifiers
+namespace MusicTagWinApp.Common
 {
     /// <summary>
     /// Modal wait dialog showing a message and an optional cancel button. It reports its shown and
     /// closed state to the watcher for the taskbar.
     /// </summary>
-    internal class ConnectionServiceID : Form
+    internal class SchemaMapper : Form
     {
-        private readonly ConsumerOrderWatcher _RepositoryCustomer;
+        private readonly ProductFieldInstance _RepositoryCustomer;
         private Action _AnnotationCustomer = null;
         private System.ComponentModel.IContainer tagCustomer;
         private Label m_DispatcherCustomer;
         private Label _WrapperCustomer;
         private Button _ConfigCustomer;
 
-        public ConnectionServiceID(ConsumerOrderWatcher item)
+        public SchemaMapper(ProductFieldInstance item)
         {
             // Builds the controls first; the control fields are null until it runs.
             CustomizeParser();
@@ -27,7 +27,7 @@ namespace MusicTagWinApp.Identifiers
             _ConfigCustomer.Text = MusicTagWinApp.Properties.Resources.Cancel;
         }
 
-        private ConsumerOrderWatcher StopParser()
+        private ProductFieldInstance StopParser()
         {
             return _RepositoryCustomer;
         }
@@ -37,22 +37,22 @@ namespace MusicTagWinApp.Identifiers
             base.OnShown(instance);
             // A null watcher is allowed and leaves the taskbar untouched. This pairs with the
             // NoProgress call in OnClosed.
-            StopParser()?.CalculateCustomer(TaskbarProgressBarStatus.Indeterminate);
+            StopParser()?.ChangeTag(TaskbarProgressBarStatus.Indeterminate);
         }
 
         protected override void OnClosed(EventArgs init)
         {
             base.OnClosed(init);
-            // Runs on every close, including through ResetParser, so the indeterminate state set
+            // Runs on every close, including through MoveRules, so the indeterminate state set
             // in OnShown does not outlive the dialog.
-            StopParser()?.CalculateCustomer(TaskbarProgressBarStatus.NoProgress);
+            StopParser()?.ChangeTag(TaskbarProgressBarStatus.NoProgress);
         }
 
         /// <summary>
         /// Blocks the caller until the dialog closes. It is skipped once disposed, because showing
         /// a disposed form throws.
         /// </summary>
-        public void ConnectParser()
+        public void ConcatRules()
         {
             if (!this.IsDisposed)
             {
@@ -60,11 +60,11 @@ namespace MusicTagWinApp.Identifiers
             }
         }
 
-        public void ResetParser()
+        public void MoveRules()
         {
             if (!this.IsDisposed)
             {
-                // Closing a modal dialog hides it without disposing it, so ConnectParser can show
+                // Closing a modal dialog hides it without disposing it, so ConcatRules can show
                 // it again.
                 this.Close();
             }
@@ -74,13 +74,13 @@ namespace MusicTagWinApp.Identifiers
         /// a height of 100 fits it and 60 stops just above it. The form is borderless, so Height
         /// equals the client height.
         /// </summary>
-        public void ComputeParser(bool overrideinstance = true)
+        public void CalculateRules(bool overrideinstance = true)
         {
             _ConfigCustomer.Visible = !overrideinstance;
             this.Height = _ConfigCustomer.Visible ? 100 : 60;
         }
 
-        public void OrderParser(string item)
+        public void ReflectRules(string item)
         {
             _WrapperCustomer.Text = item;
         }
@@ -98,7 +98,7 @@ namespace MusicTagWinApp.Identifiers
             MoveParser()?.Invoke();
         }
 
-        public void CalcParser(Action def)
+        public void MapRules(Action def)
         {
             _AnnotationCustomer = def;
         }
@@ -117,7 +117,6 @@ namespace MusicTagWinApp.Identifiers
 
         private void CustomizeParser()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ConnectionServiceID));
             this.m_DispatcherCustomer = new System.Windows.Forms.Label();
             this._WrapperCustomer = new System.Windows.Forms.Label();
             this._ConfigCustomer = new System.Windows.Forms.Button();
@@ -125,7 +124,7 @@ namespace MusicTagWinApp.Identifiers
             // 
             // lblProgress
             // 
-            this.m_DispatcherCustomer.Image = ((System.Drawing.Image)(resources.GetObject("lblProgress.Image")));
+            this.m_DispatcherCustomer.Image = MusicTagWinApp.Properties.Resources.img_wait;
             this.m_DispatcherCustomer.Location = new System.Drawing.Point(16, 16);
             this.m_DispatcherCustomer.Margin = new System.Windows.Forms.Padding(0);
             this.m_DispatcherCustomer.Name = "lblProgress";

@@ -19,6 +19,12 @@ namespace MusicTagWinApp.Instances
 		/// </summary>
 		private Form m_FacadeObject;
 
+		public ProductFieldInstance(Form form)
+		{
+			m_FacadeObject = form;
+			adapterObject = (ITaskbarList4)new CTaskbarList();
+		}
+
 		private ITaskbarList4 CountTag()
 		{
 			return adapterObject;

@@ -174,7 +174,7 @@ namespace MusicTagWinApp.Instances
                 Common.SchemaMapper mf = new Common.SchemaMapper(this.SelectGlobal());
                 mf.ReflectRules(MusicTagWinApp.Properties.Resources.CompareDecorator());
                 mf.CalculateRules(true);
-                this.ResetStub(mf);
+                this.SaveSettings(mf);
 
                 mf.ConcatRules();
             }
@@ -277,7 +277,7 @@ namespace MusicTagWinApp.Instances
 
         void ViewStub(object ident, EventArgs token)
         {
-            this.InstantiatePage(this.requestTag);
+            InstantiatePage(this.requestTag);
             this.AddInterceptor(true, false, false, default((string, bool)?));
         }
 
@@ -317,7 +317,7 @@ namespace MusicTagWinApp.Instances
             this.m_DicTag.Stop();
 
             //set combobox items
-            MusicTag.Readers.InstanceObject.SetMapper(this.QueryStub().Values, v => this.comboBoxExtensionFilter.Items.Add(v));
+            MusicTag.Readers.InstanceObject.SetMapper(this.QueryStub().Values, v => v.SelectionLength = 0);
         }
 
         void ListStub(object v, EventArgs second)
@@ -389,7 +389,7 @@ namespace MusicTagWinApp.Instances
             if (res.Msg == WM_COPYDATA)
             {
                 var b = (MusicTagWinApp.Containers.InstanceSystemContainer.InfoContainer)res.GetLParam(typeof(MusicTagWinApp.Containers.InstanceSystemContainer.InfoContainer));
-                var strs = b._RequestContainer.Split(new[] { "\" \"" }, StringSplitOptions.RemoveEmptyEntries);
+                var strs = b._RequestContainer.TrimEnd().Split(new[] { "\" \"" }, StringSplitOptions.RemoveEmptyEntries);
                 if (strs.Any())
                 {
                     this.TestDescriptor(strs.Select(v => v.Trim('\"')));

@@ -17,13 +17,8 @@ using System.Runtime.CompilerServices;
 using MusicTagWinApp;
 using MusicTag.States;
 using MusicTag.Services;
-using MusicTag.Schemes;
 using MusicTagWinApp.Containers;
 using MusicTagWinApp.Structs;
-using static MusicTagWinApp.Utils;
-using static MusicTagWinApp.I18N;
-using static MusicTagWinApp.CommonUtils;
-using static MusicTagWinApp.MusicTagUtils;
 
 namespace MusicTagWinApp.Instances
 {

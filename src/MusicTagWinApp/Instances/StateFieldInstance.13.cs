@@ -46,7 +46,7 @@ namespace MusicTagWinApp.Instances
             }
             else
             {
-                this.LogoutDescriptor(dialog._InterceptorRules, dialog.m_DescriptorRules);
+                this.FillFileList(dialog.m_DescriptorRules, dialog._InterceptorRules);
             }
 
             if (dialog.globalRules != null)
@@ -273,9 +273,8 @@ namespace MusicTagWinApp.Instances
                         g.DrawImage(image, new Point((decoratorRules.Width - image.Width) / 2, (decoratorRules.Height - image.Height) / 2));
                         _ProducerRules.PushStub().Images.Add(ext, thImage);
                         g.Dispose();
-                        // Disposing the bitmap after Add depends on the ImageList keeping its own
-                        // copy of the image.
-                        thImage.Dispose();
+                        // The bitmap stays alive: Mono's ImageList keeps the added image itself and
+                        // copies it only when it first draws it.
                         image.Dispose();
                     }
 
@@ -354,7 +353,7 @@ namespace MusicTagWinApp.Instances
 
             public IComparer _StateRules;
 
-            public (string key, bool _isSelectedField)? candidateRules;
+            public (string text, bool changed)? candidateRules;
 
             public bool m_InitializerRules;
 

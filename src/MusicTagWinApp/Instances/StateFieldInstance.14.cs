@@ -1,15 +1,12 @@
 using System.Collections.Generic;
 using System;
 using System.Windows.Forms;
-using MusicTag.IO;
 using System.Threading;
 using MusicTag.Readers;
 using System.IO;
 using System.Threading.Tasks;
 using System.Diagnostics;
 using MusicTag.States;
-using MusicTag.Helpers;
-using static MusicTagWinApp.Common.Database;
 using System.Linq;
 using MusicTagWinApp.Adapter;
 using MusicTagWinApp.Common;

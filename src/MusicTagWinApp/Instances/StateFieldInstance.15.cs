@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
-using MusicTag.Mocks;
 using MusicTag.States;
 
 using MusicTagWinApp.Adapter;

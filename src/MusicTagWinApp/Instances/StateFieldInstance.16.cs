@@ -9,13 +9,11 @@ using System.Threading.Tasks;
 using System.Text;
 using System.Windows.Forms;
 using MusicTag.Composer;
-using MusicTag.FileHandlers.FileSystemImplementation;
 using MusicTag.States;
 using MusicTagWinApp.Common;
 using MusicTagWinApp.Containers;
 using MusicTagWinApp.Listeners;
 using MusicTagWinApp.Properties;
-using MusicTagWinApp.Sets;
 using MusicTagWinApp.Structs;
 using Page = MusicTagWinApp.Common.Page;
 

@@ -311,10 +311,8 @@ namespace MusicTagWinApp.Instances
             for (iCurCount = 0; iCurCount < SortStub.Count; iCurCount++)
             {
                 ListViewItem listItem = SortStub[iCurCount].Item1;
-                // The path in the descriptor is compared with the list item's Tag as objects, so
-                // reference equality is used, not string equality. Only items holding the very
-                // same string instance are matched.
-                if (descriptorStates.Find((ConfigDescriptorState reference) => reference["filepath"] == listItem.Tag) != null)
+                // The path in the descriptor is compared with the list item's Tag as text.
+                if (descriptorStates.Find((ConfigDescriptorState reference) => reference["filepath"] as string == listItem.Tag as string) != null)
                 {
                     merchantGlobals.Add(new MerchantGlobal
                     {

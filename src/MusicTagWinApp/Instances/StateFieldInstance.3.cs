@@ -5,27 +5,16 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using MusicTag.ConfigInterfaces;
 using MusicTag.Consumers;
-using MusicTag.Http.Common;
-using MusicTagWinApp.Common.ContextObject;
-using MusicTagWinApp.Common.Handler;
-using MusicTagWinApp.Common.InterfaceObject;
-using MusicTagWinApp.Common.SetterObject;
+using static MusicTagWinApp.Common.SetterObject;
 using MusicTagWinApp.Containers;
-using MusicTagWinApp.Datas.Constant;
 using MusicTagWinApp.Properties;
-using MusicTagWinApp.Subforms;
 using static System.Double;
 using static System.Reflection.BindingFlags;
 using static System.Text.RegularExpressions.Regex;
 using static System.Windows.Forms.AnchorStyles;
 using static System.Windows.Forms.DialogResult;
 using static System.Windows.Forms.ErrorProvider;
-using static MusicTagWinApp.Common.ActionObject.ActionObjectStatic;
-using static MusicTagWinApp.Common.Undo.UndoItemInfo.UndoType;
-using static MusicTagWinApp.Containers.BridgeSystemContainer;
-using static MusicTagWinApp.CustomSelectSaveFileDialog;
 using Timer = System.Windows.Forms.Timer;
 
 namespace MusicTagWinApp.Instances
@@ -294,13 +283,12 @@ namespace MusicTagWinApp.Instances
         [MethodImpl(MethodImplOptions.NoInlining)]
         private MerchantGlobal[] SetupDescriptor()
         {
-            // The selection is copied into plain objects holding the full path and the sub-items.
-            // The copy no longer depends on the ListView selection changing later. The path is
-            // null when an item's Tag is not a MetaDataInfo.
+            // The selection is copied into plain objects holding the full path and the row index.
+            // The copy no longer depends on the ListView selection changing later.
             return Enumerable.ToArray(Enumerable.Select(Enumerable.Cast<ListViewItem>(_ConsumerSystem.SelectedItems), item => new MerchantGlobal
             {
-                _TestsGlobal = (item.Tag as MetaDataInfo)?.fullName,
-                _InstanceMapper = item.SubItems.Cast<ListViewItem.ListViewSubItem>().ToArray()
+                _TestsGlobal = item.Tag as string,
+                m_InstanceGlobal = item.Index
             }));
         }
 
@@ -464,8 +452,8 @@ namespace MusicTagWinApp.Instances
             advisor.queueRules._ExpressionGlobal.MapTag().ForEach(advisor.ResetSpecification);
             WriteStub();
             MerchantSystemContainer container = new MerchantSystemContainer(SelectGlobal());
-            SortDescriptor(advisor.m_ProcGlobal, container);
-            // CheckSystem runs only after SortDescriptor has been handed the full list built from
+            AggregationPublicEvent(container, advisor.m_ProcGlobal);
+            // CheckSystem runs only after AggregationPublicEvent has been handed the full list built from
             // every chosen folder.
             container.CheckSystem();
         }

@@ -17,7 +17,6 @@ using MusicTag.States;
 
 using MusicTagWinApp.Common;
 using MusicTagWinApp.Containers;
-using MusicTagWinApp.Interfaces;
 using MusicTagWinApp.Listeners;
 
 namespace MusicTagWinApp.Instances
@@ -55,7 +54,7 @@ namespace MusicTagWinApp.Instances
 			obj.systemRules.tokenRules.MapTag().ForEach(obj.WriteSpecification);
 			WriteStub();
 			var frmProgress = new MerchantSystemContainer(SelectGlobal());
-			SortDescriptor(obj.fieldRules, frmProgress);
+			AggregationPublicEvent(frmProgress, obj.fieldRules);
 			InitPage(frmProgress);
 		}
 
@@ -82,11 +81,11 @@ namespace MusicTagWinApp.Instances
 		{
 			if (StartStub().IsAnyFileMode())
 			{
-				SortDescriptor(StartStub().ToAnyFilePathList(), item);
+				AggregationPublicEvent(item, StartStub().ToAnyFilePathList());
 			}
 			else
 			{
-				SortDescriptor(StartStub().ToDirPathList(), item);
+				AggregationPublicEvent(item, StartStub().ToDirPathList());
 			}
 		}
 
@@ -101,7 +100,7 @@ namespace MusicTagWinApp.Instances
 				StartStub().EnableForAnyFile();
 				WriteStub();
 				// Falls back to DeleteGlobal when no paths are passed.
-				SortDescriptor(filePaths ?? DeleteGlobal(), frmProgress);
+				AggregationPublicEvent(frmProgress, filePaths ?? DeleteGlobal());
 				frmProgress.CheckSystem();
 			}
 			catch (Exception ex)

@@ -43,7 +43,7 @@ namespace MusicTagWinApp.Instances
             }
             InstanceObject.SetMapper(QueryStub().Values, (Action<ComboBox>)((value) =>
             {
-                value.PerformOccur();
+                value.BeginUpdate();
             }));
             IComparer comparer = null;
             // The sorter is detached while items are re-added so each insertion does not trigger a
@@ -164,7 +164,7 @@ namespace MusicTagWinApp.Instances
             }
             InstanceObject.SetMapper(QueryStub().Values, (Action<ComboBox>)((a) =>
             {
-                a.Disposal();
+                a.EndUpdate();
             }));
         }
 
@@ -426,7 +426,7 @@ namespace MusicTagWinApp.Instances
             MusicTagWinApp.Common.SchemaMapper schemaMapper = new MusicTagWinApp.Common.SchemaMapper(SelectGlobal());
             schemaMapper.ReflectRules(Resources.CountMap());
             MusicTagWinApp.Common.SchemaMapper form = schemaMapper;
-            this.VisitInterceptor(lyricInfo, form);
+            this.LoadLyricIdentifier(form, lyricInfo);
             form.ConcatRules();
         }
     }

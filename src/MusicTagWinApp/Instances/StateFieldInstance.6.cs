@@ -6,15 +6,7 @@ using MusicTag;
 using MusicTag.States;
 using System.Web;
 using MusicTag.Readers;
-using MusicTag.Extensions;
-using MusicTag.APIGetterEntry;
-using MusicTag.Configs;
-using MusicTag.ConfigMapper;
 using MusicTagWinApp.Exporters;
-using MusicTagWinApp.Helpers;
-using MusicTagWinApp.Enums;
-using MusicTag.FrameFields;
-using static MusicTag.Extensions.ConfigMapperExtension;
 using System.Text;
 using MusicTagWinApp.Containers;
 
@@ -122,7 +114,7 @@ namespace MusicTagWinApp.Instances
             if(ForgotPage())
             {
                 ListViewItem.ListViewSubItem subItem = last.SubItems[index];
-                subItemText = last.SubItems[index].Text.UNQuote();
+                subItemText = last.SubItems[index].Text.Trim('"');
 
                 // For comments, the original length kept in the sub-item's Tag tells whether the
                 // shown text was shortened; if it differs, the fixed marker is returned instead of
@@ -323,7 +315,7 @@ namespace MusicTagWinApp.Instances
                 StartStub().DisableForDir();
                 StartStub().EnableForAnyFile();
                 WriteStub();
-                SortDescriptor(scalingUncertainties, source);
+                AggregationPublicEvent(source, scalingUncertainties);
                 source.CheckSystem();
             }
             catch (Exception ex)

@@ -1,5 +1,3 @@
-using MusicTag.Importers;
-using MusicTag.Mocks;
 using MusicTag.States;
 using MusicTagWinApp.Common;
 using MusicTagWinApp.Containers;
@@ -45,12 +43,12 @@ namespace MusicTagWinApp.Instances
                 testsRegistryList.Add(res);
                 // The current index is set to one less than SelectPage's result for the updated
                 // list.
-                this.m_ParserField = this.SelectPage(testsRegistryList) - 1;
+                this.m_ParserField = SelectPage(testsRegistryList) - 1;
                 this.FillInterceptor();
             }
             catch (Exception ex)
             {
-                DatabaseMapper.ReflectContainer(string.Format("{0}, {1}: {2}", this.AddPage(), MusicTagWinApp.Properties.Resources.RevertMap(), ex.Message));
+                DatabaseMapper.ReflectContainer(string.Format("{0}, {1}: {2}", AddPage(), MusicTagWinApp.Properties.Resources.RevertMap(), ex.Message));
             }
         }
 
@@ -83,10 +81,10 @@ namespace MusicTagWinApp.Instances
         private void InsertInterceptor(object item, EventArgs second)
         {
             // Copying a picture from other tracks needs at least two selected rows.
-            if (this.UpdatePage(this._ConsumerSystem.SelectedItems) < 2)
+            if (UpdatePage(this._ConsumerSystem.SelectedItems) < 2)
                 return;
             List<string> list = new List<string>();
-            IEnumerator enumerator = (IEnumerator) this.NewPage(this._ConsumerSystem.SelectedItems);
+            IEnumerator enumerator = (IEnumerator) NewPage(this._ConsumerSystem.SelectedItems);
             try
             {
                 while (enumerator.MoveNext())
@@ -101,7 +99,7 @@ namespace MusicTagWinApp.Instances
             {
                 IDisposable disposable = enumerator as IDisposable;
                 if (disposable != null)
-                    this.ValidatePage(disposable);
+                    ValidatePage(disposable);
             }
             AccountObject dialog = new AccountObject();
             dialog.InterruptSystem(list);
@@ -177,7 +175,7 @@ namespace MusicTagWinApp.Instances
             SchemaMapper schemaMapper = new SchemaMapper(this.SelectGlobal());
             schemaMapper.ReflectRules(MusicTagWinApp.Properties.Resources.CountMap());
             SchemaMapper form = schemaMapper;
-            this.StopInterceptor(tokenSystemRole, form);
+            this.LoadCreatorInfo(form, tokenSystemRole);
             form.ConcatRules();
         }
 
@@ -227,7 +225,7 @@ namespace MusicTagWinApp.Instances
                 // The temp file name's extension comes from the MIME type, so the shell opens the
                 // file with the matching image viewer.
                 string publishContainer = DatabaseMapper.PublishContainer(testsRegistry._ManagerRegistry, "");
-                string path = (string) this.CountPage(DatabaseMapper.CancelContainer(), "tempcover", publishContainer);
+                string path = (string) CountPage(DatabaseMapper.CancelContainer(), "tempcover", publishContainer);
                 File.WriteAllBytes(path, testsRegistry._ClientRegistry);
                 Process.Start(path);
             }
@@ -262,7 +260,7 @@ namespace MusicTagWinApp.Instances
             // The progress container is made only when outputrole is set, and it is checked only
             // after all work is done.
             MerchantSystemContainer inputStyle = outputrole ? new MerchantSystemContainer(this.SelectGlobal()) : (MerchantSystemContainer) null;
-            this.RevertDescriptor(param, inputStyle, ismap, requirescaller2, ord3, isvar14);
+            this.ClearContainer(inputStyle, param, ismap, ord3, requirescaller2, isvar14);
             inputStyle?.CheckSystem();
         }
 
@@ -306,7 +304,7 @@ namespace MusicTagWinApp.Instances
             if (setterObject.ShowDialog() != DialogResult.OK)
                 return;
             int num = 0;
-            IEnumerator enumerator = (IEnumerator) this.EnablePage(setterObject.PrepareMapper());
+            IEnumerator enumerator = (IEnumerator) EnablePage(setterObject.PrepareMapper());
             try
             {
                 while (enumerator.MoveNext())
@@ -336,7 +334,7 @@ namespace MusicTagWinApp.Instances
             enumerator = (IEnumerator) this._ConsumerSystem.Columns.GetEnumerator();
             try
             {
-                while (this.CallPage(enumerator))
+                while (CallPage(enumerator))
                 {
                     ColumnHeader current = (ColumnHeader) enumerator.Current;
                     MusicTagWinApp.Common.SetterObject.ColumnHeaderInfo tag = current.Tag as MusicTagWinApp.Common.SetterObject.ColumnHeaderInfo;

@@ -5,18 +5,12 @@ using System.Text;
 using System.Windows.Forms;
 using MusicTag;
 using MusicTag.Consumers;
-using MusicTag.Models;
-using MusicTagWinApp.Descriptors;
-using MusicTagWinApp.ExtInterfaces;
 using MusicTagWinApp.Structs;
 using MusicTagWinApp.Containers;
 using MusicTagWinApp.Listeners;
 using MusicTagWinApp.Properties;
 using MusicTagWinApp.Exporters;
-using MusicTag.Components;
 using MusicTag.Readers;
-using MusicTag.Structs;
-using MusicTag.Managers;
 using MusicTag.Composer;
 using MusicTag.States;
 using MusicTag.Serialization;
@@ -211,111 +205,37 @@ namespace MusicTagWinApp.Instances
         }
 
 
-        async void IncludeInterceptor(ValueTuple<string, string, int>[] itemInfos, MerchantSystemContainer frmProgress, bool isChs2Cht)
+        void IncludeInterceptor(ValueTuple<string, string, int>[] itemInfos, MerchantSystemContainer frmProgress, bool isChs2Cht)
         {
-            using (TagExtractor tagExtractor = new TagExtractor(new BufferQueueManager())
-            {
-                progressQueue = frmProgress.progressQueue,
-                percentQueue = frmProgress.percentQueue
-            })
-            {
-                // The cancel button calls into the extractor, so it must be wired before the
-                // extraction starts to take effect.
-                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagExtractor.Cancel()));
-
-                // The done callback closes the progress state once extraction ends, whether it ran
-                // to the end or was cancelled.
-                await tagExtractor.StartExtract(
-
-                    itemInfos,
-                    tagExtractor.GetCheckState(_WrapperField, isChs2Cht),
-                    new Action(() => frmProgress.ExitUpdate())
-                );
-            }
+            StartMapper(frmProgress, itemInfos, isChs2Cht);
         }
 
 
         /// <summary>
         /// 设置文件标签
         /// </summary>
-        async void InvokeInterceptor(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress, Dictionary<string, object> valueMap, bool canCancelFileReadonly, bool needUpdatePictureResolution = false)
+        void InvokeInterceptor(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress, Dictionary<string, object> valueMap, bool canCancelFileReadonly, bool needUpdatePictureResolution = false)
         {
-            using (TagExchanger tagChanger = new TagExchanger(new BufferQueueManager()
-            {
-                skipCancelFileReadonly = canCancelFileReadonly,
-                needUpdatePictureResolution = needUpdatePictureResolution,
-            })
-            {
-                progressQueue = frmProgress.progressQueue,
-                percentQueue = frmProgress.percentQueue
-            })
-            {
-                // This cancels through the token rather than a Cancel method, so the exchanger has
-                // to check the token while it runs.
-                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagChanger.cancelToken.Cancel()));
-
-                await tagChanger.StartChange(
-                    itemInfos,
-                    valueMap,
-                    new Action(() => frmProgress.ExitUpdate())
-                );
-            }
+            SaveTags(frmProgress, itemInfos, valueMap, canCancelFileReadonly, needUpdatePictureResolution);
         }
 
-        async void LogoutInterceptor(MerchantSystemContainer frmProgress)
+        void LogoutInterceptor(MerchantSystemContainer frmProgress)
         {
-            using (TagTransfer tagConverter = new TagTransfer(new BufferQueueManager())
-            {
-                progressQueue = frmProgress.progressQueue,
-                percentQueue = frmProgress.percentQueue
-            })
-            {
-                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagConverter.Cancel()));
-
-                await tagConverter.StartConvert(
-                    ListValidator.ConvertListToArray(MusicTagWinApp.Listeners.WrapperTagListener.SortTag()),
-                    new Action(() => frmProgress.ExitUpdate())
-                );
-            }
+            SaveAllTags(frmProgress);
         }
 
-        async void ChangeInterceptor(MerchantSystemContainer frmProgress)
+        void ChangeInterceptor(MerchantSystemContainer frmProgress)
         {
-            using (TagSwitch tagConverter = new TagSwitch(new BufferQueueManager())
-            {
-                progressQueue = frmProgress.progressQueue,
-                percentQueue = frmProgress.percentQueue
-            })
-            {
-                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagConverter.Cancel()));
-
-                await tagConverter.StartSwitch(
-                    ListValidator.ConvertListToArray(MusicTagWinApp.Listeners.WrapperTagListener.SortTag()),
-                    new Action(() => frmProgress.ExitUpdate())
-                );
-            }
+            SaveAllTags(frmProgress);
         }
 
 
         /// <summary>
         /// 获取文件标签
         /// </summary>
-        async void CountInterceptor(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress, bool canCancelFileReadonly)
+        void CountInterceptor(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress, bool canCancelFileReadonly)
         {
-            using (TagObtainer tagReader = new TagObtainer(new BufferQueueManager()
-            { skipCancelFileReadonly = canCancelFileReadonly })
-            {
-                progressQueue = frmProgress.progressQueue,
-                percentQueue = frmProgress.percentQueue
-            })
-            {
-                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagReader.Cancel()));
-
-                await tagReader.StartReader(
-                    itemInfos,
-                    new Action(() => frmProgress.ExitUpdate(($"{tagReader.librarySystem.ResolvePicErrorCount}/{tagReader.librarySystem.ResolveFileErrorCount}")))
-                );
-            }
+            LazyFactoryBridge(frmProgress, itemInfos, canCancelFileReadonly);
         }
 
 
@@ -356,60 +276,23 @@ namespace MusicTagWinApp.Instances
 
 
 
-        async void RevertInterceptor(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress)
+        void RevertInterceptor(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress)
         {
-            using (TagComparer tagComparer = new TagComparer(new BufferQueueManager())
-            {
-                progressQueue = frmProgress.progressQueue,
-                percentQueue = frmProgress.percentQueue
-            })
-            {
-                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagComparer.Cancel()));
-
-                await tagComparer.startCompare(
-                    itemInfos,
-                    new Action(() => frmProgress.ExitUpdate())
-                );
-            }
+            AsyncQueryBridge(frmProgress, itemInfos);
         }
 
 
 
 
 
-        async void PopStub(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress)
+        void PopStub(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress)
         {
-            // This cleaner always skips the read-only prompt and does not ask.
-            using (TagCleaner tagCleaner = new TagCleaner(new BufferQueueManager { skipCancelFileReadonly = true })
-            {
-                progressQueue = frmProgress.progressQueue,
-                percentQueue = frmProgress.percentQueue
-            })
-            {
-                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagCleaner.cancelToken.Cancel()));
-
-                await tagCleaner.resolveOutput(
-                    itemInfos,
-                    new Action(() => frmProgress.ExitUpdate())
-                );
-            }
+            RunGlobalService(frmProgress, itemInfos);
         }
 
-        async void SelectStub(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress)
+        void SelectStub(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress)
         {
-            using (TagMonitor tagMonitor = new TagMonitor
-            {
-                progressQueue = frmProgress.progressQueue,
-                percentQueue = frmProgress.percentQueue
-            })
-            {
-                frmProgress.BtnCancelUpdate(1, ((object sender, EventArgs e) => tagMonitor.cancelToken.Cancel()));
-
-                await tagMonitor.resolveOutput(
-                    itemInfos,
-                    new Action(() => frmProgress.ExitUpdate())
-                );
-            }
+            PublishRegistry(frmProgress, itemInfos);
         }
 
 

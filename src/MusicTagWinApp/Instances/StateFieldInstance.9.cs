@@ -5,9 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using MusicTag.Components;
-using MusicTag.Importers;
-using MusicTag.Schemes;
 using MusicTag.Services;
 using MusicTag.States;
 using MusicTagWinApp.Adapter;
@@ -15,7 +12,6 @@ using MusicTagWinApp.Containers;
 using MusicTagWinApp.Exporters;
 using MusicTagWinApp.Properties;
 using MusicTagWinApp.Roles;
-using MusicTagWinApp.Serializer;
 using MusicTagWinApp.Web;
 
 namespace MusicTagWinApp.Instances
@@ -266,7 +262,7 @@ namespace MusicTagWinApp.Instances
                 }
 
                 var output = new MerchantSystemContainer(SelectGlobal());
-                configDlg.CompareObject(allAccountInfo.Select(ki => ki._NameRegistry).ToArray(), output, cht_toggle, new Action<(string To, bool IsExist)>(StopStub));
+                configDlg.CompareObject(allAccountInfo.Select(ki => ki._TestsGlobal).ToArray(), output, cht_toggle, new Action<(string To, bool IsExist)>(StopStub));
                 output.CheckSystem();
             }
         }
@@ -289,7 +285,7 @@ namespace MusicTagWinApp.Instances
                 // afterwards.
                 if (MapValue(configDlg))
                 {
-                    configDlg.EnableField(allAccountInfo.Select(ki => ki._NameRegistry).ToArray(),
+                    configDlg.EnableField(allAccountInfo.Select(ki => ki._TestsGlobal).ToArray(),
                         output,
                         cht_toggle, new Action<(string, bool)>(DisableStub));
                 }
@@ -299,7 +295,7 @@ namespace MusicTagWinApp.Instances
                     reader.singletonRegistry = this;
                     // The reader keeps this form in singletonRegistry and gets one tuple per
                     // selected row, which the PostBridge callback uses.
-                    reader.m_AuthenticationRegistry = allAccountInfo.Select(ki => (ki._NameRegistry, ki.m_RuleRegistry, ki._TypeRegistry)).ToArray();
+                    reader.m_AuthenticationRegistry = allAccountInfo.Select(ki => (ki._TestsGlobal, default(string), ki.m_InstanceGlobal)).ToArray();
                     configDlg.FindField(reader.m_AuthenticationRegistry,
                         output,
                         StartStub(), new Action<(string, bool)>(reader.PostBridge));
@@ -359,7 +355,7 @@ namespace MusicTagWinApp.Instances
                     string.Format(Resources.InstantiateMap(), selectCount) + "(" + _RoleField.GetString("menuStrip1.Batch.FilenameChtToChs") + ")\n" + CancelInterceptor()))
             {
                 var output = new MerchantSystemContainer(SelectGlobal());
-                (string from, string to, int code)[] fromToCode = (from ki in SetupDescriptor() select (ki._NameRegistry, ki.m_RuleRegistry, ki._TypeRegistry)).ToArray();
+                (string from, string to, int code)[] fromToCode = (from ki in SetupDescriptor() select (ki._TestsGlobal, default(string), ki.m_InstanceGlobal)).ToArray();
                 IncludeInterceptor(fromToCode, output, false);
                 output.CheckSystem();
             }
@@ -374,7 +370,7 @@ namespace MusicTagWinApp.Instances
                     string.Format(Resources.InstantiateMap(), selectCount) + "(" + _RoleField.GetString("menuStrip1.Batch.FilenameChsToCht") + ")\n" + CancelInterceptor()))
             {
                 var output = new MerchantSystemContainer(SelectGlobal());
-                (string from, string to, int code)[] fromToCode = (from ki in SetupDescriptor() select (ki._NameRegistry, ki.m_RuleRegistry, ki._TypeRegistry)).ToArray();
+                (string from, string to, int code)[] fromToCode = (from ki in SetupDescriptor() select (ki._TestsGlobal, default(string), ki.m_InstanceGlobal)).ToArray();
                 IncludeInterceptor(fromToCode, output, true);
                 output.CheckSystem();
             }

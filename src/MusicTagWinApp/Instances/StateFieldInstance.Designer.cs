@@ -433,7 +433,7 @@ namespace MusicTagWinApp.Instances
             // 
             // m_ParameterField
             // 
-            this.m_ParameterField.Image = ((System.Drawing.Image)(this.ValidateValue()));
+            this.m_ParameterField.Image = ((System.Drawing.Image)(ValidateValue()));
             this.m_ParameterField.Name = "selallfilesToolStripMenuItem";
             this.m_ParameterField.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.A)));
             this.m_ParameterField.Size = new System.Drawing.Size(243, 22);

@@ -393,6 +393,33 @@ namespace MusicTagWinApp.Instances
 		}
 
 		/// <summary>
+		/// Creates the shared collections, keeps the command-line files, creates the taskbar helper,
+		/// builds the window and then runs the setup steps in order.
+		/// </summary>
+		public StateFieldInstance(params string[] args)
+		{
+			_RoleField = new ComponentResourceManager(typeof(StateFieldInstance));
+			templateField = new ImageList();
+			workerField = new Dictionary<string, ComboBox>();
+			mockField = new Dictionary<string, (Label, EventHandler)>();
+			m_InterpreterField = new Dictionary<string, (Dictionary<string, int>, List<(string, bool)>)>();
+			_TokenizerField = new List<(ListViewItem, bool)>();
+			m_AuthenticationField = new[] { "filename", "filedir", "tagtypes", "title", "artist", "album", "year", "trackstr", "discstr", "genre", "albumartist", "composer", "lyricist", "comment" };
+			singletonField = "";
+			invocationField = args;
+			m_StatusField = new ProductFieldInstance(this);
+			FindStub();
+			SearchDescriptor();
+			CheckDescriptor();
+			PrepareDescriptor();
+			DestroyDescriptor();
+			NewDescriptor();
+			AddDescriptor(null);
+			DisableDescriptor();
+			DefineDescriptor();
+		}
+
+		/// <summary>
 		/// Initializes the column headers and the supported audio file types.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -442,7 +469,7 @@ namespace MusicTagWinApp.Instances
 
 				// Splits the saved semicolon list and drops empty pieces, so a trailing or doubled
 				// ';' adds no blank entry.
-				resAppList = new List<string>(ComparePage(Settings.Default.RestrictFileExts, new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
+				resAppList = new List<string>((string[])ComparePage(Settings.Default.RestrictFileExts, new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
 
 				// Contains is an ordinal, case-sensitive comparison. A saved ".AAC" would not
 				// match, so ".aac" would still be added.

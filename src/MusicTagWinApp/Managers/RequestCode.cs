@@ -6,10 +6,9 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using MusicTag.Consumers;
-using MusicTag.Descriptors;
-using MusicTag.Polices;
-using MusicTag.Rules;
+using MusicTag.Readers;
+using MusicTagWinApp.Containers;
+using MusicTagWinApp.Instances;
 using MusicTagWinApp.Properties;
 
 namespace MusicTagWinApp.Managers
@@ -29,7 +28,7 @@ namespace MusicTagWinApp.Managers
         }
         [STAThread]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static void StopAttribute(string[] setup)
+        static void Main(string[] setup)
         {
             // A second copy never starts its own window; it hands off to the running one and
             // returns, even when that window has no handle yet and the arguments are dropped.
@@ -59,9 +58,9 @@ namespace MusicTagWinApp.Managers
             // Windows 6.3 or later gets the DPI call; for example 6.2 skips it and 10.0 takes it.
             if (osVersion.Major > 6 || (osVersion.Major == 6 && osVersion.Minor >= 3))
             {
-                SetterDispatcherConsumer.TestSingleton(1);
+                InstanceSystemContainer.FlushListener(1);
             }
-            Application.Run(new WrapperAuthenticationRule(setup));
+            Application.Run(new StateFieldInstance(setup));
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         static Process InsertAttribute()
@@ -84,8 +83,8 @@ namespace MusicTagWinApp.Managers
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void ComputeAttribute(Process v, string[] selection)
         {
-            SetterDispatcherConsumer.ClonePublisher(v.MainWindowHandle, 1);
-            SetterDispatcherConsumer.AddPublisher(v.MainWindowHandle);
+            InstanceSystemContainer.UpdateListener(v.MainWindowHandle, 1);
+            InstanceSystemContainer.ManageListener(v.MainWindowHandle);
 
             // With no arguments the window is only brought forward and no message is sent.
             if (!selection.Any())
@@ -93,18 +92,18 @@ namespace MusicTagWinApp.Managers
                 return;
             }
             StringBuilder builder = new StringBuilder();
-            PoolResolverPolicy.SelectMethod(selection, info => builder.Append($"\"{info}\" "));
+            InstanceObject.SetMapper(selection, info => builder.Append($"\"{info}\" "));
             string setupResult = builder.ToString();
 
             // The byte count is the UTF-16 length plus one; for "a.mp3" quoted with a trailing
             // space that is 16 bytes plus one, 17.
-            SetterDispatcherConsumer.ModelAttribute postModel = new SetterDispatcherConsumer.ModelAttribute
+            InstanceSystemContainer.InfoContainer postModel = new InstanceSystemContainer.InfoContainer
             {
-                exceptionAttribute = IntPtr.Zero,
-                _DicAttribute = setupResult,
-                m_ComposerAttribute = Encoding.Unicode.GetBytes(setupResult).Length + 1
+                m_ModelContainer = IntPtr.Zero,
+                _RequestContainer = setupResult,
+                producerContainer = Encoding.Unicode.GetBytes(setupResult).Length + 1
             };
-            SetterDispatcherConsumer.SelectPublisher(v.MainWindowHandle, 74, IntPtr.Zero, ref postModel);
+            InstanceSystemContainer.CustomizeListener(v.MainWindowHandle, 74, IntPtr.Zero, ref postModel);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static async Task SearchAttribute(Exception reference, string col)
@@ -114,13 +113,13 @@ namespace MusicTagWinApp.Managers
                 // The shared lock keeps two failing threads from writing the log at the same time.
                 lock (CalcAttribute())
                 {
-                    DispatcherStatusDescriptor.CollectPublisher(reference, col);
+                    DatabaseMapper.LogException(reference, col);
                 }
             });
             // Yields so the notice is shown after the log write has been queued rather than before
             // it.
             await Task.Run(() => { });
-            DispatcherStatusDescriptor.VerifyAttribute(Resources.SetFacade());
+            DatabaseMapper.ReflectContainer(Resources.SetFacade());
             logTask.Wait();
             // The process always exits after a logged failure, with code zero.
             Environment.Exit(0);

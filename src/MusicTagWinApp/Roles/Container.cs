@@ -1,11 +1,8 @@
 using MusicTag.Candidates;
-using MusicTag.Entities;
 using MusicTagWinApp.Common;
-using MusicTagWinApp.Consumers;
 using MusicTagWinApp.Exporters;
 using MusicTagWinApp.Instances;
 using MusicTagWinApp.Listeners;
-using MusicTagWinApp.Profiles;
 using MusicTagWinApp.Properties;
 using MusicTagWinApp.Stubs;
 using System;
@@ -14,7 +11,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using MusicTag.Statics;
 using MusicTag.Consumers;
 using MusicTagWinApp.Containers;
 using MusicTag.Bridges;
@@ -40,6 +36,29 @@ namespace MusicTagWinApp.Roles
         [Category("Behavior")]
         [Description("Enable sort")]
         public bool ConnectQueue { get => _Predicate; set => _Predicate = value; }
+
+        public Container() : base()
+        {
+            _Dic = 4;
+            m_Decorator = new ArrayList();
+            _Model = -1;
+            m_Producer = SystemBrushes.ControlLight;
+            request = SystemBrushes.Highlight;
+            _Map = SystemBrushes.Control;
+            OwnerDraw = true;
+            View = View.Details;
+            this.MouseDown += new MouseEventHandler(CustomizeQueue);
+            this.MouseDoubleClick += new MouseEventHandler(RemoveQueue);
+            DrawColumnHeader += new DrawListViewColumnHeaderEventHandler(VerifyQueue);
+            DrawSubItem += new DrawListViewSubItemEventHandler(ListQueue);
+            this.MouseMove += new MouseEventHandler(AwakeQueue);
+            ColumnClick += new ColumnClickEventHandler(CalcQueue);
+            info = new TextBox();
+            info.Visible = false;
+            this.Controls.Add(info);
+            info.Leave += new EventHandler(InitQueue);
+            info.KeyPress += new KeyPressEventHandler(LoginQueue);
+        }
 
         /// <summary>
         /// SendMessage imported under another name. Its return value is not read by any caller
@@ -813,6 +832,12 @@ namespace MusicTagWinApp.Roles
             int m_CodeStub;
             SortOrder templateStub;
 
+            public RegStub(int column, SortOrder order)
+            {
+                m_CodeStub = column;
+                templateStub = order;
+            }
+
             /// <summary>
             /// This comparer tries to parse both texts as numbers, then as dates, and otherwise
             /// compares them as strings. For example, "9" and "10" compare as 9 &lt; 10, but "9"
@@ -870,6 +895,12 @@ namespace MusicTagWinApp.Roles
             int m_WorkerStub;
             SortOrder m_MockStub;
 
+            public PrinterAccountComp(int column, SortOrder order)
+            {
+                m_WorkerStub = column;
+                m_MockStub = order;
+            }
+
             /// <summary>
             /// This is the same ordering, applied to the text the custom subitem provides for
             /// sorting instead of its displayed text.
@@ -919,6 +950,12 @@ namespace MusicTagWinApp.Roles
         {
             int m_TokenizerStub;
             SortOrder authenticationStub;
+
+            public InterpreterStub(int column, SortOrder order)
+            {
+                m_TokenizerStub = column;
+                authenticationStub = order;
+            }
 
             /// <summary>
             /// This is the same ordering, applied to each row's main text.
@@ -973,6 +1010,12 @@ namespace MusicTagWinApp.Roles
         {
             int _PageStub;
             SortOrder m_ComposerStub;
+
+            public SingletonStub(int column, SortOrder order)
+            {
+                _PageStub = column;
+                m_ComposerStub = order;
+            }
 
             /// <summary>
             /// This is the same ordering, applied to the sort text the row object provides.

@@ -58,7 +58,6 @@ namespace MusicTagWinApp.Roles
 
         public TokenSystemRole()
         {
-            SetupStatus(this);
         }
 
         /// <summary>

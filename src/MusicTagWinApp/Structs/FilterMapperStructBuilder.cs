@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
+using MusicTagWinApp.ChineseUtils;
 using MusicTag.Candidates;
 using MusicTagWinApp.Listeners;
 using MusicTagWinApp.Properties;
@@ -25,6 +27,21 @@ namespace MusicTagWinApp.Structs
 		private PrototypeStub registryStub;
 
 		private int _ContainerStub;
+
+		/// <summary>
+		/// Reads a table (Resources.VisitPredicate / UpdatePredicate): a serialized MappingChars
+		/// holding one char per code point from '一' to '龥' and the "key=value" phrase lines.
+		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private FilterMapperStructBuilder(byte[] table)
+		{
+			using (MemoryStream stream = new MemoryStream(table))
+			{
+				MappingChars mapping = (MappingChars)new BinaryFormatter().Deserialize(stream);
+				rulesStub = (char[])ConcatVal(mapping.chars);
+				PostPredicate(mapping.lexemics);
+			}
+		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)][System.Runtime.CompilerServices.SpecialName]
 		public static FilterMapperStructBuilder PreparePredicate()

@@ -16,8 +16,6 @@ namespace MusicTagWinApp.Stubs {
         public Printer(string res)
         {
             product = "";
-            // Called before Text is set, and product is reset to empty here.
-            EnableDispatcher(this);
             this.Text = res;
         }
 

@@ -7,7 +7,6 @@ namespace MusicTagWinApp.Writers
     {
         public PrototypeStub() : base()
         {
-            CollectVal(this);
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using SignWare.NETCFTools;
 using System;
 using System.IO;
 using System.Reflection;
-using was.net;
 
 namespace was.dna
 {

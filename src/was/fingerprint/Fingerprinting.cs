@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.IO;
-using was.fingerprint.tags;
 using was.fingerprint.properties;
 
 namespace was.fingerprint

@@ -101,10 +101,11 @@ namespace was.fingerprint
                 }
 
                 // Check file extension and proceed only with the listed file types
-                if (filePath.Contains(".mkv") == false &&
-                    filePath.Contains(".mov") == false &&
-                    filePath.Contains(".mp4") == false &&
-                    filePath.Contains(".avi") == false)
+                if (filePath.Contains(".m4a") == false &&
+                    filePath.Contains(".mp3") == false &&
+                    filePath.Contains(".oga") == false &&
+                    filePath.Contains(".ogg") == false &&
+                    filePath.Contains(".flac") == false)
                 {
                     if (StartShutdown == false)
                         m_debugAndFail.ErrorHandler(m_filePath, "Invalid audio file", ErrorTypes.INVALID_AUDIO_FILE, DebugInfo.ERROR, null, true, m_filePath);

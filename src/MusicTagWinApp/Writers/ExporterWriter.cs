@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 
-namespace MusicTag.Filters
+namespace MusicTagWinApp.Writers
 {
-    internal class CollectionIdentifierFilter
+    internal class ExporterWriter
     {
         /// <summary>
         /// Edit distance where each insert, delete or substitute costs 1. Example: "kitten" vs
@@ -80,7 +80,7 @@ namespace MusicTag.Filters
         /// Returns a score from 0 to 1: one minus distance over the longer length.
         /// "kitten"/"sitting" gives 1 - 3/7 ≈ 0.57. Two empty strings score 0, not 1.
         /// </summary>
-        public static float CheckParser(string res, string pol)
+        public static float RemoveRules(string res, string pol)
         {
             int maxLength = Math.Max(res.Length, pol.Length);
             if (maxLength <= 0)
@@ -90,9 +90,9 @@ namespace MusicTag.Filters
             return 1f - (float)WriteParser(res, pol) / (float)maxLength;
         }
 
-        public static float CompareParser(string param, string second)
+        public static float ViewRules(string param, string second)
         {
-            float similarity = CheckParser(param, second);
+            float similarity = RemoveRules(param, second);
             // Only a weak whole match tries splitting the credit in second; param is never split.
             if (similarity < 0.6f)
             {
@@ -111,7 +111,7 @@ namespace MusicTag.Filters
                                 // The 0.01 penalty ranks a part match below an equal whole match,
                                 // so an exact part scores 0.99. Max never lowers the whole-string
                                 // score.
-                                similarity = Math.Max(CheckParser(param, part) - 0.01f, similarity);
+                                similarity = Math.Max(RemoveRules(param, part) - 0.01f, similarity);
                             }
                         }
                     }

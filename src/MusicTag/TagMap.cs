@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+
+namespace MusicTag
+{
+    /// <summary>
+    /// The values to write into a file: the stored match, its artwork and its custom tags. A file
+    /// name parse fills only title, artist, album and the track numbers.
+    /// </summary>
+    public class TagMap
+    {
+        public string Title { get; set; }
+        public string Artist { get; set; }
+        public string Album { get; set; }
+        public uint? TrackNumber { get; set; }
+        public uint? TrackCount { get; set; }
+        /// <summary>
+        /// Null when artwork was not asked for; empty when none is stored.
+        /// </summary>
+        public byte[] ArtworkBytes { get; set; }
+        public List<CustomTagValue> CustomTagValues { get; set; }
+
+        /// <summary>
+        /// The stored match the map was made from, with every field; null for a parsed file name.
+        /// </summary>
+        internal TagLib.Tag SourceTag { get; private set; }
+
+        public TagMap()
+        {
+        }
+
+        public TagMap(TagLib.Tag tag)
+        {
+            SourceTag = tag;
+            Title = tag.Title;
+            Artist = tag.FirstPerformer;
+            Album = tag.Album;
+            if (tag.Track != 0)
+                TrackNumber = tag.Track;
+            if (tag.TrackCount != 0)
+                TrackCount = tag.TrackCount;
+        }
+    }
+
+    /// <summary>
+    /// Writes a TagMap into an audio file with TagLib.
+    /// </summary>
+    internal static class TagWriter
+    {
+        /// <param name="clearFirst">Empties the file's tags before writing, so only the map's values remain.</param>
+        internal static void PopulateTagToMp3File(TagMap map, string filePath, bool clearFirst)
+        {
+            using (TagLib.File file = TagLib.File.Create(filePath))
+            {
+                if (clearFirst)
+                    file.ClearTag();
+
+                TagLib.Tag tag = file.Tag;
+                // The stored match holds no pictures, so the file's own stay unless new artwork comes.
+                TagLib.IPicture[] pictures = tag.Pictures;
+                if (map.SourceTag != null)
+                    map.SourceTag.CopyTo(tag, true);
+                tag.Pictures = pictures;
+                tag.Title = map.Title;
+                tag.Performers = string.IsNullOrEmpty(map.Artist) ? new string[0] : new[] { map.Artist };
+                tag.Album = map.Album;
+                tag.Track = map.TrackNumber ?? 0;
+                tag.TrackCount = map.TrackCount ?? 0;
+
+                if (map.ArtworkBytes != null && map.ArtworkBytes.Length > 0)
+                {
+                    TagLib.Picture picture = new TagLib.Picture(new TagLib.ByteVector(map.ArtworkBytes));
+                    picture.Type = TagLib.PictureType.FrontCover;
+                    picture.MimeType = "image/jpeg";
+                    tag.Pictures = new TagLib.IPicture[] { picture };
+                }
+
+                if (map.CustomTagValues != null && map.CustomTagValues.Count > 0)
+                {
+                    ExtendedTag extended = file.GetExtendedTag();
+                    List<string> added = new List<string>();
+                    List<string> removed = new List<string>();
+                    foreach (CustomTagValue value in map.CustomTagValues)
+                    {
+                        extended.Write(value.Identifier, value.IsMarkedForRemoval ? null : value.Value);
+                        (value.IsMarkedForRemoval ? removed : added).Add(value.Identifier);
+                    }
+                    extended.WriteCTIS(added, removed);
+                }
+
+                file.Save();
+            }
+        }
+    }
+}

@@ -1,0 +1,213 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using TextBox = System.Windows.Controls.TextBox;
+
+namespace MusicTag
+{
+    public partial class TaggedDataDisplayUserControl : UserControl
+    {
+        /// <summary>
+        /// Remove button: the artwork of the displayed files is dropped from the database and the
+        /// files count as changed.
+        /// </summary>
+        private void OnRemoveArtworkClick(object sender, RoutedEventArgs e)
+        {
+            this.imageArtwork.Source = null;
+            this.SetArtworkMode(Properties.Resources.StatusTextNoCoverArtImageFound);
+            foreach (TaggedMusicDataContainer container in this.dataContainers)
+            {
+                if (container.TMFile == null)
+                    continue;
+                container.ModifiedCoverArt = null;
+                container.DidChangeCoverArtImage = true;
+                container.TMFile.IsFileModified = true;
+                if (this.coverArtReceivedHandler != null && container.TMFile.DatabaseTrackId != -1)
+                {
+                    DatabaseEventArguments args = new DatabaseEventArguments();
+                    args.DFI = new DatabaseFileIdentifier(container.TMFile.DatabaseTrackId, container.TMFile.SelectedMatchIndex);
+                    args.Comment = DatabaseManager.ARTWORK_CHANGED_TO_NULL;
+                    this.coverArtReceivedHandler(this, args);
+                }
+            }
+            this.SetRevertArtworkEnabled(true);
+        }
+
+        /// <summary>
+        /// "Yes" in the confirm popup: the artwork found online and shown is kept for the displayed
+        /// files.
+        /// </summary>
+        private void OnPopupYesClick(object sender, RoutedEventArgs e)
+        {
+            this.artworkSource = this.imageArtwork.Source;
+            foreach (TaggedMusicDataContainer container in this.dataContainers)
+            {
+                if (container.TMFile == null)
+                    continue;
+                container.ModifiedCoverArt = this.artworkSource;
+                container.DidChangeCoverArtImage = true;
+                container.TMFile.IsFileModified = true;
+            }
+            this._showConfirmArtwork(false);
+            this.SetRevertArtworkEnabled(true);
+            if (this.loadCompleted != null)
+                this.loadCompleted(this, new EventArgs());
+            this.gridTextTags.IsEnabled = true;
+            this.gridTopNavigation.IsEnabled = true;
+            this.isConfirmArtworkShown = false;
+        }
+
+        private void StopPreviewOnDispatcher()
+        {
+            StopPreview();
+        }
+
+        /// <summary>
+        /// Takes back an artwork change not yet confirmed.
+        /// </summary>
+        private void ClearContainerArtwork(TaggedMusicDataContainer container)
+        {
+            container.ModifiedCoverArt = container.OriginalCoverArt;
+            container.DidChangeCoverArtImage = false;
+        }
+
+        /// <summary>
+        /// Hands the container's edited tags to the database.
+        /// </summary>
+        private void RefreshContainer(TaggedMusicDataContainer container)
+        {
+            if (container.TMFile == null || this.tagDataEditedHandler == null)
+                return;
+            DatabaseEventArguments args = new DatabaseEventArguments();
+            args.DFI = new DatabaseFileIdentifier(container.TMFile.DatabaseTrackId, container.TMFile.SelectedMatchIndex);
+            args.TagList = container.ReleasesList;
+            args.CustomTagValues = container.ModifiedCustomTagValues;
+            this.tagDataEditedHandler(this, args);
+        }
+
+        /// <summary>
+        /// Shows the artwork read back from a file's own tags, which is then its original artwork.
+        /// </summary>
+        private void ShowLoadedArtwork(TaggedMusicFile file, System.Drawing.Image artwork)
+        {
+            file.DidLoadArtwork = true;
+            if (!file.Equals(this.currentFile))
+                return;
+            ImageToBitmapSource.SetImageSourceUsingImage(artwork, this.imageArtwork, new System.Drawing.Size(100, 100));
+            this.artworkSource = this.imageArtwork.Source;
+            foreach (TaggedMusicDataContainer container in this.dataContainers.Where(c => file.Equals(c.TMFile)))
+            {
+                container.OriginalCoverArt = this.artworkSource;
+                container.ModifiedCoverArt = this.artworkSource;
+                container.DidChangeCoverArtImage = false;
+            }
+            this.SetArtworkMode(Properties.Resources.StatusTextCoverArtImageRetrieved);
+        }
+
+        /// <summary>
+        /// Shows artwork found online and asks whether to keep it.
+        /// </summary>
+        private void _ShowArtworkImage(System.Drawing.Image artwork)
+        {
+            ImageToBitmapSource.SetImageSourceUsingImage(artwork, this.imageArtwork, new System.Drawing.Size(100, 100));
+            this.SetArtworkMode(Properties.Resources.StatusTextCoverArtImageRetrieved);
+            this._showConfirmArtwork(true);
+        }
+
+        /// <summary>
+        /// Carries a key press in a tag box into the selected match of each displayed file.
+        /// </summary>
+        private sealed class TextBoxKeyContext
+        {
+            public TaggedDataDisplayUserControl wv;
+            public TextBox wu;
+
+            internal void ww(TaggedMusicDataContainer container)
+            {
+                if (container.TMFile == null || container.ReleasesList == null)
+                    return;
+                int index = container.TMFile.SelectedMatchIndex;
+                if (index < 0 || index >= container.ReleasesList.Count)
+                    return;
+
+                TagLib.Tag tag = container.ReleasesList[index];
+                string text = wu.Text;
+                string[] list = string.IsNullOrWhiteSpace(text) ? new string[0] : new[] { text };
+                uint number = 0;
+                bool isNumber = text.Trim().Length == 0 || uint.TryParse(text.Trim(), out number);
+                bool changed;
+
+                if (wu == wv.textBoxTitle) { changed = (tag.Title ?? "") != text; tag.Title = text; }
+                else if (wu == wv.textBoxArtist) { changed = (tag.FirstPerformer ?? "") != text; tag.Performers = list; }
+                else if (wu == wv.textBoxAlbum) { changed = (tag.Album ?? "") != text; tag.Album = text; }
+                else if (wu == wv.textBoxAlbumArtist) { changed = (tag.FirstAlbumArtist ?? "") != text; tag.AlbumArtists = list; }
+                else if (wu == wv.textBoxGenre) { changed = (tag.FirstGenre ?? "") != text; tag.Genres = list; }
+                else if (wu == wv.textBoxComposer) { changed = (tag.FirstComposer ?? "") != text; tag.Composers = list; }
+                else if (wu == wv.textBoxComments) { changed = (tag.Comment ?? "") != text; tag.Comment = text; }
+                else if (wu == wv.textBoxLyrics) { changed = (tag.Lyrics ?? "") != text; tag.Lyrics = text; }
+                else if (wu == wv.textBoxCopyright) { changed = (tag.Copyright ?? "") != text; tag.Copyright = text; }
+                else if (!isNumber) return;
+                else if (wu == wv.textBoxYear) { changed = tag.Year != number; tag.Year = number; }
+                else if (wu == wv.textBoxTrackNumber) { changed = tag.Track != number; tag.Track = number; }
+                else if (wu == wv.textBoxTrackCount) { changed = tag.TrackCount != number; tag.TrackCount = number; }
+                else if (wu == wv.textBoxDiscNumber) { changed = tag.Disc != number; tag.Disc = number; }
+                else if (wu == wv.textBoxDiscCount) { changed = tag.DiscCount != number; tag.DiscCount = number; }
+                else if (wu == wv.textBoxBeatsPerMinute) { changed = tag.BeatsPerMinute != number; tag.BeatsPerMinute = number; }
+                else return;
+
+                if (changed)
+                {
+                    container.TMFile.IsFileModified = true;
+                    container.TMFile.ManualChanges = true;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Applies a loaded or pasted artwork image to each displayed file: files without a
+        /// database row get one first (wz collects them, xa holds their new ids in order), then
+        /// the image is stored for each file's selected match.
+        /// </summary>
+        private sealed class ArtworkLoadContext
+        {
+            public TaggedDataDisplayUserControl wx;
+            public System.Drawing.Image wy;
+            public List<TaggedMusicDataContainer> wz;
+            public List<int> xa;
+            public int xb;
+
+            internal void xc(TaggedMusicDataContainer container)
+            {
+                if (container.TMFile != null && container.TMFile.DatabaseTrackId == -1)
+                    wz.Add(container);
+            }
+
+            internal void xd(TaggedMusicDataContainer container)
+            {
+                TaggedMusicFile file = container.TMFile;
+                if (file == null)
+                    return;
+                if (file.DatabaseTrackId == -1)
+                {
+                    if (xa == null || xb >= xa.Count)
+                        return;
+                    file.DatabaseTrackId = xa[xb++];
+                }
+
+                container.ModifiedCoverArt = wx.imageArtwork.Source;
+                container.DidChangeCoverArtImage = true;
+                file.SetArtworkOnly = !file.ManualChanges;
+                file.IsFileModified = true;
+                if (wx.coverArtReceivedHandler != null)
+                {
+                    DatabaseEventArguments args = new DatabaseEventArguments();
+                    args.DFI = new DatabaseFileIdentifier(file.DatabaseTrackId, file.SelectedMatchIndex);
+                    args.CoverArt = wy;
+                    wx.coverArtReceivedHandler(wx, args);
+                }
+            }
+        }
+    }
+}

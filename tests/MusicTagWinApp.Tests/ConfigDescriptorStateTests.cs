@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Text;
+using MusicTag.States;
+using Xunit;
+
+namespace MusicTagWinApp.Tests
+{
+    public class ConfigDescriptorStateTests
+    {
+        private static string NewFile(string ext, byte[] data)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "cds-" + Guid.NewGuid().ToString("N") + ext);
+            File.WriteAllBytes(path, data);
+            return path;
+        }
+
+        /// <summary>40 MPEG-1 Layer III frames (128 kbps, 44.1 kHz, about one second), then an optional ID3v1 tag.</summary>
+        private static string Mp3(byte[] id3v1 = null)
+        {
+            var data = new List<byte>();
+            for (int i = 0; i < 40; i++)
+                data.AddRange(new byte[] { 0xFF, 0xFB, 0x90, 0x64 }.Concat(new byte[413]));
+            return NewFile(".mp3", data.Concat(id3v1 ?? new byte[0]).ToArray());
+        }
+
+        /// <summary>"fLaC", a last STREAMINFO block (44.1 kHz, stereo, 16 bit, 44100 samples) and one frame header.</summary>
+        private static string Flac()
+        {
+            var info = new byte[34];
+            info[0] = info[2] = 0x10;
+            ulong packed = (44100UL << 44) | (1UL << 41) | (15UL << 36) | 44100UL;
+            for (int i = 0; i < 8; i++)
+                info[10 + i] = (byte)(packed >> (56 - 8 * i));
+            return NewFile(".flac", Encoding.ASCII.GetBytes("fLaC").Concat(new byte[] { 0x80, 0, 0, 34 }).Concat(info)
+                .Concat(new byte[] { 0xFF, 0xF8, 0x69, 0x08, 0, 0, 0, 0 }).ToArray());
+        }
+
+        [Fact]
+        public void SaveWritesChangedFieldsAndLyricsAndRemoveClearsTags()
+        {
+            string path = Mp3();
+            using (var state = new ConfigDescriptorState(path))
+            {
+                Assert.True(state.TestRules());
+                state.CancelRules();
+                state.InvokeRules();
+                state.LogoutRules();
+                Assert.Equal("00:01", state.CloneRegistry("durationinms"));
+                state["title"] = "Song";
+                state["artist"] = "A; B";
+                state["trackstr"] = "3/12";
+                state["lyricist"] = "Writer";
+                state["lyrics"] = "[00:01.00]la\n[00:02.00]lu";
+                Assert.True(state.DeleteRegistry());
+            }
+            using (var file = TagLib.File.Create(path))
+            {
+                Assert.Equal("Song", file.Tag.Title);
+                Assert.Equal(new[] { "A", "B" }, file.Tag.Performers);
+                Assert.Equal(3u, file.Tag.Track);
+                Assert.Equal(12u, file.Tag.TrackCount);
+                Assert.Equal("[00:01.00]la\n[00:02.00]lu", file.Tag.Lyrics);
+            }
+            using (var state = new ConfigDescriptorState(path))
+            {
+                state.CancelRules();
+                Assert.Equal("Writer", state["lyricist"]);
+                // The same value again changes nothing, so nothing is saved.
+                state["title"] = "Song";
+                Assert.False(state.DeleteRegistry());
+                Assert.True(state.ResetRegistry());
+            }
+            using (var file = TagLib.File.Create(path))
+                Assert.Equal(TagLib.TagTypes.None, file.TagTypesOnDisk);
+        }
+
+        [Fact]
+        public void PictureAddedIsExtractedByteIdenticalAndCanBeRemoved()
+        {
+            string path = Flac();
+            byte[] png;
+            using (var bitmap = new Bitmap(3, 2))
+            using (var stream = new MemoryStream())
+            {
+                bitmap.Save(stream, ImageFormat.Png);
+                png = stream.ToArray();
+            }
+            using (var state = new ConfigDescriptorState(path))
+            {
+                state.CountRules();
+                Assert.Empty((List<ConfigDescriptorState.TestsRegistry>)state["allpicturedata"]);
+                state["allpicturedata"] = new List<ConfigDescriptorState.TestsRegistry> { new ConfigDescriptorState.TestsRegistry { _ClientRegistry = png, publisherRegistry = "Front Cover" } };
+                Assert.True(state.DeleteRegistry());
+            }
+            using (var state = new ConfigDescriptorState(path))
+            {
+                state.ChangeRules(false);
+                state.CountRules();
+                Assert.Equal(png, (byte[])state["picturedata"]);
+                var picture = ((List<ConfigDescriptorState.TestsRegistry>)state["allpicturedata"]).Single();
+                Assert.Equal(png, picture._ClientRegistry);
+                Assert.Equal("Front Cover", picture.publisherRegistry);
+                Assert.NotNull(ConfigDescriptorState.RevertRules(picture));
+                Assert.Equal(("image/png", 3, 2), (picture._ManagerRegistry, picture._ConfigRegistry, picture.m_RuleRegistry));
+                state["allpicturedata"] = new List<ConfigDescriptorState.TestsRegistry>();
+                Assert.True(state.DeleteRegistry());
+            }
+            using (var file = TagLib.File.Create(path))
+                Assert.Empty(file.Tag.Pictures);
+        }
+
+        [Fact]
+        public void Id3v1TitleInGbkReadsRightAfterReDecoding()
+        {
+            var id3v1 = new byte[128];
+            Encoding.ASCII.GetBytes("TAG").CopyTo(id3v1, 0);
+            Encoding.GetEncoding("GBK").GetBytes("中文标题").CopyTo(id3v1, 3);
+            id3v1[127] = 255;
+            using (var state = new ConfigDescriptorState(Mp3(id3v1)))
+            {
+                state.CancelRules();
+                string title = (string)state["title"];
+                Assert.NotEqual("中文标题", title);
+                Assert.Equal("中文标题", state.SelectRegistry("title", "GBK", title));
+                // Text that was not read as Latin-1 stays as it is.
+                Assert.Equal("中文标题", state.SelectRegistry("title", "GBK", "中文标题"));
+            }
+        }
+
+        [Fact]
+        public void UnreadableFileIsReportedThroughTheResults()
+        {
+            using (var state = new ConfigDescriptorState(NewFile(".mp3", Encoding.ASCII.GetBytes("not audio"))))
+            {
+                Assert.False(state.TestRules());
+                Assert.False(string.IsNullOrWhiteSpace(state.StopRegistry()));
+                Assert.False(state.DeleteRegistry());
+            }
+        }
+
+        [Fact]
+        public void DurationTextShowsHoursOnlyFromOneHour()
+        {
+            Assert.Equal("01:05", ConfigDescriptorState.ForgotRegistry(65000));
+            Assert.Equal("1:02:03", ConfigDescriptorState.ForgotRegistry(3723000));
+        }
+    }
+}

@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using MusicTag.Consumers;
+using MusicTag.Serialization;
+using MusicTag.States;
+using MusicTagWinApp.Containers;
+using MusicTagWinApp.Instances;
+using MusicTagWinApp.Listeners;
+using MusicTagWinApp.Properties;
+using Xunit;
+
+namespace MusicTagWinApp.Tests
+{
+    // Settings and the history store are static: the tests that use them run one at a time.
+    public class DialogsTests
+    {
+        public DialogsTests()
+        {
+            WrapperTagListener.m_PathTag = Path.Combine(Path.GetTempPath(), "history-" + Guid.NewGuid().ToString("N") + ".db");
+        }
+
+        /// <summary>An MPEG-1 Layer III stream of 40 silent frames, then an optional ID3v1 tag.</summary>
+        private static string Mp3(string dir, string name, byte[] id3v1 = null)
+        {
+            var data = new List<byte>();
+            for (int i = 0; i < 40; i++)
+                data.AddRange(new byte[] { 0xFF, 0xFB, 0x90, 0x64 }.Concat(new byte[413]));
+            string path = Path.Combine(dir, name);
+            File.WriteAllBytes(path, data.Concat(id3v1 ?? new byte[0]).ToArray());
+            return path;
+        }
+
+        private static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
+
+        private static EventRulesSchema FileNameDialog(bool fromName, string pattern)
+        {
+            var dialog = new EventRulesSchema();
+            dialog.Show();
+            Find<RadioButton>(dialog, fromName ? "rbTagsFromFileName" : "rbFileNameFromTags").Checked = true;
+            Find<TextBox>(dialog, "tbPattern").Text = pattern;
+            Find<Button>(dialog, "btnOK").PerformClick();
+            Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            Assert.Equal(fromName, dialog.PostField());
+            return dialog;
+        }
+
+        [Fact]
+        public void FileNameRelatedReadsTagsFromNamesAndRenamesFromTags()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "names-" + Guid.NewGuid().ToString("N"))).FullName;
+            string path = Mp3(dir, "Artist A - 07 - Song B.mp3");
+            string other = Mp3(dir, "no pattern here.mp3");
+            (string, bool) result = default;
+            // The batch jobs go on on this thread's message loop, as on the main form.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+
+            var progress = new MerchantSystemContainer(null);
+            FileNameDialog(true, "<artist> - <trackstr> - <title>").EnableField(new[] { path, other }, progress, false, r => result = r);
+            progress.CheckSystem();
+            Assert.False(result.Item2);
+            using (var state = new ConfigDescriptorState(path))
+            {
+                state.CancelRules();
+                Assert.Equal(new[] { "Song B", "Artist A", "7" }, new[] { "title", "artist", "trackstr" }.Select(state.CloneRegistry));
+            }
+
+            var setting = new ListViewFileSetting();
+            setting.ResetListSet();
+            setting.AddForAnyFile(path);
+            var items = new[] { (path, (string)null, 0) };
+            progress = new MerchantSystemContainer(null);
+            FileNameDialog(false, "<title> (<artist>)").FindField(items, progress, setting, r => result = r);
+            progress.CheckSystem();
+            string renamed = Path.Combine(dir, "Song B (Artist A).mp3");
+            Assert.True(File.Exists(renamed) && !File.Exists(path));
+            Assert.Equal(renamed, items[0].Item2);
+            Assert.Equal(new[] { renamed }, setting.ToAnyFilePathList());
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void CharacterSetListsEncodingsAndDecodesTheTagWithTheChosenOne()
+        {
+            string dir = Path.GetTempPath();
+            // ID3v1 keeps bytes as they are; this title is "中文" in GB2312, read back as Latin-1.
+            byte[] tag = new byte[128];
+            Encoding.ASCII.GetBytes("TAG").CopyTo(tag, 0);
+            new byte[] { 0xD6, 0xD0, 0xCE, 0xC4 }.CopyTo(tag, 3);
+            tag[127] = 255;
+            string path = Mp3(dir, "cs-" + Guid.NewGuid().ToString("N") + ".mp3", tag);
+            using (var state = new ConfigDescriptorState(path))
+            using (var dialog = new PredicateContainerConsumer())
+            {
+                state.CancelRules();
+                string read = state.CloneRegistry("title");
+                dialog.WriteMapper(state);
+                dialog.CustomizeMapper(new[] { "title" });
+                dialog.AwakeMapper(new[] { read });
+                dialog.Show();
+                Application.DoEvents();
+                ListView list = Find<ListView>(dialog, "listView1");
+                Assert.Equal(ListStubSerializer.CancelRegistry(), list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.DoesNotContain("utf-16", ListStubSerializer.CancelRegistry());
+                ListViewItem gb = list.Items.Cast<ListViewItem>().Single(i => i.Text == "gb2312");
+                Assert.Equal("中文", gb.SubItems[1].Text);
+                gb.Selected = true;
+                // The main form looks the chosen row up in the same list and decodes the field with it.
+                Assert.Equal("中文", state.SelectRegistry("title", ListStubSerializer.CancelRegistry()[dialog.ListMapper()], read));
+            }
+            File.Delete(path);
+        }
+
+        [Fact]
+        public void OptionsSavesTheChangedOptions()
+        {
+            Settings settings = Settings.Default;
+            bool keepTime = settings.SaveTagsKeepUpdateTime;
+            string exts = settings.RestrictFileExts;
+            var codes = new Dictionary<string, string>(StateFieldInstance.codeField);
+            try
+            {
+                var dialog = new WorkerComparatorImporter();
+                dialog.Show();
+                Find<CheckBox>(dialog, "cbKeepUpdateTime").Checked = !keepTime;
+                var list = Find<CheckedListBox>(dialog, "clbExtensions");
+                list.SetItemChecked(list.Items.IndexOf(".wav"), !codes.ContainsKey(".wav"));
+                Find<Button>(dialog, "btnOK").PerformClick();
+
+                Assert.True(dialog.StopGlobal());
+                Assert.False(dialog.PrepareGlobal());
+                Assert.NotEqual(codes.ContainsKey(".wav"), StateFieldInstance.codeField.ContainsKey(".wav"));
+                settings.Reload();
+                Assert.Equal(!keepTime, settings.SaveTagsKeepUpdateTime);
+                Assert.Equal(StateFieldInstance.codeField.Keys.OrderBy(k => k), settings.RestrictFileExts.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).OrderBy(k => k));
+            }
+            finally
+            {
+                settings.SaveTagsKeepUpdateTime = keepTime;
+                settings.RestrictFileExts = exts;
+                settings.Save();
+                StateFieldInstance.codeField.Clear();
+                foreach (var kv in codes)
+                    StateFieldInstance.codeField.Add(kv.Key, kv.Value);
+            }
+        }
+    }
+}

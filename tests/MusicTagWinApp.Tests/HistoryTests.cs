@@ -1,0 +1,100 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using MusicTag.Composer;
+using MusicTag.States;
+using MusicTagWinApp.Instances;
+using MusicTagWinApp.Listeners;
+using MusicTagWinApp.Properties;
+using MusicTagWinApp.Writers;
+using Xunit;
+
+namespace MusicTagWinApp.Tests
+{
+    [Collection("Settings")] // with the other tests of static state (the history store)
+    public class HistoryTests
+    {
+        public HistoryTests()
+        {
+            WrapperTagListener.m_PathTag = Path.Combine(Path.GetTempPath(), "history-" + Guid.NewGuid().ToString("N") + ".db");
+        }
+
+        [Fact]
+        public void UndoGivesTheLatestSaveFirst()
+        {
+            WrapperTagListener.DefineTag();
+            using (var listener = new WrapperTagListener(true))
+            {
+                foreach (string title in new[] { "first", "second", "third" })
+                {
+                    var before = new ConfigDescriptorState("/tmp/" + title + ".mp3");
+                    before["title"] = title;
+                    Assert.Null(WrapperTagListener.PushTag("/tmp/" + title + ".mp3", before, before, listener).Item1);
+                }
+            }
+            Assert.True(WrapperTagListener.RateTag());
+            Assert.Equal(new[] { "third", "second", "first" }, WrapperTagListener.SortTag().Select(s => s["title"]));
+            WrapperTagListener.DefineTag();
+            Assert.False(WrapperTagListener.RateTag());
+            WrapperTagListener.OrderTag();
+        }
+
+        [Fact]
+        public void RunNotClosedIsReportedAtNextStartOnce()
+        {
+            Assert.Null(WrapperTagListener.FindTag());
+            WrapperTagListener.OrderTag();
+            Assert.Null(WrapperTagListener.FindTag()); // the clean run before is not reported
+            Assert.Equal(WrapperTagListener.m_PathTag, WrapperTagListener.FindTag()); // this run never closed
+            Assert.Null(WrapperTagListener.FindTag());
+            WrapperTagListener.OrderTag();
+        }
+
+        const string Lrc = "[ti:Song]\r\n[00:10.5]two\r\n[00:01.00][00:20]one\r\n[00:05.00]\r\n";
+
+        [Fact]
+        public void LyricTextOperations()
+        {
+            Assert.Equal("[ti:Song]\r\n[00:01.00]one\r\n[00:05.00]\r\n[00:10.50]two\r\n[00:20.00]one", MessageMapper.NewRules(Lrc, false, false));
+            Assert.Equal("one\r\n\r\ntwo\r\none", MessageMapper.StopRules(Lrc));
+            Assert.Equal("[ti:Song]\r\n[00:01.00]one\r\n[00:10.50]two\r\n[00:20.00]one", MessageMapper.NewRules(Lrc, true, false));
+            Assert.Equal("[00:01.00]one\r\n[00:05.00]\r\n[00:10.50]two\r\n[00:20.00]one", MessageMapper.NewRules(Lrc, false, true));
+        }
+
+        [Fact]
+        public void TranslationGoesUnderItsLine()
+        {
+            Assert.Equal("[00:01.00]one\r\n[00:01.00]uno\r\n[00:10.50]two", MessageMapper.PrepareRules("[00:10.5]two\n[00:01]one", "[00:01.00]uno", false, true, false));
+            Assert.Equal("[00:01.00]uno", MessageMapper.DisableRules("[00:01]one", "[00:01.00]uno", true));
+        }
+
+        [Fact]
+        public void ImportLrcReadsUtf8ElseTheLrcEncoding()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            string song = Path.Combine(dir, "song.mp3"), lrc = Path.Combine(dir, "song.lrc");
+            Assert.Null(BaseFieldInstance.StartMapper(song, null, null)); // no LRC file, no window to choose one
+            File.WriteAllText(lrc, "[00:01.00]\u6b4c", new UTF8Encoding(false));
+            Assert.Equal("[00:01.00]\u6b4c", BaseFieldInstance.StartMapper(song, null, null));
+            string saved = Settings.Default.SaveLrcFileDefaultEncoding;
+            try
+            {
+                Settings.Default.SaveLrcFileDefaultEncoding = "gbk";
+                File.WriteAllBytes(lrc, Encoding.GetEncoding("gbk").GetBytes("[00:01.00]\u6b4c"));
+                Assert.Equal("[00:01.00]\u6b4c", BaseFieldInstance.StartMapper(song, null, null));
+            }
+            finally
+            {
+                Settings.Default.SaveLrcFileDefaultEncoding = saved;
+            }
+        }
+
+        [Fact]
+        public void SimilarityScores()
+        {
+            Assert.Equal(1 - 3f / 7, ExporterWriter.RemoveRules("kitten", "sitting"), 4);
+            Assert.Equal(0.99f, ExporterWriter.ViewRules("Queen", "David Bowie/Queen"), 4);
+        }
+    }
+}
