@@ -2,12 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using MusicTag.Consumers;
 using MusicTag.Serialization;
 using MusicTag.States;
+using MusicTagWinApp.Common;
 using MusicTagWinApp.Containers;
 using MusicTagWinApp.Instances;
 using MusicTagWinApp.Listeners;
@@ -113,6 +115,36 @@ namespace MusicTagWinApp.Tests
                 Assert.Equal("中文", state.SelectRegistry("title", ListStubSerializer.CancelRegistry()[dialog.ListMapper()], read));
             }
             File.Delete(path);
+        }
+
+        [Fact]
+        public void ManageDirectoriesRemovesTheDeletedFolderOnOkOnly()
+        {
+            var setting = new ListViewFileSetting();
+            setting.ResetListSet();
+            var one = new ListViewFileSettingFileInfo { DirPath = "/m/one" };
+            var two = new ListViewFileSettingFileInfo { DirPath = "/m/two" };
+            setting.AddForDir(one);
+            setting.AddForDir(two);
+            using (var dialog = new FieldObject())
+            {
+                dialog.FillSystem(setting);
+                dialog.Show();
+                Assert.Equal(Resources.ChangeContainer(), dialog.Text);
+                ListView list = Find<ListView>(dialog, "listView1");
+                // The layout is sized when the dialog is made: the path column spans the list.
+                Assert.Equal(list.ClientSize.Width, list.Columns[0].Width);
+                list.Items.Cast<ListViewItem>().Single(i => i.Text == "/m/two").Selected = true;
+                // The list's context menu item Delete takes the row off the view only.
+                var delete = (ToolStripMenuItem)typeof(FieldObject).GetField("_ComparatorObject", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                Assert.Equal(Resources.NewDefinition(), delete.Text);
+                delete.PerformClick();
+                Assert.Equal(new[] { "/m/one" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.Contains(two, setting.List);
+                Find<Button>(dialog, "btnOK").PerformClick();
+                Assert.True(dialog.ReadSystem());
+            }
+            Assert.Equal(new[] { one }, setting.ToDirPathList());
         }
 
         [Fact]

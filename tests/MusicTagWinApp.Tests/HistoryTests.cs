@@ -1,9 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using MusicTag.Composer;
 using MusicTag.States;
+using MusicTagWinApp.Common;
 using MusicTagWinApp.Instances;
 using MusicTagWinApp.Listeners;
 using MusicTagWinApp.Properties;
@@ -37,6 +39,42 @@ namespace MusicTagWinApp.Tests
             Assert.Equal(new[] { "third", "second", "first" }, WrapperTagListener.SortTag().Select(s => s["title"]));
             WrapperTagListener.DefineTag();
             Assert.False(WrapperTagListener.RateTag());
+            WrapperTagListener.OrderTag();
+        }
+
+        [Fact]
+        public void UndoRenameMovesTheFileBackWithItsHistory()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            string old = Path.Combine(dir, "old.mp3"), renamed = Path.Combine(dir, "new.mp3");
+            File.WriteAllText(renamed, "x");
+            using (var listener = new WrapperTagListener(true))
+            {
+                var before = new ConfigDescriptorState(old);
+                before["title"] = "kept";
+                WrapperTagListener.PushTag(old, before, before, listener);
+                WrapperTagListener.DefineTag(); // a save, then a rename: only the rename is to undo
+                WrapperTagListener.PrepareTag(old, renamed, listener);
+            }
+            var files = new ListViewFileSetting();
+            files.ResetListSet();
+            files.AddForAnyFile(renamed);
+            using (var form = new StateFieldInstance())
+            {
+                typeof(StateFieldInstance).GetField("_ComposerField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, files);
+                Type jobType = typeof(StateFieldInstance).GetNestedType("GetterStubSerializer", BindingFlags.NonPublic);
+                object job = Activator.CreateInstance(jobType);
+                jobType.GetField("tokenRegistry").SetValue(job, WrapperTagListener.CancelTag);
+                jobType.GetField("procRules").SetValue(job, new System.Threading.CancellationTokenSource());
+                jobType.GetField("descriptorRegistry").SetValue(job, new Page());
+                jobType.GetField("m_InterceptorRegistry").SetValue(job, form);
+                jobType.GetMethod("MoveBridge", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(job, null);
+                Assert.Equal(1, jobType.GetField("_SystemRegistry").GetValue(job));
+            }
+            Assert.True(File.Exists(old));
+            Assert.False(File.Exists(renamed));
+            Assert.Equal(new[] { old }, files.ToAnyFilePathList());
+            Assert.Equal("kept", WrapperTagListener.ListTag(old).Single()["title"]);
             WrapperTagListener.OrderTag();
         }
 

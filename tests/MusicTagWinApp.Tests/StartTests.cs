@@ -44,5 +44,45 @@ namespace MusicTagWinApp.Tests
                 form.Close();
             }
         }
+
+        [Fact]
+        public void FilterBoxKeepsOnlyTheFilesWhoseFieldsMatch()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "filter " + Guid.NewGuid().ToString("N"))).FullName;
+            var frame = new byte[] { 0xFF, 0xFB, 0x90, 0x64 }.Concat(new byte[413]);
+            string[] files = new[] { "Alpha", "Beta" }.Select(title =>
+            {
+                string file = Path.Combine(folder, title + ".mp3");
+                File.WriteAllBytes(file, Enumerable.Repeat(frame, 40).SelectMany(v => v).ToArray());
+                using (var tag = TagLib.File.Create(file))
+                {
+                    tag.Tag.Title = title + " song";
+                    tag.Save();
+                }
+                return file;
+            }).ToArray();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            WrapperTagListener.FindTag();
+            WrapperTagListener.OrderTag();
+            using (var form = new StateFieldInstance(files))
+            {
+                form.Show();
+                var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                var list = (ListView)typeof(StateFieldInstance).GetField("_ConsumerSystem", flags).GetValue(form);
+                for (int i = 0; i < 100 && list.Items.Count < 2; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                ((ToolStripItem)typeof(StateFieldInstance).GetField("infoTag", flags).GetValue(form)).Tag = "any";
+                var filter = (ToolStripTextBox)typeof(StateFieldInstance).GetField("m_AccountTag", flags).GetValue(form);
+                filter.Text = "beta";
+                typeof(StateFieldInstance).GetMethod("RunInterceptor", flags).Invoke(form, new object[] { false, true });
+                Assert.Equal(files[1], Assert.Single(list.Items.Cast<ListViewItem>()).Tag);
+                // Closing saves the filter text; the next start must show every file again.
+                filter.Text = "";
+                form.Close();
+            }
+        }
     }
 }

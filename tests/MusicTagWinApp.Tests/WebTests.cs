@@ -181,6 +181,64 @@ namespace MusicTagWinApp.Tests
             Properties.Settings.Default.IgnoreCheckSpecAppVersion = "";
         }
 
+        /// <summary>
+        /// Batch › Auto match tags over two files: the dialog's write-mode boxes sit on their cells,
+        /// OK keeps the conditions, and the run saves album, cover (tag and file) and lyric.
+        /// </summary>
+        [Fact]
+        public void AutoMatchTagsSavesTagsCoverAndLyricOfEachFile()
+        {
+            WrapperTagListener.m_PathTag = Path.Combine(web.Folder, "history.db");
+            string dir = Directory.CreateDirectory(Path.Combine(web.Folder, "auto")).FullName;
+            string[] paths = new[] { ("a.mp3", "Morning Light", "Test Band"), ("b.mp3", "Other Song", "Someone Else") }.Select(f =>
+            {
+                string path = Path.Combine(dir, f.Item1);
+                File.WriteAllBytes(path, Enumerable.Range(0, 40).SelectMany(i => new byte[] { 0xFF, 0xFB, 0x90, 0x64 }.Concat(new byte[413])).ToArray());
+                using (var state = new MusicTag.States.ConfigDescriptorState(path))
+                {
+                    state["title"] = f.Item2;
+                    state["artist"] = f.Item3;
+                    Assert.True(state.DeleteRegistry());
+                }
+                return path;
+            }).ToArray();
+            Properties.Settings.Default.AutoMatchTagsCondition = "{\"cover\":{\"Item1\":\"SaveToTagAndFile\",\"Item2\":false},\"lyrics\":{\"Item1\":\"SaveToTag\",\"Item2\":false},\"album\":{\"Item1\":\"SaveToTag\",\"Item2\":false}}";
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var dialog = new InterceptorDescriptorAdapter();
+            var list = (ListView)dialog.Controls.Find("listView1", true).Single();
+            var cell = list.Items[0].SubItems["writemode"];
+            bool placed = false;
+            int ticks = 0;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Control box = ((UtilsTagListener)cell).GetQueue();
+                placed = box.Visible && cell.Bounds.Contains(box.Location);
+                if (placed || ++ticks == 50)
+                {
+                    timer.Stop();
+                    ((Button)dialog.Controls.Find("btnOK", true).Single()).PerformClick();
+                }
+            };
+            timer.Start();
+            Assert.Equal(DialogResult.OK, dialog.ShowDialog());
+            Assert.True(placed);
+            var progress = new MerchantSystemContainer(null);
+            dialog.CompareObject(paths, progress, false, r => { });
+            progress.CheckSystem();
+            foreach (var (path, album, lyric) in new[] { (paths[0], "Test Album", "second line"), (paths[1], "Another Album", null) })
+                using (var state = new MusicTag.States.ConfigDescriptorState(path))
+                {
+                    state.CancelRules();
+                    state.InvokeRules();
+                    state.CountRules();
+                    Assert.Equal(album, state.CloneRegistry("album"));
+                    Assert.Equal(lyric != null, (state.CloneRegistry("lyrics") ?? "").Contains(lyric ?? "\0"));
+                    Assert.Single((List<MusicTag.States.ConfigDescriptorState.TestsRegistry>)state["allpicturedata"]);
+                    Assert.Single(Directory.GetFiles(dir, Path.GetFileNameWithoutExtension(path) + ".*").Where(f => !f.EndsWith(".mp3")));
+                }
+        }
+
         [Fact]
         public void SourceOrderAndFlagsComeBackFromTheSetting()
         {

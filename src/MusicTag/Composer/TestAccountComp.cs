@@ -36,7 +36,7 @@ namespace MusicTag.Composer
             m_ListAccount.Columns.Add("Time", 150);
             foreach (string key in WrapperTagListener.importerObject)
             {
-                m_ListAccount.Columns.Add(key, 90);
+                m_ListAccount.Columns.Add(MusicTagWinApp.Properties.Resources.ExcludeProducer.GetString(key), 90);
             }
             m_ListAccount.SelectedIndexChanged += (s, e) => m_OkAccount.Enabled = m_ListAccount.SelectedItems.Count > 0;
             m_ListAccount.ItemActivate += (s, e) => m_OkAccount.PerformClick();

@@ -35,6 +35,9 @@ namespace MusicTag.Consumers
         public PredicateContainerConsumer()
         {
             VisitMapper();
+            Text = Resources.DestroyProducer();
+            annotationObject.Text = Resources.OK;
+            propertyObject.Text = Resources.Cancel;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

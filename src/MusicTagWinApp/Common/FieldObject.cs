@@ -38,6 +38,12 @@ namespace MusicTagWinApp.Common
         public FieldObject()
         {
             ExcludeSystem();
+            // The layout is sized once here; after that every resize of the panel reruns it.
+            CompareSystem();
+            ResetSingleton(this, Resources.ChangeContainer());
+            ResetSingleton(_RegistryObject, Resources.OK);
+            ResetSingleton(_ContainerObject, LoginSingleton());
+            _ComparatorObject.Text = Resources.NewDefinition();
         }
 
         /// <summary>

@@ -421,6 +421,9 @@ namespace MusicTagWinApp.Instances
             {
                 if (_ContextField != null)
                 {
+                    // Hidden first: Mono leaves the window of a tray icon it disposes while shown,
+                    // and the runtime's shutdown then waits on it for ever.
+                    m_PoolTag.Visible = false;
                     _ContextField.Dispose();
                 }
             }

@@ -90,12 +90,12 @@ namespace MusicTagWinApp.Instances
             }
             else
             {
-                // The "any" tag searches every column key from CreateStub; otherwise the tag holds
-                // a single column key, which must parse as an int or int.Parse throws.
+                // The "any" tag searches every column key from CreateStub; otherwise only the
+                // column key the tag holds.
                 string[] keys = (this.infoTag.Tag as string == "any") ? CreateStub() : new string[] { this.infoTag.Tag as string };
-                // Deferred query: the keys are re-parsed on every Any call in the loop below, once
-                // per row.
-                IEnumerable<int> columns = keys.Select((string key) => int.Parse(key));
+                // Deferred query: each key's column position is looked up again on every Any call
+                // in the loop below, once per row.
+                IEnumerable<int> columns = keys.Select((string key) => DestroyStub().FindIndex(c => c.Name == key));
                 for (int m = 0; m < SortStub.Count; m++)
                 {
                     MerchantTokenExporter serverTokenExporter = new MerchantTokenExporter

@@ -226,7 +226,7 @@ namespace MusicTagWinApp.Instances
 
         void ChangeInterceptor(MerchantSystemContainer frmProgress)
         {
-            SaveAllTags(frmProgress);
+            RevertMapper(frmProgress);
         }
 
 

@@ -29,6 +29,7 @@ namespace MusicTagWinApp.Properties
         internal static string CalculateDecorator() => Text(nameof(CalculateDecorator));
         internal static string CallPredicate() => Text(nameof(CallPredicate));
         internal static string Cancel => Text(nameof(Cancel));
+        internal static string ChangeContainer() => Text(nameof(ChangeContainer));
         internal static string ClonePredicate() => Text(nameof(ClonePredicate));
         internal static string CollectDic() => Text(nameof(CollectDic));
         internal static string CompareDecorator() => Text(nameof(CompareDecorator));
@@ -64,6 +65,7 @@ namespace MusicTagWinApp.Properties
         internal static string LogoutMap() => Text(nameof(LogoutMap));
         internal static string MapRequest() => Text(nameof(MapRequest));
         internal static string MoveDic() => Text(nameof(MoveDic));
+        internal static string NewDefinition() => Text(nameof(NewDefinition));
         internal static string NewMap() => Text(nameof(NewMap));
         internal static string OK => Text(nameof(OK));
         internal static string OrderRequest() => Text(nameof(OrderRequest));

@@ -71,41 +71,7 @@ namespace MusicTagWinApp.Roles
             // 0xF is WM_PAINT. On every repaint, each embedded control is moved to follow its
             // cell, because scrolling moves the cells but not the child controls.
             if (info.Msg == 0xf)
-            {
-                foreach (DefinitionStub item in m_Decorator)
-                {
-                    Rectangle rect = item.schemaStub.Bounds;
-                    // A cell whose top edge is at or above the client top, or at or below the
-                    // client bottom, has its control hidden. This stops controls from floating
-                    // over the header or past the end of the list.
-                    if (rect.Y > 0 && rect.Y < this.ClientRectangle.Height)
-                    {
-                        item.roleStub.Visible = true;
-                        // Drop-downs keep their own height and are centred vertically in the cell.
-                        // Other controls are inset by the margin on all four sides.
-                        if (item.roleStub is ComboBox combo)
-                        {
-                            // For example, with a margin of 2 and a cell of X=100, Width=80, the
-                            // combo spans X=102 and is 76 wide.
-                            combo.Bounds = new Rectangle(rect.X + _Dic,
-                                                        rect.Y + (rect.Height - combo.Height) / 2,
-                                                        rect.Width - 2 * _Dic,
-                                                        combo.Height);
-                        }
-                        else
-                        {
-                            item.roleStub.Bounds = new Rectangle(rect.X + _Dic,
-                                                        rect.Y + _Dic,
-                                                        rect.Width - 2 * _Dic,
-                                                        rect.Height - 2 * _Dic);
-                        }
-                    }
-                    else
-                    {
-                        item.roleStub.Visible = false;
-                    }
-                }
-            }
+                PlaceQueue();
             // 0x114, 0x115 and 0x20A are WM_HSCROLL, WM_VSCROLL and WM_MOUSEWHEEL. Taking focus
             // here makes an open in-place editor lose focus, so its Leave handler commits the text
             // and hides the editor before the rows move.
@@ -117,6 +83,47 @@ namespace MusicTagWinApp.Roles
             }
             // The base handler must always run, or the list would stop painting and scrolling.
             base.WndProc(ref info);
+        }
+
+        /// <summary>
+        /// Moves each embedded control onto its cell. Under Mono the rows are painted by an inner
+        /// control and the list gets no WM_PAINT, so the cell painter (ListQueue) calls this too.
+        /// </summary>
+        private void PlaceQueue()
+        {
+            foreach (DefinitionStub item in m_Decorator)
+            {
+                Rectangle rect = item.schemaStub.Bounds;
+                // A cell whose top edge is at or above the client top, or at or below the
+                // client bottom, has its control hidden. This stops controls from floating
+                // over the header or past the end of the list.
+                if (rect.Y > 0 && rect.Y < this.ClientRectangle.Height)
+                {
+                    item.roleStub.Visible = true;
+                    // Drop-downs keep their own height and are centred vertically in the cell.
+                    // Other controls are inset by the margin on all four sides.
+                    if (item.roleStub is ComboBox combo)
+                    {
+                        // For example, with a margin of 2 and a cell of X=100, Width=80, the
+                        // combo spans X=102 and is 76 wide.
+                        combo.Bounds = new Rectangle(rect.X + _Dic,
+                                                    rect.Y + (rect.Height - combo.Height) / 2,
+                                                    rect.Width - 2 * _Dic,
+                                                    combo.Height);
+                    }
+                    else
+                    {
+                        item.roleStub.Bounds = new Rectangle(rect.X + _Dic,
+                                                    rect.Y + _Dic,
+                                                    rect.Width - 2 * _Dic,
+                                                    rect.Height - 2 * _Dic);
+                    }
+                }
+                else
+                {
+                    item.roleStub.Visible = false;
+                }
+            }
         }
 
         /// <summary>
@@ -499,6 +506,8 @@ namespace MusicTagWinApp.Roles
         {
             int iniBeginString = 0, itemBeginImage = 0;
             Image x;
+            if (col.SubItem is UtilsTagListener)
+                PlaceQueue();
             if (this.CheckBoxes && col.ColumnIndex == 0)
             {
                 col.DrawDefault = true;

@@ -156,6 +156,8 @@ namespace MusicTagWinApp.Web
             box.Items.Clear();
             foreach (SourceItem item in items)
                 box.Items.Add(ErrorContainerConsumer.PrepareComparator(item.Src), item.Enabled);
+            // Under Mono the refilled last row keeps its old check mark until repainted.
+            box.Invalidate();
             filling = false;
         }
 
