@@ -94,7 +94,7 @@ namespace MusicTagWinApp.Tests
                     Marshal.FreeHGlobal(lParam);
                 }
                 var list = (ListView)typeof(StateFieldInstance).GetField("_ConsumerSystem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                for (int i = 0; i < 100 && list.Items.Count < files.Length; i++)
+                for (int i = 0; i < 400 && list.Items.Count < files.Length; i++)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(50);

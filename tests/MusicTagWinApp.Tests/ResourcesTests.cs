@@ -8,6 +8,7 @@ using Xunit;
 
 namespace MusicTagWinApp.Tests
 {
+    [Collection("Settings")]
     public class ResourcesTests
     {
         [Fact]

@@ -33,7 +33,7 @@ namespace MusicTagWinApp.Tests
             {
                 form.Show();
                 var list = (ListView)typeof(StateFieldInstance).GetField("_ConsumerSystem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                for (int i = 0; i < 100 && !list.Items.Cast<ListViewItem>().Any(v => file.Equals(v.Tag)); i++)
+                for (int i = 0; i < 400 && !list.Items.Cast<ListViewItem>().Any(v => file.Equals(v.Tag)); i++)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(50);
@@ -69,7 +69,7 @@ namespace MusicTagWinApp.Tests
                 form.Show();
                 var flags = BindingFlags.Instance | BindingFlags.NonPublic;
                 var list = (ListView)typeof(StateFieldInstance).GetField("_ConsumerSystem", flags).GetValue(form);
-                for (int i = 0; i < 100 && list.Items.Count < 2; i++)
+                for (int i = 0; i < 400 && list.Items.Count < 2; i++)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(50);

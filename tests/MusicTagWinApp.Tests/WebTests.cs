@@ -203,7 +203,6 @@ namespace MusicTagWinApp.Tests
                 return path;
             }).ToArray();
             Properties.Settings.Default.AutoMatchTagsCondition = "{\"cover\":{\"Item1\":\"SaveToTagAndFile\",\"Item2\":false},\"lyrics\":{\"Item1\":\"SaveToTag\",\"Item2\":false},\"album\":{\"Item1\":\"SaveToTag\",\"Item2\":false}}";
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             var dialog = new InterceptorDescriptorAdapter();
             var list = (ListView)dialog.Controls.Find("listView1", true).Single();
             var cell = list.Items[0].SubItems["writemode"];
@@ -223,6 +222,8 @@ namespace MusicTagWinApp.Tests
             timer.Start();
             Assert.Equal(DialogResult.OK, dialog.ShowDialog());
             Assert.True(placed);
+            // The run goes on on this thread's message loop, as on the main form.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             var progress = new MerchantSystemContainer(null);
             dialog.CompareObject(paths, progress, false, r => { });
             progress.CheckSystem();

@@ -12,6 +12,18 @@ namespace MusicTagWinApp.Properties
 
         public static Settings Default => defaultInstance;
 
+        /// <summary>
+        /// Every user setting is set to its value first: Mono's provider writes a setting that
+        /// still holds its default as blank, and a text setting then comes back blank.
+        /// </summary>
+        public override void Save()
+        {
+            foreach (SettingsProperty property in Properties)
+                if (property.Attributes.Contains(typeof(UserScopedSettingAttribute)))
+                    this[property.Name] = this[property.Name];
+            base.Save();
+        }
+
         [UserScopedSetting, DefaultSettingValue("0")]
         public int LastVersionCode { get => (int)this[nameof(LastVersionCode)]; set => this[nameof(LastVersionCode)] = value; }
 
