@@ -21,6 +21,7 @@ namespace MusicTagWinApp.Instances
         private ComboBox _EncodingImporter;
         private CheckBox m_SaveLrcImporter;
         private NumericUpDown _SizeImporter;
+        private NumericUpDown _ResolutionImporter;
         private ComboBox _FormatImporter;
         private CheckBox m_KeepTimeImporter;
         private CheckBox m_UpdateImporter;
@@ -48,6 +49,7 @@ namespace MusicTagWinApp.Instances
             m_SaveLrcImporter.Checked = settings.SaveLrcWhileSaveTags;
             _SizeImporter.Value = Math.Max(_SizeImporter.Minimum, Math.Min(_SizeImporter.Maximum, settings.PictureSizeLimitsKB));
             _FormatImporter.SelectedItem = settings.PictureFormatLimits == "JPG" ? "JPG" : "AUTO";
+            _ResolutionImporter.Value = Math.Max(_ResolutionImporter.Minimum, Math.Min(_ResolutionImporter.Maximum, settings.PictureResolutionLimits));
             m_KeepTimeImporter.Checked = settings.SaveTagsKeepUpdateTime;
             m_UpdateImporter.Checked = settings.CheckForUpdatesOnStartup;
         }
@@ -87,6 +89,7 @@ namespace MusicTagWinApp.Instances
             settings.SaveLrcWhileSaveTags = m_SaveLrcImporter.Checked;
             settings.PictureSizeLimitsKB = (int)_SizeImporter.Value;
             settings.PictureFormatLimits = (string)_FormatImporter.SelectedItem;
+            settings.PictureResolutionLimits = (int)_ResolutionImporter.Value;
             settings.SaveTagsKeepUpdateTime = m_KeepTimeImporter.Checked;
             settings.CheckForUpdatesOnStartup = m_UpdateImporter.Checked;
             settings.Save();
@@ -114,6 +117,7 @@ namespace MusicTagWinApp.Instances
             _SizeImporter = new NumericUpDown { Name = "nudPictureSizeKB", Maximum = 102400, Location = new Point(410, 157), Size = new Size(80, 22) };
             _FormatImporter = new ComboBox { Name = "cbPictureFormat", DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(410, 187), Size = new Size(80, 22) };
             _FormatImporter.Items.AddRange(new object[] { "AUTO", "JPG" });
+            _ResolutionImporter = new NumericUpDown { Name = "nudPictureResolution", Maximum = 10000, Location = new Point(410, 277), Size = new Size(80, 22) };
             m_KeepTimeImporter = NewImporter("cbKeepUpdateTime", "Keep file modified time when saving tags", 222);
             m_UpdateImporter = NewImporter("cbCheckForUpdates", "Check for updates on startup", 247);
             _OkImporter = new Button { Name = "btnOK", Text = "OK", Location = new Point(380, 310), Size = new Size(85, 28), UseVisualStyleBackColor = true };
@@ -125,6 +129,7 @@ namespace MusicTagWinApp.Instances
                 LabelImporter("Lrc file encoding", 190, 95), _EncodingImporter, m_SaveLrcImporter,
                 LabelImporter("Picture size limit (KB, 0 = none)", 190, 160), _SizeImporter,
                 LabelImporter("Picture format", 190, 190), _FormatImporter,
+                LabelImporter("Picture resolution (px, 0 = keep)", 190, 280), _ResolutionImporter,
                 m_KeepTimeImporter, m_UpdateImporter, _OkImporter, _CancelImporter });
             // 
             // FormOptions
