@@ -59,7 +59,7 @@ namespace MusicTagWinApp.Tests
             string other = Mp3(dir, "no pattern here.mp3");
             (string, bool) result = default;
             // The batch jobs go on on this thread's message loop, as on the main form.
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            UiThread.Use();
 
             var progress = new MerchantSystemContainer(null);
             FileNameDialog(true, "<artist> - <trackstr> - <title>").EnableField(new[] { path, other }, progress, false, r => result = r);

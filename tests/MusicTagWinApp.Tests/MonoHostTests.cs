@@ -79,7 +79,10 @@ namespace MusicTagWinApp.Tests
             var data = new InstanceSystemContainer.InfoContainer { m_ModelContainer = IntPtr.Zero, _RequestContainer = text, producerContainer = Encoding.Unicode.GetBytes(text).Length + 1 };
             IntPtr lParam = Marshal.AllocHGlobal(Marshal.SizeOf(data));
             Marshal.StructureToPtr(data, lParam, false);
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            UiThread.Use();
+            // The run before this one ended cleanly.
+            MusicTagWinApp.Listeners.WrapperTagListener.FindTag();
+            MusicTagWinApp.Listeners.WrapperTagListener.OrderTag();
             using (var form = new StateFieldInstance())
             {
                 try

@@ -25,7 +25,7 @@ namespace MusicTagWinApp.Tests
                 tag.Save();
             }
             // As under Application.Run, the form's awaits come back to the UI thread.
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            UiThread.Use();
             // The run before this one ended cleanly.
             WrapperTagListener.FindTag();
             WrapperTagListener.OrderTag();
@@ -61,7 +61,7 @@ namespace MusicTagWinApp.Tests
                 }
                 return file;
             }).ToArray();
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            UiThread.Use();
             WrapperTagListener.FindTag();
             WrapperTagListener.OrderTag();
             using (var form = new StateFieldInstance(files))

@@ -188,7 +188,7 @@ namespace MusicTagWinApp.Tests
         [Fact]
         public void AutoMatchTagsSavesTagsCoverAndLyricOfEachFile()
         {
-            WrapperTagListener.m_PathTag = Path.Combine(web.Folder, "history.db");
+            WrapperTagListener.m_PathTag = Path.Combine(Path.GetTempPath(), "history-" + Guid.NewGuid().ToString("N") + ".db");
             string dir = Directory.CreateDirectory(Path.Combine(web.Folder, "auto")).FullName;
             string[] paths = new[] { ("a.mp3", "Morning Light", "Test Band"), ("b.mp3", "Other Song", "Someone Else") }.Select(f =>
             {
@@ -223,7 +223,7 @@ namespace MusicTagWinApp.Tests
             Assert.Equal(DialogResult.OK, dialog.ShowDialog());
             Assert.True(placed);
             // The run goes on on this thread's message loop, as on the main form.
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            UiThread.Use();
             var progress = new MerchantSystemContainer(null);
             dialog.CompareObject(paths, progress, false, r => { });
             progress.CheckSystem();

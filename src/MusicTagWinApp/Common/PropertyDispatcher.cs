@@ -1,5 +1,5 @@
 using System.Runtime.CompilerServices;
-using MusicTagWinApp.Configurations;
+using MusicTagWinApp.Adapter;
 
 namespace MusicTagWinApp.Common
 {
@@ -36,7 +36,7 @@ namespace MusicTagWinApp.Common
         /// This is the only non-string field. It stays null until assigned, so callers must set it
         /// before using the parser.
         /// </summary>
-        public MappingParser workerDispatcher;
+        public GlobalDescriptorAdapter workerDispatcher;
 
 
         // Methods

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using MusicTagWinApp.Instances;
 namespace MusicTagWinApp.Consumers
 {
       //Menu renderer with a custom check-mark image, text offset, separators and drop down arrow
@@ -10,7 +11,7 @@ namespace MusicTagWinApp.Consumers
             /// Computed once per process from the shared value helper, so every instance of this
             /// renderer uses the same size.
             /// </summary>
-            static readonly int _ScaledImageSize = MusicTag.Composer.ValueItemComp.ConcatAuthentication(16f,false);
+            static readonly int _ScaledImageSize = DatabaseMapper.RateContainer(16f,false);
             /// <summary>
             /// Drop-down text and horizontal separators both start at this offset, so they stay
             /// aligned with each other and clear of the widened image margin.
@@ -34,7 +35,7 @@ namespace MusicTagWinApp.Consumers
             protected override void OnRenderItemCheck(ToolStripItemImageRenderEventArgs e)
             {
                   Rectangle imageRect = e.ImageRectangle;
-                  Image image = MusicTag.Composer.ValueItemComp.ConnectAuthentication("check", false);
+                  Image image = DatabaseMapper.PushContainer("check", false);
                   // The item is left blank rather than falling back to the default check glyph
                   // when there is no rectangle or no image.
                   if (imageRect == Rectangle.Empty || image == null)
@@ -96,11 +97,11 @@ namespace MusicTagWinApp.Consumers
                   Point center = new Point(bounds.Left + (bounds.Width / 2), bounds.Top + (bounds.Height / 2));
                   // The three points form a downward-pointing triangle: two top corners one unit
                   // above the center and a tip two units below it.
-                  Point[] arrow = new Point[] { new Point(center.X - MusicTag.Composer.ValueItemComp.ConcatAuthentication(2f,false), 
-                        center.Y - MusicTag.Composer.ValueItemComp.ConcatAuthentication(1f,false)), 
-                        new Point(center.X + MusicTag.Composer.ValueItemComp.ConcatAuthentication(3f,true), 
-                        center.Y - MusicTag.Composer.ValueItemComp.ConcatAuthentication(1f,false)), 
-                        new Point(center.X, center.Y + MusicTag.Composer.ValueItemComp.ConcatAuthentication(2f,true)) };
+                  Point[] arrow = new Point[] { new Point(center.X - DatabaseMapper.RateContainer(2f,false), 
+                        center.Y - DatabaseMapper.RateContainer(1f,false)), 
+                        new Point(center.X + DatabaseMapper.RateContainer(3f,true), 
+                        center.Y - DatabaseMapper.RateContainer(1f,false)), 
+                        new Point(center.X, center.Y + DatabaseMapper.RateContainer(2f,true)) };
                   using (SolidBrush brush = new SolidBrush(button.Enabled ?
                         SystemColors.ControlText : SystemColors.ControlDark))
                   {

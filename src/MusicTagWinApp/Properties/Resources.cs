@@ -107,6 +107,7 @@ namespace MusicTagWinApp.Properties
         internal static string Confirm => Text(nameof(Confirm));
         internal static string Modified => Text(nameof(Modified));
         internal static string ValidateDic() => Text(nameof(ValidateDic));
+        internal static string ViewMap() => Text(nameof(ViewMap));
         internal static string VisitDecorator() => Text(nameof(VisitDecorator));
         internal static string WritePictureFailDueToRevertPictureModification => Text(nameof(WritePictureFailDueToRevertPictureModification));
         internal static string album => Text(nameof(album));

@@ -132,6 +132,10 @@ namespace MusicTagWinApp.Properties
         [ApplicationScopedSetting, DefaultSettingValue("")]
         public string WebBaseUrl => (string)this[nameof(WebBaseUrl)];
 
+        /// <summary>What joins the artist names of a credit (older versions joined them with a fixed "/").</summary>
+        [ApplicationScopedSetting, DefaultSettingValue("/")]
+        public string ConnectorsArtists => (string)this[nameof(ConnectorsArtists)];
+
         /// <summary>The API key the Last.fm cover source sends.</summary>
         [ApplicationScopedSetting, DefaultSettingValue("")]
         public string LastfmApiKey => (string)this[nameof(LastfmApiKey)];
