@@ -2,9 +2,9 @@
  * Shcore.dll), which Mono on Linux doesn't have. The build compiles it with gcc into
  * libwinhost.so beside MusicTagWinApp.exe, and the dllmap entries of MusicTagWinApp.exe.config
  * (src/MusicTagWinApp/App.config) send those DLL names here.
- * Only the functions the program reaches under Mono, with the entry names it declares. A window
- * handle under Mono is Mono's own, so what a Windows control would know is kept here instead: the
- * list header's column formats it is given and the label-edit selection. */
+ * Only the functions the program reaches under Mono, with the entry names it declares. Messages to
+ * Mono's own controls go first to the managed side (stubs/com/MonoListViewBridge.cs); what it
+ * doesn't answer is kept here: the list header's column formats and the label-edit selection. */
 #define _GNU_SOURCE
 #include <ctype.h>
 #include <dlfcn.h>
@@ -44,9 +44,9 @@ extern char **environ;
 
 /* ---- user32: SendMessage ---------------------------------------------------------------- */
 
-/* A header or edit control handed out for a list view. Its address is the handle. */
+/* A header or edit control handed out for a list view: Mono's own, or else this one's address. */
 typedef struct Control {
-    void *list;
+    void *list, *handle;
     int kind; /* LVM_GETHEADER or LVM_GETEDITCONTROL */
     int *formats, count; /* header: HDITEM.fmt per column */
     intptr_t selStart, selEnd; /* edit: EM_SETSEL */
@@ -64,6 +64,17 @@ typedef struct {
 static Control *controls;
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 
+/* The managed side: answers a message for a Mono control (setting *handled), and the position of
+ * the mouse message being handled. */
+static intptr_t (*bridge_send)(void *hwnd, unsigned msg, intptr_t wParam, intptr_t lParam, int *handled);
+static uint32_t (*bridge_pos)(void);
+
+void WinHostBridge(void *send, void *pos)
+{
+    bridge_send = send;
+    bridge_pos = pos;
+}
+
 static Control *child(void *list, int kind)
 {
     Control *c;
@@ -72,6 +83,7 @@ static Control *child(void *list, int kind)
             return c;
     c = calloc(1, sizeof *c);
     c->list = list;
+    c->handle = c;
     c->kind = kind;
     c->next = controls;
     controls = c;
@@ -81,7 +93,7 @@ static Control *child(void *list, int kind)
 static Control *known(void *hwnd, int kind)
 {
     for (Control *c = controls; c; c = c->next)
-        if ((void *)c == hwnd && c->kind == kind)
+        if (c->handle == hwnd && c->kind == kind)
             return c;
     return NULL;
 }
@@ -110,14 +122,22 @@ static intptr_t header_item(Control *h, unsigned msg, intptr_t index, HdItem *it
 intptr_t SendMessage(void *hwnd, unsigned msg, intptr_t wParam, intptr_t lParam)
 {
     intptr_t result = 0;
+    int handled = 0;
     Control *c;
     if (!hwnd)
         return 0;
+    if (bridge_send)
+        result = bridge_send(hwnd, msg, wParam, lParam, &handled);
+    if (handled && msg != LVM_GETHEADER)
+        return result;
     pthread_mutex_lock(&lock);
     switch (msg) {
     case LVM_GETHEADER:
     case LVM_GETEDITCONTROL:
-        result = (intptr_t)child(hwnd, (int)msg);
+        c = child(hwnd, (int)msg);
+        if (handled)
+            c->handle = (void *)result;
+        result = (intptr_t)c->handle;
         break;
     case HDM_GETITEMW:
     case HDM_SETITEMW:
@@ -132,6 +152,13 @@ intptr_t SendMessage(void *hwnd, unsigned msg, intptr_t wParam, intptr_t lParam)
     }
     pthread_mutex_unlock(&lock);
     return result;
+}
+
+/* ---- user32: GetMessagePos ------------------------------------------------------------- */
+
+uint32_t GetMessagePos(void)
+{
+    return bridge_pos ? bridge_pos() : 0;
 }
 
 /* ---- user32: GetWindowThreadProcessId --------------------------------------------------- */

@@ -7,6 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using MusicTag.Bridges;
 using MusicTagWinApp.Containers;
+using MusicTagWinApp.Exporters;
 using MusicTagWinApp.Instances;
 using MusicTagWinApp.Win32.FileDialog;
 using Xunit;
@@ -47,6 +48,28 @@ namespace MusicTagWinApp.Tests
             Assert.NotEqual(IntPtr.Zero, edit);
             Assert.Equal(IntPtr.Zero, InstanceSystemContainer.InitListener(edit, 0x1200 + 11, IntPtr.Zero, ref item));
             Assert.Equal(IntPtr.Zero, InstanceSystemContainer.InitListener(list, 0x1200 + 11, IntPtr.Zero, ref item));
+        }
+
+        [Fact]
+        public void RightClickOnTheListHeaderOpensTheColumnsMenuForTheColumnUnderIt()
+        {
+            UiThread.Use();
+            MusicTagWinApp.Listeners.WrapperTagListener.FindTag();
+            MusicTagWinApp.Listeners.WrapperTagListener.OrderTag();
+            using (var form = new StateFieldInstance())
+            {
+                form.Show();
+                var list = (ProccesorTokenExporter)typeof(StateFieldInstance).GetField("_ConsumerSystem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                int column = -1;
+                list.QueryToken += (sender, e) => column = e.Column;
+                var shown = list.Columns.Cast<ColumnHeader>().OrderBy(v => v.DisplayIndex).ToArray();
+                // A right-button release inside the second column shown, as the message loop hands it on.
+                IntPtr header = InstanceSystemContainer.WriteListener(list.Handle, 0x1000 + 31, IntPtr.Zero, IntPtr.Zero);
+                var release = Message.Create(header, 0x0205, IntPtr.Zero, (IntPtr)(4 << 16 | shown[0].Width + 4));
+                Application.FilterMessage(ref release);
+                Assert.Equal(shown[1].Index, column);
+                Assert.True(((ContextMenuStrip)typeof(StateFieldInstance).GetField("issuerSystem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Visible);
+            }
         }
 
         [Fact]

@@ -1,0 +1,103 @@
+// Stand-in for the header and label-edit controls of a Windows list view (comctl32), which Mono's
+// ListView draws itself as managed controls. Registered with libwinhost (stubs/native) at load, it
+// answers the messages the program sends to them: LVM_GETHEADER and LVM_GETEDITCONTROL give Mono's
+// own header and edit box, HDM_HITTEST the column under a header point, EM_SETSEL selects in the
+// edit box, GetMessagePos the point of the click; and a right-button release on a list header
+// reaches the list as the header's WM_NOTIFY NM_RCLICK, as on Windows. Mono draws no sort arrow:
+// the header formats stay kept by libwinhost.
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using MusicTagWinApp.Containers;
+
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
+    }
+}
+
+namespace MusicTagWinApp.Win32
+{
+    internal class MonoListViewBridge : IMessageFilter
+    {
+        private delegate IntPtr SendHandler(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, out int handled);
+
+        private delegate uint PositionHandler();
+
+        private const BindingFlags Inner = BindingFlags.Instance | BindingFlags.NonPublic;
+        private static readonly FieldInfo header = typeof(ListView).GetField("header_control", Inner), items = typeof(ListView).GetField("item_control", Inner), scroll = typeof(ListView).GetField("h_marker", Inner);
+        private static readonly FieldInfo editBox = items.FieldType.GetField("edit_text_box", Inner);
+        private static readonly MethodInfo columnAtX = header.FieldType.GetMethod("ColumnAtX", Inner), wndProc = typeof(Control).GetMethod("WndProc", Inner);
+        private static readonly SendHandler send = Send;
+        private static readonly PositionHandler messagePosition = () => (uint)(position.X & 0xFFFF | position.Y << 16);
+        private static Point position;
+
+        [DllImport("user32.dll", EntryPoint = "WinHostBridge")]
+        private static extern void Register(SendHandler send, PositionHandler position);
+
+        [ModuleInitializer]
+        internal static void Start()
+        {
+            Register(send, messagePosition);
+            Application.AddMessageFilter(new MonoListViewBridge());
+        }
+
+        /// <summary>The list whose header <paramref name="control"/> is, or null.</summary>
+        private static ListView Owner(Control control) => control?.Parent is ListView list && header.GetValue(list) == control ? list : null;
+
+        private static IntPtr Send(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, out int handled)
+        {
+            Control control = Control.FromHandle(hwnd);
+            handled = 1;
+            switch (msg)
+            {
+                case 0x101F when control is ListView list: // LVM_GETHEADER
+                    return ((Control)header.GetValue(list)).Handle;
+                case 0x1018 when control is ListView list: // LVM_GETEDITCONTROL, while an edit is open
+                    return editBox.GetValue(items.GetValue(list)) is Control { Visible: true } edit ? edit.Handle : IntPtr.Zero;
+                case 0x1206 when Owner(control) is ListView list: // HDM_HITTEST: HHT_ONHEADER or HHT_NOWHERE
+                    var info = Marshal.PtrToStructure<InstanceSystemContainer.ImporterInterceptorReader>(lParam);
+                    var column = (ColumnHeader)columnAtX.Invoke(control, new object[] { info.m_MethodRegistry.X + (int)scroll.GetValue(list) });
+                    info._QueueContainer = column?.Index ?? -1;
+                    info.m_ProcRegistry = column == null ? 1u : 2u;
+                    Marshal.StructureToPtr(info, lParam, false);
+                    return (IntPtr)info._QueueContainer;
+                case 0x00B1 when control is TextBoxBase box: // EM_SETSEL
+                    box.Select(Math.Min((int)wParam, (int)lParam), Math.Abs((int)lParam - (int)wParam));
+                    return IntPtr.Zero;
+            }
+            handled = 0;
+            return IntPtr.Zero;
+        }
+
+        /// <summary>A right-button release on a list header: the header tells its list (WM_NOTIFY, NM_RCLICK). As on
+        /// Windows, the right button clicks no column (Mono's header would take its press for one).</summary>
+        public bool PreFilterMessage(ref Message m)
+        {
+            Control control;
+            if (m.Msg == 0x0204)
+                return Owner(Control.FromHandle(m.HWnd)) != null;
+            if (m.Msg == 0x0205 && Owner(control = Control.FromHandle(m.HWnd)) is ListView list)
+            {
+                position = control.PointToScreen(new Point((short)(long)m.LParam, (short)((long)m.LParam >> 16)));
+                var notify = new InstanceSystemContainer.RuleSystemContainer { m_ExporterRegistry = m.HWnd, expressionRegistry = -5 };
+                IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(notify));
+                try
+                {
+                    Marshal.StructureToPtr(notify, data, false);
+                    wndProc.Invoke(list, new object[] { Message.Create(list.Handle, 0x004E, m.HWnd, data) });
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(data);
+                }
+            }
+            return false;
+        }
+    }
+}
