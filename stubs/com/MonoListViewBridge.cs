@@ -3,9 +3,10 @@
 // answers the messages the program sends to them: LVM_GETHEADER and LVM_GETEDITCONTROL give Mono's
 // own header and edit box, HDM_HITTEST the column under a header point, EM_SETSEL selects in the
 // edit box, GetMessagePos the point of the click; and a right-button release on a list header
-// reaches the list as the header's WM_NOTIFY NM_RCLICK, as on Windows. Mono draws no sort arrow:
-// the header formats stay kept by libwinhost.
+// reaches the list as the header's WM_NOTIFY NM_RCLICK, as on Windows. Mono's header draws no sort
+// arrow: HDM_SETITEM's arrow bits are drawn over it here (libwinhost keeps the formats for HDM_GETITEM).
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -36,6 +37,8 @@ namespace MusicTagWinApp.Win32
         private static readonly SendHandler send = Send;
         private static readonly PositionHandler messagePosition = () => (uint)(position.X & 0xFFFF | position.Y << 16);
         private static Point position;
+        private static readonly PropertyInfo columnRect = typeof(ColumnHeader).GetProperty("Rect", Inner);
+        private static readonly Dictionary<Control, Dictionary<int, int>> formats = new Dictionary<Control, Dictionary<int, int>>();
 
         [DllImport("user32.dll", EntryPoint = "WinHostBridge")]
         private static extern void Register(SendHandler send, PositionHandler position);
@@ -67,12 +70,38 @@ namespace MusicTagWinApp.Win32
                     info.m_ProcRegistry = column == null ? 1u : 2u;
                     Marshal.StructureToPtr(info, lParam, false);
                     return (IntPtr)info._QueueContainer;
+                case 0x120C when Owner(control) is ListView list: // HDM_SETITEMW: the arrow bits of HDI_FORMAT
+                    var item = Marshal.PtrToStructure<InstanceSystemContainer.DescriptorContainer>(lParam);
+                    if ((item._InterceptorContainer & 0x4) != 0)
+                    {
+                        if (!formats.TryGetValue(control, out var columns))
+                        {
+                            formats[control] = columns = new Dictionary<int, int>();
+                            control.Paint += (sender, e) => DrawArrows(list, control, columns, e.Graphics);
+                        }
+                        columns[(int)wParam] = item.containerContainer;
+                        control.Invalidate();
+                    }
+                    break;
                 case 0x00B1 when control is TextBoxBase box: // EM_SETSEL
                     box.Select(Math.Min((int)wParam, (int)lParam), Math.Abs((int)lParam - (int)wParam));
                     return IntPtr.Zero;
             }
             handled = 0;
             return IntPtr.Zero;
+        }
+
+        /// <summary>After Mono has drawn the header: an arrow at the right of each column sorted up (HDF_SORTUP) or down.</summary>
+        private static void DrawArrows(ListView list, Control header, Dictionary<int, int> columns, Graphics graphics)
+        {
+            foreach (var column in columns)
+            {
+                if ((column.Value & 0x0600) == 0 || column.Key >= list.Columns.Count)
+                    continue;
+                var rect = (Rectangle)columnRect.GetValue(list.Columns[column.Key]);
+                int x = rect.Right - (int)scroll.GetValue(list) - 10, y = header.Height / 2, tip = (column.Value & 0x0400) != 0 ? -3 : 3;
+                graphics.FillPolygon(SystemBrushes.ControlDarkDark, new[] { new Point(x - 4, y - tip), new Point(x + 4, y - tip), new Point(x, y + tip) });
+            }
         }
 
         /// <summary>A right-button release on a list header: the header tells its list (WM_NOTIFY, NM_RCLICK). As on
