@@ -11,7 +11,7 @@ internal sealed class Wrapper<T>
     }
 }
 
-internal sealed class Triple<T0, T1, T2>
+internal class Triple<T0, T1, T2>
 {
     public T0 First { get; private set; }
     public T1 Second { get; private set; }
@@ -25,17 +25,10 @@ internal sealed class Triple<T0, T1, T2>
     }
 }
 
-internal sealed class Trio<T0, T1, T2>
+internal sealed class Trio<T0, T1, T2> : Triple<T0, T1, T2>
 {
-    public T0 First { get; private set; }
-    public T1 Second { get; private set; }
-    public T2 Third { get; private set; }
-
-    public Trio(T0 first, T1 second, T2 third)
+    public Trio(T0 first, T1 second, T2 third) : base(first, second, third)
     {
-        First = first;
-        Second = second;
-        Third = third;
     }
 }
 

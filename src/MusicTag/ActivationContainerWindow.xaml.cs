@@ -162,10 +162,6 @@ namespace MusicTag
 		}
 
 		/// <summary>
-		/// Event handler for the activate request of the ActivationUserControl.
-		/// This event handler is fired when the user activates the product
-		/// </summary>
-		/// <summary>
 		/// The code passed the prefix check: it names the licence from now on. A code the licence
 		/// library already knows (DNA_Query above zero) goes to reactivation, any other to the
 		/// first activation.
@@ -191,6 +187,10 @@ namespace MusicTag
 			}
 		}
 
+		/// <summary>
+		/// Event handler for the activate request of the ActivationUserControl.
+		/// This event handler is fired when the user activates the product
+		/// </summary>
 		private void _activationUserControl_OnActivateClicked(object sender, EventArgs e)
 		{
 			// The wait cursor is restored at the end only if the activation call and result

@@ -23,7 +23,7 @@ namespace MusicTag {
                 // Only the major part is kept, so version 3.7 becomes "3.0"; minor releases never
                 // count as newer.
                 currentVersion = majorVersion.ToString() + ".0";
-                latestVersion = VersionNumberReader.latestVersion();
+                latestVersion = file.numberReader.latestVersion();
 
                 if (latestVersion != null) {
                     // Parsing uses the current culture, so a remote "4.0" may fail or misread

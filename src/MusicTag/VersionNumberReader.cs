@@ -1,13 +1,13 @@
 using System.Net;
 using MusicTag.Properties;
 
-namespace MusicTag
+namespace file
 {
     /// <summary>
     /// Reads the number of the latest published version, as text such as "4.0", from the place the
     /// LatestVersionSource setting names.
     /// </summary>
-    public static class VersionNumberReader
+    public static class numberReader
     {
         /// <summary>
         /// The first line published there, or null when no source is set.

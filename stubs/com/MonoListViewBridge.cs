@@ -1,10 +1,10 @@
 // Stand-in for the header and label-edit controls of a Windows list view (comctl32), which Mono's
 // ListView draws itself as managed controls. Registered with libwinhost (stubs/native) at load, it
 // answers the messages the program sends to them: LVM_GETHEADER and LVM_GETEDITCONTROL give Mono's
-// own header and edit box, HDM_HITTEST the column under a header point, EM_SETSEL selects in the
-// edit box, GetMessagePos the point of the click; and a right-button release on a list header
-// reaches the list as the header's WM_NOTIFY NM_RCLICK, as on Windows. Mono's header draws no sort
-// arrow: HDM_SETITEM's arrow bits are drawn over it here (libwinhost keeps the formats for HDM_GETITEM).
+// own header and edit box, HDM_HITTEST the column under a header point, HDM_SETITEM/HDM_GETITEM
+// keep each column's format, EM_SETSEL selects in the edit box, GetMessagePos the point of the
+// click; and a right-button release on a list header reaches the list as the header's WM_NOTIFY
+// NM_RCLICK, as on Windows. Mono's header draws no sort arrow: the formats' arrow bits are drawn over it here.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -26,7 +26,7 @@ namespace MusicTagWinApp.Win32
 {
     internal class MonoListViewBridge : IMessageFilter
     {
-        private delegate IntPtr SendHandler(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, out int handled);
+        private delegate IntPtr SendHandler(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam);
 
         private delegate uint PositionHandler();
 
@@ -53,10 +53,9 @@ namespace MusicTagWinApp.Win32
         /// <summary>The list whose header <paramref name="control"/> is, or null.</summary>
         private static ListView Owner(Control control) => control?.Parent is ListView list && header.GetValue(list) == control ? list : null;
 
-        private static IntPtr Send(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, out int handled)
+        private static IntPtr Send(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam)
         {
             Control control = Control.FromHandle(hwnd);
-            handled = 1;
             switch (msg)
             {
                 case 0x101F when control is ListView list: // LVM_GETHEADER
@@ -70,7 +69,15 @@ namespace MusicTagWinApp.Win32
                     info.m_ProcRegistry = column == null ? 1u : 2u;
                     Marshal.StructureToPtr(info, lParam, false);
                     return (IntPtr)info._QueueContainer;
-                case 0x120C when Owner(control) is ListView list: // HDM_SETITEMW: the arrow bits of HDI_FORMAT
+                case 0x120B when Owner(control) != null: // HDM_GETITEMW: the HDI_FORMAT given last, else none
+                    var kept = Marshal.PtrToStructure<InstanceSystemContainer.DescriptorContainer>(lParam);
+                    if ((kept._InterceptorContainer & 0x4) != 0)
+                    {
+                        kept.containerContainer = formats.TryGetValue(control, out var given) && given.TryGetValue((int)wParam, out int format) ? format : 0;
+                        Marshal.StructureToPtr(kept, lParam, false);
+                    }
+                    return (IntPtr)1;
+                case 0x120C when Owner(control) is ListView list: // HDM_SETITEMW: HDI_FORMAT, whose arrow bits are drawn
                     var item = Marshal.PtrToStructure<InstanceSystemContainer.DescriptorContainer>(lParam);
                     if ((item._InterceptorContainer & 0x4) != 0)
                     {
@@ -82,12 +89,11 @@ namespace MusicTagWinApp.Win32
                         columns[(int)wParam] = item.containerContainer;
                         control.Invalidate();
                     }
-                    break;
+                    return (IntPtr)1;
                 case 0x00B1 when control is TextBoxBase box: // EM_SETSEL
                     box.Select(Math.Min((int)wParam, (int)lParam), Math.Abs((int)lParam - (int)wParam));
                     return IntPtr.Zero;
             }
-            handled = 0;
             return IntPtr.Zero;
         }
 

@@ -3,10 +3,8 @@
  * libwinhost.so beside MusicTagWinApp.exe, and the dllmap entries of MusicTagWinApp.exe.config
  * (src/MusicTagWinApp/App.config) send those DLL names here.
  * Only the functions the program reaches under Mono, with the entry names it declares. Messages to
- * Mono's own controls go first to the managed side (stubs/com/MonoListViewBridge.cs); what it
- * doesn't answer is kept here: the list header's column formats and the label-edit selection. */
+ * Mono's own controls are answered by the managed side (stubs/com/MonoListViewBridge.cs). */
 #define _GNU_SOURCE
-#include <ctype.h>
 #include <dlfcn.h>
 #include <errno.h>
 #include <stdio.h>
@@ -30,43 +28,17 @@ typedef int32_t HRESULT;
 #define E_INVALIDARG ((HRESULT)0x80070057)
 #define HRESULT_FILE_NOT_FOUND ((HRESULT)0x80070002)
 
-#define EM_SETSEL 0x00B1
-#define LVM_GETEDITCONTROL 0x1018
-#define LVM_GETHEADER 0x101F
-#define HDM_GETITEMW 0x120B
-#define HDM_SETITEMW 0x120C
-#define HDI_FORMAT 0x0004
 #define SIGDN_FILESYSPATH 0x80058000u
 #define SHGFI_SMALLICON 0x0001
 #define SHGFI_ICON 0x0100
 
 extern char **environ;
 
-/* ---- user32: SendMessage ---------------------------------------------------------------- */
+/* ---- user32: SendMessage, GetMessagePos ------------------------------------------------ */
 
-/* A header or edit control handed out for a list view: Mono's own, or else this one's address. */
-typedef struct Control {
-    void *list, *handle;
-    int kind; /* LVM_GETHEADER or LVM_GETEDITCONTROL */
-    int *formats, count; /* header: HDITEM.fmt per column */
-    intptr_t selStart, selEnd; /* edit: EM_SETSEL */
-    struct Control *next;
-} Control;
-
-/* HDITEM as InstanceSystemContainer.DescriptorContainer lays it out. */
-typedef struct {
-    int mask, cxy;
-    char *pszText;
-    void *hbm;
-    int cchTextMax, fmt, lParam, iImage, iOrder;
-} HdItem;
-
-static Control *controls;
-static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
-
-/* The managed side: answers a message for a Mono control (setting *handled), and the position of
- * the mouse message being handled. */
-static intptr_t (*bridge_send)(void *hwnd, unsigned msg, intptr_t wParam, intptr_t lParam, int *handled);
+/* The managed side: answers a message for a Mono control, and gives the position of the mouse
+ * message being handled. */
+static intptr_t (*bridge_send)(void *hwnd, unsigned msg, intptr_t wParam, intptr_t lParam);
 static uint32_t (*bridge_pos)(void);
 
 void WinHostBridge(void *send, void *pos)
@@ -75,86 +47,10 @@ void WinHostBridge(void *send, void *pos)
     bridge_pos = pos;
 }
 
-static Control *child(void *list, int kind)
-{
-    Control *c;
-    for (c = controls; c; c = c->next)
-        if (c->list == list && c->kind == kind)
-            return c;
-    c = calloc(1, sizeof *c);
-    c->list = list;
-    c->handle = c;
-    c->kind = kind;
-    c->next = controls;
-    controls = c;
-    return c;
-}
-
-static Control *known(void *hwnd, int kind)
-{
-    for (Control *c = controls; c; c = c->next)
-        if (c->handle == hwnd && c->kind == kind)
-            return c;
-    return NULL;
-}
-
-static intptr_t header_item(Control *h, unsigned msg, intptr_t index, HdItem *item)
-{
-    if (!h || index < 0 || !item)
-        return 0;
-    if (index >= h->count) {
-        int *grown = realloc(h->formats, (index + 1) * sizeof *grown);
-        if (!grown)
-            return 0;
-        memset(grown + h->count, 0, (index + 1 - h->count) * sizeof *grown);
-        h->formats = grown;
-        h->count = index + 1;
-    }
-    if (item->mask & HDI_FORMAT) {
-        if (msg == HDM_SETITEMW)
-            h->formats[index] = item->fmt;
-        else
-            item->fmt = h->formats[index];
-    }
-    return 1;
-}
-
 intptr_t SendMessage(void *hwnd, unsigned msg, intptr_t wParam, intptr_t lParam)
 {
-    intptr_t result = 0;
-    int handled = 0;
-    Control *c;
-    if (!hwnd)
-        return 0;
-    if (bridge_send)
-        result = bridge_send(hwnd, msg, wParam, lParam, &handled);
-    if (handled && msg != LVM_GETHEADER)
-        return result;
-    pthread_mutex_lock(&lock);
-    switch (msg) {
-    case LVM_GETHEADER:
-    case LVM_GETEDITCONTROL:
-        c = child(hwnd, (int)msg);
-        if (handled)
-            c->handle = (void *)result;
-        result = (intptr_t)c->handle;
-        break;
-    case HDM_GETITEMW:
-    case HDM_SETITEMW:
-        result = header_item(known(hwnd, LVM_GETHEADER), msg, wParam, (HdItem *)lParam);
-        break;
-    case EM_SETSEL:
-        if ((c = known(hwnd, LVM_GETEDITCONTROL))) {
-            c->selStart = wParam;
-            c->selEnd = lParam;
-        }
-        break;
-    }
-    pthread_mutex_unlock(&lock);
-    return result;
+    return hwnd && bridge_send ? bridge_send(hwnd, msg, wParam, lParam) : 0;
 }
-
-/* ---- user32: GetMessagePos ------------------------------------------------------------- */
 
 uint32_t GetMessagePos(void)
 {

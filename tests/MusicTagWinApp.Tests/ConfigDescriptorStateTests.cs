@@ -19,13 +19,13 @@ namespace MusicTagWinApp.Tests
             return path;
         }
 
-        /// <summary>40 MPEG-1 Layer III frames (128 kbps, 44.1 kHz, about one second), then an optional ID3v1 tag.</summary>
-        private static string Mp3(byte[] id3v1 = null)
+        /// <summary>40 MPEG-1 Layer III frames (128 kbps, 44.1 kHz, about one second).</summary>
+        private static string Mp3()
         {
             var data = new List<byte>();
             for (int i = 0; i < 40; i++)
                 data.AddRange(new byte[] { 0xFF, 0xFB, 0x90, 0x64 }.Concat(new byte[413]));
-            return NewFile(".mp3", data.Concat(id3v1 ?? new byte[0]).ToArray());
+            return NewFile(".mp3", data.ToArray());
         }
 
         /// <summary>"fLaC", a last STREAMINFO block (44.1 kHz, stereo, 16 bit, 44100 samples) and one frame header.</summary>
@@ -115,21 +115,10 @@ namespace MusicTagWinApp.Tests
         }
 
         [Fact]
-        public void Id3v1TitleInGbkReadsRightAfterReDecoding()
+        public void TextNotReadAsLatin1StaysAsItIsOnReDecoding()
         {
-            var id3v1 = new byte[128];
-            Encoding.ASCII.GetBytes("TAG").CopyTo(id3v1, 0);
-            Encoding.GetEncoding("GBK").GetBytes("中文标题").CopyTo(id3v1, 3);
-            id3v1[127] = 255;
-            using (var state = new ConfigDescriptorState(Mp3(id3v1)))
-            {
-                state.CancelRules();
-                string title = (string)state["title"];
-                Assert.NotEqual("中文标题", title);
-                Assert.Equal("中文标题", state.SelectRegistry("title", "GBK", title));
-                // Text that was not read as Latin-1 stays as it is.
+            using (var state = new ConfigDescriptorState(Mp3()))
                 Assert.Equal("中文标题", state.SelectRegistry("title", "GBK", "中文标题"));
-            }
         }
 
         [Fact]

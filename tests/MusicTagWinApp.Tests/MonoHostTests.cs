@@ -17,37 +17,37 @@ namespace MusicTagWinApp.Tests
     /// <summary>The Windows calls as the host stand-ins (stubs/native, mapped by the exe's config) answer them.</summary>
     public class MonoHostTests
     {
-        /// <summary>The sort arrow of a column, read and written as CalcInterceptor does.</summary>
-        private static int Arrow(IntPtr list, int column, int set = -1)
+        /// <summary>The sort arrow of a column as the list's header gives it (HDF_SORTUP or HDF_SORTDOWN), read as CalcInterceptor reads it.</summary>
+        private static int Arrow(ListView list, int column)
         {
-            IntPtr header = InstanceSystemContainer.WriteListener(list, 0x1000 + 31, IntPtr.Zero, IntPtr.Zero);
+            IntPtr header = InstanceSystemContainer.WriteListener(list.Handle, 0x1000 + 31, IntPtr.Zero, IntPtr.Zero);
             var item = new InstanceSystemContainer.DescriptorContainer { _InterceptorContainer = 0x1 << 2 };
-            Assert.Equal((IntPtr)1, InstanceSystemContainer.InitListener(header, 0x1200 + 11, (IntPtr)column, ref item));
-            if (set >= 0)
-            {
-                item.containerContainer = item.containerContainer & ~0x0600 | set;
-                InstanceSystemContainer.InitListener(header, 0x1200 + 12, (IntPtr)column, ref item);
-            }
+            InstanceSystemContainer.InitListener(header, 0x1200 + 11, (IntPtr)column, ref item);
             return item.containerContainer & 0x0600;
         }
 
         [Fact]
-        public void HeaderKeepsTheSortArrowOfEachColumnOfEachList()
+        public void ColumnClickSortsByTheColumnAndMovesTheSortArrowToIt()
         {
-            IntPtr list = (IntPtr)0x51, other = (IntPtr)0x52;
-            Assert.Equal(0, Arrow(list, 3));
-            Arrow(list, 3, 0x0400);
-            Arrow(other, 3, 0x0200);
-            Assert.Equal(0x0400, Arrow(list, 3));
-            Assert.Equal(0x0200, Arrow(other, 3));
-            Assert.Equal(0, Arrow(list, 1));
-            // The edit box of the rename is another control than the header, and the header
-            // messages sent to it or to the list itself are not answered.
-            IntPtr edit = InstanceSystemContainer.WriteListener(list, 0x1018, IntPtr.Zero, IntPtr.Zero);
-            var item = new InstanceSystemContainer.DescriptorContainer { _InterceptorContainer = 0x1 << 2 };
-            Assert.NotEqual(IntPtr.Zero, edit);
-            Assert.Equal(IntPtr.Zero, InstanceSystemContainer.InitListener(edit, 0x1200 + 11, IntPtr.Zero, ref item));
-            Assert.Equal(IntPtr.Zero, InstanceSystemContainer.InitListener(list, 0x1200 + 11, IntPtr.Zero, ref item));
+            UiThread.Use();
+            MusicTagWinApp.Listeners.WrapperTagListener.FindTag();
+            MusicTagWinApp.Listeners.WrapperTagListener.OrderTag();
+            using (var form = new StateFieldInstance())
+            {
+                form.Show();
+                var list = (ListView)typeof(StateFieldInstance).GetField("_ConsumerSystem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                foreach (string value in new[] { "2", "1", "3" })
+                    list.Items.Add(new ListViewItem(Enumerable.Repeat(value, list.Columns.Count).ToArray()) { Tag = "sort " + value });
+                MethodInfo click = typeof(ListView).GetMethod("OnColumnClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                Func<string[]> order = () => list.Items.Cast<ListViewItem>().Select(v => v.Tag as string).Where(v => v != null && v.StartsWith("sort ")).ToArray();
+                click.Invoke(list, new object[] { new ColumnClickEventArgs(1) });
+                click.Invoke(list, new object[] { new ColumnClickEventArgs(2) });
+                Assert.Equal(new[] { "sort 1", "sort 2", "sort 3" }, order());
+                Assert.Equal((0x0400, 0), (Arrow(list, 2), Arrow(list, 1)));
+                click.Invoke(list, new object[] { new ColumnClickEventArgs(2) });
+                Assert.Equal(new[] { "sort 3", "sort 2", "sort 1" }, order());
+                Assert.Equal(0x0200, Arrow(list, 2));
+            }
         }
 
         [Fact]

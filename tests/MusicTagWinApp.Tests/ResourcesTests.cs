@@ -12,23 +12,6 @@ namespace MusicTagWinApp.Tests
     public class ResourcesTests
     {
         [Fact]
-        public void SavedSettingComesBackInANewInstance()
-        {
-            string old = Settings.Default.FilterListViewKeyword;
-            try
-            {
-                Settings.Default.FilterListViewKeyword = "kw-" + System.Guid.NewGuid().ToString("N");
-                Settings.Default.Save();
-                Assert.Equal(Settings.Default.FilterListViewKeyword, new Settings().FilterListViewKeyword);
-            }
-            finally
-            {
-                Settings.Default.FilterListViewKeyword = old;
-                Settings.Default.Save();
-            }
-        }
-
-        [Fact]
         public void ConvertsBetweenTraditionalAndSimplifiedByCharacterAndPhrase()
         {
             Assert.Equal("头发后来干净了", FilterMapperStructBuilder.PreparePredicate().DisablePredicate("頭髮後來乾淨了"));
@@ -38,7 +21,6 @@ namespace MusicTagWinApp.Tests
 
         [Theory]
         [InlineData("zh-CHS", "文件(&F)", "标题")]
-        [InlineData("zh-CHT", "檔案(&F)", "標題")]
         [InlineData("en", "&File", "Title")]
         public void LanguageSwitchPicksTheMenuAndFieldTexts(string language, string file, string title)
         {

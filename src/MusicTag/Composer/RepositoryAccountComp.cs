@@ -7,6 +7,18 @@ namespace MusicTag.Composer
     internal class RepositoryAccountComp : SplitContainer
     {
         /// <summary>
+        /// Double-buffered painting, on the container and on each of its two panels.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public RepositoryAccountComp()
+        {
+            ControlStyles styles = ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer;
+            CheckAdvisor(this, styles, RateAdvisor());
+            CheckAdvisor(Panel1, styles, RateAdvisor());
+            CheckAdvisor(AddAdvisor(this), styles, RateAdvisor());
+        }
+
+        /// <summary>
         /// The control argument must derive from Control, or the cast throws InvalidCastException.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]

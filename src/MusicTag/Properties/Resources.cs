@@ -172,7 +172,8 @@ namespace MusicTag.Properties
                 return (Bitmap)ResourceLookup.GetObject(StringTable.bvb(15999), resourceCulture);
             }
         }
-            internal static string ClearingAll
+
+        internal static string ClearingAll
         {
             get
             {

@@ -80,7 +80,8 @@ namespace MusicTag.Properties
                 this[StringTable.bvb(16132)] = value;
             }
         }
-            [UserScopedSetting]
+
+        [UserScopedSetting]
         [DebuggerNonUserCode]
         public string AmazonAccessKeyId
         {
@@ -140,7 +141,7 @@ namespace MusicTag.Properties
                 this["CoverArtReleaseSearch"] = value;
             }
         }
-    
+
         /// <summary>
         /// Where the number of the latest version is published (a web address or a file); empty
         /// turns the update check off.

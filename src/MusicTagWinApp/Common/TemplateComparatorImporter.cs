@@ -4,7 +4,7 @@ namespace MusicTagWinApp.Common
 {
     /// <summary>
     /// Which fields a combination-tags result fills in the tag panel: one switch per field key,
-    /// all on until a search dialog switches one off.
+    /// all on (no dialog of this version switches one off).
     /// </summary>
     internal static class TemplateComparatorImporter
     {
@@ -19,7 +19,7 @@ namespace MusicTagWinApp.Common
         }
 
         /// <summary>
-        /// The shared switch map; a dialog changes a field's switch by setting its key.
+        /// The shared switch map.
         /// </summary>
         public static Dictionary<string, bool> MapField()
         {

@@ -1,5 +1,12 @@
+using CommonUtility;
+using Fk.Converters;
 using MusicTag.Consumers;
+using MusicTag.DbObject;
+using MusicTag.ListViewSort;
+using MusicTag.Manager;
+using MusicTag.WinForm;
 using MusicTagWinApp;
+using MusicTagWinApp.Config;
 using MusicTagWinApp.Containers;
 using MusicTagWinApp.Stubs;
 using System;
@@ -24,16 +31,23 @@ namespace MusicTagWinApp.Instances
             // earlier entries stay and duplicates are not filtered.
             List<string> files = InstanceSystemContainer.account._RulesSystem;
             string error = string.Empty;
+            MerchantSystemContainer.SchemaRegistryBridge eventArgs = new MerchantSystemContainer.SchemaRegistryBridge("Cancel");
             // The check keeps repeated clicks from cancelling twice; the worker only notices
             // cancellation at its next loop check.
-            frmProgress.SortSystem(delegate
+            eventArgs.Clicked += delegate
             {
                 if (!cancellation.IsCancellationRequested)
                 {
                     cancellation.Cancel();
                 }
+            };
+            frmProgress.InfoSchemaRegistry(eventArgs);
+            MerchantSystemContainer.SchemaRegistryBridge eventArgs2 = new MerchantSystemContainer.SchemaRegistryBridge("Close");
+            eventArgs2.Clicked += delegate
+            {
                 frmProgress.SearchSystem(Properties.Resources.PostMap());
-            });
+            };
+            frmProgress.InfoSchemaRegistry(eventArgs2);
             await wzOfferField._MethodSystem.Produce("Searching file create date ...", 0f);
             await Task.Run(() =>
             {

@@ -1,5 +1,5 @@
+using MusicTag.Services;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 
 namespace MusicTagWinApp.Instances
@@ -15,7 +15,7 @@ namespace MusicTagWinApp.Instances
         public Wrapper()
         {
             InitWrapper();
-            m_NameWrapper.Text = Application.ProductName + " " + Assembly.GetExecutingAssembly().GetName().Version;
+            m_NameWrapper.Text = AccountGlobalService.ManageToken() + " " + AccountGlobalService.ReadToken();
         }
 
         private void InitWrapper()

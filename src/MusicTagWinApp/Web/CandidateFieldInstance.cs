@@ -41,14 +41,7 @@ namespace MusicTagWinApp.Web
                 string link = (string)info.Attribute("link");
                 TokenSystemRole song = Song(link, (string)info.Attribute("title"), (string)info.Attribute("artist"), (string)info.Attribute("album"));
                 song.CloneComparator(link);
-                GlobalDescriptorAdapter lyric = Lyric(song, null);
-                lyric.ValidateComparator(link);
-                lyric.ManageAccount(cts =>
-                {
-                    using (CandidateFieldInstance searcher = new CandidateFieldInstance(cts))
-                        return searcher.LyricOf(song);
-                });
-                song.InitComparator(lyric);
+                LyricLater(song).ValidateComparator(link);
                 found.Add(song);
             }
             return found;

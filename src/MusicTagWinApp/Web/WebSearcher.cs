@@ -247,19 +247,26 @@ namespace MusicTagWinApp.Web
                 song.PostComparator(page);
                 song.CallComparator(found.Count);
                 if (HasLyrics && song.LoginComparator() == null)
-                {
-                    GlobalDescriptorAdapter lyric = Lyric(song, null);
-                    SOURCE source = Source;
-                    lyric.ManageAccount(cts =>
-                    {
-                        using (WebSearcher searcher = For(source, cts))
-                            return searcher.LyricOf(song);
-                    });
-                    song.InitComparator(lyric);
-                }
+                    LyricLater(song);
                 found.Add(song);
             }
             return found;
+        }
+
+        /// <summary>
+        /// Gives the song a lyric whose fetch runs only when asked, and returns that lyric.
+        /// </summary>
+        protected GlobalDescriptorAdapter LyricLater(TokenSystemRole song)
+        {
+            GlobalDescriptorAdapter lyric = Lyric(song, null);
+            SOURCE source = Source;
+            lyric.ManageAccount(cts =>
+            {
+                using (WebSearcher searcher = For(source, cts))
+                    return searcher.LyricOf(song);
+            });
+            song.InitComparator(lyric);
+            return lyric;
         }
 
         public List<TokenSystemRole> Candidates(string query, int max, int kind, int page, List<TokenSystemRole> listed, List<TokenSystemRole> chosen)
