@@ -1,32 +1,9 @@
 using System.Collections.Generic;
-using System.Globalization;
-using System.Reflection;
-using System.Resources;
 using MusicTag;
 using Xunit;
 
 public class ExtendedTagTests
 {
-    /// <summary>
-    /// The program's resources sit behind the undecoded string table, so the known-tags list
-    /// ExtendedTag reads is handed in here.
-    /// </summary>
-    private sealed class KnownTags : ResourceManager
-    {
-        public override string GetString(string name, CultureInfo culture)
-        {
-            return "<known><id3v2s>" +
-                "<id3v2tag><identifier>TLOC</identifier><tagType>0</tagType><allowEdit>false</allowEdit></id3v2tag>" +
-                "<id3v2tag><identifier>TBPX</identifier><tagType>1</tagType><allowEdit>true</allowEdit></id3v2tag>" +
-                "</id3v2s><mp4s /><xiphs /></known>";
-        }
-    }
-
-    static ExtendedTagTests()
-    {
-        typeof(MusicTag.Properties.Resources).GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new KnownTags());
-    }
-
     [Fact]
     public void CustomFieldsAreWrittenReadAndListed()
     {
@@ -45,12 +22,12 @@ public class ExtendedTagTests
     public void KnownReadOnlyFieldsAndWrongLengthsAreRefused()
     {
         ExtendedTag tag = new ExtendedTag(new TagLib.Id3v2.Tag(), 4);
-        tag.Write("TLOC", "somewhere");
-        Assert.Null(tag.Read("TLOC"));
+        tag.Write("TLEN", "1000");
+        Assert.Null(tag.Read("TLEN"));
         tag.Write("TOOLONG", "x");
         Assert.Null(tag.Read("TOOLONG"));
 
-        KnownTagDetail detail = tag.GetKnownTagDetail("tbpx");
+        KnownTagDetail detail = tag.GetKnownTagDetail("tbpm");
         Assert.Equal(KnownTagType.IntegerType, detail.TagType);
         Assert.True(detail.AllowEdit);
         Assert.Null(tag.GetKnownTagDetail("TXYZ"));

@@ -84,5 +84,35 @@ namespace MusicTagWinApp.Tests
                 form.Close();
             }
         }
+
+        [Fact]
+        public void InvertSelectionWithAllButOneSelectedLeavesThatOneAlone()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "invert " + Guid.NewGuid().ToString("N"))).FullName;
+            var frame = new byte[] { 0xFF, 0xFB, 0x90, 0x64 }.Concat(new byte[413]);
+            string[] files = new[] { "a", "b", "c", "d" }.Select(name => Path.Combine(folder, name + ".mp3")).ToArray();
+            foreach (string file in files)
+                File.WriteAllBytes(file, Enumerable.Repeat(frame, 40).SelectMany(v => v).ToArray());
+            UiThread.Use();
+            WrapperTagListener.FindTag();
+            WrapperTagListener.OrderTag();
+            using (var form = new StateFieldInstance(files))
+            {
+                form.Show();
+                var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                var list = (ListView)typeof(StateFieldInstance).GetField("_ConsumerSystem", flags).GetValue(form);
+                for (int i = 0; i < 400 && list.Items.Count < files.Length; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                foreach (ListViewItem item in list.Items)
+                    item.Selected = !files[3].Equals(item.Tag);
+                // Edit > Invert selection
+                ((ToolStripMenuItem)typeof(StateFieldInstance).GetField("m_ProducerSystem", flags).GetValue(form)).PerformClick();
+                Assert.Equal(files[3], Assert.Single(list.SelectedItems.Cast<ListViewItem>()).Tag);
+                form.Close();
+            }
+        }
     }
 }

@@ -204,6 +204,7 @@ namespace MusicTagWinApp.Instances
                 // inverted across the whole list.
                 if (selectedNum == 1)
                 {
+                    MapInterceptor(1, false);
                     RunPage(lastItem, true);
                 }
                 else
