@@ -12,6 +12,27 @@ namespace MusicTagWinApp.Tests
     [Collection("Settings")]
     public class StartTests
     {
+        /// <summary>
+        /// Starts the main form with the files and waits until it lists them all.
+        /// </summary>
+        private static StateFieldInstance Start(string[] files, out ListView list)
+        {
+            // As under Application.Run, the form's awaits come back to the UI thread.
+            UiThread.Use();
+            // The run before this one ended cleanly.
+            WrapperTagListener.FindTag();
+            WrapperTagListener.OrderTag();
+            var form = new StateFieldInstance(files);
+            form.Show();
+            list = (ListView)typeof(StateFieldInstance).GetField("_ConsumerSystem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            for (int i = 0; i < 400 && list.Items.Count < files.Length; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+            return form;
+        }
+
         [Fact]
         public void FormStartedWithAFileListsItAndShowsItsTags()
         {
@@ -24,20 +45,9 @@ namespace MusicTagWinApp.Tests
                 tag.Tag.Title = "Started";
                 tag.Save();
             }
-            // As under Application.Run, the form's awaits come back to the UI thread.
-            UiThread.Use();
-            // The run before this one ended cleanly.
-            WrapperTagListener.FindTag();
-            WrapperTagListener.OrderTag();
-            using (var form = new StateFieldInstance(file))
+            ListView list;
+            using (var form = Start(new[] { file }, out list))
             {
-                form.Show();
-                var list = (ListView)typeof(StateFieldInstance).GetField("_ConsumerSystem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                for (int i = 0; i < 400 && !list.Items.Cast<ListViewItem>().Any(v => file.Equals(v.Tag)); i++)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(50);
-                }
                 Assert.Equal("Music Tag", form.Text.Substring(0, 9));
                 var item = Assert.Single(list.Items.Cast<ListViewItem>(), v => file.Equals(v.Tag));
                 Assert.Contains("Started", item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(v => v.Text));
@@ -61,19 +71,10 @@ namespace MusicTagWinApp.Tests
                 }
                 return file;
             }).ToArray();
-            UiThread.Use();
-            WrapperTagListener.FindTag();
-            WrapperTagListener.OrderTag();
-            using (var form = new StateFieldInstance(files))
+            ListView list;
+            using (var form = Start(files, out list))
             {
-                form.Show();
                 var flags = BindingFlags.Instance | BindingFlags.NonPublic;
-                var list = (ListView)typeof(StateFieldInstance).GetField("_ConsumerSystem", flags).GetValue(form);
-                for (int i = 0; i < 400 && list.Items.Count < 2; i++)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(50);
-                }
                 ((ToolStripItem)typeof(StateFieldInstance).GetField("infoTag", flags).GetValue(form)).Tag = "any";
                 var filter = (ToolStripTextBox)typeof(StateFieldInstance).GetField("m_AccountTag", flags).GetValue(form);
                 filter.Text = "beta";
@@ -93,19 +94,10 @@ namespace MusicTagWinApp.Tests
             string[] files = new[] { "a", "b", "c", "d" }.Select(name => Path.Combine(folder, name + ".mp3")).ToArray();
             foreach (string file in files)
                 File.WriteAllBytes(file, Enumerable.Repeat(frame, 40).SelectMany(v => v).ToArray());
-            UiThread.Use();
-            WrapperTagListener.FindTag();
-            WrapperTagListener.OrderTag();
-            using (var form = new StateFieldInstance(files))
+            ListView list;
+            using (var form = Start(files, out list))
             {
-                form.Show();
                 var flags = BindingFlags.Instance | BindingFlags.NonPublic;
-                var list = (ListView)typeof(StateFieldInstance).GetField("_ConsumerSystem", flags).GetValue(form);
-                for (int i = 0; i < 400 && list.Items.Count < files.Length; i++)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(50);
-                }
                 foreach (ListViewItem item in list.Items)
                     item.Selected = !files[3].Equals(item.Tag);
                 // Edit > Invert selection
