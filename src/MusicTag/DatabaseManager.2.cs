@@ -48,8 +48,11 @@ namespace MusicTag
             /// <summary>
             /// Writes one save data item. Without a database row (no DFI, or FileID -1) the item
             /// gets a new FileId, its recordings become matches 0, 1, ... and the new FileId is
-            /// returned. With a row, the selected match is written again in its place, the file's
-            /// custom tags are replaced, and the selection index is returned.
+            /// returned; a file's own save data (TMFile set) gives it to the file instead and
+            /// returns nothing, so the caller keeps the file's match index. With a row, the
+            /// selected match is written again in its place, the file's custom tags are replaced
+            /// except those marked for removal, which Save still has to read, and the selection
+            /// index is returned.
             /// </summary>
             internal void InsertSaveData(SaveDataContainer saveData)
             {
@@ -71,7 +74,7 @@ namespace MusicTag
                     }
                     if (saveData.CustomTagValues != null)
                     {
-                        using (var command = new SQLiteCommand("DELETE FROM CustomTags WHERE TrackId = @FileId;", Owner.SQLiteConnection, Transaction))
+                        using (var command = new SQLiteCommand("DELETE FROM CustomTags WHERE TrackId = @FileId AND MarkedForRemoval = 0;", Owner.SQLiteConnection, Transaction))
                         {
                             command.Parameters.Add(new SQLiteParameter("@FileId", Owner.TracksTableId));
                             command.ExecuteNonQuery();
@@ -84,7 +87,10 @@ namespace MusicTag
                 if (saveData.CustomTagValues != null)
                     saveData.CustomTagValues.ForEach(TagAction ?? (TagAction = InsertCustomTag));
 
-                InsertedIds.Add(known ? saveData.DFI.SelectionIndex : Owner.TracksTableId);
+                if (known || saveData.TMFile == null)
+                    InsertedIds.Add(known ? saveData.DFI.SelectionIndex : Owner.TracksTableId);
+                else
+                    saveData.TMFile.DatabaseTrackId = Owner.TracksTableId;
             }
         }
     }

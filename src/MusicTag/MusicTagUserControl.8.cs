@@ -268,6 +268,8 @@ namespace MusicTag
                 file.IsFileModified = true;
                 file.ManualChanges = true;
             }
+            // The panel's containers still hold the old numbers; emptied, the refresh stores none.
+            dataDisplay.CurrentDataContainerList.Clear();
             OnSelectedFilesChanged(null, null);
         }
     }

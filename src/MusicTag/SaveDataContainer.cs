@@ -110,6 +110,12 @@ namespace MusicTag
             get { return dfiField; }
             set { dfiField = value; }
         }
+
+        /// <summary>
+        /// The file whose own tags these are, if any; a file without a database row is given the
+        /// new one.
+        /// </summary>
+        public TaggedMusicFile TMFile { get; set; }
     }
 
 }

@@ -55,17 +55,31 @@ namespace MusicTag
                     file.ClearTag();
 
                 TagLib.Tag tag = file.Tag;
-                // The stored match holds no pictures, so the file's own stay unless new artwork comes.
-                TagLib.IPicture[] pictures = tag.Pictures;
-                if (map.SourceTag != null)
-                    map.SourceTag.CopyTo(tag, true);
-                tag.Pictures = pictures;
+                // Only the fields the stored match holds are written; the file's others stay.
+                TagLib.Tag stored = map.SourceTag;
+                if (stored != null)
+                {
+                    tag.AlbumArtists = stored.AlbumArtists;
+                    tag.Genres = stored.Genres;
+                    tag.Composers = stored.Composers;
+                    tag.Comment = stored.Comment;
+                    tag.Lyrics = stored.Lyrics;
+                    tag.Copyright = stored.Copyright;
+                    tag.Year = stored.Year;
+                    tag.Disc = stored.Disc;
+                    tag.DiscCount = stored.DiscCount;
+                    tag.BeatsPerMinute = stored.BeatsPerMinute;
+                    tag.MusicBrainzTrackId = stored.MusicBrainzTrackId;
+                    tag.MusicBrainzReleaseId = stored.MusicBrainzReleaseId;
+                }
                 tag.Title = map.Title;
                 tag.Performers = string.IsNullOrEmpty(map.Artist) ? new string[0] : new[] { map.Artist };
                 tag.Album = map.Album;
                 tag.Track = map.TrackNumber ?? 0;
                 tag.TrackCount = map.TrackCount ?? 0;
 
+                // No artwork asked for (null) leaves the file's pictures; asked for but none
+                // stored, as after Remove, clears them.
                 if (map.ArtworkBytes != null && map.ArtworkBytes.Length > 0)
                 {
                     TagLib.Picture picture = new TagLib.Picture(new TagLib.ByteVector(map.ArtworkBytes));
@@ -73,6 +87,8 @@ namespace MusicTag
                     picture.MimeType = "image/jpeg";
                     tag.Pictures = new TagLib.IPicture[] { picture };
                 }
+                else if (map.ArtworkBytes != null)
+                    tag.Pictures = new TagLib.IPicture[0];
 
                 if (map.CustomTagValues != null && map.CustomTagValues.Count > 0)
                 {

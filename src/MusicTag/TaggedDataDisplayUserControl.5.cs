@@ -11,7 +11,7 @@ namespace MusicTag
     {
         /// <summary>
         /// Remove button: the artwork of the displayed files is dropped from the database and the
-        /// files count as changed.
+        /// files count as changed, with their artwork loaded so that Save writes the removal.
         /// </summary>
         private void OnRemoveArtworkClick(object sender, RoutedEventArgs e)
         {
@@ -24,6 +24,7 @@ namespace MusicTag
                 container.ModifiedCoverArt = null;
                 container.DidChangeCoverArtImage = true;
                 container.TMFile.IsFileModified = true;
+                container.TMFile.DidLoadArtwork = true;
                 if (this.coverArtReceivedHandler != null && container.TMFile.DatabaseTrackId != -1)
                 {
                     DatabaseEventArguments args = new DatabaseEventArguments();

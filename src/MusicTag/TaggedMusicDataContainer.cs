@@ -31,7 +31,8 @@ namespace MusicTag
 
         /// <summary>
         /// The selected match, as it stands after the panel's edits, ready for the database: one
-        /// recording with one release, the file's database row, and the changed custom tags.
+        /// recording with one release, the file's database row, the changed custom tags, and the
+        /// file, which gets the new row when it has none.
         /// </summary>
         public SaveDataContainer GetSaveData()
         {
@@ -68,6 +69,7 @@ namespace MusicTag
             SaveDataContainer save = new SaveDataContainer(recordings, comment, lyrics, copyright, bpm);
             save.DFI = new DatabaseFileIdentifier(TMFile.DatabaseTrackId, index);
             save.CustomTagValues = ModifiedCustomTagValues ?? CustomTagValues;
+            save.TMFile = TMFile;
             return save;
         }
     }

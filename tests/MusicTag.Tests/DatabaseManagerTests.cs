@@ -73,6 +73,42 @@ public class DatabaseManagerTests
     }
 
     [Fact]
+    public void EditOfAFileWithoutARowGetsOneRowItsIndexFinds()
+    {
+        DatabaseManager database = new DatabaseManager();
+        TaggedMusicFile file = new TaggedMusicFile("song.mp3");
+        TagLib.Tag own = new TagLib.Id3v2.Tag { Title = "Edited" };
+        TaggedMusicDataContainer container = new TaggedMusicDataContainer(file, new List<TagLib.Tag> { own }, null);
+
+        // Two selection changes, each doing what CheckForChanges does with the returned list.
+        for (int i = 0; i < 2; i++)
+        {
+            List<int> indices = database.AddTrackDetail(new List<SaveDataContainer> { container.GetSaveData() });
+            if (indices.Count == 1)
+                file.SelectedMatchIndex = indices[0];
+        }
+
+        Assert.Single(database.GetDetails(file.DatabaseTrackId));
+        Assert.Equal("Edited", database.GetTagMap(file.DatabaseTrackId, file.SelectedMatchIndex, false).Title);
+    }
+
+    [Fact]
+    public void RemovedCustomTagIsStillMarkedWhenSaveReadsIt()
+    {
+        DatabaseManager database = new DatabaseManager();
+        int id = database.AddTrackDetail(new List<SaveDataContainer> { Downloaded() })[0];
+        TaggedMusicFile file = new TaggedMusicFile("song.mp3") { DatabaseTrackId = id };
+
+        // MOOD is removed in the custom tags panel, then the selection changes before Save.
+        database.UpdateCustomTag(new CustomTagValue("MOOD", "", true), id);
+        TaggedMusicDataContainer container = new TaggedMusicDataContainer(file, database.GetDetails(id), database.GetCustomTagValues(id));
+        container.ModifiedCustomTagValues = new List<CustomTagValue>();
+        database.AddTrackDetail(new List<SaveDataContainer> { container.GetSaveData() });
+
+        Assert.True(Assert.Single(database.GetTagMap(id, 0, false).CustomTagValues).IsMarkedForRemoval);
+    }
+
+    [Fact]
     public void ArtworkIsStoredPerMatch()
     {
         DatabaseManager database = new DatabaseManager();

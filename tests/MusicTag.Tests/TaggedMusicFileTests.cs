@@ -16,9 +16,17 @@ public class TaggedMusicFileTests
             file.Tag.Year = 2001;
             file.Tag.Track = 2;
             file.Tag.TrackCount = complete ? 9u : 0u;
+            file.Tag.Conductor = "Conductor";
+            file.Tag.Pictures = new TagLib.IPicture[] { new TagLib.Picture(new TagLib.ByteVector(1, 2, 3)) };
             file.Save();
         }
         return path;
+    }
+
+    private static int PictureCount(string path)
+    {
+        using (TagLib.File file = TagLib.File.Create(path))
+            return file.Tag.Pictures.Length;
     }
 
     [Fact]
@@ -64,7 +72,7 @@ public class TaggedMusicFileTests
         DatabaseManager database = new DatabaseManager();
         TaggedMusicFile file = new TaggedMusicFile(path);
         TagLib.Tag edited = new TagLib.Id3v2.Tag { Title = "New Title", Album = "New Album", Performers = new[] { "New Artist" }, Year = 2010, Track = 3, TrackCount = 11 };
-        file.DatabaseTrackId = database.AddTrackDetail(new List<SaveDataContainer> { new TaggedMusicDataContainer(file, new List<TagLib.Tag> { edited }, null).GetSaveData() })[0];
+        database.AddTrackDetail(new List<SaveDataContainer> { new TaggedMusicDataContainer(file, new List<TagLib.Tag> { edited }, null).GetSaveData() });
 
         TagWriter.PopulateTagToMp3File(database.GetTagMap(file.DatabaseTrackId, 0, true), path, false);
 
@@ -75,6 +83,26 @@ public class TaggedMusicFileTests
             Assert.Equal(2010u, written.Tag.Year);
             Assert.Equal(11u, written.Tag.TrackCount);
             Assert.Equal("New Album", written.Tag.Album);
+            Assert.Equal("Conductor", written.Tag.Conductor);
         }
+    }
+
+    [Fact]
+    public void SavingKeepsTheFilesArtworkUntilItIsRemoved()
+    {
+        string path = TaggedMp3(true);
+        DatabaseManager database = new DatabaseManager();
+        TaggedMusicFile file = new TaggedMusicFile(path);
+        database.AddTrackDetail(new List<SaveDataContainer> { new TaggedMusicDataContainer(file, new List<TagLib.Tag> { new TagLib.Id3v2.Tag { Title = "Song" } }, null).GetSaveData() });
+
+        // Save asks for the artwork only when DidLoadArtwork is set, as Remove sets it.
+        TagWriter.PopulateTagToMp3File(database.GetTagMap(file.DatabaseTrackId, 0, false), path, false);
+        Assert.Equal(1, PictureCount(path));
+
+        // Remove stores ARTWORK_CHANGED_TO_NULL, which the tag control turns into these two calls.
+        database.RemoveArtwork(file.DatabaseTrackId, 0);
+        database.SaveArtwork(null, file.DatabaseTrackId, 0);
+        TagWriter.PopulateTagToMp3File(database.GetTagMap(file.DatabaseTrackId, 0, true), path, false);
+        Assert.Equal(0, PictureCount(path));
     }
 }

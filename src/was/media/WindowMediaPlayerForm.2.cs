@@ -8,8 +8,9 @@ namespace was.media
     public partial class WindowMediaPlayerForm
     {
         /// <summary>
-        /// Creates the player control inside the form. A machine without the player is marked
-        /// unavailable instead of failing.
+        /// Creates the player control inside the form, and the form's handle: the form is never
+        /// shown, and the timer's BeginInvoke needs the handle to reach the UI thread. A machine
+        /// without the player is marked unavailable instead of failing.
         /// </summary>
         private void initPlayer()
         {
@@ -19,6 +20,7 @@ namespace was.media
                 mediaPlayer = new AxWMPLib.AxWindowsMediaPlayer();
                 mediaPlayer.Dock = System.Windows.Forms.DockStyle.Fill;
                 Controls.Add(mediaPlayer);
+                CreateHandle();
                 FormClosing += new System.Windows.Forms.FormClosingEventHandler(mediaPlayer_Closing);
             }
             catch (Exception)
