@@ -48,11 +48,11 @@ namespace MusicTag
             /// <summary>
             /// Writes one save data item. Without a database row (no DFI, or FileID -1) the item
             /// gets a new FileId, its recordings become matches 0, 1, ... and the new FileId is
-            /// returned; a file's own save data (TMFile set) gives it to the file instead and
-            /// returns nothing, so the caller keeps the file's match index. With a row, the
-            /// selected match is written again in its place, the file's custom tags are replaced
-            /// except those marked for removal, which Save still has to read, and the selection
-            /// index is returned.
+            /// returned; a file's own save data (TMFile set) gives it to the file instead, with
+            /// the file's cover, and returns nothing, so the caller keeps the file's match index.
+            /// With a row, the selected match is written again in its place, the file's custom
+            /// tags are replaced except those marked for removal, which Save still has to read,
+            /// and the selection index is returned.
             /// </summary>
             internal void InsertSaveData(SaveDataContainer saveData)
             {
@@ -90,7 +90,21 @@ namespace MusicTag
                 if (known || saveData.TMFile == null)
                     InsertedIds.Add(known ? saveData.DFI.SelectionIndex : Owner.TracksTableId);
                 else
+                {
                     saveData.TMFile.DatabaseTrackId = Owner.TracksTableId;
+                    // Its cover, shown while it had no row, stands under FileID -1, which every
+                    // such file shares; the file's own cover goes under its new row instead.
+                    if (saveData.Artwork != null)
+                    {
+                        using (var command = new SQLiteCommand("INSERT INTO ArtworkData (TrackId, MatchIndex, AlbumData) VALUES (@FileId, @MatchIndex, @AlbumData);", Owner.SQLiteConnection, Transaction))
+                        {
+                            command.Parameters.Add(new SQLiteParameter("@FileId", Owner.TracksTableId));
+                            command.Parameters.Add(new SQLiteParameter("@MatchIndex", saveData.DFI.SelectionIndex));
+                            command.Parameters.Add(new SQLiteParameter("@AlbumData", saveData.Artwork));
+                            command.ExecuteNonQuery();
+                        }
+                    }
+                }
             }
         }
     }

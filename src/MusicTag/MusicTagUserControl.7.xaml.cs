@@ -36,9 +36,9 @@ namespace MusicTag
             // SelectedFiles is set to null just above and must be filled by LoadSelectedFiles
             // before the ForEach that follows, or that call throws.
             this.Dispatcher.Invoke((DispatcherPriority)ValueProvider.bvf(16), new Action(request.LoadSelectedFiles));
-            // Set before the tags are added, so AddTagsForFile sees it for every file.
-            request.ArtworkWasLoaded = true;
-            request.SelectedFiles.ForEach(request.AddTagsForFile);
+            // Set before each file's tags are added, since AddTagsForFile clears it after every
+            // file, so every file keeps its pictures.
+            request.SelectedFiles.ForEach(file => { request.ArtworkWasLoaded = true; request.AddTagsForFile(file); });
             this.Dispatcher.Invoke((DispatcherPriority)ValueProvider.bvf(16), new Action(request.UpdateMenuState));
             this.Dispatcher.Invoke((DispatcherPriority)ValueProvider.bvf(16), new Action(ApplyFilterVisibility));
         }

@@ -116,6 +116,9 @@ namespace MusicTag
         /// new one.
         /// </summary>
         public TaggedMusicFile TMFile { get; set; }
+
+        /// <summary>The cover of the file's own tags, unless removed; a new row for the file keeps it.</summary>
+        public byte[] Artwork { get; set; }
     }
 
 }

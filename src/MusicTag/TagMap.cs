@@ -83,8 +83,11 @@ namespace MusicTag
                 if (map.ArtworkBytes != null && map.ArtworkBytes.Length > 0)
                 {
                     TagLib.Picture picture = new TagLib.Picture(new TagLib.ByteVector(map.ArtworkBytes));
+                    // Stored artwork is JPEG; a file's own cover keeps its bytes, whose type
+                    // TagLib reads where it can.
+                    if (picture.Type == TagLib.PictureType.NotAPicture)
+                        picture.MimeType = "image/jpeg";
                     picture.Type = TagLib.PictureType.FrontCover;
-                    picture.MimeType = "image/jpeg";
                     tag.Pictures = new TagLib.IPicture[] { picture };
                 }
                 else if (map.ArtworkBytes != null)

@@ -168,8 +168,8 @@ namespace MusicTag
 
         /// <summary>
         /// Applies a loaded or pasted artwork image to each displayed file: files without a
-        /// database row get one first (wz collects them, xa holds their new ids in order), then
-        /// the image is stored for each file's selected match.
+        /// database row get one first (wz collects them; ResolveManualMatches gives each file
+        /// its row), then the image is stored for each file's selected match.
         /// </summary>
         private sealed class ArtworkLoadContext
         {

@@ -216,6 +216,13 @@ namespace MusicTag
                         }
                     }
                 }
+                else
+                {
+                    // A file without a row is first given its row, as several files are below;
+                    // the request is keyed by it.
+                    ResolveManualMatches(savelist);
+                    tag.FileID = this.currentFile.DatabaseTrackId;
+                }
 
                 if (ConfirmedArtwork == null)
                 {
@@ -308,9 +315,10 @@ namespace MusicTag
                             tmdc
                         }
                     };
-                    // A track found online is first added to the database; its new id is used only
-                    // when exactly one id comes back.
+                    // A track found online is first added to the database, which gives the file
+                    // its new row; the request is keyed by it.
                     List<int> myids = ResolveManualMatches(li);
+                    tag.FileID = tmfile.DatabaseTrackId;
 
                     if (myids != null)
                     {
@@ -437,6 +445,7 @@ namespace MusicTag
         private void OnLoadAllClick(object e, RoutedEventArgs x)
         {
             this.SetArtworkMode(StatusText.Get(2123));
+            this.dataContainers.ForEach(ClearContainerArtwork);
             this.dataContainers.ForEach(this.NotifyDatabaseTrackChanged);
         }
 

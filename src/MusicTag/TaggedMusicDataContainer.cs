@@ -32,13 +32,15 @@ namespace MusicTag
         /// <summary>
         /// The selected match, as it stands after the panel's edits, ready for the database: one
         /// recording with one release, the file's database row, the changed custom tags, and the
-        /// file, which gets the new row when it has none.
+        /// file and the cover its tags hold (none once removed), which get the new row when the
+        /// file has none.
         /// </summary>
         public SaveDataContainer GetSaveData()
         {
             List<Recording> recordings = new List<Recording>();
             string comment = "", lyrics = "", copyright = "";
             uint bpm = 0;
+            byte[] artwork = null;
             int index = TMFile.SelectedMatchIndex;
             if (ReleasesList != null && index >= 0 && index < ReleasesList.Count)
             {
@@ -64,12 +66,15 @@ namespace MusicTag
                 lyrics = tag.Lyrics ?? "";
                 copyright = tag.Copyright ?? "";
                 bpm = tag.BeatsPerMinute;
+                if (tag.Pictures.Length > 0 && !(DidChangeCoverArtImage && ModifiedCoverArt == null))
+                    artwork = tag.Pictures[0].Data.Data;
             }
 
             SaveDataContainer save = new SaveDataContainer(recordings, comment, lyrics, copyright, bpm);
             save.DFI = new DatabaseFileIdentifier(TMFile.DatabaseTrackId, index);
             save.CustomTagValues = ModifiedCustomTagValues ?? CustomTagValues;
             save.TMFile = TMFile;
+            save.Artwork = artwork;
             return save;
         }
     }

@@ -23,12 +23,6 @@ public class TaggedMusicFileTests
         return path;
     }
 
-    private static int PictureCount(string path)
-    {
-        using (TagLib.File file = TagLib.File.Create(path))
-            return file.Tag.Pictures.Length;
-    }
-
     [Fact]
     public void FileSummarisesItsTagsAndEqualsByPath()
     {
@@ -90,19 +84,37 @@ public class TaggedMusicFileTests
     [Fact]
     public void SavingKeepsTheFilesArtworkUntilItIsRemoved()
     {
-        string path = TaggedMp3(true);
         DatabaseManager database = new DatabaseManager();
-        TaggedMusicFile file = new TaggedMusicFile(path);
-        database.AddTrackDetail(new List<SaveDataContainer> { new TaggedMusicDataContainer(file, new List<TagLib.Tag> { new TagLib.Id3v2.Tag { Title = "Song" } }, null).GetSaveData() });
+        foreach (bool removed in new[] { false, true })
+        {
+            // A file without a row, shown from its own tags; OnArtworkChanged stores the shown
+            // picture under the file's ids at that moment (-1, 0), which every such file shares.
+            string path = TaggedMp3(true);
+            TaggedMusicFile file = new TaggedMusicFile(path);
+            TaggedMusicDataContainer container;
+            using (TagLib.File own = TagLib.File.Create(path))
+                container = new TaggedMusicDataContainer(file, new List<TagLib.Tag> { own.Tag }, null);
+            database.RemoveArtwork(-1, 0);
+            using (System.Drawing.Bitmap shown = new System.Drawing.Bitmap(8, 8))
+                database.SaveArtwork(shown, -1, 0);
+            file.DidLoadArtwork = true;
+            if (removed)
+            {
+                // As Remove leaves the container.
+                container.ModifiedCoverArt = null;
+                container.DidChangeCoverArtImage = true;
+            }
 
-        // Save asks for the artwork only when DidLoadArtwork is set, as Remove sets it.
-        TagWriter.PopulateTagToMp3File(database.GetTagMap(file.DatabaseTrackId, 0, false), path, false);
-        Assert.Equal(1, PictureCount(path));
-
-        // Remove stores ARTWORK_CHANGED_TO_NULL, which the tag control turns into these two calls.
-        database.RemoveArtwork(file.DatabaseTrackId, 0);
-        database.SaveArtwork(null, file.DatabaseTrackId, 0);
-        TagWriter.PopulateTagToMp3File(database.GetTagMap(file.DatabaseTrackId, 0, true), path, false);
-        Assert.Equal(0, PictureCount(path));
+            // Selecting another file gives this one its row; Save then asks for the artwork.
+            database.AddTrackDetail(new List<SaveDataContainer> { container.GetSaveData() });
+            TagWriter.PopulateTagToMp3File(database.GetTagMap(file.DatabaseTrackId, 0, file.DidLoadArtwork), path, false);
+            using (TagLib.File written = TagLib.File.Create(path))
+            {
+                if (removed)
+                    Assert.Empty(written.Tag.Pictures);
+                else
+                    Assert.Equal(new byte[] { 1, 2, 3 }, Assert.Single(written.Tag.Pictures).Data.Data);
+            }
+        }
     }
 }
