@@ -516,10 +516,10 @@ internal class AcoustIdLookup
         if (string.IsNullOrWhiteSpace(title) || string.IsNullOrWhiteSpace(album))
             return;
 
-        // album is appended without EscapeQuery, unlike title.
+        // album is appended through EscapeQuery, like title.
         string url = string.Concat(new string[]
         {
-            serviceUrl, StringTable.bvb(8255), EscapeQuery(title), StringTable.bvb(8194), album,
+            serviceUrl, StringTable.bvb(8255), EscapeQuery(title), StringTable.bvb(8194), EscapeQuery(album),
             StringTable.bvb(8307), StringTable.bvb(8309), StringTable.bvb(8378), StringTable.bvb(8341), StringTable.bvb(8330)
         });
         url = string.Concat(url, StringTable.bvb(8475), fullinquiry ? StringTable.bvb(8453) : StringTable.bvb(8451));
