@@ -224,6 +224,11 @@ namespace MusicTag.Adapter
                 column++;
             }
 
+            if (column >= Columns.Count)
+            {
+                return;
+            }
+
             // Only columns of type DecoratorGetterID can be edited. Other columns just record the
             // clicked cell.
             if (!(Columns[column] is DecoratorGetterID))
