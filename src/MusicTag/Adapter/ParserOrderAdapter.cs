@@ -113,7 +113,7 @@ namespace MusicTag.Adapter
 
             // Every call in the chain must return 0 (S_OK) and at least one item must be selected;
             // otherwise the result is Cancel and nothing is added.
-            if (fileDialog.Show(owner.Handle) == 0 &&
+            if (fileDialog.Show(owner?.Handle ?? IntPtr.Zero) == 0 &&
                 fileDialog.GetResults(out WorkerFactory shellItems) == 0 && shellItems.DeleteParser(out uint count) == 0 && count > 0)
             {
                 for (uint i = 0; i < count; i++)
