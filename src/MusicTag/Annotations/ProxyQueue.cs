@@ -124,7 +124,7 @@ namespace MusicTag.Annotations
             StructMappingRecord m_ExecuteQueue;
             IntPtr pszPath;
             int m_MonitorQueue;
-            if (m_PoolQueue.Show(info.Handle) == 0 && m_PoolQueue.GetResult(out m_ExecuteQueue) == 0 && m_ExecuteQueue.CalculateAttr(SIGDN.SIGDN_FILESYSPATH, out pszPath) == 0 && pszPath != IntPtr.Zero)
+            if (m_PoolQueue.Show(info != null ? info.Handle : IntPtr.Zero) == 0 && m_PoolQueue.GetResult(out m_ExecuteQueue) == 0 && m_ExecuteQueue.CalculateAttr(SIGDN.SIGDN_FILESYSPATH, out pszPath) == 0 && pszPath != IntPtr.Zero)
             {
                 try
                 {
