@@ -186,22 +186,29 @@ namespace MusicTag
 				return;
 			}
 
-			// Only the first request into an empty queue sets the type. Until the worker dequeues,
-			// the type reflects the oldest pending request, not the newest.
-			if (artworkQueue.Count == 0)
+			lock (artworkQueue)
 			{
-				ActiveRequestType = request.RequestType;
+				// Only the first request into an empty queue sets the type. Until the worker dequeues,
+				// the type reflects the oldest pending request, not the newest.
+				if (artworkQueue.Count == 0)
+				{
+					ActiveRequestType = request.RequestType;
+				}
+
+				artworkQueue.Enqueue(request);
+
+				// A running loop rereads the queue count on each pass, so it will pick up this item
+				// without a new thread.
+				if (_artworkLoopActive)
+					return;
+
+				//Once this is true, later requests don't have to restart the process.
+				_artworkLoopActive = true;
 			}
 
-			artworkQueue.Enqueue(request);
-
-			// A running loop rereads the queue count on each pass, so it will pick up this item
-			// without a new thread.
-			if (artworkLoopActive)
-				return;
-
-			//Once this is true, later requests don't have to restart the process.
-			artworkLoopActive = true;
+			OnLoopStartedEvent startedHandler = _artworkLoopStartedEvent;
+			if (startedHandler != null)
+				startedHandler(this);
 
 			// Keeps a single worker: any earlier thread still alive is aborted before a new one
 			// starts.
@@ -224,14 +231,22 @@ namespace MusicTag
 		private void ArtworkLoop()
 		{
 			// The loop ends when the queue is empty; the finished event follows.
-			while (artworkQueue.Count > 0)
+			while (true)
 			{
 				try
 				{
 					String artToUse = null;
 
 					//Grab the current item to be worked on...
-					currentRequest = artworkQueue.Dequeue();
+					lock (artworkQueue)
+					{
+						if (artworkQueue.Count == 0)
+						{
+							_artworkLoopActive = false;
+							break;
+						}
+						currentRequest = artworkQueue.Dequeue();
+					}
 
 					// Updated per item so listeners can tell which kind of request the current
 					// image belongs to.
@@ -282,16 +297,21 @@ namespace MusicTag
 			}
 
 			//Loop has finished...
-			artworkLoopActive = false;
+			OnLoopFinishedEvent finishedHandler = _artworkLoopFinishedEvent;
+			if (finishedHandler != null)
+				finishedHandler(this);
 		}
 
 		public void CancelAllRequests()
 		{
 			// Clears only pending items. The request already dequeued still completes and raises
 			// its event.
-			if (artworkLoopActive)
+			lock (artworkQueue)
 			{
-				artworkQueue.Clear();
+				if (artworkLoopActive)
+				{
+					artworkQueue.Clear();
+				}
 			}
 		}
 	}
