@@ -157,10 +157,11 @@ namespace MusicTag.Connections
                 }
             }
             // When only one item is unselected, inverting the selection means selecting just that
-            // item. Setting it directly fires the ordinary selection event, so the bulk refresh
-            // path is skipped.
+            // item: the selection is cleared and that item is set directly, which fires the
+            // ordinary selection event.
             if (notSelectedItemCount == 1)
             {
+                CallModel(1, false);
                 notSelectedItem.Selected = true;
             }
             else
