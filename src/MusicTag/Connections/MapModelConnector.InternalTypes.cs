@@ -455,6 +455,8 @@ namespace MusicTag.Connections
                         {
                             ListViewFileSetting = mapModelConnector.QueryListener()
                         };
+                        defineBridgeRef.m_FilterTypeIdentifier = mapModelConnector._ServiceMapping.Tag as string;
+                        defineBridgeRef.m_FilterKeywordIdentifier = mapModelConnector.fieldMapping.Text;
                         // Location and Size are stored even when the window is maximised, together
                         // with the Maximized flag.
                         mapModelConnector.MainFormPosSizeInfo.Location = mapModelConnector.Location;
@@ -508,6 +510,10 @@ namespace MusicTag.Connections
 
             public MapModelConnector dispatcherIdentifier;
 
+            public string m_FilterTypeIdentifier;
+
+            public string m_FilterKeywordIdentifier;
+
             [MethodImpl(MethodImplOptions.NoInlining)]
             public FilterSchemaBridge()
             {
@@ -525,8 +531,8 @@ namespace MusicTag.Connections
                 Properties.Settings.Default.SortSetting = JsonConvert.SerializeObject(dispatcherIdentifier.SortSetting);
                 Properties.Settings.Default.MainFormPosSizeInfo = JsonConvert.SerializeObject(dispatcherIdentifier.MainFormPosSizeInfo);
                 // The as cast stores null when the tag is not a string.
-                Properties.Settings.Default.FilterListViewType = dispatcherIdentifier._ServiceMapping.Tag as string;
-                Properties.Settings.Default.FilterListViewKeyword = dispatcherIdentifier.fieldMapping.Text;
+                Properties.Settings.Default.FilterListViewType = m_FilterTypeIdentifier;
+                Properties.Settings.Default.FilterListViewKeyword = m_FilterKeywordIdentifier;
                 Properties.Settings.Default.LastVersionCode = 9;
                 // The order is kept as written: this call comes before Save and the two calls
                 // after it.
