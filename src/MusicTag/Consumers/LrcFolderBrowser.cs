@@ -168,7 +168,7 @@ namespace MusicTag.Consumers {
                     dialog.SetDefaultFolder(item);
                 }
             }
-            uint hr = dialog.Show(owner.Handle), count = 0;
+            uint hr = dialog.Show(owner?.Handle ?? IntPtr.Zero), count = 0;
             // The chain stops at the first nonzero HRESULT, so folders and count are only used
             // once every earlier call has succeeded. Dismissing the dialog returns a nonzero hr
             // and lands here as Cancel.
