@@ -76,10 +76,11 @@ namespace MusicTag.Consumers
         /// <summary>
         /// Fixed-length strings of 260 and 80 characters keep the layout the native call writes.
         /// </summary>
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
         public struct RequestAttribute
         {
             public IntPtr _RoleAttribute;
-            public IntPtr m_DescriptorAttribute;
+            public int m_DescriptorAttribute;
             public uint _CustomerAttribute;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
             public string m_TestsAttribute;
