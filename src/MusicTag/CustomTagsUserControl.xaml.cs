@@ -73,6 +73,8 @@ namespace MusicTag
                 // The tag is cleared before the new path is checked. An empty path or a failed
                 // load therefore leaves no tag behind from the previous file.
                 activeExtendedTag = null;
+                while (CTUserControlsList.Count > 0)
+                    RemoveCustomTag(CTUserControlsList[0]);
 
                 if (string.IsNullOrWhiteSpace(value))
                     return;
@@ -481,7 +483,7 @@ namespace MusicTag
                 return;
             }
 
-            if (!tagId.Contains("~"))
+            if (!tbEntryId.Text.Contains("~"))
             {
                 RequiredIdentifierSyntaxPrompt = "Required syntax for custom tag is character-length limited.";
                 tbEntryId.Background = System.Windows.Media.Brushes.White;
