@@ -72,17 +72,22 @@ namespace MusicTag
             // The mutex is held for the whole batch, so no other method can read or write the
             // database partway through the inserts.
             DatabaseManagerMutex.WaitOne();
-            context.InsertedIds = new List<Int32>();
-            context.Transaction = SQLiteConnection.BeginTransaction();
-
-            // All save data items are committed as one transaction.
-            using (context.Transaction)
+            try
             {
-                SaveDataList.ForEach(context.InsertSaveData);
-                context.Transaction.Commit();
-            }
+                context.InsertedIds = new List<Int32>();
+                context.Transaction = SQLiteConnection.BeginTransaction();
 
-            DatabaseManagerMutex.ReleaseMutex();
+                // All save data items are committed as one transaction.
+                using (context.Transaction)
+                {
+                    SaveDataList.ForEach(context.InsertSaveData);
+                    context.Transaction.Commit();
+                }
+            }
+            finally
+            {
+                DatabaseManagerMutex.ReleaseMutex();
+            }
 
             return context.InsertedIds;
         }
@@ -414,8 +419,9 @@ namespace MusicTag
                         reader.GetBytes(reader.GetOrdinal("AlbumData"), 0, income, 0, buffersize);
 
                         using (var stream = new MemoryStream(income, false))
+                        using (var loaded = System.Drawing.Image.FromStream(stream))
                         {
-                            ReturnValue = System.Drawing.Image.FromStream(stream);
+                            ReturnValue = new Bitmap(loaded);
                         }
 
                         // LIMIT 1 already allows at most one row. This break makes it plain that
