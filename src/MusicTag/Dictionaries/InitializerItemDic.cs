@@ -6,6 +6,7 @@ namespace MusicTag.Dictionaries
     /// <summary>
     ///   Describes a button of a taskbar thumbnail toolbar.
     /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
     internal struct InitializerItemDic
     {
 
