@@ -14,9 +14,9 @@ namespace MusicTag
 {
     /// <summary>
     /// Wraps a taglib-sharp tag so single fields can be read and written by a format-specific
-    /// identifier. Reads try Xiph, then Apple, then ID3v2. Writes and the known-tag lookup try
-    /// ID3v2, then Apple, then Xiph. A tag that carries more than one of these types can therefore
-    /// read from one format and write to another.
+    /// identifier. Reads, writes and the known-tag lookup all try Xiph, then Apple, then ID3v2.
+    /// A tag that carries more than one of these types therefore reads from and writes to the
+    /// same format.
     /// </summary>
     public class ExtendedTag
     {
@@ -97,15 +97,15 @@ namespace MusicTag
         {
             get
             {
-                // The first matching flag wins in the order ID3v2, Apple, Xiph. Any other format
+                // The first matching flag wins in the order Xiph, Apple, ID3v2. Any other format
                 // gets null, and callers must handle that.
                 TagTypes types = Tag.TagTypes;
-                if ((types & TagTypes.Id3v2) == TagTypes.Id3v2)
-                    return KnownID3Tags;
-                if ((types & TagTypes.Apple) == TagTypes.Apple)
-                    return KnownAppleTags;
                 if ((types & TagTypes.Xiph) == TagTypes.Xiph)
                     return KnownXiphTags;
+                if ((types & TagTypes.Apple) == TagTypes.Apple)
+                    return KnownAppleTags;
+                if ((types & TagTypes.Id3v2) == TagTypes.Id3v2)
+                    return KnownID3Tags;
                 return null;
             }
         }
@@ -158,6 +158,20 @@ namespace MusicTag
                 return false;
             tag = (combined.Tags.FirstOrDefault(o => o is TagLib.Mpeg4.AppleTag) as TagLib.Mpeg4.AppleTag);
             return tag != null;
+        }
+
+        private XiphComment GetXiphComment()
+        {
+            //This function tries to get a XiphComment if one is available.
+            XiphComment xiph = Tag as XiphComment;
+            if (xiph != null)
+                return xiph;
+            TagLib.Ogg.GroupedComment grouped = Tag as TagLib.Ogg.GroupedComment;
+            if (grouped != null)
+                return grouped.Comments.FirstOrDefault();
+            CombinedTag combined = Tag as CombinedTag;
+            Metadata flac = combined == null ? null : combined.Tags.FirstOrDefault(o => o is TagLib.Flac.Metadata) as TagLib.Flac.Metadata;
+            return flac == null ? null : flac.Tags.FirstOrDefault(o => o is XiphComment) as XiphComment;
         }
 
         /// <summary>
@@ -268,8 +282,8 @@ namespace MusicTag
             // -1 will allow any size, everything else shouldn't fit!
             if (RequiredIdentifierLength != -1 && identifierBytes.Count != RequiredIdentifierLength)
                 return null;
-            // Vorbis comments are looked for only inside the FLAC metadata of a combined tag.
-            XiphComment xiphTag = ((Tag as CombinedTag).Tags.FirstOrDefault(o => o is TagLib.Flac.Metadata) as TagLib.Flac.Metadata).Tags.FirstOrDefault(o => o is XiphComment) as XiphComment;
+            // Vorbis comments are looked for in the tag itself, an Ogg grouped comment, or the FLAC metadata of a combined tag.
+            XiphComment xiphTag = GetXiphComment();
             if (xiphTag == null)
                 return null;
             // GetField returns an empty array when the field is absent, which maps to null.
@@ -288,13 +302,12 @@ namespace MusicTag
         {
             //Reading CommentsToIdentifyScrobblerMagic.
             string ctis = Read(TagMapping.Universal.IdentifyScrobbler);
-            // Null means the field is absent. An empty field gives a list holding one empty
-            // string.
+            // Null means the field is absent. An empty field gives an empty list.
             if (ctis == null)
                 return null;
-            // WriteCTIS ends every entry with a comma, so the last element here is always an empty
-            // string. For example, "AB,CD," splits into "AB", "CD" and "".
-            string[] identifiers = ctis.Split(new char[] { ',' });
+            // WriteCTIS ends every entry with a comma, so empty elements are dropped here.
+            // For example, "AB,CD," splits into "AB" and "CD".
+            string[] identifiers = ctis.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             if (identifiers != null)
                 return identifiers.ToList();
             return null;
@@ -312,9 +325,9 @@ namespace MusicTag
                 return;
 
             TagTypes types = Tag.TagTypes;
-            if ((types & TagTypes.Id3v2) == TagTypes.Id3v2)
+            if ((types & TagTypes.Xiph) == TagTypes.Xiph)
             {
-                WriteId3v2(identifier, value);
+                WriteXiph(identifier, value);
                 return;
             }
             if ((types & TagTypes.Apple) == TagTypes.Apple)
@@ -322,8 +335,8 @@ namespace MusicTag
                 WriteMpeg4(identifier, value);
                 return;
             }
-            if ((types & TagTypes.Xiph) == TagTypes.Xiph)
-                WriteXiph(identifier, value);
+            if ((types & TagTypes.Id3v2) == TagTypes.Id3v2)
+                WriteId3v2(identifier, value);
         }
 
         private void WriteId3v2(string identifier, string value)
@@ -375,8 +388,10 @@ namespace MusicTag
             // -1 will allow any size, everything else shouldn't fit!
             if (RequiredIdentifierLength != -1 && identifierBytes.Count != RequiredIdentifierLength)
                 return;
-            Metadata flac = (Tag as CombinedTag).Tags.FirstOrDefault(o => o is TagLib.Flac.Metadata) as TagLib.Flac.Metadata;
-            XiphComment xiphTag = flac.Tags.FirstOrDefault(o => o is XiphComment) as XiphComment;
+            Metadata flac = (Tag as CombinedTag) == null ? null : (Tag as CombinedTag).Tags.FirstOrDefault(o => o is TagLib.Flac.Metadata) as TagLib.Flac.Metadata;
+            XiphComment xiphTag = GetXiphComment();
+            if (xiphTag == null && flac == null)
+                return;
             // With no Vorbis comment present, one is created. It is added to a copy of the
             // existing tag list, and that copy replaces the FLAC tags.
             if (xiphTag == null) // Create tag if doesn't exist
@@ -418,19 +433,17 @@ namespace MusicTag
                 sb = new StringBuilder(0);
 
             TagTypes types = Tag.TagTypes;
-            if ((types & TagTypes.Id3v2) == TagTypes.Id3v2)
-                Write(TagMapping.ID3.IdentifyScrobbler, sb.ToString().ToUpper()); // ID3 didn't accept lowercase letters.
+            if ((types & TagTypes.Xiph) == TagTypes.Xiph)
+                Write(TagMapping.Universal.IdentifyScrobbler, sb.ToString());
             else if ((types & TagTypes.Apple) == TagTypes.Apple)
                 Write(TagMapping.Apple.IdentifyScrobbler, sb.ToString());
-            else if ((types & TagTypes.Xiph) == TagTypes.Xiph)
-                Write(TagMapping.Universal.IdentifyScrobbler, sb.ToString());
+            else if ((types & TagTypes.Id3v2) == TagTypes.Id3v2)
+                Write(TagMapping.ID3.IdentifyScrobbler, sb.ToString().ToUpper()); // ID3 didn't accept lowercase letters.
         }
 
         /// <summary>
-        /// Merges additions and removals into the stored list and writes the result back. The
-        /// trailing empty entry that ReadCTIS returns is carried along, but writing back does not
-        /// duplicate it: the empty entry is appended with a comma, so "AB,CD," is written again as
-        /// "AB,CD,,".
+        /// Merges additions and removals into the stored list and writes the result back. ReadCTIS
+        /// returns no empty entries, so "AB,CD," is written again as "AB,CD,".
         /// </summary>
         public void WriteCTIS(List<string> identifiersToAdd, List<string> identifiersToRemove)
         {
@@ -439,7 +452,7 @@ namespace MusicTag
             if (readIdentifiers == null) // If there aren't any, use new list.
                 readIdentifiers = new List<string>();
 
-            bool upper = (Tag.TagTypes & TagTypes.Id3v2) == TagTypes.Id3v2;
+            bool upper = KnownTagDictionary == KnownID3Tags;
 
             if (identifiersToAdd != null)
             {
@@ -479,7 +492,7 @@ namespace MusicTag
 
             // Only ID3v2 keys are uppercased here. Xiph and MP4 lookups use the identifier as
             // given.
-            if ((Tag.TagTypes & TagTypes.Id3v2) == TagTypes.Id3v2)
+            if (KnownTagDictionary == KnownID3Tags)
                 identifier = identifier.ToUpper();
 
             Dictionary<string, KnownTagDetail> dictionary = KnownTagDictionary;

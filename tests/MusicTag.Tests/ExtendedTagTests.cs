@@ -48,7 +48,7 @@ public class ExtendedTagTests
         {
             ExtendedTag tag = file.GetExtendedTag();
             Assert.Equal("calm", tag.Read("TMOO"));
-            Assert.Equal(new[] { "TMOO", "" }, tag.ReadCTIS());
+            Assert.Equal(new[] { "TMOO" }, tag.ReadCTIS());
         }
     }
 }
