@@ -27,7 +27,7 @@ namespace MusicTag.Factories
         }
         public static void ExcludeCustomer<T, TT>(this HashSet<T> target, HashSet<T> source)
         {
-            source.LoginCustomer(value => target.Add(value));
+            source.PostCustomer(value => target.Add(value));
         }
     }
 }
