@@ -715,7 +715,7 @@ namespace MusicTag.Filters
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal bool MapProxy(StructCustomer ident) => ident["filepath"] == structParser.Tag;
+            internal bool MapProxy(StructCustomer ident) => Equals(ident["filepath"], structParser.Tag);
         }
     }
 }
