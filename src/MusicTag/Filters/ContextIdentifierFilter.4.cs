@@ -346,8 +346,8 @@ namespace MusicTag.Filters
 
         /// <summary>
         /// Invert-selection handler. When exactly one row is unselected, inverting is the same as
-        /// selecting it, so it is selected directly. Counting stops at two because that is enough
-        /// to decide.
+        /// selecting only it, so the selection is cleared and it is selected directly. Counting
+        /// stops at two because that is enough to decide.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PrintTemplate(object last, EventArgs vis)
@@ -369,6 +369,7 @@ namespace MusicTag.Filters
             }
             if (unselectedCount == 1)
             {
+                ExcludeTemplate(1, false);
                 unselected.Selected = true;
             }
             else
