@@ -67,6 +67,8 @@ internal partial class ContextIdentifierFilter
         else
         {
             asyncMainProcessing.Wait();
+            // Progress callbacks posted while the UI thread was blocked are run here.
+            Application.DoEvents();
         }
         // This runs only after the background work has finished, so the status refresh sees every
         // result.
