@@ -515,10 +515,10 @@ namespace MusicTag.Filters
                     }
                 }
 
-                // The list is rebuilt from the flagged entries in FindError order, which keeps the
+                // The list is rebuilt from the unflagged entries in FindError order, which keeps the
                 // items in their original order.
                 initializerSetter.Items.Clear();
-                initializerSetter.Items.AddRange(FindError.Where(_ => _.Item2)
+                initializerSetter.Items.AddRange(FindError.Where(_ => !_.Item2)
                                                           .Select(_ => _.Item1)
                                                           .ToArray());
             }
