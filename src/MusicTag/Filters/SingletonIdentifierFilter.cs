@@ -148,6 +148,7 @@ namespace MusicTag.Filters
         /// Filled by SHGetFileInfo. The fixed 260 and 80 string sizes determine the struct size and
         /// must not change.
         /// </summary>
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
         public struct ClientTemplateDic
         {
             // a handle to the icon that represents the file
