@@ -84,15 +84,15 @@ namespace MusicTag.Listeners
             {
                 name = Names[language];
             }
-            // With fallback on, overrideName or else the first of en, ja, ja-latn is used in place
-            // of the language match, if any is present.
+            // With fallback on, overrideName is used in place of the language match; else, when the
+            // language is missing, the first of en, ja, ja-latn is used, if any is present.
             if (fallback == true)
             {
                 if (!string.IsNullOrWhiteSpace(overrideName))
                 {
                     name = overrideName;
                 }
-                else
+                else if (!Names.ContainsKey(language))
                 {
                     if (Names.ContainsKey("en"))
                     {
