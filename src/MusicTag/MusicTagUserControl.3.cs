@@ -250,11 +250,12 @@ namespace MusicTag
                                         : null;
 
                     // Stored details are redisplayed only when the first release has no cover art
-                    // and the first artist is non-empty. Indexing [0] on Artists assumes the list
-                    // is not empty.
+                    // and the first artist is non-empty. An empty Artists list is skipped before
+                    // indexing [0].
                     if (recording != null && recording.Releases != null && recording.Releases.Count != 0 &&
                         recording.Releases[0] != null && !recording.Releases[0].HasCoverArtOnTags &&
-                        recording.Artists != null && recording.Artists[0] != null && recording.Artists[0] != "")
+                        recording.Artists != null && recording.Artists.Count != 0 &&
+                        recording.Artists[0] != null && recording.Artists[0] != "")
                     {
                         var details = Owner.database.GetDetails(TargetFile.DatabaseTrackId);
                         var customTagValues = Owner.database.GetCustomTagValues(TargetFile.DatabaseTrackId);
@@ -273,8 +274,17 @@ namespace MusicTag
                 else
                 {
                     // Releases are filtered before saving, so the database stores only the
-                    // filtered list.
-                    Owner.FilterReleasesByAlbum(TargetFile, DataArgs.MetadataList);
+                    // filtered list. A file that can no longer be read keeps the release order;
+                    // the artwork step below opens it again and handles the same failures.
+                    try
+                    {
+                        Owner.FilterReleasesByAlbum(TargetFile, DataArgs.MetadataList);
+                    }
+                    catch (TagLib.CorruptFileException) { }
+                    catch (TagLib.UnsupportedFormatException) { }
+                    catch (System.UnauthorizedAccessException) { }
+                    catch (System.ArgumentException) { }
+                    catch (IOException) { }
 
                     var saveDataCollection = new List<SaveDataContainer>();
                     // Only the metadata list is filled; the other fields are passed as empty
@@ -324,23 +334,47 @@ namespace MusicTag
                 }
 
                 // Artwork is requested only when the file on disk has no embedded pictures.
-                using (var taggedFile = TagLib.File.Create(TargetFile.FilePath))
+                try
                 {
-                    var pictures = taggedFile == null || taggedFile.Tag == null ? null : taggedFile.Tag.Pictures;
-
-                    if (pictures == null || pictures.Length == 0)
+                    using (var taggedFile = TagLib.File.Create(TargetFile.FilePath))
                     {
-                        // For the selected file, artwork is fetched for display and the method
-                        // returns, so the track id lookup is skipped. The using block still
-                        // disposes the file. Unselected files go to LookUpTrackId instead.
-                        if (selectedFile != null && selectedFile.FilePath == TargetFile.FilePath)
+                        var pictures = taggedFile == null || taggedFile.Tag == null ? null : taggedFile.Tag.Pictures;
+
+                        if (pictures == null || pictures.Length == 0)
                         {
-                            Owner.RequestTrackArtwork(TargetFile, DataArgs.MetadataList);
-                            return;
+                            // For the selected file, artwork is fetched for display and the method
+                            // returns, so the track id lookup is skipped. The using block still
+                            // disposes the file. Unselected files go to LookUpTrackId instead.
+                            if (selectedFile != null && selectedFile.FilePath == TargetFile.FilePath)
+                            {
+                                Owner.RequestTrackArtwork(TargetFile, DataArgs.MetadataList);
+                                return;
+                            }
+                            Owner.LookUpTrackId(TargetFile, DataArgs.MetadataList);
                         }
-                        Owner.LookUpTrackId(TargetFile, DataArgs.MetadataList);
                     }
                 }
+                catch (TagLib.CorruptFileException)
+                {
+                    TargetFile.IsCorrupted = true;
+                }
+                catch (TagLib.UnsupportedFormatException)
+                {
+                    TargetFile.IsCorrupted = true;
+                }
+                catch (System.ArgumentOutOfRangeException)
+                {
+                    TargetFile.IsCorrupted = true;
+                }
+                catch (System.UnauthorizedAccessException)
+                {
+                    TargetFile.IsCorrupted = true;
+                }
+                catch (System.ArgumentException)
+                {
+                    TargetFile.IsCorrupted = true;
+                }
+                catch (IOException) { }
             }
 
             /// <summary>
