@@ -118,9 +118,9 @@ namespace MusicTag
             if (!cancelRequested)
             {
                 this.Dispatcher.Invoke((DispatcherPriority)ValueProvider.bvf(16), new Action(ClearSelection));
-                // Reads listBoxFiles.Items from this thread without the dispatcher, unlike the
+                // Reads listBoxFiles.Items through the dispatcher into a list, like the
                 // selection changes around it.
-                IEnumerable<TaggedMusicFile> items = listBoxFiles.Items.Cast<TaggedMusicFile>();
+                IEnumerable<TaggedMusicFile> items = (IEnumerable<TaggedMusicFile>)this.Dispatcher.Invoke((DispatcherPriority)ValueProvider.bvf(16), new Func<object>(() => listBoxFiles.Items.Cast<TaggedMusicFile>().ToList()));
                 // ToList makes a copy before ForEach, so the selection calls do not run over a
                 // query that is still being read.
                 items.Where(filter => filter.IsSelected == true).ToList().ForEach(SelectFile);
