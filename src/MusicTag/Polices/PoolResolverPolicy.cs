@@ -53,9 +53,9 @@ namespace MusicTag.Polices
             this HashSet<T> reference,
             HashSet<T> col)
         {
-            // HashSet.Add returns false for an element already in reference, which ends the loop,
-            // so elements after the first duplicate are not copied.
-            col.RemoveMethod(
+            // HashSet.Add returns false for an element already in reference; that element is
+            // skipped and the remaining elements are still copied.
+            col.SelectMethod(
                 init => reference.Add(init));
         }
     }
