@@ -78,12 +78,12 @@ namespace MusicTag.Readers
             this HashSet<T> value,
             HashSet<T> ord)
         {
-            // HashSet.Add returns false for an element already in the set, so copying stops
-            // silently at the first duplicate.
-            ord.FillMapper(
+            // HashSet.Add returns false for an element already in the set; that element is
+            // skipped and copying goes on.
+            ord.SetMapper(
                 element =>
                 {
-                    return value.Add(element);
+                    value.Add(element);
                 });           
         }
                
