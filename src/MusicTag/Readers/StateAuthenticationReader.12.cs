@@ -118,7 +118,15 @@ namespace MusicTag.Readers
             // point cancels it.
             advisor.m_SingletonRules.RestartRules( advisor.NewEvent );
             ComboBox combo_r = m_PolicyDefinition;
-            string text = await Task.Run( advisor.ConnectEvent, advisor.m_TokenRules.Token );
+            string text;
+            try
+            {
+                text = await Task.Run( advisor.ConnectEvent, advisor.m_TokenRules.Token );
+            }
+            catch ( OperationCanceledException )
+            {
+                return;
+            }
             // Runs back on the UI thread after the await, so setting the combo box text is allowed
             // here.
             combo_r.Text = text;
