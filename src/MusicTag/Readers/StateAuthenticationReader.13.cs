@@ -38,7 +38,15 @@ namespace MusicTag.Readers
 
 			// Cancelling the token only stops the task if it has not started yet; after that, the
 			// job itself must watch cts to stop early.
-			string errmsgInfo = await Task.Run(() => ClassPrinterConsumer.UpdatePrinter(dispatcher, cts), cts.Token);
+			string errmsgInfo = null;
+
+			try
+			{
+				errmsgInfo = await Task.Run(() => ClassPrinterConsumer.UpdatePrinter(dispatcher, cts), cts.Token);
+			}
+			catch (OperationCanceledException)
+			{
+			}
 
 			if (!string.IsNullOrWhiteSpace(errmsgInfo))
 			{
@@ -130,6 +138,9 @@ namespace MusicTag.Readers
 			{
 				image = Image.FromStream(ms);
 
+				try
+				{
+
 				// A target size that already matches the longer side skips the resize, so such
 				// images can still keep their original bytes or be re-encoded only for format.
 				if (maxSize != 0 && maxSize != Math.Max(image.Width, image.Height))
@@ -194,6 +205,11 @@ namespace MusicTag.Readers
 					}
 
 					attempts++;
+				}
+				}
+				finally
+				{
+					image.Dispose();
 				}
 			}
 
