@@ -24,8 +24,8 @@ namespace MusicTag.Readers
         {
             (string, bool) ps = default;
             // Cancellation is cooperative: the loop checks the token before each item, so the file
-            // in progress always finishes, and the token passed to Task.Run only matters if cancel
-            // happens before the task starts.
+            // in progress always finishes, and a cancel before the task starts ends the loop at
+            // its first check.
             var token = new CancellationTokenSource();
             frmProgress.StartGetter(() =>
             {
@@ -78,7 +78,7 @@ namespace MusicTag.Readers
 
                     configRow++;
                 }
-            }, token.Token);
+            }, CancellationToken.None);
             frmProgress.UpdateGetter();
 
             // Item2 is set to true only when a single item was given and it failed, so the caller
@@ -163,7 +163,7 @@ namespace MusicTag.Readers
                     index++;
                 }
                 db.Dispose();
-            }, token.Token);
+            }, CancellationToken.None);
             frmProgress.UpdateGetter();
 
             // BeginInvoke marshals the summary and the refresh click back to the form's thread.
@@ -254,7 +254,7 @@ namespace MusicTag.Readers
                         else { countEtag++; }
                     }
                 }
-            }, token.Token);
+            }, CancellationToken.None);
             frmProgress.UpdateGetter();
 
             BeginInvoke(new Action(() =>
