@@ -162,6 +162,7 @@ namespace MusicTag.Readers
             }
             if (num == 1)
             {
+                RestartRequest(1, false);
                 listViewItem.Selected = true;
             }
             else
