@@ -56,12 +56,17 @@ namespace MusicTag.Readers
             _FacadeGetter.BeginUpdate();
 
             // The load runs off the UI thread; with a progress window the UI stays responsive via
-            // await, without one the caller blocks until tags are read.
+            // await, without one the caller blocks until tags are read and the row results posted
+            // meanwhile are then added before the refresh.
             Task task = Task.Run( state.InitEvent, state.interceptorRules.Token
                 );
 
             if ( state.m_StateRules != null ) await task;
-            else task.Wait();
+            else
+            {
+                task.Wait();
+                Application.DoEvents();
+            }
 
             // Runs only after the load task has finished, so the refresh sees every loaded row.
             RestartRequest( 3, refreshStatusAllInfo
