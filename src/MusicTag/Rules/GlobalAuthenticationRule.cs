@@ -8,6 +8,7 @@ namespace MusicTag.Rules
     /// <summary>
     /// Field order and sizes must stay as they are; the enums are marshalled as 4-byte values.
     /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
     internal struct GlobalAuthenticationRule
     {
         [MarshalAs(UnmanagedType.U4)]
