@@ -44,12 +44,23 @@ namespace MusicTag.Rules
                 // await, so no lock is used.
                 systemConsumer.fieldAuthentication = new List<string>();
 
-                await Task.Run(systemConsumer.InitWorker);
+                try
+                {
+                    await Task.Run(systemConsumer.InitWorker);
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    systemConsumer.DeleteWorker();
+                }
+                catch (IOException)
+                {
+                    systemConsumer.DeleteWorker();
+                }
             }
             systemConsumer.utilsAuthentication.OrderItem(del_StopAllRunning);
             systemConsumer.utilsAuthentication.InitItem(del_SetAllDoneState);
 
-            // Cancellation is the only signal that the user stopped; a scan that ended normally
+            // Cancellation signals that the scan stopped early; a scan that ended normally
             // leaves the token unset.
             if (!systemConsumer.structAuthentication.IsCancellationRequested)
             {
