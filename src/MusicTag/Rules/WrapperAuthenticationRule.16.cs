@@ -67,7 +67,7 @@ namespace MusicTag.Rules
                               state.m_ComparatorThread) + "\n" + state.m_MapperThread.ToString();
             else if (state._PageThread > 0)
                 summary = Resources.FillProxy() + "\n" + state.m_MapperThread.ToString();
-            else if (state.m_StateThread > 0)
+            else if (state.m_ListenerThread > 0)
                 summary = Resources.InterruptProxy() + "\n" + state.m_MapperThread.ToString();
             else
             {
@@ -147,7 +147,7 @@ namespace MusicTag.Rules
                               state.managerThread) + "\n" + state.m_StrategyThread.ToString();
             else if (state.descriptorThread > 0)
                 summary = Resources.FillProxy() + "\n" + state.m_StrategyThread.ToString();
-            else if (state._TestsThread > 0)
+            else if (state.customerThread > 0)
                 summary = Resources.InterruptProxy() + "\n" + state.m_StrategyThread.ToString();
             else
             {
@@ -188,7 +188,7 @@ namespace MusicTag.Rules
 
             internal bool PrintAdvisor(InterpreterConsumerWriter ident)
             {
-                return ident["filepath"] == errorThread.Tag;
+                return Equals(ident["filepath"], errorThread.Tag);
             }
         }
 
