@@ -35,8 +35,10 @@ namespace MusicTag.Rules
                         break;
                     }
 
-                    // GetFullPath throws on a malformed path. Nothing here catches that, so it
-                    // ends the whole batch rather than only this file.
+                    // GetFullPath throws on a malformed path. The catch below counts that as a
+                    // failure of this file only, and the batch goes on.
+                    try
+                    {
                     roleThread.fieldThread = Path.GetFullPath(m_ExceptionThread[modelThread].merchantAuthentication);
                     m_IdentifierThread = new FileInfo(roleThread.fieldThread);
                     DispatcherStatusDescriptor.ComputePublisher(m_IdentifierThread, _StructThread);
@@ -103,6 +105,13 @@ namespace MusicTag.Rules
                     if (flag && MapRef(MusicTagWinApp.Properties.Settings.Default))
                     {
                         m_IdentifierThread.LastWriteTime = lastWriteTime;
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        m_UtilsThread.CloneConsumer(m_ExceptionThread[modelThread].merchantAuthentication);
+                        m_UtilsThread.CloneConsumer(ex.Message);
+                        m_DicThread++;
                     }
 
                     modelThread++;
