@@ -144,13 +144,14 @@ namespace MusicTag.Rules
 
 				setted = item;
 				// Counting stops at 2 because only the case of exactly one unselected row matters;
-				// that row is selected directly and the bulk path is skipped.
+				// the selection is cleared and that row is selected directly.
 				if ((count = (count + 1)) > 1)
 					break;
 			}
 
 			if (count == 1)
 			{
+				RevertStatus(1, false);
 				setted.Selected = true;
 			}
 			else
