@@ -132,7 +132,7 @@ namespace MusicTag.Services
             OrderCodeContainer result;
             // A non-zero return from Show, including the user cancelling, ends as Cancel with no
             // file name or encoding stored.
-            if (fileDialog.Show(owner.Handle) != 0u || fileDialog.GetResult(out result) != 0u)
+            if (fileDialog.Show(owner != null ? owner.Handle : IntPtr.Zero) != 0u || fileDialog.GetResult(out result) != 0u)
             {
                 return DialogResult.Cancel;
             }
