@@ -32,7 +32,7 @@ namespace MusicTag.States
         /// <summary>
         /// Selected tags keyed by tag name ("cover", "lyrics", "title" and so on), each mapped to
         /// (write mode, overwrite). The dialog fills it when OK is clicked, and the worker
-        /// descriptors read it and remove entries from it.
+        /// descriptors each read and trim their own copy of it.
         /// </summary>
         private readonly Dictionary<string, ValueTuple<string, bool>> listener;
 
@@ -391,11 +391,17 @@ namespace MusicTag.States
                 return m_ParamMerchant;
             }
 
+            private Dictionary<string, ValueTuple<string, bool>> m_SelectionMerchant;
+
             private Dictionary<string, ValueTuple<string, bool>> PublishConfiguration
             {
                 get
                 {
-                    return _AttributeMerchant;
+                    if (m_SelectionMerchant == null)
+                    {
+                        m_SelectionMerchant = new Dictionary<string, ValueTuple<string, bool>>(_AttributeMerchant);
+                    }
+                    return m_SelectionMerchant;
                 }
             }
 
@@ -586,7 +592,7 @@ namespace MusicTag.States
 
             /// <summary>
             /// Text tag keys still selected, excluding cover and lyrics. The prefetch removes keys
-            /// from the shared selection, so the result depends on when this is called.
+            /// from this file's copy of the selection, so the result depends on when this is called.
             /// </summary>
             private IEnumerable<string> CloneMapping()
             {
