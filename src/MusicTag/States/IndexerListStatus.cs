@@ -265,7 +265,7 @@ namespace MusicTag.States
         }
       }
       // If the click lies past the last column, column equals Columns.Count here.
-      if (!(Columns[column] is Event))
+      if (column == Columns.Count || !(Columns[column] is Event))
       {
         return;
       }
