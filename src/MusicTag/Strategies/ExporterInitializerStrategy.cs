@@ -193,11 +193,12 @@ namespace MusicTag.Strategies
         /// The field order and fixed string sizes must match what SHGetFileInfo writes. The display
         /// name holds up to 260 characters and the type name up to 80.
         /// </summary>
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
         public struct GetterAuthentication
         {
             public nint m_TokenizerAuthentication;
 
-            public nint factoryAuthentication;
+            public int factoryAuthentication;
 
             public uint _ItemAuthentication;
 
