@@ -135,7 +135,7 @@ namespace MusicTag
             TagLib.Tag tag = null;
             // This also covers an empty match list: with Count 0, every index is rejected and
             // nothing on screen changes.
-            if (chosenIndex < 0 || chosenIndex >= this.currentTags.Count)
+            if (this.currentTags == null || chosenIndex < 0 || chosenIndex >= this.currentTags.Count)
             {
                 return;
             }
@@ -380,7 +380,10 @@ namespace MusicTag
                     {
                         mem.Write((byte[])tag.Pictures[0].Data.Data, 0, tag.Pictures[0].Data.Count);
                         mem.Flush();
-                        bitmap = System.Drawing.Image.FromStream(mem);
+                        using (System.Drawing.Image decoded = System.Drawing.Image.FromStream(mem))
+                        {
+                            bitmap = new Bitmap(decoded);
+                        }
                     }
                 }
                 catch (Exception ex)
