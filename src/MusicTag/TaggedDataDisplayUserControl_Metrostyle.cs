@@ -91,14 +91,25 @@ namespace MusicTag
             }
             catch (WebException)
             {
-                // do nothing
+                // close the popup if the failed request is still on display
+                this.ClosePopupIfCurrent(receivedid, receivedselectionindex);
             }
             catch (ArgumentException)
             {
+                this.ClosePopupIfCurrent(receivedid, receivedselectionindex);
                 return;
             }
             catch (Exception)
             {
+                this.ClosePopupIfCurrent(receivedid, receivedselectionindex);
+            }
+        }
+
+        private void ClosePopupIfCurrent(int fileId, int selectionIndex)
+        {
+            if (this.FirstTMF != null && fileId == this.FirstTMF.DatabaseTrackId && selectionIndex == this.FirstTMF.SelectedMatchIndex)
+            {
+                this.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(this.ClosePopup));
             }
         }
 
@@ -496,12 +507,12 @@ namespace MusicTag
                             }
                             else if (targetfile.Equals(this.currentFile))
                             {
-                                this.SetArtworkMode(StatusText.Get(2231));
+                                this.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)(() => this.SetArtworkMode(StatusText.Get(2231))));
                             }
                         }
                         else if (targetfile.Equals(this.currentFile))
                         {
-                            this.SetArtworkMode(StatusText.Get(2231));
+                            this.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)(() => this.SetArtworkMode(StatusText.Get(2231))));
                         }
                     }
                 }
@@ -509,7 +520,7 @@ namespace MusicTag
                 {
                     if (targetfile.Equals(this.currentFile))
                     {
-                        this.SetArtworkMode(StatusText.Get(2231));
+                        this.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)(() => this.SetArtworkMode(StatusText.Get(2231))));
                     }
                 }
             }
@@ -536,12 +547,15 @@ namespace MusicTag
             // These steps run whether or not reading succeeded, so the grids are re-enabled even
             // after a failure.
             targetfile.SetArtworkOnly = false;
-            if (this.loadCompleted != null)
+            this.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)(() =>
             {
-                this.loadCompleted(this, null);
-            }
-            this.gridTextTags.IsEnabled = true;
-            this.gridTopNavigation.IsEnabled = true;
+                if (this.loadCompleted != null)
+                {
+                    this.loadCompleted(this, null);
+                }
+                this.gridTextTags.IsEnabled = true;
+                this.gridTopNavigation.IsEnabled = true;
+            }));
         }
         #endregion interface
     }
