@@ -192,6 +192,6 @@ namespace MusicTag.Templates
 
 		private bool m_CheckButtonChecked;
 
-		private readonly List<string> m_SelectedPaths;
+		private readonly List<string> m_SelectedPaths = new List<string>();
 	}
 }
