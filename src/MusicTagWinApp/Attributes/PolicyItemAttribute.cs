@@ -226,7 +226,8 @@ namespace MusicTagWinApp.Attributes
             }
 
             // When the click is right of the last column, the loop ends with i == Columns.Count,
-            // and this Columns[i] throws.
+            // and there is no cell to edit.
+            if (i == Columns.Count) return;
             if (!(Columns[i] is IndexerCodeContainer)) return;
             IndexerCodeContainer flg;
             flg = (IndexerCodeContainer)Columns[i];
@@ -543,11 +544,11 @@ namespace MusicTagWinApp.Attributes
                     ListViewItemSorter = new RulesDispatcher(connection.Column, Sorting);
                 }
             }
-            else if (Items[0].SubItems[_Facade].GetType() == typeof(ConsumerItemList))
+            else if (Items[0].SubItems[_Facade] is ConsumerItemList)
             {
-                ListViewItemSorter = new RefDispatcher(connection.Column, Sorting);
+                RateBase(this, new AccountDispatcherConsumer(connection.Column, Sorting));
             }
-            else RateBase(this, new AccountDispatcherConsumer(connection.Column, Sorting));
+            else ListViewItemSorter = new RefDispatcher(connection.Column, Sorting);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
