@@ -211,13 +211,12 @@ namespace MusicTagWinApp.Attributes
 
                 if (pred.Control && pred.KeyCode == Keys.Z)
                 {
-                    //Undo twice to revert a search match replacement.
+                    //Undo once to revert a search match replacement.
                     if (filterPool.CanUndo)
                     {
                         filterPool.Undo();
-
-                        filterPool.Undo();
                     }
+                    pred.SuppressKeyPress = true;
                     return;
                 }
 
