@@ -201,7 +201,7 @@ namespace MusicTagWinApp.Common
         /// The Auto charset here must match the one on PopSystem so both marshal the 260 and 80
         /// character buffers with the same character width.
         /// </summary>
-        [StructLayout(LayoutKind.Sequential)]
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
         public struct IdentifierAlgo
         {
             public IntPtr paramsAlgo;
