@@ -42,7 +42,7 @@ namespace MusicTagWinApp.Common
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)] public static string ViewDecorator() {
-            Object[] attributes = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyProductAttribute), false);
+            object[] attributes = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyProductAttribute), false);
             if (attributes.Length == 0) {
                 return "";
             }
