@@ -702,7 +702,7 @@ namespace MusicTagWinApp.Common
                 if (second.Any()
                         && caller2.Count > 1) {
                     string firstTitle;
-                    firstTitle = ChangeSystem(best.Title);
+                    firstTitle = ChangeSystem(caller2[0].Title);
                     if (InstantiateSystem(res, firstTitle)) {
                         WrapperResolver vocalVersion = VerifySystem(caller2, caller2[0]);
                         if (vocalVersion != (WrapperResolver)null) {
