@@ -53,7 +53,7 @@ namespace MusicTagWinApp.Configurations
 
         /// <summary>
         /// Owner is whatever form is active right now; if no form has focus it is null and the
-        /// Vista path fails on owner.Handle.
+        /// dialog opens without an owner window.
         /// </summary>
         public DialogResult CancelAdapter(bool allowsetup, bool isreg = true)
         {
@@ -122,7 +122,7 @@ namespace MusicTagWinApp.Configurations
             }
 
             uint retval;
-            if (dialog.Show(owner.Handle) == 0)
+            if (dialog.Show(owner == null ? IntPtr.Zero : owner.Handle) == 0)
             {
                 if (dialog.GetResults(out ThreadDatabaseItem items) == 0)
                 {
