@@ -167,9 +167,9 @@ namespace MusicTagWinApp.Configurations {
                 }
                 if (connection.Control && connection.KeyCode == Keys.Z) {
                     if (publisherList.CanUndo) {
-                        publisherList.Undo();
                         RestartMap(publisherList);
                     }
+                    connection.SuppressKeyPress = true;
                     return;
                 }
                 // F2 finds the previous match and F3 finds the next one.
