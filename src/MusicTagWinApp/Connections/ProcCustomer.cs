@@ -52,7 +52,7 @@ namespace MusicTagWinApp.Connections
             Process currentProcess = Process.GetCurrentProcess();
             var runningProcess = (from process in Process.GetProcessesByName(currentProcess.ProcessName)
                                   where process.Id != currentProcess.Id &&
-                                  Assembly.GetExecutingAssembly().Location.Replace("/", @"\") == currentProcess.MainModule.FileName
+                                  Assembly.GetExecutingAssembly().Location.Replace("/", @"\") == process.MainModule.FileName
                                   select process).FirstOrDefault();
             return runningProcess;
         }
