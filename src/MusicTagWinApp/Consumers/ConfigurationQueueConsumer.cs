@@ -57,7 +57,7 @@ namespace MusicTagWinApp.Consumers
                 // Skip this process itself; only another process with the same name counts.
                 if (i.Id != val.Id)
                 {
-                    if (Assembly.GetExecutingAssembly().Location.Replace("/", @"\") == val.MainModule.FileName)
+                    if (Assembly.GetExecutingAssembly().Location.Replace("/", @"\") == i.MainModule.FileName)
                     {
                         return i;
                     }
