@@ -207,10 +207,9 @@ namespace MusicTagWinApp.Consumers
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool ManageStub(char value)
         {
-            // Uses binary search even on the direct array, which holds empty slots.
-            return m_IndexerInitializer == null
-                       ? false
-                       : Array.BinarySearch(m_IndexerInitializer, new DicInitializer<T>(value)) > -1;
+            // Uses RateStub so the direct array is indexed by char; its empty slots count as absent.
+            int num = RateStub(value);
+            return num > -1 && m_IndexerInitializer[num] != null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
