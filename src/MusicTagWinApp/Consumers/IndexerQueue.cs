@@ -486,7 +486,7 @@ namespace MusicTagWinApp.Consumers
                     SpecificationDatabaseExpression.OrderDatabase(list1);
                     return list1;
                 }
-            }, GetCancellation().Token);
+            }, CancellationToken.None);
 
             // After the await, this code runs on the UI thread even if the dialog has closed.
             // ShowResults checks IsDisposed and the cancellation state before it adds rows.
@@ -540,7 +540,7 @@ namespace MusicTagWinApp.Consumers
                     {
                         lvitem.ImageIndex = 0;
                     }
-                    else if (i.VisitDatabase().ToLower().EndsWith(".lrc"))
+                    else if (i.VisitDatabase() != null && i.VisitDatabase().ToLower().EndsWith(".lrc"))
                     {
                         lvitem.ImageIndex = 0;
                     }
