@@ -245,7 +245,7 @@ HRESULT SHOpenFolderAndSelectItems(const char *pidlFolder, uint32_t count, void 
 /* SHFILEINFO as InstanceSystemContainer.TokenContainer lays it out (ANSI strings under Mono). */
 typedef struct {
     void *hIcon;
-    intptr_t iIcon;
+    int32_t iIcon;
     uint32_t dwAttributes;
     char szDisplayName[260], szTypeName[80];
 } FileInfo;

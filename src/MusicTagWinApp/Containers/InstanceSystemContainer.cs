@@ -243,11 +243,12 @@ namespace MusicTagWinApp.Containers
             public int expressionRegistry;
         }
 
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
         public struct TokenContainer
         {
             public IntPtr _ObjectContainer;
 
-            public IntPtr _FieldContainer;
+            public int _FieldContainer;
 
             public uint m_SystemContainer;
 
