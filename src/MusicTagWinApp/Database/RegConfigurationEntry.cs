@@ -142,7 +142,7 @@ namespace MusicTagWinApp.Database
                 IFileOpenDialog.SetFolder (folder);
             if (SetupSetter () != null && SingletonIdentifierFilter.ComputePrinter (SetupSetter (), IntPtr.Zero, ref iidx, out var defaultFolder) == HRESULT.S_OK)
                 IFileOpenDialog.SetDefaultFolder (defaultFolder);
-            if (IFileOpenDialog.Show (v.Handle) == HRESULT.S_OK && IFileOpenDialog.GetResults (out SerializerTemplateDic multiCandidate) == HRESULT.S_OK)
+            if (IFileOpenDialog.Show (v?.Handle ?? IntPtr.Zero) == HRESULT.S_OK && IFileOpenDialog.GetResults (out SerializerTemplateDic multiCandidate) == HRESULT.S_OK)
             {
                 // A count of zero falls through to Cancel, just as a dismissed dialog does.
                 if (multiCandidate.ChangeDefinition (out uint multiCandidateCount) == HRESULT.S_OK && multiCandidateCount > 0)
