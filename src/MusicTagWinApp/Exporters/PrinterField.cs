@@ -516,7 +516,7 @@ namespace MusicTagWinApp.Exporters
                     descriptorAdapter.SetupComparator(AwakeDescriptor());
                 GlobalDescriptorAdapter.PushComparator(state);
                 return state;
-            }, RemoveDescriptor().Token));
+            }, CancellationToken.None));
             // The wait icon and taskbar progress are reset only after both passes end, including
             // when they return null.
             factoryInstance.Hide();
