@@ -7,6 +7,7 @@ namespace MusicTagWinApp.Identifiers
     /// <summary>
     /// Field order and sizes match a native layout; changing either breaks marshaling.
     /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
     internal struct GetterServiceID
     {
         [MarshalAs(UnmanagedType.U4)]
