@@ -111,8 +111,8 @@ namespace MusicTagWinApp.Identifiers
             // The encoding names come from a '|'-separated resource string, so each name must not
             // contain '|'.
             _WorkerConfiguration = Resources.RestartAttribute ().Split ('|').ToList ();
-            foreach (string item in _WorkerConfiguration)
-                prototypeConfiguration.AddControlItem (encodingComboBoxId, index++, item);
+            foreach (string encodingName in _WorkerConfiguration)
+                prototypeConfiguration.AddControlItem (encodingComboBoxId, index++, encodingName);
             // If the saved default is not in the list, IndexOf returns -1 and is passed as the
             // selection.
             prototypeConfiguration.SetSelectedControlItem (encodingComboBoxId, _WorkerConfiguration.IndexOf (Settings.Default.SaveLrcFileDefaultEncoding));
