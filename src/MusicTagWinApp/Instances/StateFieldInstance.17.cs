@@ -305,18 +305,15 @@ namespace MusicTagWinApp.Instances
             }, cancelTokenSource.Token);
             // 被修改了的 item 在内存实例中的索引
             List<MerchantGlobal> merchantGlobals = new List<MerchantGlobal>();
-            // iCurCount is reused here to walk the list view, so after this loop it holds
-            // SortStub.Count. The summary format below receives that value, not the number of
-            // files processed.
-            for (iCurCount = 0; iCurCount < SortStub.Count; iCurCount++)
+            for (int i = 0; i < SortStub.Count; i++)
             {
-                ListViewItem listItem = SortStub[iCurCount].Item1;
+                ListViewItem listItem = SortStub[i].Item1;
                 // The path in the descriptor is compared with the list item's Tag as text.
                 if (descriptorStates.Find((ConfigDescriptorState reference) => reference["filepath"] as string == listItem.Tag as string) != null)
                 {
                     merchantGlobals.Add(new MerchantGlobal
                     {
-                        m_InstanceGlobal = iCurCount,
+                        m_InstanceGlobal = i,
                         _TestsGlobal = listItem.Tag as string
                     });
                 }
@@ -327,7 +324,7 @@ namespace MusicTagWinApp.Instances
             if (descriptorStates.Count > 1)
             {
                 // The four counts fill the ResultStatus placeholders in this order: changed, kept,
-                // failed, then iCurCount.
+                // failed, then iCurCount, the number of files the worker processed.
                 result.Item1 = string.Concat(string.Format(string.Concat(Resources.SaveTagsResult, "\n", Resources.ResultStatus), iChangeTagsCount, iKeepFileTagsCount, iFailedCount, iCurCount), "\n", innerResult.ToString());
             }
             else if (iChangeTagsCount > 0)
