@@ -193,7 +193,7 @@ namespace MusicTagWinApp.Instances
         private void CheckInterceptor(object ident, EventArgs caller)
         {
             List<ConfigDescriptorState.TestsRegistry> testsRegistryList = this.SetInterceptor();
-            if (testsRegistryList.Any<ConfigDescriptorState.TestsRegistry>())
+            if (testsRegistryList != null && testsRegistryList.Any<ConfigDescriptorState.TestsRegistry>())
             {
                 // Removes the picture at the current index and moves the selection back to the
                 // first picture. When the list is already empty and a stand-alone list for a
