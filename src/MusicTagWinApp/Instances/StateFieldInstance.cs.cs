@@ -68,7 +68,13 @@ namespace MusicTagWinApp.Instances
 
             // The token passed to Task.Run only stops a task that has not yet started; once
             // EnableBridge is running, it has to check IsCancellationRequested itself.
-            await Task.Run(new Action(_IteratorRegistry.EnableBridge), _IteratorRegistry.threadRegistry.Token);
+            try
+            {
+                await Task.Run(new Action(_IteratorRegistry.EnableBridge), _IteratorRegistry.threadRegistry.Token);
+            }
+            catch (OperationCanceledException)
+            {
+            }
 
             // Runs after the background loop ends, whether it finished or was cancelled; the
             // result report is then queued back onto the UI thread through BeginInvoke.
