@@ -296,7 +296,7 @@ namespace MusicTagWinApp.Managers
             }
             // If the click lies past the last column, c equals Columns.Count here. Only Mock
             // columns are editable.
-            if (!(Columns[c] is Mock)) return;
+            if (c == Columns.Count || !(Columns[c] is Mock)) return;
             Mock e = (Mock)Columns[c];
             if (e.GetType() == typeof(ProccesorPredicateProducer))
             {
@@ -783,7 +783,7 @@ namespace MusicTagWinApp.Managers
             }
             else
             {
-                if (Items[0].SubItems[_Service].GetType() == typeof(OrderParserFactory))
+                if (!(Items[0].SubItems[_Service] is OrderParserFactory))
                 {
                     ListViewItemSorter = new DicError(cont.Column, Sorting);
                 }
