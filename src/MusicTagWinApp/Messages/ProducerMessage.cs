@@ -59,9 +59,9 @@ namespace MusicTagWinApp.Messages
 
         public static void CallParameter<T, TT>(this HashSet<T> setup, HashSet<T> cont)
         {
-            // Add returns false for an element already in setup, so copying stops there and later
-            // elements are skipped.
-            cont.LogoutParameter(key => setup.Add(key));
+            // Add returns false for an element already in setup; copying continues with the
+            // remaining elements.
+            cont.OrderParameter(key => setup.Add(key));
 
         }
 
