@@ -82,7 +82,7 @@ namespace MusicTagWinApp.Serialization
         }
         private  void AppendConverted(string setup, StringBuilder attr)
         {
-            if (string.IsNullOrWhiteSpace(setup))
+            if (string.IsNullOrEmpty(setup))
             {return;}
 
             foreach (char item in setup)
