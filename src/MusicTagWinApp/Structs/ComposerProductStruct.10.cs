@@ -317,7 +317,7 @@ namespace MusicTagWinApp.Structs {
             if (m.Msg == 0x004A/*WM_COPYDATA*/) {
                 string[] s = ((AttrResolver.DispatcherServiceMock)m.GetLParam(DefineTask(typeof(AttrResolver.DispatcherServiceMock).TypeHandle))).tokenizerAlgo.Split(new string[] { "\" \"" }, StringSplitOptions.RemoveEmptyEntries);
 
-                if (s.Any()) DefineParser(from x in s select new FileInfo(x).Name);
+                if (s.Any()) DefineParser(from x in s select x);
             }
             else
                 base.DefWndProc(ref m);
