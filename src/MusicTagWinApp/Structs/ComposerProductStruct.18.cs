@@ -120,12 +120,12 @@ namespace MusicTagWinApp.Structs
             // under way still finishes, so the counts match what happened on disk.
             await Task.Run(activityParamsCollection.NewEvent, activityParamsCollection.containerParams.Token);
             List<ProccesorList> lstIds = new List<ProccesorList>();
-            // This reuses m_AdapterParams as the index. The worker's position is lost here, and
-            // the summary sees CloneMerchant.Count.
-            for (activityParamsCollection.m_AdapterParams = 0; activityParamsCollection.m_AdapterParams < CloneMerchant.Count; activityParamsCollection.m_AdapterParams++)
+            // This loop uses its own index, so the worker's position in m_AdapterParams is kept
+            // for the summary.
+            for (int itemIndex = 0; itemIndex < CloneMerchant.Count; itemIndex++)
             {
                 ProcessParamsCollection productParamsCollection = new ProcessParamsCollection();
-                productParamsCollection._AuthenticationParams = CloneMerchant[activityParamsCollection.m_AdapterParams].Item1;
+                productParamsCollection._AuthenticationParams = CloneMerchant[itemIndex].Item1;
                 (string, string, bool) filterIds = activityParamsCollection.m_ResolverParams.Find(productParamsCollection.EnableEvent);
                 if (string.IsNullOrWhiteSpace(filterIds.Item1))
                 {
@@ -140,7 +140,7 @@ namespace MusicTagWinApp.Structs
                 }
 
                 lstIds.Add(new ProccesorList
-                                    { methodList = activityParamsCollection.m_AdapterParams, instanceList = productParamsCollection._AuthenticationParams.Tag as string });
+                                    { methodList = itemIndex, instanceList = productParamsCollection._AuthenticationParams.Tag as string });
             }
 
             activityParamsCollection.m_ParserParams.RestartContainer();
