@@ -21,8 +21,8 @@ namespace MusicTagWinApp.Structs
     internal partial class ComposerProductStruct: Form
     {
         /// <summary>
-        /// Runs on the UI thread up to the await; everything that reads live form state is captured
-        /// before the file and settings work moves to a worker thread.
+        /// Runs on the UI thread; the file and settings work completes before the handler returns,
+        /// so live form state is read on the UI thread.
         /// </summary>
         private async void ComposerProductStruct_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -45,13 +45,12 @@ namespace MusicTagWinApp.Structs
                 this.MainFormPosSizeInfo.Maximized = this.WindowState == FormWindowState.Maximized ? true : false;
             }
 
-            // The handler returns at this await, so closing is not held open while settings are
-            // written.
-            await Task.Run(new Action(_TaskParams.OrderEvent));
+            // Closing is held open until settings are written.
+            _TaskParams.OrderEvent();
         }
 
         /// <summary>
-        /// Carries the values snapshotted on the UI thread into the background save.
+        /// Carries the values snapshotted on the UI thread into the save.
         /// </summary>
         private sealed class TaskParams
         {
