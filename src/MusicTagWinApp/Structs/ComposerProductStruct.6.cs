@@ -213,10 +213,11 @@ namespace MusicTagWinApp.Structs
                 (itemEnumerator as IDisposable)?.Dispose();
             }
 
-            // If exactly one track was unselected, inverting just means selecting it, so the bulk
+            // If exactly one track was unselected, inverting means selecting only it, so the bulk
             // inversion is skipped.
             if (unselectedCount == 1)
             {
+                NewDispatcher(1, false);
                 lastUnselected.Selected = true;
             }
             else
