@@ -338,12 +338,13 @@ namespace MusicTagWinApp.Structs
 							{
 								var res = ServerProduct._MyMusicTagCache.WriteTags(fileInfoPath, lyMardFileDir, isEraseAllLyrics: true, needUpdatePictureResolution: needUpdatePictureResolution);
 								// Item1.Item3 of the result is the write flag. A thrown write
-								// leaves err false, so it still reports the rollback status.
+								// sets err, so it reports the error status.
 								err = !res.Item1.Item3;
 								Trace.WriteLine($"Undo: {fileInfoPath} $ Expected: `{lyMardFileDir}` ---- Actual: {res.Item1.Item2.TryJoin(null)}");
 							}
 							catch (Exception fallbackSuccess)
 							{
+								err = true;
 								Trace.WriteLine(fallbackSuccess);
 							}
 
@@ -728,7 +729,6 @@ namespace MusicTagWinApp.Structs
 					catch (Exception ex)
 					{
 						Trace.WriteLine(ex);
-						throw;
 					}
 					finally
 					{
