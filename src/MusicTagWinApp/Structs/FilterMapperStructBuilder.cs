@@ -95,11 +95,11 @@ namespace MusicTagWinApp.Structs
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void StopPredicate(string def, StringBuilder caller)
 		{
-			if (string.IsNullOrWhiteSpace(def))
+			if (string.IsNullOrEmpty(def))
 			{
 				return;
 			}
-			// Converts each character on its own through the table. Null or all-whitespace input
+			// Converts each character on its own through the table. Null or empty input
 			// appends nothing.
 			for (int j = 0; j < InitVal(def); j++)
 			{
