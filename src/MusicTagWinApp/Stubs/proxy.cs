@@ -10,6 +10,7 @@ namespace MusicTagWinApp.Stubs
     /// Field order mirrors the shell THUMBBUTTON struct: mask, id, bitmap index, icon handle, tip
     /// text, flags. The mask says which other fields are read.
     /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
     struct ParamsMapper
     {
         [MarshalAs(UnmanagedType.U4)]
