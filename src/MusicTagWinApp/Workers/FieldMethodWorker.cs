@@ -216,7 +216,11 @@ namespace MusicTagWinApp.Workers
 
                 // Reads the child back through the search so that an existing node is followed
                 // instead of the new one.
-                current = current._PrinterDispatcher[current.CalculateParser(res[i])];
+                FieldMethodWorker<T> parent = current;
+                lock (parent)
+                {
+                    current = parent._PrinterDispatcher[parent.CalculateParser(res[i])];
+                }
             }
         }
 
