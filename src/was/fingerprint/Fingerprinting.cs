@@ -386,7 +386,10 @@ namespace was.fingerprint
                 OnInitializedEvent(this, e);
 
             // Resumes a queue that processNextFile paused while waiting for this restart.
-            if (initializationRequested && processingActive)
+            bool resumeQueue = initializationRequested && processingActive;
+            if (serviceAvailable)
+                initializationRequested = false;
+            if (resumeQueue)
                 processNextFile();
         }
 
@@ -779,6 +782,12 @@ namespace was.fingerprint
                         coverArtFetcher = null;
                     }
 
+                    if (jobRunner != null)
+                    {
+                        jobRunner.Initialized -= new OnInitializeEventHandler(jobRunner_OnInitialized);
+                        jobRunner = null;
+                    }
+
                     if (eventTaglibWorker != null)
                     {
                         eventTaglibWorker.StartShutdown = true;
@@ -786,8 +795,10 @@ namespace was.fingerprint
                         eventTaglibWorker = null;
                     }
 
-                    // The queue is cleared here, but processingActive and OnQueueEmpty are left as
-                    // they are, unlike interruptFileProcessing.
+                    // The queue is cleared and processingActive reset here, but OnQueueEmpty is not
+                    // raised, unlike interruptFileProcessing.
+                    processingActive = false;
+                    initializationRequested = false;
                     fileQueueAccess.EnterWriteLock();
                     
                     try
