@@ -63,9 +63,8 @@ namespace was.fingerprint
         /// <param name="Path">Input path.</param>
         public void readFileTags(string Path)
         {
-            // The lock covers only setting the path and queuing the task; the background work
-            // reads m_filePath later without the lock, so a second call before the task starts can
-            // replace the path it reads.
+            // Each task is handed the path it was queued with, so a second call before the task
+            // starts cannot replace the path it reads.
             lock (m_workerMutex)
             {
                 // Print something
@@ -73,7 +72,7 @@ namespace was.fingerprint
                 // Set file path
                 m_filePath = Path;
                 // Start reading tags
-                Task.Run(() => { this.readFileTagsDoWork(); });
+                Task.Run(() => { this.readFileTagsDoWork(Path); });
             }
 
 
@@ -82,11 +81,8 @@ namespace was.fingerprint
         /// Reads file's tags.
         /// Runs the file in another thread.
         /// </summary>
-        private void readFileTagsDoWork()
+        private void readFileTagsDoWork(string filePath)
         {
-            // Cpoy the target file path.
-            string filePath = m_filePath;
-
             try
             {
                 // Check if file exists... if not fail and return
