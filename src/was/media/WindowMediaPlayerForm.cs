@@ -426,9 +426,9 @@ namespace was.media
         {
             bool Cancelled = default(bool);
             System.Console.WriteLine("DONE CACHING: setting to true: " + x.Cancelled);
-            // A cancelled copy leaves no cached track; any other completion, including one that
-            // ended in error, marks it as available.
-            Cancelled = x.Cancelled;
+            // A cancelled copy or one that ended in error leaves no cached track; any other
+            // completion marks it as available.
+            Cancelled = x.Cancelled || x.Error != null;
             if (Cancelled)
             {
                 _cachedTrackAvailable = false;
@@ -536,10 +536,10 @@ namespace was.media
         {
             double returnValue = default(double);
             float MSPer = default(float);
-            // _timeScale and 100 are both ints, so this is integer division: any _timeScale below
-            // 100 gives 0 and the next line divides by zero, and 250 gives 2 rather than 2.5. With
-            // _timeScale 200 and timeunit 5, the result is 5 / 2 = 2.5.
-            MSPer = _timeScale / 100;
+            // Divided as a float, so _timeScale 250 gives 2.5; a _timeScale of 0 gives 0 and the
+            // next line divides by zero. With _timeScale 200 and timeunit 5, the result is
+            // 5 / 2 = 2.5.
+            MSPer = _timeScale / 100f;
             // The input is narrowed to float before dividing, so precision beyond float is lost
             // even though the result is a double.
             returnValue = (float)timeunit / MSPer;
@@ -554,9 +554,9 @@ namespace was.media
         {
             float ratio = default(float);
             double returnValue = default(double);
-            // Integer division as in ConvertToMilliseconds: _timeScale 250 gives a ratio of 2, and
-            // anything below 100 gives 0, making the result 0.
-            ratio = _timeScale / 100;
+            // Float division as in ConvertToMilliseconds: _timeScale 250 gives a ratio of 2.5, and
+            // 50 gives 0.5.
+            ratio = _timeScale / 100f;
             returnValue = (float)milliseconds * ratio;
             return (returnValue);
         }
