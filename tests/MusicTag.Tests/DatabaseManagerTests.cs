@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
 using MusicTag;
 using was.fingerprint;
 using Xunit;
@@ -51,6 +54,21 @@ public class DatabaseManagerTests
         Assert.Empty(database.GetDetails(ids[0]));
         Assert.Empty(database.GetCustomTagValues(ids[0]));
         Assert.Equal(2, database.GetDetails(ids[1]).Count);
+    }
+
+    [Fact]
+    public void EachFileSentForDownloadIsReadOnce()
+    {
+        string folder = TestAudio.NewFolder();
+        string one = TestAudio.Mp3(folder, "one.mp3"), two = TestAudio.Mp3(folder, "two.mp3");
+        List<string> read = new List<string>();
+        WorkerTaglib worker = new WorkerTaglib(new DebugAndFailHandler());
+        worker.OnTagReceived += (sender, e) => { lock (read) read.Add(Path.GetFileName(e.FilePath)); };
+        worker.readFileTags(one);
+        worker.readFileTags(two);
+        for (int i = 0; i < 100 && read.Count < 2; i++)
+            Thread.Sleep(50);
+        Assert.Equal(new[] { "one.mp3", "two.mp3" }, read.OrderBy(name => name));
     }
 
     [Fact]
