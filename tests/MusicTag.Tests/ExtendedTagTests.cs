@@ -16,6 +16,11 @@ public class ExtendedTagTests
         List<string> listed = tag.ReadCTIS();
         Assert.Contains("TMOO", listed);
         Assert.DoesNotContain("TABC", listed);
+
+        // A Vorbis comment of its own, as Ogg files carry it.
+        ExtendedTag vorbis = new ExtendedTag(new TagLib.Ogg.XiphComment(), -1);
+        vorbis.Write("tmoo", "calm");
+        Assert.Equal("calm", vorbis.Read("TMOO"));
     }
 
     [Fact]
