@@ -89,15 +89,15 @@ namespace MusicTag.Expressions
                 api_path=  ConnectPredicate()[value];
 
             }
-            // When outputcfg is set, facadeMock if not blank, else the en/ja/ja-latn chain,
-            // replaces the name looked up by value.
+            // When outputcfg is set, facadeMock if not blank replaces the name looked up by value;
+            // else, when value has no name, the en/ja/ja-latn chain is used.
             if (outputcfg)
             {
                 if (!string.IsNullOrWhiteSpace(facadeMock))
                 {
                     api_path = facadeMock;
                 }
-                else
+                else if (!ConnectPredicate().ContainsKey(value))
                 {
                     if (ConnectPredicate().ContainsKey("en"))
                     {
