@@ -558,7 +558,7 @@ namespace MusicTagWinApp.Exporters
                     else if (descriptorAdapter.ResolveComparator() == null && descriptorAdapter.AddComparator())
                         listViewItem1.ImageIndex = 0;
                     else
-                        listViewItem1.ImageIndex = !descriptorAdapter.ResolveComparator().ToLower().EndsWith(".lrc") ? 1 : 0;
+                        listViewItem1.ImageIndex = descriptorAdapter.ResolveComparator() == null || !descriptorAdapter.ResolveComparator().ToLower().EndsWith(".lrc") ? 1 : 0;
                     listViewItem1.SubItems.Add(ErrorContainerConsumer.PrepareComparator((Enum) descriptorAdapter.DeleteAccount()));
                     listViewItem1.SubItems.Add(descriptorAdapter.TestComparator());
                     listViewItem1.SubItems.Add(descriptorAdapter.InvokeComparator());
