@@ -37,7 +37,13 @@ namespace MusicTagWinApp.Instances
 
             // The token passed to Task.Run only stops a task that has not yet started; once the
             // work is running, cancelling relies on the loop checking the token itself.
-            await Task.Run(new Action(_MapGlobalService.PublishBridge), _MapGlobalService.m_InitializerRegistry.Token);
+            try
+            {
+                await Task.Run(new Action(_MapGlobalService.PublishBridge), _MapGlobalService.m_InitializerRegistry.Token);
+            }
+            catch (OperationCanceledException)
+            {
+            }
 
             _MapGlobalService._StrategyRegistry.PrepareSystem();
             BeginInvoke(new Action(_MapGlobalService.InterruptBridge));
