@@ -87,7 +87,13 @@ namespace MusicTagWinApp.Instances
             // The token only stops the task from starting; once running, PublishSpecification
             // checks IsCancellationRequested itself before each file, so cancelling leaves the
             // items already reported in the list.
-            await Task.Run(new Action(adapter.PublishSpecification), adapter.listenerRules.Token);
+            try
+            {
+                await Task.Run(new Action(adapter.PublishSpecification), adapter.listenerRules.Token);
+            }
+            catch (OperationCanceledException)
+            {
+            }
 
             // Runs after the worker has finished, so every batch queued through Progress has been
             // posted to the UI thread before the list is finalised.
