@@ -169,7 +169,15 @@ namespace MusicTagWinApp.Instances
             // Without a progress form the UI thread blocks on Wait; Progress callbacks posted
             // meanwhile cannot run until the thread is free again.
             if (exportCandidate.m_AttributeRules != null)
-                await task;
+            {
+                try
+                {
+                    await task;
+                }
+                catch (OperationCanceledException)
+                {
+                }
+            }
             else
                 task.Wait();
 
