@@ -30,7 +30,14 @@ namespace MusicTagWinApp.Instances
 			// removed once the result arrives.
 			service.schemaRules = new CancellationTokenSource();
 			service.m_RegRules.MapRules(service.PushSpecification);
-			m_IdentifierField.Text = await Task.Run<string>(service.InstantiateSpecification, service.schemaRules.Token);
+			try
+			{
+				m_IdentifierField.Text = await Task.Run<string>(service.InstantiateSpecification, service.schemaRules.Token);
+			}
+			catch (OperationCanceledException)
+			{
+				return;
+			}
 			service.m_RegRules.MoveRules();
 		}
 		private async void LoadCreatorInfo(SchemaMapper form, TokenSystemRole cti)
@@ -41,7 +48,15 @@ namespace MusicTagWinApp.Instances
 			adapter._PageRules = new CancellationTokenSource();
 			adapter.m_ComposerRules.MapRules(adapter.RateSpecification);
 			// A blank result leaves the existing field text untouched.
-			string result = await Task.Run<string>(adapter.ResolveSpecification, adapter._PageRules.Token);
+			string result;
+			try
+			{
+				result = await Task.Run<string>(adapter.ResolveSpecification, adapter._PageRules.Token);
+			}
+			catch (OperationCanceledException)
+			{
+				return;
+			}
 			if(!string.IsNullOrWhiteSpace(result))
 			{
 				itemField.Text = result;
