@@ -47,7 +47,13 @@ namespace MusicTagWinApp.Instances
             // Awaiting here keeps the form responsive while PatchBridge runs on the thread pool.
             // The token is the same source the progress form's cancel handler works on, so
             // cancelling before the task starts skips the run entirely.
-            await Task.Run(mapper.PatchBridge, mapper.m_AlgoRules.Token);
+            try
+            {
+                await Task.Run(mapper.PatchBridge, mapper.m_AlgoRules.Token);
+            }
+            catch (OperationCanceledException)
+            {
+            }
             // This runs only after the work has finished, so the progress form is never changed
             // while files are still being processed.
             mapper._RecordRules.PrepareSystem();
