@@ -84,7 +84,13 @@ namespace MusicTagWinApp.Instances
             sw.Start();
             // Counters and the result page are reset before the worker starts, so the messages
             // built after the await only reflect this run's files.
-            await Task.Run(() => cdpInner.ExcludeBridge(), cdpInner._PolicyRules.Token);
+            try
+            {
+                await Task.Run(() => cdpInner.ExcludeBridge(), cdpInner._PolicyRules.Token);
+            }
+            catch (OperationCanceledException)
+            {
+            }
             cdpInner.m_ParamRules.PrepareSystem();
             (string, bool) result = default;
             result.Item2 = false;
@@ -302,7 +308,7 @@ namespace MusicTagWinApp.Instances
                 // Not in a finally block: an exception escaping the loop would skip this Dispose.
                 // The per-file catch keeps this from happening in normal use.
                 wrapperTag.Dispose();
-            }, cancelTokenSource.Token);
+            }, CancellationToken.None);
             // 被修改了的 item 在内存实例中的索引
             List<MerchantGlobal> merchantGlobals = new List<MerchantGlobal>();
             for (int i = 0; i < SortStub.Count; i++)
