@@ -39,7 +39,13 @@ namespace MusicTagWinApp.Instances
             codeRegistryBridge.containerRegistry.CancelSystem(codeRegistryBridge.LoginBridge);
             codeRegistryBridge.requestRegistry = new Page();
 
-            await Task.Run(new Action(codeRegistryBridge.InitBridge), codeRegistryBridge.registryRegistry.Token);
+            try
+            {
+                await Task.Run(new Action(codeRegistryBridge.InitBridge), codeRegistryBridge.registryRegistry.Token);
+            }
+            catch (OperationCanceledException)
+            {
+            }
 
             codeRegistryBridge.containerRegistry.PrepareSystem();
 
@@ -210,7 +216,13 @@ namespace MusicTagWinApp.Instances
 
             // The token only stops the task from starting; once running, the loop polls the source
             // itself to stop early.
-            await Task.Run(new Action(attributeRegistry.AwakeBridge), attributeRegistry.specificationRegistry.Token);
+            try
+            {
+                await Task.Run(new Action(attributeRegistry.AwakeBridge), attributeRegistry.specificationRegistry.Token);
+            }
+            catch (OperationCanceledException)
+            {
+            }
 
             // Runs back on the UI context after the await, whether the loop finished or was
             // cancelled.
