@@ -33,7 +33,13 @@ namespace MusicTagWinApp.Instances
             undo.m_ObjectRegistry.CancelSystem(undo.EnableBridge);
             undo.descriptorRegistry = new Page();
             // Cancel stops the worker before its next file; the file being moved is finished.
-            await Task.Run(undo.MoveBridge, undo.procRules.Token);
+            try
+            {
+                await Task.Run(undo.MoveBridge, undo.procRules.Token);
+            }
+            catch (OperationCanceledException)
+            {
+            }
 
             // Rows are matched on the current path (Item2); a failed entry leaves its row as it is.
             List<MerchantGlobal> merchantGlobals = new List<MerchantGlobal>();
