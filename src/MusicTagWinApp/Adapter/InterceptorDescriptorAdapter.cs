@@ -366,7 +366,13 @@ namespace MusicTagWinApp.Adapter
 			stopwatch.Start();
 			// Blocks the dialog's continuation until the whole run ends, whether by completion or
 			// by cancellation from the progress window.
-			await Task.Run(new Action(importer.RemoveAttribute), importer._FieldGlobal.Token);
+			try
+			{
+				await Task.Run(new Action(importer.RemoveAttribute), importer._FieldGlobal.Token);
+			}
+			catch (OperationCanceledException)
+			{
+			}
 			importer.tagGlobal.PrepareSystem();
 
 			(string, bool) status = default;
