@@ -463,7 +463,7 @@ namespace MusicTagWinApp.Instances
             if (m_MessageField != null || m_UtilsField != null)
             {
                 List<MusicTag.States.ConfigDescriptorState.TestsRegistry> matches = SetInterceptor();
-                if (matches.Count > 0)
+                if (matches != null && matches.Count > 0)
                 {
                     m_ContainerSystem.Enabled = true;
                     IncludePage(_ListenerSystem, true);
