@@ -288,6 +288,8 @@ namespace MusicTagWinApp.Instances
         {
             public AppSettingData pageRegistry;
             public StateFieldInstance _ComposerRegistry;
+            public string filterTypeRegistry;
+            public string filterKeywordRegistry;
 
             internal void PrintBridge()
             {
@@ -300,8 +302,8 @@ namespace MusicTagWinApp.Instances
 
                 Settings.Default.SortSetting = JsonConvert.SerializeObject(_ComposerRegistry.SortSetting);
                 Settings.Default.MainFormPosSizeInfo = JsonConvert.SerializeObject(_ComposerRegistry.MainFormPosSizeInfo);
-                Settings.Default.FilterListViewType = _ComposerRegistry.infoTag.Tag as string;
-                Settings.Default.FilterListViewKeyword = _ComposerRegistry.m_AccountTag.Text;
+                Settings.Default.FilterListViewType = filterTypeRegistry;
+                Settings.Default.FilterListViewKeyword = filterKeywordRegistry;
                 // Stores a fixed version code with the other settings, so the value saved next to
                 // them is always 17.
                 Settings.Default.LastVersionCode = 17;
@@ -319,6 +321,8 @@ namespace MusicTagWinApp.Instances
             SerializerTagListener _SerializerTagListener = new SerializerTagListener { _ComposerRegistry = this };
             PushInterceptor();
             _SerializerTagListener.pageRegistry = new AppSettingData { ListViewFileSetting = StartStub() };
+            _SerializerTagListener.filterTypeRegistry = infoTag.Tag as string;
+            _SerializerTagListener.filterKeywordRegistry = m_AccountTag.Text;
             // Position and size are captured only while the window is visible, so a hidden window
             // never records its hidden geometry.
             if (Visible)
