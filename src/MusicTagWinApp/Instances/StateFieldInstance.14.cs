@@ -167,7 +167,7 @@ namespace MusicTagWinApp.Instances
             // comes first; once started, the loop checks the token itself.
             Task task = Task.Run(new Action(exportCandidate.CallSpecification), exportCandidate._ErrorRules.Token);
             // Without a progress form the UI thread blocks on Wait; Progress callbacks posted
-            // meanwhile cannot run until the thread is free again.
+            // meanwhile are run by DoEvents, before the refresh below reads the rows.
             if (exportCandidate.m_AttributeRules != null)
             {
                 try
@@ -179,7 +179,10 @@ namespace MusicTagWinApp.Instances
                 }
             }
             else
+            {
                 task.Wait();
+                Application.DoEvents();
+            }
 
             owner.MapInterceptor(3, refreshStatusAllInfo);
             owner._ConsumerSystem.EndUpdate();
