@@ -142,13 +142,14 @@ namespace MusicTag.Connections
             if (frmProgress != null)
             {
                 // With no dialog, the UI thread blocks until the task ends. Progress reports
-                // posted back to the UI thread then cannot run until Wait returns, so rows update
-                // only afterwards.
+                // posted back to the UI thread meanwhile are run by DoEvents once Wait returns,
+                // so rows update before the refresh.
                 await task;
             }
             else
             {
                 task.Wait();
+                Application.DoEvents();
             }
 
             CallModel(ModelCallType.Describe, refreshStatusAllInfo);
