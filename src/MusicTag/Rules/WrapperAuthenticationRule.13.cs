@@ -59,6 +59,7 @@ namespace MusicTag.Rules
             if (frmProgress == null)
             {
                 resultTask.Wait();
+                Application.DoEvents();
             }
             else
             {
