@@ -201,7 +201,7 @@ namespace MusicTagWinApp.Structs
       Task task = Task.Run(new Action(vd.QuerySpecification), vd._SpecificationIdentifier.Token);
 
       // With a progress dialog the UI stays responsive while awaiting. Without one the UI thread
-      // blocks, and reports posted to it can run only after the wait returns.
+      // blocks, and reports posted to it meanwhile are run by DoEvents after the wait returns.
       if ( vd.m_EventIdentifier != null )
       {
         await task;
@@ -210,6 +210,7 @@ namespace MusicTagWinApp.Structs
       {
         // wait until the backthread process has ended.
         task.Wait();
+        Application.DoEvents();
       }
 
       // These steps run only after the background read has ended.
