@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -103,6 +104,37 @@ namespace MusicTagWinApp.Tests
                 // Edit > Invert selection
                 ((ToolStripMenuItem)typeof(StateFieldInstance).GetField("m_ProducerSystem", flags).GetValue(form)).PerformClick();
                 Assert.Equal(files[3], Assert.Single(list.SelectedItems.Cast<ListViewItem>()).Tag);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void RefreshWithoutProgressFormFillsTheFieldsFromTheNewTags()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "refresh " + Guid.NewGuid().ToString("N"))).FullName;
+            var frame = new byte[] { 0xFF, 0xFB, 0x90, 0x64 }.Concat(new byte[413]);
+            string[] files = new[] { "a", "b" }.Select(name => Path.Combine(folder, name + ".mp3")).ToArray();
+            foreach (string file in files)
+                File.WriteAllBytes(file, Enumerable.Repeat(frame, 40).SelectMany(v => v).ToArray());
+            ListView list;
+            using (var form = Start(files, out list))
+            {
+                var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                Action pump = () => { for (int i = 0; i < 20; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); } };
+                foreach (ListViewItem item in list.Items)
+                    item.Selected = true;
+                pump();
+                foreach (string file in files)
+                    using (var tag = TagLib.File.Create(file))
+                    {
+                        tag.Tag.Title = "New";
+                        tag.Save();
+                    }
+                // The refresh that a rename starts: no progress form.
+                typeof(StateFieldInstance).GetMethod("AddInterceptor", flags).Invoke(form, new object[] { true, false, false, null });
+                pump();
+                var fields = (Dictionary<string, ComboBox>)typeof(StateFieldInstance).GetMethod("QueryStub", flags).Invoke(form, null);
+                Assert.Equal("New", fields["title"].Text);
                 form.Close();
             }
         }
