@@ -381,9 +381,7 @@ namespace MusicTag.Readers
 
             internal bool ReadWriter(SchemaPrinterConsumer config)
             {
-                // Both sides are typed object, so == compares references, not string contents. A
-                // match needs the same string instance that is stored in the row's Tag.
-                return config["filepath"] == decoratorAlgo.Tag;
+                return Equals(config["filepath"], decoratorAlgo.Tag);
             }
 
             internal static bool PushServer()
