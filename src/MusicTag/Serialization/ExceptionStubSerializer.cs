@@ -153,8 +153,8 @@ namespace MusicTag.Serialization
 					if (_TokenizerGlobal.CanUndo)
 					{
 						_TokenizerGlobal.Undo();
-						_TokenizerGlobal.Undo();
 					}
+					b.SuppressKeyPress = true;
 				}
 				else if (b.KeyCode == Keys.F2)
 				{
