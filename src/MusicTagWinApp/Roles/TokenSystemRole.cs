@@ -718,7 +718,7 @@ namespace MusicTagWinApp.Roles
                 // top candidate is, the vocal version is put first when one exists.
                 if (map.Any() && res2.Count > 1)
                 {
-                    var ox = DestroyListener(n.Title);
+                    var ox = DestroyListener(res2[0].Title);
                     if (InstantiateListener(item, ox))
                     {
                         var newPredicate = DefineListener(res2, res2[0]);
