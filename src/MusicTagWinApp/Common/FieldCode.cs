@@ -703,12 +703,12 @@ namespace MusicTagWinApp.Common
           }
         }
 
-        // The final pass runs even when nothing was moved. If the starting top result's title is
-        // instrumental and the query is not, the current front entry is swapped for its vocal
-        // counterpart, if one is found.
+        // The final pass runs even when nothing was moved. If the current front entry's title is
+        // instrumental and the query is not, it is swapped for its vocal counterpart, if one is
+        // found.
         if (ord.Any() && selection2.Count > 1)
         {
-          var r2 = CreateSingleton(fieldCode.Title);
+          var r2 = CreateSingleton(selection2[0].Title);
           if (StopSingleton(def, r2))
           {
             var r1 = ComputeSingleton(selection2, selection2[0]);
