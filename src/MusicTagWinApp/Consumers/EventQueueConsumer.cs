@@ -691,11 +691,11 @@ namespace MusicTagWinApp.Consumers
 					}
 				}
 
-				// Final pass: if the head taken at the start is an unwanted instrumental version,
-				// the parent of the current front is moved up instead.
+				// Final pass: if the current front is an unwanted instrumental version, its parent
+				// is moved up instead.
 				if (!string.IsNullOrWhiteSpace(selection) && visitor2.Count > 1)
 				{
-					var mostTitle = OrderRecord(mostReal.Title);
+					var mostTitle = OrderRecord(visitor2[0].Title);
 					if (IsUnwantedInstrumental(instance, mostTitle))
 					{
 						var curTrack = FindParent(visitor2, visitor2[0]);
