@@ -872,11 +872,10 @@ namespace MusicTag.Dispatcher
                 }
 
                 // This final accompaniment check also runs after an earlier pass has moved an
-                // item. The test uses f_title, which belongs to the item that was first on entry,
-                // while the twin is looked up for pol2[0], the current head.
+                // item. Both the test and the twin look-up use pol2[0], the current head.
                 if (cfg.Any() && pol2.Count > 1)
                 {
-                    string f_title = CollectExpression(f.Title);
+                    string f_title = CollectExpression(pol2[0].Title);
                     if (RunExpression(asset, f_title))
                     {
                         // CalculateExpression returns null when no twin exists, and the head then
