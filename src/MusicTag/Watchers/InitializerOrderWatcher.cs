@@ -854,7 +854,7 @@ namespace MusicTag.Watchers
             //强制还原
             if ((cont.Any()) && (first2.Count > 1))
             {
-                var fix = ForgotPrinter(top.Title);
+                var fix = ForgotPrinter(first2[0].Title);
 
                 if (ResolvePrinter(i, fix))
                 {
