@@ -632,7 +632,7 @@ namespace MusicTagWinApp.Roles
                 }
                 else
                 {
-                    if (this.Items[0].SubItems[_Model].GetType() == typeof(Printer))
+                    if (!(this.Items[0].SubItems[_Model] is Printer))
                         this.ListViewItemSorter = new RegStub(token.Column, Sorting);
                     else
                         this.ListViewItemSorter = new PrinterAccountComp(token.Column, Sorting);
