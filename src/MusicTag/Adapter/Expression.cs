@@ -562,7 +562,7 @@ namespace MusicTag.Adapter
                 }
                 else
                 {
-                    if (Items[0].SubItems[this.m_Tag].GetType() == typeof(CreatorPrinterConsumer))
+                    if (!(Items[0].SubItems[this.m_Tag] is CreatorPrinterConsumer))
                     {
                         ListViewItemSorter = new InstanceFactoryManager(ord.Column, Sorting);
                     }
