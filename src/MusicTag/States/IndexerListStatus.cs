@@ -575,7 +575,7 @@ namespace MusicTag.States
           ListViewItemSorter = new QueueServiceWatcher(counter.Column, Sorting);
         }
       }
-      else if (((ListViewItem.ListViewSubItemCollection)CheckModel(PrintModel(this.Items, 0)))[m_Factory].GetType() == typeof(Policy))
+      else if (!(((ListViewItem.ListViewSubItemCollection)CheckModel(PrintModel(this.Items, 0)))[m_Factory] is Policy))
       {
         ListViewItemSorter = new ValOrderProducer(counter.Column, Sorting);
       }
