@@ -728,10 +728,10 @@ namespace MusicTagWinApp.Consumers
             }
             else
             {
-                // The sort is chosen by the first row's sub-item type: MessageRecordDef sorts by
-                // its text, and anything else by SetInstance. The value-based comparer casts to
-                // MessageRecordDef, so it relies on sub-items being that type.
-                if (Items[0].SubItems[_SortColumn].GetType() == typeof(MessageRecordDef))
+                // The sort is chosen by the first row's sub-item type: a plain sub-item sorts by
+                // its text, and a MessageRecordDef by SetInstance. The value-based comparer casts
+                // to MessageRecordDef, so it relies on sub-items being that type.
+                if (!(Items[0].SubItems[_SortColumn] is MessageRecordDef))
                 {
                     this.ListViewItemSorter = new SubItemTextComparer(e.Column, Sorting);
                     return;
