@@ -61,16 +61,14 @@ namespace MusicTag.Consumers
         }
 
         /// <summary>
-        /// Adds items from <paramref name="source"/> to <paramref name="target"/>,
-        /// stopping at the first item that is already present in <paramref name="target"/>
+        /// Adds items from <paramref name="source"/> to <paramref name="target"/>
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void PrepareResolver<T, TT>(this HashSet<T> target, HashSet<T> source)
         {
-            // HashSet.Add returns false for an item already in target, which ends the walk; items
-            // after the first duplicate are never added, and their order follows the set's
-            // enumeration.
-            source.RemoveResolver(item => target.Add(item));
+            // HashSet.Add returns false for an item already in target; that item is skipped and
+            // the walk goes on, in the set's enumeration order.
+            source.InsertResolver(item => target.Add(item));
         }
     }
 }
