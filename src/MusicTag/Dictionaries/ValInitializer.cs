@@ -81,8 +81,8 @@ namespace MusicTag.Dictionaries {
 
         private void AppendMapped (string text, StringBuilder builder)
         {
-            // Null, empty and whitespace-only segments add nothing to the builder.
-            if (String.IsNullOrWhiteSpace(text)) {
+            // Null and empty segments add nothing to the builder.
+            if (String.IsNullOrEmpty(text)) {
                 return;
             }
             foreach (char c in text) {
