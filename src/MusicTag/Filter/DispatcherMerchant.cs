@@ -77,7 +77,7 @@ namespace MusicTag.Filter
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AppendConverted(string key, StringBuilder pol)
         {
-            if (string.IsNullOrWhiteSpace(key))
+            if (string.IsNullOrEmpty(key))
                 return;
 
             for (int i = 0; i < key.Length; i++)
