@@ -17,6 +17,8 @@ namespace MusicTagWinApp.Tests
             Assert.Equal("头发后来干净了", FilterMapperStructBuilder.PreparePredicate().DisablePredicate("頭髮後來乾淨了"));
             // 发 and 后 have more than one traditional form: the phrase decides, "皇后" keeps 后.
             Assert.Equal("頭髮後來乾淨了，皇后", FilterMapperStructBuilder.SearchPredicate().DisablePredicate("头发后来干净了，皇后"));
+            // A space that is all that stands between two phrases stays.
+            Assert.Equal("頭髮 皇后", FilterMapperStructBuilder.SearchPredicate().DisablePredicate("头发 皇后"));
         }
 
         [Theory]
