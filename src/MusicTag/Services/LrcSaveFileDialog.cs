@@ -149,7 +149,7 @@ namespace MusicTag.Services {
 			}
 			// A canceled dialog, a failed result or a missing file system path all come back as
 			// Cancel. On Cancel, the file name and encoding keep their earlier values.
-			if (dialog.Show(owner.Handle) != 0 || dialog.GetResult(out ProxyRegistryBridge item2) != 0 || item2.AssetTest(SIGDN.SIGDN_FILESYSPATH, out IntPtr pszString) != 0 || pszString == IntPtr.Zero)
+			if (dialog.Show(owner?.Handle ?? IntPtr.Zero) != 0 || dialog.GetResult(out ProxyRegistryBridge item2) != 0 || item2.AssetTest(SIGDN.SIGDN_FILESYSPATH, out IntPtr pszString) != 0 || pszString == IntPtr.Zero)
 				return DialogResult.Cancel;
 			try {
 				ListTag(Marshal.PtrToStringAuto(pszString));
