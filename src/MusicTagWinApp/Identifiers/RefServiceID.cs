@@ -138,7 +138,7 @@ namespace MusicTagWinApp.Identifiers
                 IFileSaveDialog.SetFileName (CancelSetter());
             // Every step must succeed and the path must be non-null. Otherwise the result is
             // Cancel and the default file name and Encoding stay as they were.
-            if (IFileSaveDialog.Show (i.Handle) == HRESULT.S_OK && IFileSaveDialog.GetResult (out var item) == HRESULT.S_OK && item.IncludeDefinition (SIGDN.SIGDN_FILESYSPATH, out IntPtr p) == HRESULT.S_OK && p != IntPtr.Zero)
+            if (IFileSaveDialog.Show (i?.Handle ?? IntPtr.Zero) == HRESULT.S_OK && IFileSaveDialog.GetResult (out var item) == HRESULT.S_OK && item.IncludeDefinition (SIGDN.SIGDN_FILESYSPATH, out IntPtr p) == HRESULT.S_OK && p != IntPtr.Zero)
             {
                 try
                 {
