@@ -115,7 +115,7 @@ namespace MusicTagWinApp.Consumers
             uint m_VisitQueue;
             // Each call must return 0 in turn, and at least one item must be selected, before any
             // path is read.
-            if (m_InjectionQueue.Show(res.Handle) == 0 && m_InjectionQueue.GetResults(out m_ForeachQueue) == 0 && m_ForeachQueue.DeleteAttr(out m_VisitQueue) == 0 && m_VisitQueue > 0)
+            if (m_InjectionQueue.Show(res != null ? res.Handle : IntPtr.Zero) == 0 && m_InjectionQueue.GetResults(out m_ForeachQueue) == 0 && m_ForeachQueue.DeleteAttr(out m_VisitQueue) == 0 && m_VisitQueue > 0)
             {
                 for (uint index = 0; index < m_VisitQueue; index++)
                 {
