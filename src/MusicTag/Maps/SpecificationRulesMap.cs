@@ -137,7 +137,7 @@ namespace MusicTag.Maps
 
             // A failure at any step in this chain returns Cancel, and no memory is freed, because
             // iptrPath is only set once LogoutParser succeeds.
-            if (fileDialog.Show(owner.Handle) != 0x0000000 ||
+            if (fileDialog.Show(owner?.Handle ?? IntPtr.Zero) != 0x0000000 ||
                 fileDialog.GetResult(out TestsFactory item) != 0x0000000 ||
                 item.LogoutParser(SIGDN.SIGDN_FILESYSPATH, out IntPtr iptrPath) != 0x0000000 ||
                 iptrPath == IntPtr.Zero)
