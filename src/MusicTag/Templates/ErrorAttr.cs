@@ -63,8 +63,8 @@ namespace MusicTag.Templates
 		}
 
 		/// <summary>
-		/// Uses the active form as owner; when no form is active the owner is null, and
-		/// ShowVistaFolderDialog reads its Handle.
+		/// Uses the active form as owner; when no form is active the dialog opens without an owner
+		/// window.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DialogResult ConnectItem(bool isspec, bool iscaller = true)
@@ -122,7 +122,7 @@ namespace MusicTag.Templates
 			uint count;
 			// Any failed call or an empty result counts as Cancel, so callers never see OK with
 			// nothing selected.
-			if (fileOpenDialog.Show(owner.Handle) != 0u || fileOpenDialog.GetResults(out results) != 0u || results.CallPool(out count) != 0 || count <= 0u)
+			if (fileOpenDialog.Show(owner != null ? owner.Handle : IntPtr.Zero) != 0u || fileOpenDialog.GetResults(out results) != 0u || results.CallPool(out count) != 0 || count <= 0u)
 			{
 				return DialogResult.Cancel;
 			}
