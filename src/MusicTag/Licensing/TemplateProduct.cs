@@ -116,7 +116,7 @@ namespace MusicTag.Licensing
             {
                 dialog.SetFileName(this.CompareAdapter());
             }
-            if (dialog.Show(owner.Handle) == 0)
+            if (dialog.Show(owner == null ? IntPtr.Zero : owner.Handle) == 0)
             {
                 if (dialog.GetResult(out ValInterpreterFilter result) == 0)
                 {
