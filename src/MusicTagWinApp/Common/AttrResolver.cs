@@ -205,7 +205,7 @@ namespace MusicTagWinApp.Common
         public struct IdentifierAlgo
         {
             public IntPtr paramsAlgo;
-            public IntPtr m_AlgoAlgo;
+            public int m_AlgoAlgo;
             public uint m_SystemAlgo;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst=260)]
             public string _DatabaseAlgo;
