@@ -153,7 +153,7 @@ namespace MusicTag.Filters
         {
             // a handle to the icon that represents the file
             public IntPtr _FactoryIdentifier;
-            public IntPtr m_TaskIdentifier;
+            public int m_TaskIdentifier;
             public uint _StructIdentifier;
             // display name( or path)
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
