@@ -70,13 +70,18 @@ namespace MusicTagWinApp.Managers
             for (int m = 0; m < processes.Length; m++)
             {
                 Process otherProcess = processes[m];
-                // The path check compares this assembly with the current process's own main
-                // module, not with the other process, so any other process with the same name
-                // matches.
-                if (otherProcess.Id != currentProcess.Id && Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == currentProcess.MainModule.FileName)
+                // The path check compares this assembly with the other process's main module, so
+                // only a process started from the same file matches. A process whose module can't be
+                // read (another user's or an elevated one, or one that has just ended) isn't matched.
+                try
                 {
-                    return otherProcess;
+                    if (otherProcess.Id != currentProcess.Id && Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == otherProcess.MainModule.FileName)
+                    {
+                        return otherProcess;
+                    }
                 }
+                catch (System.ComponentModel.Win32Exception) { }
+                catch (InvalidOperationException) { }
             }
             return null;
         }
