@@ -148,6 +148,19 @@ namespace MusicTagWinApp.Tests
         }
 
         [Fact]
+        public void FolderAndLrcPickersOpenWithoutAnOwner()
+        {
+            // With no active form (a bare X server) the owner is null; each picker opens and is closed here.
+            using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
+                timer.Start();
+                Assert.Equal(DialogResult.Cancel, new DecoratorContainerConsumer().ShowDialog(null, true, false));
+                Assert.Equal(DialogResult.Cancel, new MusicTag.Services.UtilsObject().ShowDialog(null));
+            }
+        }
+
+        [Fact]
         public void OptionsSavesTheChangedOptions()
         {
             Settings settings = Settings.Default;
