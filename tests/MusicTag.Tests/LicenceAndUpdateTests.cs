@@ -33,7 +33,7 @@ public class LicenceAndUpdateTests
         Assert.False(UpdateComparison.UpdateAvailable(typeof(UpdateComparison).Assembly));
     }
 
-    // The issue asks for the JSON stand-in to be covered: the shapes its callers cast to.
+    // The JSON stand-in decodes to the shapes its callers cast to.
     [Fact]
     public void JsonDecodesToTheShapesTheLookupsRead()
     {
