@@ -8,7 +8,7 @@ namespace MusicTagWinApp.Instances
         /// Required method for Designer support - do not modify
         /// the contents of this method with the code editor.
         /// </summary>
-        private void FindStub()
+        private void InitializeComponent()
         {
             this._ContextField = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(StateFieldInstance));

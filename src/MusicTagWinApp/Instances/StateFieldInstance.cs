@@ -408,7 +408,7 @@ namespace MusicTagWinApp.Instances
 			singletonField = "";
 			invocationField = args;
 			m_StatusField = new ProductFieldInstance(this);
-			FindStub();
+			InitializeComponent();
 			SearchDescriptor();
 			CheckDescriptor();
 			PrepareDescriptor();
