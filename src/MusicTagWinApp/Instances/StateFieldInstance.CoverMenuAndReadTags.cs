@@ -236,7 +236,7 @@ namespace MusicTagWinApp.Instances
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SearchInterceptor(object init, EventArgs caller) => this.AddInterceptor(true, true, true);
+        private void ReadTagsClick(object init, EventArgs caller) => this.AddInterceptor(true, true, true);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddInterceptor(

@@ -337,7 +337,7 @@ namespace MusicTagWinApp.Instances
             this.m_FacadeField.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.S)));
             this.m_FacadeField.Size = new System.Drawing.Size(222, 22);
             this.m_FacadeField.Text = "&Save tags";
-            this.m_FacadeField.Click += new System.EventHandler(this.RateInterceptor);
+            this.m_FacadeField.Click += new System.EventHandler(this.SaveTagsClick);
             // 
             // m_PrinterSystem
             // 
@@ -347,7 +347,7 @@ namespace MusicTagWinApp.Instances
             this.m_PrinterSystem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.R)));
             this.m_PrinterSystem.Size = new System.Drawing.Size(222, 22);
             this.m_PrinterSystem.Text = "&Remove tags";
-            this.m_PrinterSystem.Click += new System.EventHandler(this.TestInterceptor);
+            this.m_PrinterSystem.Click += new System.EventHandler(this.RemoveTagsClick);
             // 
             // m_ErrorSystem
             // 
@@ -357,7 +357,7 @@ namespace MusicTagWinApp.Instances
             this.m_ErrorSystem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.T)));
             this.m_ErrorSystem.Size = new System.Drawing.Size(222, 22);
             this.m_ErrorSystem.Text = "Read &tags";
-            this.m_ErrorSystem.Click += new System.EventHandler(this.SearchInterceptor);
+            this.m_ErrorSystem.Click += new System.EventHandler(this.ReadTagsClick);
             // 
             // _ParameterSystem
             // 
@@ -366,7 +366,7 @@ namespace MusicTagWinApp.Instances
             this._ParameterSystem.Name = "characterSetToolStripMenuItem";
             this._ParameterSystem.Size = new System.Drawing.Size(222, 22);
             this._ParameterSystem.Text = "&Character Set";
-            this._ParameterSystem.Click += new System.EventHandler(this.DeleteStub);
+            this._ParameterSystem.Click += new System.EventHandler(this.CharacterSetClick);
             // 
             // attributeTag
             // 
@@ -400,7 +400,7 @@ namespace MusicTagWinApp.Instances
             this.valSystem.Name = "tagsHistoryToolStripMenuItem";
             this.valSystem.Size = new System.Drawing.Size(222, 22);
             this.valSystem.Text = "Tags &History";
-            this.valSystem.Click += new System.EventHandler(this.ComputeStub);
+            this.valSystem.Click += new System.EventHandler(this.TagsHistoryClick);
             // 
             // adapterField
             // 
@@ -470,7 +470,7 @@ namespace MusicTagWinApp.Instances
             this.expressionSystem.Name = "undoToolStripMenuItem";
             this.expressionSystem.Size = new System.Drawing.Size(243, 22);
             this.expressionSystem.Text = "Undo";
-            this.expressionSystem.Click += new System.EventHandler(this.ResolveInterceptor);
+            this.expressionSystem.Click += new System.EventHandler(this.UndoClick);
             // 
             // _EventSystem
             // 
@@ -882,7 +882,7 @@ namespace MusicTagWinApp.Instances
             this.refField.Name = "saveToolStripButton";
             this.refField.Size = new System.Drawing.Size(23, 22);
             this.refField.Text = "Save(&S)";
-            this.refField.Click += new System.EventHandler(this.RateInterceptor);
+            this.refField.Click += new System.EventHandler(this.SaveTagsClick);
             // 
             // _ProductSystem
             // 
@@ -893,7 +893,7 @@ namespace MusicTagWinApp.Instances
             this._ProductSystem.Name = "removeTagToolStripButton";
             this._ProductSystem.Size = new System.Drawing.Size(23, 22);
             this._ProductSystem.Text = "&Remove tags";
-            this._ProductSystem.Click += new System.EventHandler(this.TestInterceptor);
+            this._ProductSystem.Click += new System.EventHandler(this.RemoveTagsClick);
             // 
             // methodSystem
             // 
@@ -904,7 +904,7 @@ namespace MusicTagWinApp.Instances
             this.methodSystem.Name = "undoToolStripButton";
             this.methodSystem.Size = new System.Drawing.Size(23, 22);
             this.methodSystem.Text = "&Undo";
-            this.methodSystem.Click += new System.EventHandler(this.ResolveInterceptor);
+            this.methodSystem.Click += new System.EventHandler(this.UndoClick);
             // 
             // m_AdvisorSystem
             // 
@@ -915,7 +915,7 @@ namespace MusicTagWinApp.Instances
             this.m_AdvisorSystem.Name = "readTagsToolStripButton";
             this.m_AdvisorSystem.Size = new System.Drawing.Size(23, 22);
             this.m_AdvisorSystem.Text = "Read &tags";
-            this.m_AdvisorSystem.Click += new System.EventHandler(this.SearchInterceptor);
+            this.m_AdvisorSystem.Click += new System.EventHandler(this.ReadTagsClick);
             // 
             // proxySystem
             // 
@@ -926,7 +926,7 @@ namespace MusicTagWinApp.Instances
             this.proxySystem.Name = "characterSetToolStripButton";
             this.proxySystem.Size = new System.Drawing.Size(23, 22);
             this.proxySystem.Text = "&Character Set";
-            this.proxySystem.Click += new System.EventHandler(this.DeleteStub);
+            this.proxySystem.Click += new System.EventHandler(this.CharacterSetClick);
             // 
             // decoratorTag
             // 
@@ -964,7 +964,7 @@ namespace MusicTagWinApp.Instances
             this.exporterSystem.Name = "tagsHistoryToolStripButton";
             this.exporterSystem.Size = new System.Drawing.Size(23, 22);
             this.exporterSystem.Text = "Tags &History";
-            this.exporterSystem.Click += new System.EventHandler(this.ComputeStub);
+            this.exporterSystem.Click += new System.EventHandler(this.TagsHistoryClick);
             // 
             // _DatabaseField
             // 
@@ -1488,7 +1488,7 @@ namespace MusicTagWinApp.Instances
             this._SerializerSystem.Name = "saveToolStripMenuItem1";
             this._SerializerSystem.Size = new System.Drawing.Size(164, 22);
             this._SerializerSystem.Text = "Save tags";
-            this._SerializerSystem.Click += new System.EventHandler(this.RateInterceptor);
+            this._SerializerSystem.Click += new System.EventHandler(this.SaveTagsClick);
             // 
             // importerSystem
             // 
@@ -1496,7 +1496,7 @@ namespace MusicTagWinApp.Instances
             this.importerSystem.Name = "removeTagToolStripMenuItem1";
             this.importerSystem.Size = new System.Drawing.Size(164, 22);
             this.importerSystem.Text = "Remove tags";
-            this.importerSystem.Click += new System.EventHandler(this.TestInterceptor);
+            this.importerSystem.Click += new System.EventHandler(this.RemoveTagsClick);
             // 
             // _HelperSystem
             // 
@@ -1504,7 +1504,7 @@ namespace MusicTagWinApp.Instances
             this._HelperSystem.Name = "readTagsToolStripMenuItem1";
             this._HelperSystem.Size = new System.Drawing.Size(164, 22);
             this._HelperSystem.Text = "Read &tags";
-            this._HelperSystem.Click += new System.EventHandler(this.SearchInterceptor);
+            this._HelperSystem.Click += new System.EventHandler(this.ReadTagsClick);
             // 
             // m_PolicySystem
             // 
@@ -1512,7 +1512,7 @@ namespace MusicTagWinApp.Instances
             this.m_PolicySystem.Name = "characterSetToolStripMenuItem1";
             this.m_PolicySystem.Size = new System.Drawing.Size(164, 22);
             this.m_PolicySystem.Text = "&Character Set";
-            this.m_PolicySystem.Click += new System.EventHandler(this.DeleteStub);
+            this.m_PolicySystem.Click += new System.EventHandler(this.CharacterSetClick);
             // 
             // _IndexerSystem
             // 
@@ -1520,7 +1520,7 @@ namespace MusicTagWinApp.Instances
             this._IndexerSystem.Name = "tagsHistoryToolStripMenuItem1";
             this._IndexerSystem.Size = new System.Drawing.Size(164, 22);
             this._IndexerSystem.Text = "Tags &History";
-            this._IndexerSystem.Click += new System.EventHandler(this.ComputeStub);
+            this._IndexerSystem.Click += new System.EventHandler(this.TagsHistoryClick);
             // 
             // m_AttrSystem
             // 

@@ -19,7 +19,7 @@ namespace MusicTagWinApp.Instances
 {
     partial class StateFieldInstance : Form
     {
-        void RateInterceptor(object init, EventArgs caller)
+        void SaveTagsClick(object init, EventArgs caller)
         {
             Func<string, string, bool> func = PostStub;
 
@@ -99,7 +99,7 @@ namespace MusicTagWinApp.Instances
         }
 
 
-        void ResolveInterceptor(object instance, EventArgs token)
+        void UndoClick(object instance, EventArgs token)
         {
             // The first list wins: when it has entries the second list is not offered, even if it
             // has entries too.
@@ -155,7 +155,7 @@ namespace MusicTagWinApp.Instances
             StartInterceptor("menuStrip1.Batch.ImportLrcFile");
         }
 
-        void TestInterceptor(object def, EventArgs pred)
+        void RemoveTagsClick(object def, EventArgs pred)
         {
             // The confirmation lists the count and at most ten names; the read starts only if the
             // user accepts.
@@ -321,7 +321,7 @@ namespace MusicTagWinApp.Instances
             }
         }
 
-        void DeleteStub(object param, EventArgs attr)
+        void CharacterSetClick(object param, EventArgs attr)
         {
             if (m_MessageField != null)
             {
@@ -392,7 +392,7 @@ namespace MusicTagWinApp.Instances
         /// <summary>
         /// 高级设置
         /// </summary>
-        void ComputeStub(object info, EventArgs ord)
+        void TagsHistoryClick(object info, EventArgs ord)
         {
             if (m_MessageField != null)
             {
