@@ -412,7 +412,7 @@ namespace MusicTagWinApp.Instances
             Process.Start(AccountGlobalService.server);
         }
 
-        private void VisitStub(object config, EventArgs cont)
+        private void AboutClick(object config, EventArgs cont)
         {
             var winWRapp = new Wrapper();
             winWRapp.ShowDialog();

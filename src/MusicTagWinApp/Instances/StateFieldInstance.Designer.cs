@@ -413,7 +413,7 @@ namespace MusicTagWinApp.Instances
             this._CreatorField.Name = "exitToolStripMenuItem";
             this._CreatorField.Size = new System.Drawing.Size(222, 22);
             this._CreatorField.Text = "&Exit";
-            this._CreatorField.Click += new System.EventHandler(this.PublishInterceptor);
+            this._CreatorField.Click += new System.EventHandler(this.ExitClick);
             // 
             // _ConsumerField
             // 
@@ -438,7 +438,7 @@ namespace MusicTagWinApp.Instances
             this.m_ParameterField.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.A)));
             this.m_ParameterField.Size = new System.Drawing.Size(243, 22);
             this.m_ParameterField.Text = "Select all";
-            this.m_ParameterField.Click += new System.EventHandler(this.WriteInterceptor);
+            this.m_ParameterField.Click += new System.EventHandler(this.SelectAllClick);
             // 
             // m_ModelSystem
             // 
@@ -447,7 +447,7 @@ namespace MusicTagWinApp.Instances
             this.m_ModelSystem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.U)));
             this.m_ModelSystem.Size = new System.Drawing.Size(243, 22);
             this.m_ModelSystem.Text = "&Unselect all";
-            this.m_ModelSystem.Click += new System.EventHandler(this.LoginInterceptor);
+            this.m_ModelSystem.Click += new System.EventHandler(this.UnselectAllClick);
             // 
             // m_ProducerSystem
             // 
@@ -456,7 +456,7 @@ namespace MusicTagWinApp.Instances
             | System.Windows.Forms.Keys.A)));
             this.m_ProducerSystem.Size = new System.Drawing.Size(243, 22);
             this.m_ProducerSystem.Text = "&Invert selection";
-            this.m_ProducerSystem.Click += new System.EventHandler(this.InitInterceptor);
+            this.m_ProducerSystem.Click += new System.EventHandler(this.InvertSelectionClick);
             // 
             // dicSystem
             // 
@@ -799,7 +799,7 @@ namespace MusicTagWinApp.Instances
             this.dispatcherField.Name = "aboutToolStripMenuItem";
             this.dispatcherField.Size = new System.Drawing.Size(205, 22);
             this.dispatcherField.Text = "&About";
-            this.dispatcherField.Click += new System.EventHandler(this.VisitStub);
+            this.dispatcherField.Click += new System.EventHandler(this.AboutClick);
             // 
             // processField
             // 
@@ -979,7 +979,7 @@ namespace MusicTagWinApp.Instances
             this.m_RequestSystem.Name = "selallfilesToolStripButton";
             this.m_RequestSystem.Size = new System.Drawing.Size(23, 22);
             this.m_RequestSystem.Text = "Select all &files";
-            this.m_RequestSystem.Click += new System.EventHandler(this.WriteInterceptor);
+            this.m_RequestSystem.Click += new System.EventHandler(this.SelectAllClick);
             // 
             // _PredicateSystem
             // 
@@ -989,7 +989,7 @@ namespace MusicTagWinApp.Instances
             this._PredicateSystem.Name = "unselectAllToolStripButton";
             this._PredicateSystem.Size = new System.Drawing.Size(23, 22);
             this._PredicateSystem.Text = "&Unselect all";
-            this._PredicateSystem.Click += new System.EventHandler(this.LoginInterceptor);
+            this._PredicateSystem.Click += new System.EventHandler(this.UnselectAllClick);
             // 
             // _BridgeSystem
             // 

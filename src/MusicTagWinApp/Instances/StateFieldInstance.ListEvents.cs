@@ -147,7 +147,7 @@ namespace MusicTagWinApp.Instances
             return subItemText;
         }
 
-        private void WriteInterceptor(object spec, EventArgs attr)
+        private void SelectAllClick(object spec, EventArgs attr)
         {
             if(ForgotPage())
             {
@@ -167,7 +167,7 @@ namespace MusicTagWinApp.Instances
             _ConsumerSystem.EndUpdate();
         }
 
-        private void LoginInterceptor(object ident, EventArgs attr)
+        private void UnselectAllClick(object ident, EventArgs attr)
         {
             _ConsumerSystem.BeginUpdate();
             if (ForgotPage())
@@ -177,7 +177,7 @@ namespace MusicTagWinApp.Instances
             _ConsumerSystem.EndUpdate();
         }
 
-        private void InitInterceptor(object config, EventArgs visitor)
+        private void InvertSelectionClick(object config, EventArgs visitor)
         {
             _ConsumerSystem.BeginUpdate();
             if (ForgotPage())
@@ -409,7 +409,7 @@ namespace MusicTagWinApp.Instances
                 InstanceSystemContainer.InitListener(predicate, 0x1200 + 12, paramPtr, ref lvcol);
             }
         }
-        private void PublishInterceptor(object i, EventArgs cont)
+        private void ExitClick(object i, EventArgs cont)
         {
             Close();
         }

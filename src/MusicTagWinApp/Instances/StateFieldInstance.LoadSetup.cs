@@ -56,7 +56,7 @@ namespace MusicTagWinApp.Instances
                 buttonItem.Click += CollectStub;
             }
 
-            m_CustomerTag.Click += PublishInterceptor;
+            m_CustomerTag.Click += ExitClick;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
