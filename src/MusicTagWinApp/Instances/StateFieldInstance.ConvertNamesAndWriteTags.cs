@@ -29,7 +29,7 @@ namespace MusicTagWinApp.Instances
         /// summary lists all four counters; for a single item only the first message that applies
         /// is used.
         /// </summary>
-        private async void StartMapper(MerchantSystemContainer frmProgress, ValueTuple<string, string, int>[] itemInfos, bool isChs2Cht)
+        private async void ConvertFileNames(MerchantSystemContainer frmProgress, ValueTuple<string, string, int>[] itemInfos, bool isChs2Cht)
         {
             var mapper = new MapperSystemRole();
             mapper._RecordRules = frmProgress;
@@ -121,7 +121,7 @@ namespace MusicTagWinApp.Instances
                 DatabaseMapper.VerifyContainer(m_ConsumerRules + ": " + formatString);
 
                 // Both the current file's name and the message are added to the page, so
-                // _EventRules must be set before this runs; it is null when StartMapper starts.
+                // _EventRules must be set before this runs; it is null when ConvertFileNames starts.
                 m_ParameterRules._AdapterRules.ValidateToken(m_ParameterRules._EventRules.Name);
                 m_ParameterRules._AdapterRules.ValidateToken(formatString);
             }

@@ -260,7 +260,7 @@ namespace MusicTagWinApp.Instances
             // The progress container is made only when outputrole is set, and it is checked only
             // after all work is done.
             MerchantSystemContainer inputStyle = outputrole ? new MerchantSystemContainer(this.SelectGlobal()) : (MerchantSystemContainer) null;
-            this.ClearContainer(inputStyle, param, isvar14, ord3, ismap, requirescaller2);
+            this.ReadTagsIntoList(inputStyle, param, isvar14, ord3, ismap, requirescaller2);
             inputStyle?.CheckSystem();
         }
 

@@ -20,7 +20,7 @@ namespace MusicTagWinApp.Instances
     internal partial class StateFieldInstance
     {
 
-        private async void RunGlobalService(MerchantSystemContainer frmProgress, MerchantGlobal[] itemInfos)
+        private async void SaveAsLrc(MerchantSystemContainer frmProgress, MerchantGlobal[] itemInfos)
         {
             MapGlobalService _MapGlobalService = new MapGlobalService();
             _MapGlobalService._StrategyRegistry = frmProgress;
@@ -53,7 +53,7 @@ namespace MusicTagWinApp.Instances
 
 
         // 以背景執行緒啟用圖檔區
-        private async void PublishRegistry(MerchantSystemContainer frmProgress, MerchantGlobal[] itemInfos)
+        private async void ExtractCovers(MerchantSystemContainer frmProgress, MerchantGlobal[] itemInfos)
         {
             IteratorRegistry _IteratorRegistry = new IteratorRegistry();
             _IteratorRegistry.m_GetterRegistry = frmProgress;

@@ -134,7 +134,7 @@ namespace MusicTagWinApp.Instances
         /// async void: the caller cannot await this method or see its exceptions; finishing is seen
         /// only through the progress form and the deferred FlushSpecification.
         /// </summary>
-        private async void ClearContainer (MerchantSystemContainer frmProgress, MerchantGlobal[] itemInfos, bool listForMirror, (string text, bool changed)? prevMsgWrapper, bool showErrorMessageBox, bool refreshStatusAllInfo)
+        private async void ReadTagsIntoList (MerchantSystemContainer frmProgress, MerchantGlobal[] itemInfos, bool listForMirror, (string text, bool changed)? prevMsgWrapper, bool showErrorMessageBox, bool refreshStatusAllInfo)
         {
             StateFieldInstance owner = this;
             var exportCandidate = new ExporterContainerCandidate

@@ -20,7 +20,7 @@ namespace MusicTagWinApp.Instances
 {
     internal partial class StateFieldInstance : Form
     {
-        private async void LazyFactoryBridge(MerchantSystemContainer frmProgress, MerchantGlobal[] itemInfos, bool canCancelFileReadonly)
+        private async void RemoveTags(MerchantSystemContainer frmProgress, MerchantGlobal[] itemInfos, bool canCancelFileReadonly)
         {  
             var codeRegistryBridge = new CodeRegistryBridge()
             {
@@ -194,7 +194,7 @@ namespace MusicTagWinApp.Instances
             }
         }
 
-        private async void AsyncQueryBridge(MerchantSystemContainer frmProgress, MerchantGlobal[] itemInfos)
+        private async void DeleteFiles(MerchantSystemContainer frmProgress, MerchantGlobal[] itemInfos)
         {
             var attributeRegistry = new AttributeRegistry()
             {

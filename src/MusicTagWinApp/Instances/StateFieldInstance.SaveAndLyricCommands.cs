@@ -207,7 +207,7 @@ namespace MusicTagWinApp.Instances
 
         void IncludeInterceptor(ValueTuple<string, string, int>[] itemInfos, MerchantSystemContainer frmProgress, bool isChs2Cht)
         {
-            StartMapper(frmProgress, itemInfos, isChs2Cht);
+            ConvertFileNames(frmProgress, itemInfos, isChs2Cht);
         }
 
 
@@ -226,7 +226,7 @@ namespace MusicTagWinApp.Instances
 
         void ChangeInterceptor(MerchantSystemContainer frmProgress)
         {
-            RevertMapper(frmProgress);
+            UndoRenames(frmProgress);
         }
 
 
@@ -235,7 +235,7 @@ namespace MusicTagWinApp.Instances
         /// </summary>
         void CountInterceptor(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress, bool canCancelFileReadonly)
         {
-            LazyFactoryBridge(frmProgress, itemInfos, canCancelFileReadonly);
+            RemoveTags(frmProgress, itemInfos, canCancelFileReadonly);
         }
 
 
@@ -278,7 +278,7 @@ namespace MusicTagWinApp.Instances
 
         void RevertInterceptor(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress)
         {
-            AsyncQueryBridge(frmProgress, itemInfos);
+            DeleteFiles(frmProgress, itemInfos);
         }
 
 
@@ -287,12 +287,12 @@ namespace MusicTagWinApp.Instances
 
         void PopStub(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress)
         {
-            RunGlobalService(frmProgress, itemInfos);
+            SaveAsLrc(frmProgress, itemInfos);
         }
 
         void SelectStub(MerchantGlobal[] itemInfos, MerchantSystemContainer frmProgress)
         {
-            PublishRegistry(frmProgress, itemInfos);
+            ExtractCovers(frmProgress, itemInfos);
         }
 
 

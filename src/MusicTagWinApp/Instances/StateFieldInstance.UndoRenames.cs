@@ -17,7 +17,7 @@ namespace MusicTagWinApp.Instances
         /// Undoes the renames of the last operation: each file goes back from its current path to
         /// the path it had, then the rows that named it are pointed at that path and read again.
         /// </summary>
-        private async void RevertMapper(MerchantSystemContainer frmProgress)
+        private async void UndoRenames(MerchantSystemContainer frmProgress)
         {
             GetterStubSerializer undo = new GetterStubSerializer();
             undo.m_ObjectRegistry = frmProgress;
