@@ -89,7 +89,7 @@ namespace MusicTagWinApp.Instances
                     "\n" + CancelInterceptor())) {
                     // The selection is snapshotted after the confirm dialog, so the batch works on
                     // what is selected at that moment.
-                    allAccountInfo = SetupDescriptor();
+                    allAccountInfo = GetSelectedFiles();
 
                     var exclude = new MerchantSystemContainer(SelectGlobal());
                     PopStub(allAccountInfo, exclude);
@@ -156,7 +156,7 @@ namespace MusicTagWinApp.Instances
             {
                 //排除多選
                 if (DatabaseMapper.VisitContainer(string.Format(Resources.AddMap(), _ConsumerSystem.SelectedItems.Count) + "\n" + CancelInterceptor())) {
-                    allAccountInfo = SetupDescriptor();
+                    allAccountInfo = GetSelectedFiles();
                     
                     output = new MerchantSystemContainer(SelectGlobal());
                     SelectStub(allAccountInfo, output);
@@ -248,14 +248,14 @@ namespace MusicTagWinApp.Instances
 
             if (configDlg.ShowDialog() == DialogResult.OK)
             {
-                MerchantGlobal[] allAccountInfo = SetupDescriptor();
+                MerchantGlobal[] allAccountInfo = GetSelectedFiles();
                 var cht_toggle = false;
-                // PushDescriptor returns null when the user cancels, which aborts the whole
+                // AskToWriteReadOnlyFiles returns null when the user cancels, which aborts the whole
                 // operation. If RunObject is true, that question is skipped and cht_toggle stays
                 // false.
                 if (!configDlg.RunObject())
                 {
-                    var chtRslt = PushDescriptor(allAccountInfo);
+                    var chtRslt = AskToWriteReadOnlyFiles(allAccountInfo);
                     if (!chtRslt.HasValue)
                         return;
                     cht_toggle = chtRslt.Value;
@@ -272,8 +272,8 @@ namespace MusicTagWinApp.Instances
             var configDlg = new EventRulesSchema();
             if (configDlg.ShowDialog() == DialogResult.OK)
             {
-                var allAccountInfo = SetupDescriptor();
-                var chtRslt = PushDescriptor(allAccountInfo);
+                var allAccountInfo = GetSelectedFiles();
+                var chtRslt = AskToWriteReadOnlyFiles(allAccountInfo);
                 // GetValueOrDefault runs before the HasValue check. The early return still happens
                 // before the value is used.
                 var cht_toggle = chtRslt.GetValueOrDefault();
@@ -315,8 +315,8 @@ namespace MusicTagWinApp.Instances
 
             var additionalData = new Dictionary<string, object>() { { "chscht_handle", false } };
             var output = new MerchantSystemContainer(SelectGlobal());
-            MerchantGlobal[] allAccountInfo = SetupDescriptor();
-            var typeRslt = PushDescriptor(allAccountInfo);
+            MerchantGlobal[] allAccountInfo = GetSelectedFiles();
+            var typeRslt = AskToWriteReadOnlyFiles(allAccountInfo);
             if (!typeRslt.HasValue)
                 return;
 
@@ -333,8 +333,8 @@ namespace MusicTagWinApp.Instances
 
             var additionalData = new Dictionary<string, object>() { { "chscht_handle", true } };
             var output = new MerchantSystemContainer(SelectGlobal());
-            MerchantGlobal[] allAccountInfo = SetupDescriptor();
-            var typeRslt = PushDescriptor(allAccountInfo);
+            MerchantGlobal[] allAccountInfo = GetSelectedFiles();
+            var typeRslt = AskToWriteReadOnlyFiles(allAccountInfo);
             if (!typeRslt.HasValue)
                 return;
 
@@ -355,7 +355,7 @@ namespace MusicTagWinApp.Instances
                     string.Format(Resources.InstantiateMap(), selectCount) + "(" + _RoleField.GetString("menuStrip1.Batch.FilenameChtToChs") + ")\n" + CancelInterceptor()))
             {
                 var output = new MerchantSystemContainer(SelectGlobal());
-                (string from, string to, int code)[] fromToCode = (from ki in SetupDescriptor() select (ki._TestsGlobal, default(string), ki.m_InstanceGlobal)).ToArray();
+                (string from, string to, int code)[] fromToCode = (from ki in GetSelectedFiles() select (ki._TestsGlobal, default(string), ki.m_InstanceGlobal)).ToArray();
                 IncludeInterceptor(fromToCode, output, false);
                 output.CheckSystem();
             }
@@ -370,7 +370,7 @@ namespace MusicTagWinApp.Instances
                     string.Format(Resources.InstantiateMap(), selectCount) + "(" + _RoleField.GetString("menuStrip1.Batch.FilenameChsToCht") + ")\n" + CancelInterceptor()))
             {
                 var output = new MerchantSystemContainer(SelectGlobal());
-                (string from, string to, int code)[] fromToCode = (from ki in SetupDescriptor() select (ki._TestsGlobal, default(string), ki.m_InstanceGlobal)).ToArray();
+                (string from, string to, int code)[] fromToCode = (from ki in GetSelectedFiles() select (ki._TestsGlobal, default(string), ki.m_InstanceGlobal)).ToArray();
                 IncludeInterceptor(fromToCode, output, true);
                 output.CheckSystem();
             }

@@ -228,7 +228,7 @@ namespace MusicTagWinApp.Instances
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void DestroyDescriptor()
+        private void BuildColumns()
         {
             // Columns are added in a first pass and reordered in a second. DisplayIndex is only
             // applied once every header exists in the collection, so a column can point past the
@@ -281,7 +281,7 @@ namespace MusicTagWinApp.Instances
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private MerchantGlobal[] SetupDescriptor()
+        private MerchantGlobal[] GetSelectedFiles()
         {
             // The selection is copied into plain objects holding the full path and the row index.
             // The copy no longer depends on the ListView selection changing later.
@@ -298,7 +298,7 @@ namespace MusicTagWinApp.Instances
         /// treat false as "do not touch read-only files".
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool? PushDescriptor(MerchantGlobal[] spec)
+        private bool? AskToWriteReadOnlyFiles(MerchantGlobal[] spec)
         {
             string readOnlyFile = null;
             foreach (MerchantGlobal info in spec)
@@ -353,7 +353,7 @@ namespace MusicTagWinApp.Instances
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void DefineDescriptor()
+        private void LayoutTagPanel()
         {
             // The usable width is the client width minus the panel's margin and padding on both
             // sides. Every child listed below is given that same width.

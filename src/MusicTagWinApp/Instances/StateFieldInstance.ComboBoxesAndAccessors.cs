@@ -51,7 +51,7 @@ namespace MusicTagWinApp.Instances
         }
 
         private void CallStub() =>
-            DefineDescriptor();
+            LayoutTagPanel();
         #endregion
 
         [MethodImpl(MethodImplOptions.NoInlining)]

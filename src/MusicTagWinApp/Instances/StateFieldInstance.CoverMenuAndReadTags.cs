@@ -245,7 +245,7 @@ namespace MusicTagWinApp.Instances
           bool ignoretemplate,
           (string, bool)? cfg2 = null)
         {
-            this.DestroyInterceptor(this.SetupDescriptor(), updateinit, usecfg, ignoretemplate, cfg2);
+            this.DestroyInterceptor(this.GetSelectedFiles(), updateinit, usecfg, ignoretemplate, cfg2);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -108,7 +108,7 @@ namespace MusicTagWinApp.Instances
 
             if (this._MerchantField.Height < this.connectionSystem.Location.Y + this.connectionSystem.Height)
             {
-                this.DefineDescriptor();
+                this.LayoutTagPanel();
             }
 
             this.observerSystem.Enabled = false;

@@ -295,7 +295,7 @@ namespace MusicTagWinApp.Instances
                     return;
                 }
             }
-            MerchantGlobal[] warmStructure = SetupDescriptor();
+            MerchantGlobal[] warmStructure = GetSelectedFiles();
             MerchantSystemContainer container = new(SelectGlobal());
             RevertInterceptor(warmStructure, container);
             // Runs after the removal has been queued.

@@ -48,8 +48,8 @@ namespace MusicTagWinApp.Instances
                 dic.Add(item.Key, item.Value.Text);
             }
 
-            var itemInfos = SetupDescriptor();
-            var checkState = PushDescriptor(itemInfos);
+            var itemInfos = GetSelectedFiles();
+            var checkState = AskToWriteReadOnlyFiles(itemInfos);
             // A null state means the user backed out, so nothing is written and no progress window
             // is opened.
             if (!checkState.HasValue)
@@ -161,8 +161,8 @@ namespace MusicTagWinApp.Instances
             // user accepts.
             if (DatabaseMapper.VisitContainer($"{string.Format((string)PrepareValue(), _ConsumerSystem.SelectedItems.Count)}{"\n"}{CancelInterceptor()}"))
             {
-                MerchantGlobal[] stubs = SetupDescriptor();
-                var checkState = PushDescriptor(stubs);
+                MerchantGlobal[] stubs = GetSelectedFiles();
+                var checkState = AskToWriteReadOnlyFiles(stubs);
                 if (!checkState.HasValue)
                 {
                     return;
@@ -260,8 +260,8 @@ namespace MusicTagWinApp.Instances
                     // leaves an unshown window object behind.
                     MerchantSystemContainer frmProgress = new MerchantSystemContainer(SelectGlobal());
 
-                    var itemInfos = SetupDescriptor();
-                    var checkState = PushDescriptor(itemInfos);
+                    var itemInfos = GetSelectedFiles();
+                    var checkState = AskToWriteReadOnlyFiles(itemInfos);
                     if (!checkState.HasValue)
                     {
                         return;

@@ -412,11 +412,11 @@ namespace MusicTagWinApp.Instances
 			SearchDescriptor();
 			CheckDescriptor();
 			PrepareDescriptor();
-			DestroyDescriptor();
+			BuildColumns();
 			NewDescriptor();
 			AddDescriptor(null);
 			DisableDescriptor();
-			DefineDescriptor();
+			LayoutTagPanel();
 		}
 
 		/// <summary>
