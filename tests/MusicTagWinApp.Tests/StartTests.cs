@@ -133,7 +133,7 @@ namespace MusicTagWinApp.Tests
                 // The refresh that a rename starts: no progress form.
                 typeof(StateFieldInstance).GetMethod("AddInterceptor", flags).Invoke(form, new object[] { true, false, false, null });
                 pump();
-                var fields = (Dictionary<string, ComboBox>)typeof(StateFieldInstance).GetMethod("QueryStub", flags).Invoke(form, null);
+                var fields = (Dictionary<string, ComboBox>)typeof(StateFieldInstance).GetMethod("GetFieldComboBoxes", flags).Invoke(form, null);
                 Assert.Equal("New", fields["title"].Text);
                 form.Close();
             }

@@ -91,7 +91,7 @@ namespace MusicTagWinApp.Instances
                     // what is selected at that moment.
                     allAccountInfo = GetSelectedFiles();
 
-                    var exclude = new MerchantSystemContainer(SelectGlobal());
+                    var exclude = new MerchantSystemContainer(GetTaskbarProgress());
                     PopStub(allAccountInfo, exclude);
                     // CheckSystem runs only after PopStub returns, so it sees every result that
                     // PopStub collected.
@@ -158,7 +158,7 @@ namespace MusicTagWinApp.Instances
                 if (DatabaseMapper.VisitContainer(string.Format(Resources.AddMap(), _ConsumerSystem.SelectedItems.Count) + "\n" + CancelInterceptor())) {
                     allAccountInfo = GetSelectedFiles();
                     
-                    output = new MerchantSystemContainer(SelectGlobal());
+                    output = new MerchantSystemContainer(GetTaskbarProgress());
                     SelectStub(allAccountInfo, output);
                     output.CheckSystem();
                 }
@@ -261,7 +261,7 @@ namespace MusicTagWinApp.Instances
                     cht_toggle = chtRslt.Value;
                 }
 
-                var output = new MerchantSystemContainer(SelectGlobal());
+                var output = new MerchantSystemContainer(GetTaskbarProgress());
                 configDlg.CompareObject(allAccountInfo.Select(ki => ki._TestsGlobal).ToArray(), output, cht_toggle, new Action<(string To, bool IsExist)>(StopStub));
                 output.CheckSystem();
             }
@@ -280,7 +280,7 @@ namespace MusicTagWinApp.Instances
                 if (!chtRslt.HasValue)
                     return;
 
-                var output = new MerchantSystemContainer(SelectGlobal());
+                var output = new MerchantSystemContainer(GetTaskbarProgress());
                 // Both branches run through the same output container, and CheckSystem runs once
                 // afterwards.
                 if (MapValue(configDlg))
@@ -298,7 +298,7 @@ namespace MusicTagWinApp.Instances
                     reader.m_AuthenticationRegistry = allAccountInfo.Select(ki => (ki._TestsGlobal, default(string), ki.m_InstanceGlobal)).ToArray();
                     configDlg.FindField(reader.m_AuthenticationRegistry,
                         output,
-                        StartStub(), new Action<(string, bool)>(reader.PostBridge));
+                        GetListViewFileSetting(), new Action<(string, bool)>(reader.PostBridge));
                 }
                 output.CheckSystem();
             }
@@ -314,7 +314,7 @@ namespace MusicTagWinApp.Instances
                 return;
 
             var additionalData = new Dictionary<string, object>() { { "chscht_handle", false } };
-            var output = new MerchantSystemContainer(SelectGlobal());
+            var output = new MerchantSystemContainer(GetTaskbarProgress());
             MerchantGlobal[] allAccountInfo = GetSelectedFiles();
             var typeRslt = AskToWriteReadOnlyFiles(allAccountInfo);
             if (!typeRslt.HasValue)
@@ -332,7 +332,7 @@ namespace MusicTagWinApp.Instances
                 return;
 
             var additionalData = new Dictionary<string, object>() { { "chscht_handle", true } };
-            var output = new MerchantSystemContainer(SelectGlobal());
+            var output = new MerchantSystemContainer(GetTaskbarProgress());
             MerchantGlobal[] allAccountInfo = GetSelectedFiles();
             var typeRslt = AskToWriteReadOnlyFiles(allAccountInfo);
             if (!typeRslt.HasValue)
@@ -354,7 +354,7 @@ namespace MusicTagWinApp.Instances
             if (DatabaseMapper.VisitContainer(
                     string.Format(Resources.InstantiateMap(), selectCount) + "(" + _RoleField.GetString("menuStrip1.Batch.FilenameChtToChs") + ")\n" + CancelInterceptor()))
             {
-                var output = new MerchantSystemContainer(SelectGlobal());
+                var output = new MerchantSystemContainer(GetTaskbarProgress());
                 (string from, string to, int code)[] fromToCode = (from ki in GetSelectedFiles() select (ki._TestsGlobal, default(string), ki.m_InstanceGlobal)).ToArray();
                 IncludeInterceptor(fromToCode, output, false);
                 output.CheckSystem();
@@ -369,7 +369,7 @@ namespace MusicTagWinApp.Instances
             if (DatabaseMapper.VisitContainer(
                     string.Format(Resources.InstantiateMap(), selectCount) + "(" + _RoleField.GetString("menuStrip1.Batch.FilenameChsToCht") + ")\n" + CancelInterceptor()))
             {
-                var output = new MerchantSystemContainer(SelectGlobal());
+                var output = new MerchantSystemContainer(GetTaskbarProgress());
                 (string from, string to, int code)[] fromToCode = (from ki in GetSelectedFiles() select (ki._TestsGlobal, default(string), ki.m_InstanceGlobal)).ToArray();
                 IncludeInterceptor(fromToCode, output, true);
                 output.CheckSystem();

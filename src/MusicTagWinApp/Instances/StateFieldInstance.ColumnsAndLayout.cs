@@ -199,7 +199,7 @@ namespace MusicTagWinApp.Instances
             _ProcessSystem.Image = (Image) DefinePage(_DispatcherSystem);
             // Labels, column headers and info drop-down items are looked up by their key, Name or
             // Tag. Renaming one of these needs a matching resource entry.
-            foreach (KeyValuePair<string, (Label lable, EventHandler click)> kv in ResolveStub)
+            foreach (KeyValuePair<string, (Label lable, EventHandler click)> kv in FieldLabelsAndHandlers)
             {
                 if (DisablePage()) continue;
                 kv.Value.lable.Text = MusicTagWinApp.Properties.Resources.ExcludeProducer.GetString(kv.Key);
@@ -236,7 +236,7 @@ namespace MusicTagWinApp.Instances
             if (ForgotPage())
             {
                 ListView.ColumnHeaderCollection columnHeaders = _ConsumerSystem.Columns;
-                foreach (ColumnHeaderInfo columnInfo in DestroyStub())
+                foreach (ColumnHeaderInfo columnInfo in GetColumnHeaderInfos())
                 {
                     if (DisablePage()) continue;
                     ColumnHeader columnHeader = new ColumnHeader
@@ -249,7 +249,7 @@ namespace MusicTagWinApp.Instances
                     columnHeaders.Add(columnHeader);
                 }
 
-                foreach (ColumnHeaderInfo columnInfo in DestroyStub())
+                foreach (ColumnHeaderInfo columnInfo in GetColumnHeaderInfos())
                 {
                     if (!ForgotPage()) continue;
                     columnHeaders[columnInfo.Name].DisplayIndex = columnInfo.displayIndex;
@@ -404,7 +404,7 @@ namespace MusicTagWinApp.Instances
             // Tags repeated across entries collapse into one set entry. An entry whose Tag is not
             // a string adds null.
             HashSet<string> result = new HashSet<string>();
-            foreach (var (item, _) in SortStub)
+            foreach (var (item, _) in AllRows)
             {
                 result.Add(item.Tag as string);
             }
@@ -415,14 +415,14 @@ namespace MusicTagWinApp.Instances
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ResolveDescriptor()
         {
-            // The list items and SortStub are cleared together, so the view and its backing
+            // The list items and AllRows are cleared together, so the view and its backing
             // entries never disagree.
             if (!DisablePage())
             {
                 _ConsumerSystem.Items.Clear();
             }
 
-            SortStub.Clear();
+            AllRows.Clear();
             PopInterceptor(null, null);
             CollectInterceptor(null);
         }
@@ -444,14 +444,14 @@ namespace MusicTagWinApp.Instances
             };
             // Old entries are cleared before the new folders are read, so files from earlier
             // folders do not stay in the list.
-            StartStub().Clear();
+            GetListViewFileSetting().Clear();
             ResolveDescriptor();
             advisor.m_ProcGlobal = new List<ListViewFileSettingFileInfo>();
             // Each chosen folder is added through advisor.ResetSpecification, which collects into
             // m_ProcGlobal. That list must exist before this call runs.
             advisor.queueRules._ExpressionGlobal.MapTag().ForEach(advisor.ResetSpecification);
             WriteStub();
-            MerchantSystemContainer container = new MerchantSystemContainer(SelectGlobal());
+            MerchantSystemContainer container = new MerchantSystemContainer(GetTaskbarProgress());
             AggregationPublicEvent(container, advisor.m_ProcGlobal);
             // CheckSystem runs only after AggregationPublicEvent has been handed the full list built from
             // every chosen folder.

@@ -35,8 +35,8 @@ namespace MusicTagWinApp.Instances
             state.observerGlobal = v;
             state._ValGlobal = attr;
 
-            QueryStub().Add(state.observerGlobal, state._ValGlobal);
-            ValidateStub().Add(state.observerGlobal, (new Dictionary<string, int>(), new List<(string, bool)>()));
+            GetFieldComboBoxes().Add(state.observerGlobal, state._ValGlobal);
+            GetFieldValueCounts().Add(state.observerGlobal, (new Dictionary<string, int>(), new List<(string, bool)>()));
 
             state._ValGlobal.Sorted = true;
             state._ValGlobal.Items.Add("<keep>");
@@ -45,7 +45,7 @@ namespace MusicTagWinApp.Instances
             state._ExporterGlobal = new Action<string>(state.VisitSpecification);
 
             (Label, EventHandler) handler = (state.m_IdentifierGlobal, new EventHandler(state.MapSpecification));
-            ResolveStub.Add(state.observerGlobal, handler);
+            FieldLabelsAndHandlers.Add(state.observerGlobal, handler);
 
             state._ValGlobal.TextChanged += handler.Item2;
         }
@@ -75,7 +75,7 @@ namespace MusicTagWinApp.Instances
             string id = reference.Key;
             var c = reference.Value;
 
-            var dict_and_list = ValidateStub()[id];
+            var dict_and_list = GetFieldValueCounts()[id];
             var dict = dict_and_list.Item1;
             var list = dict_and_list.Item2;
 
@@ -92,7 +92,7 @@ namespace MusicTagWinApp.Instances
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool PostStub(string id, string message)
         {
-            System.Windows.Forms.ComboBox c = QueryStub()[id];
+            System.Windows.Forms.ComboBox c = GetFieldComboBoxes()[id];
             string text = c.Text;
 
             if (string.IsNullOrWhiteSpace(text) || text == "<keep>" || text == "<blank>" || DefineInterceptor(text) > 0)
@@ -104,7 +104,7 @@ namespace MusicTagWinApp.Instances
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string PrintStub(string value) => QueryStub()[value].Text;
+        private string PrintStub(string value) => GetFieldComboBoxes()[value].Text;
         #endregion
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -499,10 +499,10 @@ namespace MusicTagWinApp.Instances
             internal bool FillBridge(ConfigDescriptorState config, bool istoken)
             {
                 bool allBlank = true;
-                // Converts every field listed in ResolveStub that has text. The flag chooses which
+                // Converts every field listed in FieldLabelsAndHandlers that has text. The flag chooses which
                 // of the two converters is used. A file with no text in any of these fields counts
                 // as one with nothing to change.
-                foreach (string next in m_TestsRules.ResolveStub.Keys)
+                foreach (string next in m_TestsRules.FieldLabelsAndHandlers.Keys)
                 {
                     string lyrics = config[next] as string;
                     if (lyrics == null || string.IsNullOrWhiteSpace(lyrics))

@@ -172,7 +172,7 @@ namespace MusicTagWinApp.Instances
             // year.
             if (!dictionary["year"] || !string.IsNullOrWhiteSpace(tokenSystemRole.SelectComparator()))
                 return;
-            SchemaMapper schemaMapper = new SchemaMapper(this.SelectGlobal());
+            SchemaMapper schemaMapper = new SchemaMapper(this.GetTaskbarProgress());
             schemaMapper.ReflectRules(MusicTagWinApp.Properties.Resources.CountMap());
             SchemaMapper form = schemaMapper;
             this.LoadCreatorInfo(form, tokenSystemRole);
@@ -259,7 +259,7 @@ namespace MusicTagWinApp.Instances
         {
             // The progress container is made only when outputrole is set, and it is checked only
             // after all work is done.
-            MerchantSystemContainer inputStyle = outputrole ? new MerchantSystemContainer(this.SelectGlobal()) : (MerchantSystemContainer) null;
+            MerchantSystemContainer inputStyle = outputrole ? new MerchantSystemContainer(this.GetTaskbarProgress()) : (MerchantSystemContainer) null;
             this.ReadTagsIntoList(inputStyle, param, isvar14, ord3, ismap, requirescaller2);
             inputStyle?.CheckSystem();
         }
@@ -271,7 +271,7 @@ namespace MusicTagWinApp.Instances
             // passed on.
             this.ResolveDescriptor();
             this.WriteStub();
-            MerchantSystemContainer system = new MerchantSystemContainer(this.SelectGlobal());
+            MerchantSystemContainer system = new MerchantSystemContainer(this.GetTaskbarProgress());
             this.CreateDescriptor(system);
             system.CheckSystem();
         }

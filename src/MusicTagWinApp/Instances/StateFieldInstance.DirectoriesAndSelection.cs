@@ -45,7 +45,7 @@ namespace MusicTagWinApp.Instances
 			};
 			// When the list is in arbitrary-file mode it is cleared and totals reset before
 			// adding, so the dialog's files replace rather than join the earlier set.
-			if (StartStub().IsAnyFileMode())
+			if (GetListViewFileSetting().IsAnyFileMode())
 			{
 				ResolveDescriptor();
 				InvokeDescriptor(false);
@@ -53,7 +53,7 @@ namespace MusicTagWinApp.Instances
 			obj.fieldRules = new List<ListViewFileSettingFileInfo>();
 			obj.systemRules.tokenRules.MapTag().ForEach(obj.WriteSpecification);
 			WriteStub();
-			var frmProgress = new MerchantSystemContainer(SelectGlobal());
+			var frmProgress = new MerchantSystemContainer(GetTaskbarProgress());
 			AggregationPublicEvent(frmProgress, obj.fieldRules);
 			InitPage(frmProgress);
 		}
@@ -62,14 +62,14 @@ namespace MusicTagWinApp.Instances
 		private void GetDescriptor(object value, EventArgs cust)
 		{
 			FieldObject rpt = new FieldObject();
-			rpt.FillSystem(StartStub());
+			rpt.FillSystem(GetListViewFileSetting());
 
 			if (rpt.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
 
-			if (!rpt.ReadSystem() || StartStub().IsAnyFileMode())
+			if (!rpt.ReadSystem() || GetListViewFileSetting().IsAnyFileMode())
 			{
 				return;
 			}
@@ -79,13 +79,13 @@ namespace MusicTagWinApp.Instances
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void CreateDescriptor(MerchantSystemContainer item)
 		{
-			if (StartStub().IsAnyFileMode())
+			if (GetListViewFileSetting().IsAnyFileMode())
 			{
-				AggregationPublicEvent(item, StartStub().ToAnyFilePathList());
+				AggregationPublicEvent(item, GetListViewFileSetting().ToAnyFilePathList());
 			}
 			else
 			{
-				AggregationPublicEvent(item, StartStub().ToDirPathList());
+				AggregationPublicEvent(item, GetListViewFileSetting().ToDirPathList());
 			}
 		}
 
@@ -95,12 +95,12 @@ namespace MusicTagWinApp.Instances
 			try
 			{
 				ResolveDescriptor();
-				var frmProgress = new MerchantSystemContainer(SelectGlobal());
-				StartStub().DisableForDir();
-				StartStub().EnableForAnyFile();
+				var frmProgress = new MerchantSystemContainer(GetTaskbarProgress());
+				GetListViewFileSetting().DisableForDir();
+				GetListViewFileSetting().EnableForAnyFile();
 				WriteStub();
-				// Falls back to DeleteGlobal when no paths are passed.
-				AggregationPublicEvent(frmProgress, filePaths ?? DeleteGlobal());
+				// Falls back to GetStartArgs when no paths are passed.
+				AggregationPublicEvent(frmProgress, filePaths ?? GetStartArgs());
 				frmProgress.CheckSystem();
 			}
 			catch (Exception ex)
@@ -189,8 +189,8 @@ namespace MusicTagWinApp.Instances
 		{
 			int i = 0;
 			// Sub-items are matched to column headers by position, so the row must have at least
-			// as many sub-items as DestroyStub returns.
-			foreach (SetterObject.ColumnHeaderInfo v in DestroyStub())
+			// as many sub-items as GetColumnHeaderInfos returns.
+			foreach (SetterObject.ColumnHeaderInfo v in GetColumnHeaderInfos())
 			{
 				// Values from the dictionary, the file-system fields, win; a tag value is read
 				// only when the key is absent and the tag object reports itself readable through
@@ -294,7 +294,7 @@ namespace MusicTagWinApp.Instances
 			if (cnt == 1)
 			{
 				_MappingSystem.Stop();
-				InstanceObject.SetMapper(ValidateStub().Values, (v) =>
+				InstanceObject.SetMapper(GetFieldValueCounts().Values, (v) =>
 				{
 					var (cenCount, colChanged) = v;
 					cenCount.Clear(); colChanged.Clear();
@@ -375,7 +375,7 @@ namespace MusicTagWinApp.Instances
 				{
 					// With no selection the per-column counts are cleared and the selection totals
 					// reset to zero.
-					InstanceObject.SetMapper(ValidateStub().Values, (v) =>
+					InstanceObject.SetMapper(GetFieldValueCounts().Values, (v) =>
 					{
 						var (cenCount, colChanged) = v;
 						cenCount.Clear(); colChanged.Clear();

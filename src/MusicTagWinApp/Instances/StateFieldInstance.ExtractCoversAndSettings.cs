@@ -254,7 +254,7 @@ namespace MusicTagWinApp.Instances
 
             internal void InsertBridge(string init)
             {
-                _TokenizerRegistry.QueryStub()[init].Text = interpreterRegistry.CloneRegistry(init);
+                _TokenizerRegistry.GetFieldComboBoxes()[init].Text = interpreterRegistry.CloneRegistry(init);
             }
 
         }
@@ -320,7 +320,7 @@ namespace MusicTagWinApp.Instances
         {
             SerializerTagListener _SerializerTagListener = new SerializerTagListener { _ComposerRegistry = this };
             PushInterceptor();
-            _SerializerTagListener.pageRegistry = new AppSettingData { ListViewFileSetting = StartStub() };
+            _SerializerTagListener.pageRegistry = new AppSettingData { ListViewFileSetting = GetListViewFileSetting() };
             _SerializerTagListener.filterTypeRegistry = infoTag.Tag as string;
             _SerializerTagListener.filterKeywordRegistry = m_AccountTag.Text;
             // Position and size are captured only while the window is visible, so a hidden window

@@ -146,11 +146,11 @@ namespace MusicTagWinApp.Instances
             internal void CalcSpecification(List<(ConfigDescriptorState config, Dictionary<string, string> specialProps, string filePath)> asset)
             {
                 // Read once per batch rather than once per row.
-                var anyFileMode = _ProducerRules.StartStub().IsAnyFileMode();
+                var anyFileMode = _ProducerRules.GetListViewFileSetting().IsAnyFileMode();
                 foreach (var (config, specialProps, filePath) in asset)
                 {
                     ListViewItem item = null;
-                    foreach (var column in StateFieldInstance.DestroyStub())
+                    foreach (var column in StateFieldInstance.GetColumnHeaderInfos())
                     {
                         // Values given in specialProps take priority over those read from the
                         // tags; values still missing become empty strings.
@@ -182,7 +182,7 @@ namespace MusicTagWinApp.Instances
                         // The first column creates the item, and later columns add subitems to it;
                         // if the first column is not reached first, no item is created and that
                         // file adds no row.
-                        if (column.Name == StateFieldInstance.DestroyStub()[0].Name)
+                        if (column.Name == StateFieldInstance.GetColumnHeaderInfos()[0].Name)
                         {
                             item = new ListViewItem(value)
                             {
@@ -214,12 +214,12 @@ namespace MusicTagWinApp.Instances
                         }
 
                         _ProducerRules._ConsumerSystem.Items.Add(item);
-                        // The row is also stored in SortStub with false, and
+                        // The row is also stored in AllRows with false, and
                         // ExporterContainerCandidate can look rows up there by index.
-                        _ProducerRules.SortStub.Add((item, false));
+                        _ProducerRules.AllRows.Add((item, false));
                         if (anyFileMode)
                         {
-                            _ProducerRules.StartStub().AddForAnyFile(filePath);
+                            _ProducerRules.GetListViewFileSetting().AddForAnyFile(filePath);
                         }
                     }
                 }
@@ -227,7 +227,7 @@ namespace MusicTagWinApp.Instances
 
             internal void PublishSpecification()
             {
-                _ProducerRules.StartStub().IsAnyFileMode();
+                _ProducerRules.GetListViewFileSetting().IsAnyFileMode();
                 var swDataService = new Stopwatch();
                 swDataService.Start();
                 var infos = new List<(ConfigDescriptorState config, Dictionary<string, string> specialProps, string filePath)>();
@@ -388,9 +388,9 @@ namespace MusicTagWinApp.Instances
             internal void EnableSpecification((MerchantGlobal config, ConfigDescriptorState info, Dictionary<string, string> setter) info)
             {
                 var (merchantGlobal, configDescriptorState, dictionary) = info;
-                // m_InstanceGlobal is an index into SortStub or into the ListView items, depending
+                // m_InstanceGlobal is an index into AllRows or into the ListView items, depending
                 // on m_CollectionRules; the two can differ once the list has been sorted.
-                ListViewItem listViewItem = m_CollectionRules ? printerRules.SortStub[merchantGlobal.m_InstanceGlobal].Item1 : printerRules._ConsumerSystem.Items[merchantGlobal.m_InstanceGlobal];
+                ListViewItem listViewItem = m_CollectionRules ? printerRules.AllRows[merchantGlobal.m_InstanceGlobal].Item1 : printerRules._ConsumerSystem.Items[merchantGlobal.m_InstanceGlobal];
                 printerRules.ChangeDescriptor(listViewItem, configDescriptorState, dictionary);
             }
         }

@@ -19,7 +19,7 @@ namespace MusicTagWinApp.Instances
     {
         /// <summary>
         /// Applies the search box text as a filter over the track list, keeping each row paired
-        /// with a hidden flag in SortStub.
+        /// with a hidden flag in AllRows.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RunInterceptor(bool isClean, bool isAppend)
@@ -29,7 +29,7 @@ namespace MusicTagWinApp.Instances
             _ModelTag.Stop();
             customerRulesSchema.structRules = m_AccountTag.Text.Trim();
             // isClean requests a filter only when there is search text; otherwise nothing is done
-            // if the text equals the last applied filter from CancelStub.
+            // if the text equals the last applied filter from GetLastFilterText.
             if (isClean)
             {
                 if (!customerRulesSchema.structRules.Any<char>())
@@ -37,11 +37,11 @@ namespace MusicTagWinApp.Instances
                     return;
                 }
             }
-            else if (customerRulesSchema.structRules == CancelStub())
+            else if (customerRulesSchema.structRules == GetLastFilterText())
             {
                 return;
             }
-            InstanceObject.SetMapper(QueryStub().Values, (Action<ComboBox>)((value) =>
+            InstanceObject.SetMapper(GetFieldComboBoxes().Values, (Action<ComboBox>)((value) =>
             {
                 value.BeginUpdate();
             }));
@@ -57,52 +57,52 @@ namespace MusicTagWinApp.Instances
             // Selection and field-change handlers are detached during the rebuild so refilling the
             // list and combo boxes does not fire them per row; they are reattached afterwards.
             this._ConsumerSystem.ItemSelectionChanged -= this.PopInterceptor;
-            foreach (KeyValuePair<string, ValueTuple<Label, EventHandler>> current in ResolveStub)
+            foreach (KeyValuePair<string, ValueTuple<Label, EventHandler>> current in FieldLabelsAndHandlers)
             {
-                QueryStub()[current.Key].TextChanged -= current.Value.Item2;
+                GetFieldComboBoxes()[current.Key].TextChanged -= current.Value.Item2;
             }
-            InstanceObject.SetMapper(QueryStub(), new Action<KeyValuePair<string, ComboBox>>(customerRulesSchema.StopSpecification));
+            InstanceObject.SetMapper(GetFieldComboBoxes(), new Action<KeyValuePair<string, ComboBox>>(customerRulesSchema.StopSpecification));
 
             if (!customerRulesSchema.structRules.Any<char>())
             {
                 // With empty search text, every row flagged hidden is added back; visible rows are
                 // already in the list.
-                this._ConsumerSystem.Items.AddRange((from v in SortStub
+                this._ConsumerSystem.Items.AddRange((from v in AllRows
                                                      where v.Item2
                                                      select v.Item1).ToArray<ListViewItem>());
                 // Empty search text clears every hidden flag, so the next filter starts from a
                 // fully visible list.
-                for (int j = 0; j < SortStub.Count; j++)
+                for (int j = 0; j < AllRows.Count; j++)
                 {
                     ServerRules customerRules = new ServerRules();
                     customerRules.m_IteratorRules = customerRulesSchema;
-                    ValueTuple<ListViewItem, bool> valueTuple2 = SortStub[j];
+                    ValueTuple<ListViewItem, bool> valueTuple2 = AllRows[j];
                     customerRules.exceptionRules = valueTuple2.Item1;
                     if (valueTuple2.Item2)
                     {
-                        SortStub[j] = new ValueTuple<ListViewItem, bool>(customerRules.exceptionRules, false);
+                        AllRows[j] = new ValueTuple<ListViewItem, bool>(customerRules.exceptionRules, false);
                     }
                     else if (customerRules.exceptionRules.Selected)
                     {
-                        InstanceObject.SetMapper(ValidateStub(), new Action<KeyValuePair<string, (Dictionary<string, int>, List<(string, bool)>)>>(customerRules.DisableSpecification));
+                        InstanceObject.SetMapper(GetFieldValueCounts(), new Action<KeyValuePair<string, (Dictionary<string, int>, List<(string, bool)>)>>(customerRules.DisableSpecification));
                     }
                 }
             }
             else
             {
-                // The "any" tag searches every column key from CreateStub; otherwise only the
+                // The "any" tag searches every column key from GetFieldKeys; otherwise only the
                 // column key the tag holds.
-                string[] keys = (this.infoTag.Tag as string == "any") ? CreateStub() : new string[] { this.infoTag.Tag as string };
+                string[] keys = (this.infoTag.Tag as string == "any") ? GetFieldKeys() : new string[] { this.infoTag.Tag as string };
                 // Deferred query: each key's column position is looked up again on every Any call
                 // in the loop below, once per row.
-                IEnumerable<int> columns = keys.Select((string key) => DestroyStub().FindIndex(c => c.Name == key));
-                for (int m = 0; m < SortStub.Count; m++)
+                IEnumerable<int> columns = keys.Select((string key) => GetColumnHeaderInfos().FindIndex(c => c.Name == key));
+                for (int m = 0; m < AllRows.Count; m++)
                 {
                     MerchantTokenExporter serverTokenExporter = new MerchantTokenExporter
                     {
                         resolverRules = customerRulesSchema
                     };
-                    ValueTuple<ListViewItem, bool> valueTuple2 = SortStub[m];
+                    ValueTuple<ListViewItem, bool> valueTuple2 = AllRows[m];
                     serverTokenExporter.getterRules = valueTuple2.Item1;
                     bool hidden = valueTuple2.Item2;
                     // A row matches when any searched column satisfies the filter; matching rows
@@ -111,18 +111,18 @@ namespace MusicTagWinApp.Instances
                     {
                         if (hidden)
                         {
-                            SortStub[m] = new ValueTuple<ListViewItem, bool>(serverTokenExporter.getterRules, false);
+                            AllRows[m] = new ValueTuple<ListViewItem, bool>(serverTokenExporter.getterRules, false);
                         }
                         if (serverTokenExporter.getterRules.Selected)
                         {
-                            InstanceObject.SetMapper(ValidateStub(), new Action<KeyValuePair<string, (Dictionary<string, int>, List<(string, bool)>)>>(serverTokenExporter.NewSpecification));
+                            InstanceObject.SetMapper(GetFieldValueCounts(), new Action<KeyValuePair<string, (Dictionary<string, int>, List<(string, bool)>)>>(serverTokenExporter.NewSpecification));
                         }
                     }
                     else
                     {
                         if (!hidden)
                         {
-                            SortStub[m] = new ValueTuple<ListViewItem, bool>(serverTokenExporter.getterRules, true);
+                            AllRows[m] = new ValueTuple<ListViewItem, bool>(serverTokenExporter.getterRules, true);
                         }
                         // A row being hidden is deselected so the selection never holds rows that
                         // are no longer shown.
@@ -132,18 +132,18 @@ namespace MusicTagWinApp.Instances
                         }
                     }
                 }
-                // The list is cleared and rebuilt from SortStub in its stored order, so only rows
+                // The list is cleared and rebuilt from AllRows in its stored order, so only rows
                 // not flagged hidden remain.
                 ReadPage(this._ConsumerSystem.Items);
-                this._ConsumerSystem.Items.AddRange((from value in SortStub
+                this._ConsumerSystem.Items.AddRange((from value in AllRows
                                                      where !value.Item2
                                                      select value.Item1).ToArray<ListViewItem>());
             }
-            IncludeStub(customerRulesSchema.structRules);
+            SetLastFilterText(customerRulesSchema.structRules);
             this._ConsumerSystem.ItemSelectionChanged += this.PopInterceptor;
-            foreach (KeyValuePair<string, ValueTuple<Label, EventHandler>> current2 in ResolveStub)
+            foreach (KeyValuePair<string, ValueTuple<Label, EventHandler>> current2 in FieldLabelsAndHandlers)
             {
-                CalcPage(QueryStub()[current2.Key], current2.Value.Item2);
+                CalcPage(GetFieldComboBoxes()[current2.Key], current2.Value.Item2);
             }
             this.PatchInterceptor(false);
             // Exactly one selected row loads that track; zero or several selected rows take the
@@ -162,7 +162,7 @@ namespace MusicTagWinApp.Instances
                 this._ConsumerSystem.EndUpdate();
                 this._ConsumerSystem.ListViewItemSorter = comparer;
             }
-            InstanceObject.SetMapper(QueryStub().Values, (Action<ComboBox>)((a) =>
+            InstanceObject.SetMapper(GetFieldComboBoxes().Values, (Action<ComboBox>)((a) =>
             {
                 a.EndUpdate();
             }));
@@ -217,7 +217,7 @@ namespace MusicTagWinApp.Instances
             if (taskMapperStructBuilder._ProxyRules != null && QueryPage(taskMapperStructBuilder._ProxyRules))
             {
                 this.m_MessageField = taskMapperStructBuilder._ProxyRules;
-                InstanceObject.SetMapper(QueryStub(), new Action<KeyValuePair<string, ComboBox>>(taskMapperStructBuilder.SearchSpecification));
+                InstanceObject.SetMapper(GetFieldComboBoxes(), new Action<KeyValuePair<string, ComboBox>>(taskMapperStructBuilder.SearchSpecification));
                 // The picture index is reset so a newly loaded track shows its first cover.
                 this.m_ParserField = 0;
                 this.FillInterceptor();
@@ -227,11 +227,11 @@ namespace MusicTagWinApp.Instances
             this.m_ParserField = 0;
             if (this._ConsumerSystem.SelectedItems.Count <= 1)
             {
-                InstanceObject.SetMapper(QueryStub(), new Action<KeyValuePair<string, ComboBox>>(taskMapperStructBuilder.DestroySpecification));
+                InstanceObject.SetMapper(GetFieldComboBoxes(), new Action<KeyValuePair<string, ComboBox>>(taskMapperStructBuilder.DestroySpecification));
                 this.ExcludeInterceptor();
                 return;
             }
-            InstanceObject.SetMapper(QueryStub(), new Action<KeyValuePair<string, ComboBox>>(taskMapperStructBuilder.AddSpecification));
+            InstanceObject.SetMapper(GetFieldComboBoxes(), new Action<KeyValuePair<string, ComboBox>>(taskMapperStructBuilder.AddSpecification));
             this.m_UtilsField = new List<ConfigDescriptorState.TestsRegistry>();
             this.FillInterceptor();
         }
@@ -372,7 +372,7 @@ namespace MusicTagWinApp.Instances
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private ExceptionDescriptor RestartInterceptor()
         {
-            return new ExceptionDescriptor(this.m_MessageField, QueryStub()["title"].Text, (string)StopPage(QueryStub()["artist"]), QueryStub()["album"].Text, QueryStub()["comment"].Text);
+            return new ExceptionDescriptor(this.m_MessageField, GetFieldComboBoxes()["title"].Text, (string)StopPage(GetFieldComboBoxes()["artist"]), GetFieldComboBoxes()["album"].Text, GetFieldComboBoxes()["comment"].Text);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -423,7 +423,7 @@ namespace MusicTagWinApp.Instances
                 this.m_IdentifierField.Text = lyricInfo.RemoveAccount();
                 return;
             }
-            MusicTagWinApp.Common.SchemaMapper schemaMapper = new MusicTagWinApp.Common.SchemaMapper(SelectGlobal());
+            MusicTagWinApp.Common.SchemaMapper schemaMapper = new MusicTagWinApp.Common.SchemaMapper(GetTaskbarProgress());
             schemaMapper.ReflectRules(Resources.CountMap());
             MusicTagWinApp.Common.SchemaMapper form = schemaMapper;
             this.LoadLyricIdentifier(form, lyricInfo);

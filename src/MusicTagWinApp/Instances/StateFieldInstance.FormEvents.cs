@@ -87,10 +87,10 @@ namespace MusicTagWinApp.Instances
                 this._ConsumerSystem.ListViewItemSorter = new CustomerMapperStructBuilder(SortSetting);
                 this._ConsumerSystem.Sort();
 
-                if (this.StartStub() == null)
+                if (this.GetListViewFileSetting() == null)
                 {
-                    this.RevertStub(new ListViewFileSetting());
-                    this.StartStub().ResetListSet();
+                    this.SetListViewFileSetting(new ListViewFileSetting());
+                    this.GetListViewFileSetting().ResetListSet();
                 }
             }
             catch (Exception ex)
@@ -132,10 +132,10 @@ namespace MusicTagWinApp.Instances
                     {
                         var appSettingData = new BinaryFormatter().Deserialize(fs) as AppSettingData;
 
-                        this.RevertStub(appSettingData.ListViewFileSetting);
+                        this.SetListViewFileSetting(appSettingData.ListViewFileSetting);
 
-                        this.StartStub().ResetListSet();
-                        if (this.DeleteGlobal().Any())
+                        this.GetListViewFileSetting().ResetListSet();
+                        if (this.GetStartArgs().Any())
                         {
                             this.TestDescriptor(null);
                         }
@@ -143,7 +143,7 @@ namespace MusicTagWinApp.Instances
                         {
                             this.WriteStub();
 
-                            manager = new Containers.MerchantSystemContainer(this.SelectGlobal());
+                            manager = new Containers.MerchantSystemContainer(this.GetTaskbarProgress());
                             this.CreateDescriptor(manager);
                             manager.CheckSystem();
                         }
@@ -157,7 +157,7 @@ namespace MusicTagWinApp.Instances
             }
             else
             {
-                if (this.DeleteGlobal().Any())
+                if (this.GetStartArgs().Any())
                 {
                     this.TestDescriptor(null);
                 }
@@ -171,7 +171,7 @@ namespace MusicTagWinApp.Instances
             this.OrderStub();
             if (!this.issuerField)
             {
-                Common.SchemaMapper mf = new Common.SchemaMapper(this.SelectGlobal());
+                Common.SchemaMapper mf = new Common.SchemaMapper(this.GetTaskbarProgress());
                 mf.ReflectRules(MusicTagWinApp.Properties.Resources.CompareDecorator());
                 mf.CalculateRules(true);
                 this.SaveSettings(mf);
@@ -185,7 +185,7 @@ namespace MusicTagWinApp.Instances
             this.Text = MusicTagWinApp.Properties.Resources.CustomizeProducer();
 
             ListViewFileSettingFileInfo info = null;
-            if ((info = this.StartStub().List.Find(f => f.IsMain)) != null)
+            if ((info = this.GetListViewFileSetting().List.Find(f => f.IsMain)) != null)
             {
                 this.Text += " - " + info.DirPath;
             }
@@ -242,7 +242,7 @@ namespace MusicTagWinApp.Instances
                             fileInfo.MoveTo(c.utilsRegistry);
                             item.Tag = c.utilsRegistry;
 
-                            this.StartStub().UpdateForAnyFile(c.messageRegistry, c.utilsRegistry);
+                            this.GetListViewFileSetting().UpdateForAnyFile(c.messageRegistry, c.utilsRegistry);
 
                             MusicTagWinApp.Listeners.WrapperTagListener.DefineTag();
                             PushValue(this, new Action(c.StopBridge));
@@ -317,7 +317,7 @@ namespace MusicTagWinApp.Instances
             this.m_DicTag.Stop();
 
             //set combobox items
-            MusicTag.Readers.InstanceObject.SetMapper(this.QueryStub().Values, v => v.SelectionLength = 0);
+            MusicTag.Readers.InstanceObject.SetMapper(this.GetFieldComboBoxes().Values, v => v.SelectionLength = 0);
         }
 
         void ListStub(object v, EventArgs second)

@@ -62,7 +62,7 @@ namespace MusicTagWinApp.Instances
                 int column = m_SettingRules.Column.Value;
                 string first = ((ListViewItem)x).SubItems[column].Text;
                 string second = ((ListViewItem)y).SubItems[column].Text;
-                string name = DestroyStub()[column].Name;
+                string name = GetColumnHeaderInfos()[column].Name;
                 bool numeric = name == "trackstr" || name == "discstr";
                 switch (m_SettingRules.SortOrder)
                 {
@@ -230,7 +230,7 @@ namespace MusicTagWinApp.Instances
             internal void ResetSpecification(string folder)
             {
                 ListViewFileSettingFileInfo info = new ListViewFileSettingFileInfo { DirPath = folder, IncludeSubDir = queueRules._ExpressionGlobal.GetAlsoSaveLrcBesideMusicFile() };
-                queueRules._MethodGlobal.StartStub().AddForDir(info);
+                queueRules._MethodGlobal.GetListViewFileSetting().AddForDir(info);
                 m_ProcGlobal.Add(info);
             }
         }
@@ -252,7 +252,7 @@ namespace MusicTagWinApp.Instances
             internal void WriteSpecification(string folder)
             {
                 ListViewFileSettingFileInfo info = new ListViewFileSettingFileInfo { DirPath = folder, IncludeSubDir = systemRules.tokenRules.GetAlsoSaveLrcBesideMusicFile() };
-                systemRules._ObjectRules.StartStub().AddForDir(info);
+                systemRules._ObjectRules.GetListViewFileSetting().AddForDir(info);
                 fieldRules.Add(info);
             }
         }

@@ -23,7 +23,7 @@ namespace MusicTagWinApp.Instances
             bool r = DisablePage();
             if(ForgotPage())
             {
-                MusicTag.Readers.InstanceObject.SetMapper(QueryStub().Values, (t) => { t.Refresh(); });
+                MusicTag.Readers.InstanceObject.SetMapper(GetFieldComboBoxes().Values, (t) => { t.Refresh(); });
                 _ConsumerSystem.Focus();
             }
 
@@ -32,16 +32,16 @@ namespace MusicTagWinApp.Instances
             // down.
             _ConsumerSystem.ItemSelectionChanged -= new ListViewItemSelectionChangedEventHandler(PopInterceptor);
 
-            foreach (var item in ResolveStub)
+            foreach (var item in FieldLabelsAndHandlers)
             {
                 if (!DisablePage())
                 {
                     // The text-change handlers are detached together with the selection handler,
                     // so that refreshing fields for the new selection is not taken as an edit.
-                    QueryStub()[item.Key].TextChanged -= item.Value.Item2;
+                    GetFieldComboBoxes()[item.Key].TextChanged -= item.Value.Item2;
                 }
             }
-            MusicTag.Readers.InstanceObject.SetMapper(QueryStub(), InsertStub);
+            MusicTag.Readers.InstanceObject.SetMapper(GetFieldComboBoxes(), InsertStub);
             foreach (ListViewItem item in _ConsumerSystem.Items)
             {
                 TagSystemRole frame = new()
@@ -63,7 +63,7 @@ namespace MusicTagWinApp.Instances
                         frame._TemplateRules.Selected = !frame._TemplateRules.Selected;
                         if (!ForgotPage())
                         {
-                            MusicTag.Readers.InstanceObject.SetMapper(ValidateStub(), frame.QuerySpecification);
+                            MusicTag.Readers.InstanceObject.SetMapper(GetFieldValueCounts(), frame.QuerySpecification);
                             continue;
                         }
                         break;
@@ -74,16 +74,16 @@ namespace MusicTagWinApp.Instances
                 {
                     continue;
                 }
-                MusicTag.Readers.InstanceObject.SetMapper(ValidateStub(), frame.QuerySpecification);
+                MusicTag.Readers.InstanceObject.SetMapper(GetFieldValueCounts(), frame.QuerySpecification);
             }
             // Reattached only after the loop, so the handler sees the finished selection rather
             // than each intermediate state.
             _ConsumerSystem.ItemSelectionChanged += new ListViewItemSelectionChangedEventHandler(PopInterceptor);
-            foreach (var item in ResolveStub)
+            foreach (var item in FieldLabelsAndHandlers)
             {
                 if (!DisablePage())
                 {
-                    QueryStub()[item.Key].TextChanged += item.Value.Item2;
+                    GetFieldComboBoxes()[item.Key].TextChanged += item.Value.Item2;
                 }
             }
             // Exactly one selected item shows that item's fields; zero or several selected items
@@ -102,7 +102,7 @@ namespace MusicTagWinApp.Instances
                 RegisterInterceptor();
             }
             SelectInterceptor();
-            MusicTag.Readers.InstanceObject.SetMapper(QueryStub().Values, (t) => { t.Refresh(); });
+            MusicTag.Readers.InstanceObject.SetMapper(GetFieldComboBoxes().Values, (t) => { t.Refresh(); });
         }
 
         private string ResetInterceptor(ListViewItem last, string vis)
@@ -249,7 +249,7 @@ namespace MusicTagWinApp.Instances
                 change = adapterOffsets;
             }
             _ConsumerSystem.BeginUpdate();
-            bool isAnyFileMode = StartStub().IsAnyFileMode();
+            bool isAnyFileMode = GetListViewFileSetting().IsAnyFileMode();
 
             foreach (ListViewItem item in _ConsumerSystem.SelectedItems)
             {
@@ -270,11 +270,11 @@ namespace MusicTagWinApp.Instances
                     }
                 }
 
-                ComputePage(StartStub(), item.Tag as string);
+                ComputePage(GetListViewFileSetting(), item.Tag as string);
             }
             // Runs after the loop so the items are not dropped from this collection while the list
             // is still being walked.
-            SortStub.RemoveAll(l => l.Item1.Selected);
+            AllRows.RemoveAll(l => l.Item1.Selected);
             // The updated totals are written back before the display is refreshed, so the refresh
             // reads current values.
             _FacadeSystem.Tag = subOffsets;
@@ -296,7 +296,7 @@ namespace MusicTagWinApp.Instances
                 }
             }
             MerchantGlobal[] warmStructure = GetSelectedFiles();
-            MerchantSystemContainer container = new(SelectGlobal());
+            MerchantSystemContainer container = new(GetTaskbarProgress());
             RevertInterceptor(warmStructure, container);
             // Runs after the removal has been queued.
             container.CheckSystem();
@@ -306,15 +306,15 @@ namespace MusicTagWinApp.Instances
         {
             try
             {
-                if (!StartStub().IsAnyFileMode())
+                if (!GetListViewFileSetting().IsAnyFileMode())
                 {
                     ResolveDescriptor();
                 }
                 // A drop that carries no file list gives null here.
                 string[] scalingUncertainties = ((IDataObject)WritePage(attr)).GetData(DataFormats.FileDrop, true) as string[];
-                MerchantSystemContainer source = new(SelectGlobal());
-                StartStub().DisableForDir();
-                StartStub().EnableForAnyFile();
+                MerchantSystemContainer source = new(GetTaskbarProgress());
+                GetListViewFileSetting().DisableForDir();
+                GetListViewFileSetting().EnableForAnyFile();
                 WriteStub();
                 AggregationPublicEvent(source, scalingUncertainties);
                 source.CheckSystem();

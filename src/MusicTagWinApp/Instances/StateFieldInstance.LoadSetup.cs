@@ -158,7 +158,7 @@ namespace MusicTagWinApp.Instances
                 // from LogoutStub pair in order with the combo boxes in m_ConfigGlobal followed by
                 // m_IdentifierField; the button and combo lists must keep the same order and
                 // length.
-                btn.Tag = QueryStub().First(Global.m_AnnotationGlobal ?? (Global.m_AnnotationGlobal = Global.CalculateSpecification)).Key;
+                btn.Tag = GetFieldComboBoxes().First(Global.m_AnnotationGlobal ?? (Global.m_AnnotationGlobal = Global.CalculateSpecification)).Key;
                 btn.Click += RegisterStub;
             }
 
@@ -195,7 +195,7 @@ namespace MusicTagWinApp.Instances
 
             // Union keeps "any" first and drops it from the remaining names if it appears there
             // too, so the menu never shows it twice.
-            var arr = new[] { "any" }.Union(CreateStub());
+            var arr = new[] { "any" }.Union(GetFieldKeys());
             vali.setterGlobal = infoTag.DropDownItems;
             foreach (var item in arr)
             {

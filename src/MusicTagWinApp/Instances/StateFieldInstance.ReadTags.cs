@@ -208,7 +208,7 @@ namespace MusicTagWinApp.Instances
                 stateListener.taskRules = this;
                 stateListener._PrototypeRules = info;
                 stateListener.m_CustomerRules = cfg;
-                InstanceObject.SetMapper(m_FilterRules.ValidateStub(), new Action<KeyValuePair<string, (Dictionary<string, int>, List<(string, bool)>)>>(stateListener.PrintSpecification));
+                InstanceObject.SetMapper(m_FilterRules.GetFieldValueCounts(), new Action<KeyValuePair<string, (Dictionary<string, int>, List<(string, bool)>)>>(stateListener.PrintSpecification));
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal void PostSpecification(string res, Dictionary<string, int> pol, List<(string, bool)> c, string item2)
@@ -283,7 +283,7 @@ namespace MusicTagWinApp.Instances
             {
                 string key = def.Key;
                 ComboBox comboBox = def.Value;
-                var map = configurationRules.ValidateStub()[key];
+                var map = configurationRules.GetFieldValueCounts()[key];
                 Dictionary<string, int> dictionary = map.Item1;
                 List<(string, bool)> valueTupleList = map.Item2;
                 configurationRules.ForgotInterceptor(comboBox);
@@ -405,7 +405,7 @@ namespace MusicTagWinApp.Instances
             {
                 string key = init.Key;
                 ComboBox comboBox = init.Value;
-                List<(string, bool)> valueTupleList = this.m_WatcherRules.ValidateStub()[key].Item2;
+                List<(string, bool)> valueTupleList = this.m_WatcherRules.GetFieldValueCounts()[key].Item2;
                 this.m_WatcherRules.ForgotInterceptor(comboBox);
                 // A single file's value is shown directly; an empty value is only shown, never
                 // added as an item.
@@ -427,7 +427,7 @@ namespace MusicTagWinApp.Instances
                 var listenerMock = new DefinitionRules();
                 string key = v.Key;
                 listenerMock.m_RoleRules = v.Value;
-                var stateMapperInstancePriority = this.m_WatcherRules.ValidateStub()[key];
+                var stateMapperInstancePriority = this.m_WatcherRules.GetFieldValueCounts()[key];
                 Dictionary<string, int> dictionary = stateMapperInstancePriority.Item1;
                 List<(string, bool)> valueTupleList = stateMapperInstancePriority.Item2;
                 // Lyrics get no drop-down items; the field shows the one shared value only when it
@@ -476,7 +476,7 @@ namespace MusicTagWinApp.Instances
             {
                 string key = i.Key;
                 ComboBox comboBox = i.Value;
-                List<(string, bool)> valueTupleList = this.m_WatcherRules.ValidateStub()[key].Item2;
+                List<(string, bool)> valueTupleList = this.m_WatcherRules.GetFieldValueCounts()[key].Item2;
                 this.m_WatcherRules.ForgotInterceptor(comboBox);
                 comboBox.Text = "";
                 valueTupleList.Clear();

@@ -43,7 +43,7 @@ namespace MusicTagWinApp.Instances
             // Every field's current text goes into the map, keyed by the field's key, so Add
             // throws if two fields share a key.
             Dictionary<string, object> dic = new Dictionary<string, object>();
-            foreach (var item in QueryStub())
+            foreach (var item in GetFieldComboBoxes())
             {
                 dic.Add(item.Key, item.Value.Text);
             }
@@ -91,7 +91,7 @@ namespace MusicTagWinApp.Instances
                 return;
             }
 
-            MerchantSystemContainer frmProgress = new MerchantSystemContainer(SelectGlobal());
+            MerchantSystemContainer frmProgress = new MerchantSystemContainer(GetTaskbarProgress());
             // InvokeInterceptor is async void and returns at its first await, so the progress
             // window is shown while the write is still running.
             InvokeInterceptor(itemInfos, frmProgress, dic, validOp, _WrapperField);
@@ -107,7 +107,7 @@ namespace MusicTagWinApp.Instances
             {
                 if (DatabaseMapper.VisitContainer($"{string.Format(Resources.SortMap(), MusicTagWinApp.Listeners.WrapperTagListener.SortTag().Count)}{"\n"}{MusicTagWinApp.Listeners.WrapperTagListener.ResolveTag()}"))
                 {
-                    MerchantSystemContainer frmProgress = new MerchantSystemContainer(SelectGlobal());
+                    MerchantSystemContainer frmProgress = new MerchantSystemContainer(GetTaskbarProgress());
                     LogoutInterceptor(frmProgress);
                     frmProgress.CheckSystem();
                 }
@@ -116,7 +116,7 @@ namespace MusicTagWinApp.Instances
             {
                 if (DatabaseMapper.VisitContainer($"{string.Format(Resources.AssetMap(), MusicTagWinApp.Listeners.WrapperTagListener.CancelTag.Count)}{"\n"}{MusicTagWinApp.Listeners.WrapperTagListener.AssetTag()}"))
                 {
-                    MerchantSystemContainer frmProgress = new MerchantSystemContainer(SelectGlobal());
+                    MerchantSystemContainer frmProgress = new MerchantSystemContainer(GetTaskbarProgress());
                     ChangeInterceptor(frmProgress);
                     frmProgress.CheckSystem();
                 }
@@ -169,7 +169,7 @@ namespace MusicTagWinApp.Instances
                 }
                 bool isChs2Cht = checkState.Value;
 
-                MerchantSystemContainer frmProgress = new MerchantSystemContainer(SelectGlobal());
+                MerchantSystemContainer frmProgress = new MerchantSystemContainer(GetTaskbarProgress());
                 CountInterceptor(stubs, frmProgress, isChs2Cht);
                 frmProgress.CheckSystem();
             }
@@ -258,7 +258,7 @@ namespace MusicTagWinApp.Instances
 
                     // The progress window is created before the item check, so backing out still
                     // leaves an unshown window object behind.
-                    MerchantSystemContainer frmProgress = new MerchantSystemContainer(SelectGlobal());
+                    MerchantSystemContainer frmProgress = new MerchantSystemContainer(GetTaskbarProgress());
 
                     var itemInfos = GetSelectedFiles();
                     var checkState = AskToWriteReadOnlyFiles(itemInfos);
@@ -309,13 +309,13 @@ namespace MusicTagWinApp.Instances
                     tagEditFrm.WriteMapper(m_MessageField);
                     tagEditFrm.CustomizeMapper(new string[] { tag });
 
-                    tagEditFrm.AwakeMapper(new string[] { QueryStub()[tag].Text });
+                    tagEditFrm.AwakeMapper(new string[] { GetFieldComboBoxes()[tag].Text });
 
                     if (tagEditFrm.ShowDialog() == DialogResult.OK)
                     {
                         // The chosen converter is looked up by the dialog's result key and applied
                         // to the field's current text, replacing it.
-                        QueryStub()[tag].Text = m_MessageField.SelectRegistry(tag, ListStubSerializer.CancelRegistry()[tagEditFrm.ListMapper()], QueryStub()[tag].Text);
+                        GetFieldComboBoxes()[tag].Text = m_MessageField.SelectRegistry(tag, ListStubSerializer.CancelRegistry()[tagEditFrm.ListMapper()], GetFieldComboBoxes()[tag].Text);
                     }
                 }
             }
@@ -360,7 +360,7 @@ namespace MusicTagWinApp.Instances
                         {
                             // Every listed field is converted with the same chosen converter in
                             // one pass.
-                            QueryStub()[item].Text = m_MessageField.SelectRegistry(item, ListStubSerializer.CancelRegistry()[tagEditFrm.ListMapper()], QueryStub()[item].Text);
+                            GetFieldComboBoxes()[item].Text = m_MessageField.SelectRegistry(item, ListStubSerializer.CancelRegistry()[tagEditFrm.ListMapper()], GetFieldComboBoxes()[item].Text);
                         }
                     }
                 }
@@ -370,7 +370,7 @@ namespace MusicTagWinApp.Instances
         void CompareStub(object task, EventArgs token)
         {
             // Every field in the map is processed, and each one's text is replaced in place.
-            foreach (ComboBox item in QueryStub().Values)
+            foreach (ComboBox item in GetFieldComboBoxes().Values)
             {
                 item.Text = FilterMapperStructBuilder.PreparePredicate().DisablePredicate(item.Text);
             }
@@ -378,7 +378,7 @@ namespace MusicTagWinApp.Instances
 
         void RunStub(object task, EventArgs reg)
         {
-            foreach (ComboBox item in QueryStub().Values)
+            foreach (ComboBox item in GetFieldComboBoxes().Values)
             {
                 item.Text = (string)SearchValue(SortValue(), StopPage(item));
             }

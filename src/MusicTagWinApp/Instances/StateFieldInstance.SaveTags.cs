@@ -311,9 +311,9 @@ namespace MusicTagWinApp.Instances
             }, CancellationToken.None);
             // 被修改了的 item 在内存实例中的索引
             List<MerchantGlobal> merchantGlobals = new List<MerchantGlobal>();
-            for (int i = 0; i < SortStub.Count; i++)
+            for (int i = 0; i < AllRows.Count; i++)
             {
-                ListViewItem listItem = SortStub[i].Item1;
+                ListViewItem listItem = AllRows[i].Item1;
                 // The path in the descriptor is compared with the list item's Tag as text.
                 if (descriptorStates.Find((ConfigDescriptorState reference) => reference["filepath"] as string == listItem.Tag as string) != null)
                 {

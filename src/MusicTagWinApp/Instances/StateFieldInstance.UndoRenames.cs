@@ -43,9 +43,9 @@ namespace MusicTagWinApp.Instances
 
             // Rows are matched on the current path (Item2); a failed entry leaves its row as it is.
             List<MerchantGlobal> merchantGlobals = new List<MerchantGlobal>();
-            for (int i = 0; i < SortStub.Count; i++)
+            for (int i = 0; i < AllRows.Count; i++)
             {
-                ListViewItem listItem = SortStub[i].Item1;
+                ListViewItem listItem = AllRows[i].Item1;
                 (string, string, bool) entry = undo.tokenRegistry.Find(e => e.Item2 == listItem.Tag as string);
                 if (entry.Item1 != null)
                 {
@@ -104,7 +104,7 @@ namespace MusicTagWinApp.Instances
                         if (fieldRegistry.Exists)
                         {
                             fieldRegistry.MoveTo(restore);
-                            m_InterceptorRegistry.StartStub().UpdateForAnyFile(current, restore);
+                            m_InterceptorRegistry.GetListViewFileSetting().UpdateForAnyFile(current, restore);
                             WrapperTagListener.PrepareTag(current, restore, listener);
                             _SystemRegistry++;
                             continue;

@@ -286,7 +286,7 @@ namespace MusicTagWinApp.Instances
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static List<SetterObject.ColumnHeaderInfo> DestroyStub()
+		private static List<SetterObject.ColumnHeaderInfo> GetColumnHeaderInfos()
 		{
 			return m_RegField;
 		}
@@ -298,7 +298,7 @@ namespace MusicTagWinApp.Instances
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private Dictionary<string, ComboBox> QueryStub()
+		private Dictionary<string, ComboBox> GetFieldComboBoxes()
 		{
 			return workerField;
 		}
@@ -306,7 +306,7 @@ namespace MusicTagWinApp.Instances
 		/// <summary>
 		/// Read-only view of mockField. It returns the same dictionary instance, not a copy.
 		/// </summary>
-		private Dictionary<string, (Label, EventHandler)> ResolveStub
+		private Dictionary<string, (Label, EventHandler)> FieldLabelsAndHandlers
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
@@ -316,7 +316,7 @@ namespace MusicTagWinApp.Instances
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private Dictionary<string, (Dictionary<string, int>, List<(string, bool)>)> ValidateStub()
+		private Dictionary<string, (Dictionary<string, int>, List<(string, bool)>)> GetFieldValueCounts()
 		{
 			return m_InterpreterField;
 		}
@@ -325,7 +325,7 @@ namespace MusicTagWinApp.Instances
 		/// Returns the same list instance held in _TokenizerField, so changes made through it
 		/// change the form's state.
 		/// </summary>
-		private List<(ListViewItem, bool)> SortStub
+		private List<(ListViewItem, bool)> AllRows
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
@@ -335,19 +335,19 @@ namespace MusicTagWinApp.Instances
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private string[] CreateStub()
+		private string[] GetFieldKeys()
 		{
 			return m_AuthenticationField;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private string CancelStub()
+		private string GetLastFilterText()
 		{
 			return singletonField;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void IncludeStub(string task)
+		private void SetLastFilterText(string task)
 		{
 			singletonField = task;
 		}
@@ -369,25 +369,25 @@ namespace MusicTagWinApp.Instances
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void RevertStub(ListViewFileSetting v)
+		private void SetListViewFileSetting(ListViewFileSetting v)
 		{
 			_ComposerField = v;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private ListViewFileSetting StartStub()
+		private ListViewFileSetting GetListViewFileSetting()
 		{
 			return _ComposerField;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private ProductFieldInstance SelectGlobal()
+		private ProductFieldInstance GetTaskbarProgress()
 		{
 			return m_StatusField;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private string[] DeleteGlobal()
+		private string[] GetStartArgs()
 		{
 			return invocationField;
 		}
