@@ -79,7 +79,7 @@ namespace MusicTagWinApp.Tests
                 ((ToolStripItem)typeof(StateFieldInstance).GetField("infoTag", flags).GetValue(form)).Tag = "any";
                 var filter = (ToolStripTextBox)typeof(StateFieldInstance).GetField("m_AccountTag", flags).GetValue(form);
                 filter.Text = "beta";
-                typeof(StateFieldInstance).GetMethod("RunInterceptor", flags).Invoke(form, new object[] { false, true });
+                typeof(StateFieldInstance).GetMethod("ApplyFilter", flags).Invoke(form, new object[] { false, true });
                 Assert.Equal(files[1], Assert.Single(list.Items.Cast<ListViewItem>()).Tag);
                 // Closing saves the filter text; the next start must show every file again.
                 filter.Text = "";
@@ -131,7 +131,7 @@ namespace MusicTagWinApp.Tests
                         tag.Save();
                     }
                 // The refresh that a rename starts: no progress form.
-                typeof(StateFieldInstance).GetMethod("AddInterceptor", flags).Invoke(form, new object[] { true, false, false, null });
+                typeof(StateFieldInstance).GetMethod("RefreshSelectedTags", flags).Invoke(form, new object[] { true, false, false, null });
                 pump();
                 var fields = (Dictionary<string, ComboBox>)typeof(StateFieldInstance).GetMethod("GetFieldComboBoxes", flags).Invoke(form, null);
                 Assert.Equal("New", fields["title"].Text);

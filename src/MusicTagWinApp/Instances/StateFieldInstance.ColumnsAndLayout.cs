@@ -423,7 +423,7 @@ namespace MusicTagWinApp.Instances
             }
 
             AllRows.Clear();
-            PopInterceptor(null, null);
+            ListItemSelectionChanged(null, null);
             CollectInterceptor(null);
         }
 

@@ -109,11 +109,11 @@ namespace MusicTagWinApp.Instances
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void StopStub((string, bool) msgWrapper) =>
-            AddInterceptor(false, true, true, msgWrapper);
+            RefreshSelectedTags(false, true, true, msgWrapper);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DisableStub((string, bool) msgWrapper) =>
-            AddInterceptor(false, true, true, msgWrapper);
+            RefreshSelectedTags(false, true, true, msgWrapper);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CheckStub() => observerSystem.Enabled = !(false);

@@ -96,7 +96,7 @@ namespace MusicTagWinApp.Instances
             // Forces a collection after a batch that may have held many tag objects and picture
             // byte arrays.
             GC.Collect();
-            AddInterceptor(false, true, true, ifo);
+            RefreshSelectedTags(false, true, true, ifo);
         }
 
         private sealed partial class MapperSystemRole

@@ -236,20 +236,20 @@ namespace MusicTagWinApp.Instances
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ReadTagsClick(object init, EventArgs caller) => this.AddInterceptor(true, true, true);
+        private void ReadTagsClick(object init, EventArgs caller) => this.RefreshSelectedTags(true, true, true);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void AddInterceptor(
+        private void RefreshSelectedTags(
           bool updateinit,
           bool usecfg,
           bool ignoretemplate,
           (string, bool)? cfg2 = null)
         {
-            this.DestroyInterceptor(this.GetSelectedFiles(), updateinit, usecfg, ignoretemplate, cfg2);
+            this.RefreshTags(this.GetSelectedFiles(), updateinit, usecfg, ignoretemplate, cfg2);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void DestroyInterceptor(
+        private void RefreshTags(
           StateFieldInstance.MerchantGlobal[] param,
           bool ismap,
           bool outputrole,

@@ -1565,12 +1565,12 @@ namespace MusicTagWinApp.Instances
             // 
             // m_ReaderSystem
             // 
-            this.m_ReaderSystem.Tick += new System.EventHandler(this.CloneInterceptor);
+            this.m_ReaderSystem.Tick += new System.EventHandler(this.TotalsTimerTick);
             // 
             // _ModelTag
             // 
             this._ModelTag.Interval = 500;
-            this._ModelTag.Tick += new System.EventHandler(this.ComputeInterceptor);
+            this._ModelTag.Tick += new System.EventHandler(this.FilterTimerTick);
             // 
             // requestTag
             // 
@@ -2191,7 +2191,7 @@ namespace MusicTagWinApp.Instances
             this._ConsumerSystem.AfterLabelEdit += new System.Windows.Forms.LabelEditEventHandler(this.RemoveStub);
             this._ConsumerSystem.BeforeLabelEdit += new System.Windows.Forms.LabelEditEventHandler(this.CustomizeStub);
             this._ConsumerSystem.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.ListInterceptor);
-            this._ConsumerSystem.ItemSelectionChanged += new System.Windows.Forms.ListViewItemSelectionChangedEventHandler(this.PopInterceptor);
+            this._ConsumerSystem.ItemSelectionChanged += new System.Windows.Forms.ListViewItemSelectionChangedEventHandler(this.ListItemSelectionChanged);
             this._ConsumerSystem.DragDrop += new System.Windows.Forms.DragEventHandler(this.ViewInterceptor);
             this._ConsumerSystem.DragEnter += new System.Windows.Forms.DragEventHandler(this.AwakeInterceptor);
             this._ConsumerSystem.DragLeave += new System.EventHandler(this.VerifyInterceptor);

@@ -48,7 +48,7 @@ namespace MusicTagWinApp.Instances
 			if (GetListViewFileSetting().IsAnyFileMode())
 			{
 				ResolveDescriptor();
-				InvokeDescriptor(false);
+				UpdateTotals(false);
 			}
 			obj.fieldRules = new List<ListViewFileSettingFileInfo>();
 			obj.systemRules.tokenRules.MapTag().ForEach(obj.WriteSpecification);
@@ -114,13 +114,13 @@ namespace MusicTagWinApp.Instances
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void CancelDescriptor()
 		{
-			// Reads the all-rows totals cached in the Tag when InvokeDescriptor last ran over
+			// Reads the all-rows totals cached in the Tag when UpdateTotals last ran over
 			// every row; falls back to zero when no tuple has been stored yet.
 			var (allDuration, allSize) = adapterSystem.Tag is ValueTuple<long, long> allTotals ? allTotals : (0L, 0L);
 			DestroyPage(adapterSystem, $"{_ConsumerSystem.Items.Count} ({MusicTag.States.ConfigDescriptorState.ForgotRegistry(allDuration)} | {DatabaseMapper.ChangeRegistry(allSize)})");
 
 			// The selected totals come back through PushPage, not straight from _FacadeSystem.Tag,
-			// and are re-rendered with the same "count (duration | size)" format InvokeDescriptor
+			// and are re-rendered with the same "count (duration | size)" format UpdateTotals
 			// uses.
 			var (selectedDuration, selectedSize) = PushPage(_FacadeSystem) is ValueTuple<long, long> selectedTotals ? selectedTotals : (0L, 0L);
 			_FacadeSystem.Text = $"{_ConsumerSystem.SelectedItems.Count} ({MusicTag.States.ConfigDescriptorState.ForgotRegistry(selectedDuration)} | {DatabaseMapper.ChangeRegistry(selectedSize)})";
@@ -141,7 +141,7 @@ namespace MusicTagWinApp.Instances
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void InvokeDescriptor(bool extractinstance)
+		private void UpdateTotals(bool extractinstance)
 		{
 			long totalDuration = 0;
 			long totalSize = 0;
@@ -277,7 +277,7 @@ namespace MusicTagWinApp.Instances
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void PopInterceptor(object task, ListViewItemSelectionChangedEventArgs cont)
+		private void ListItemSelectionChanged(object task, ListViewItemSelectionChangedEventArgs cont)
 		{
 			FactoryTokenExporter emp = new FactoryTokenExporter
 			{
@@ -333,7 +333,7 @@ namespace MusicTagWinApp.Instances
 					CollectInterceptor(visitor);
 					// Selected totals are recomputed from the rows here because the
 					// single-selection path does not use the incremental adjustment.
-					InvokeDescriptor(true);
+					UpdateTotals(true);
 				}
 			}
 			else
@@ -386,11 +386,11 @@ namespace MusicTagWinApp.Instances
 				RegisterInterceptor();
 			}
 
-			SelectInterceptor();
+			EnableSelectionCommands();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void SelectInterceptor()
+		private void EnableSelectionCommands()
 		{
 			// Commands that act on any selection are enabled for one or more rows; the second
 			// block enables commands that need exactly one row.
@@ -503,7 +503,7 @@ namespace MusicTagWinApp.Instances
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void CompareInterceptor()
+		private void RestartFilterTimer()
 		{
 			// A running timer is handed to InstantiatePage before Start, so the interval restarts
 			// from this call.

@@ -280,7 +280,7 @@ namespace MusicTagWinApp.Instances
                     }
                 }
 
-                singletonRegistry.AddInterceptor(false, true, true, msgWrapper);
+                singletonRegistry.RefreshSelectedTags(false, true, true, msgWrapper);
             }
         }
 

@@ -97,11 +97,11 @@ namespace MusicTagWinApp.Instances
 
             // Runs after the worker has finished, so every batch queued through Progress has been
             // posted to the UI thread before the list is finalised.
-            this.RunInterceptor(true, false);
+            this.ApplyFilter(true, false);
             this._ConsumerSystem.EndUpdate();
             this._ConsumerSystem.ListViewItemSorter = sorter;
             adapter._ComparatorRules.PrepareSystem();
-            this.InvokeDescriptor(false);
+            this.UpdateTotals(false);
             // Errors are collected during the scan and shown only after the progress window is
             // closed; BeginInvoke lets this method return before the report appears.
             if (adapter._RequestRules.AssetToken() > 0)

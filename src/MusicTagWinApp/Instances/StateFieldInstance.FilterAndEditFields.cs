@@ -22,7 +22,7 @@ namespace MusicTagWinApp.Instances
         /// with a hidden flag in AllRows.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void RunInterceptor(bool isClean, bool isAppend)
+        private void ApplyFilter(bool isClean, bool isAppend)
         {
             VisitorRulesSchema customerRulesSchema = new VisitorRulesSchema();
             customerRulesSchema.configurationRules = this;
@@ -56,7 +56,7 @@ namespace MusicTagWinApp.Instances
             }
             // Selection and field-change handlers are detached during the rebuild so refilling the
             // list and combo boxes does not fire them per row; they are reattached afterwards.
-            this._ConsumerSystem.ItemSelectionChanged -= this.PopInterceptor;
+            this._ConsumerSystem.ItemSelectionChanged -= this.ListItemSelectionChanged;
             foreach (KeyValuePair<string, ValueTuple<Label, EventHandler>> current in FieldLabelsAndHandlers)
             {
                 GetFieldComboBoxes()[current.Key].TextChanged -= current.Value.Item2;
@@ -140,23 +140,23 @@ namespace MusicTagWinApp.Instances
                                                      select value.Item1).ToArray<ListViewItem>());
             }
             SetLastFilterText(customerRulesSchema.structRules);
-            this._ConsumerSystem.ItemSelectionChanged += this.PopInterceptor;
+            this._ConsumerSystem.ItemSelectionChanged += this.ListItemSelectionChanged;
             foreach (KeyValuePair<string, ValueTuple<Label, EventHandler>> current2 in FieldLabelsAndHandlers)
             {
                 CalcPage(GetFieldComboBoxes()[current2.Key], current2.Value.Item2);
             }
-            this.PatchInterceptor(false);
+            this.ScheduleTotalsUpdate(false);
             // Exactly one selected row loads that track; zero or several selected rows take the
             // other path.
             if (this._ConsumerSystem.SelectedItems.Count == 1)
             {
-                this.PopInterceptor(null, null);
+                this.ListItemSelectionChanged(null, null);
             }
             else
             {
                 this.RegisterInterceptor();
             }
-            this.SelectInterceptor();
+            this.EnableSelectionCommands();
             if (isAppend)
             {
                 this._ConsumerSystem.EndUpdate();
@@ -169,10 +169,10 @@ namespace MusicTagWinApp.Instances
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void ComputeInterceptor(object instance, EventArgs attr)
+        private void FilterTimerTick(object instance, EventArgs attr)
         {
             // Runs the filter with the sorter suspended and with the unchanged-text check active.
-            this.RunInterceptor(false, true);
+            this.ApplyFilter(false, true);
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace MusicTagWinApp.Instances
         /// calls before the tick collapse into one.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void PatchInterceptor(bool containstask)
+        private void ScheduleTotalsUpdate(bool containstask)
         {
             this.m_ReaderSystem.Tag = containstask;
             if (!this.m_ReaderSystem.Enabled)
@@ -190,14 +190,14 @@ namespace MusicTagWinApp.Instances
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void CloneInterceptor(object var1, EventArgs selection)
+        private void TotalsTimerTick(object var1, EventArgs selection)
         {
             bool flag = false;
             if (this.m_ReaderSystem.Tag is bool)
             {
                 flag = (bool)this.m_ReaderSystem.Tag;
             }
-            this.InvokeDescriptor(flag);
+            this.UpdateTotals(flag);
             this.m_ReaderSystem.Stop();
         }
 

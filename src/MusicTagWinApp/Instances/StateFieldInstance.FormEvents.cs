@@ -278,7 +278,7 @@ namespace MusicTagWinApp.Instances
         void ViewStub(object ident, EventArgs token)
         {
             InstantiatePage(this.requestTag);
-            this.AddInterceptor(true, false, false, default((string, bool)?));
+            this.RefreshSelectedTags(true, false, false, default((string, bool)?));
         }
 
         protected override bool ProcessCmdKey(ref Message res, Keys ord)
@@ -347,7 +347,7 @@ namespace MusicTagWinApp.Instances
 
         void PublishStub(object asset, EventArgs attr)
         {
-            this.CompareInterceptor();
+            this.RestartFilterTimer();
         }
 
         void InterruptStub(object key, EventArgs pol)

@@ -140,7 +140,7 @@ namespace MusicTagWinApp.Instances
                 StateFieldInstance form = m_ConnectionGlobal.m_BroadcasterGlobal;
                 form.infoTag.Tag = _ReaderGlobal;
                 form.infoTag.Text = Resources.ExcludeProducer.GetString(_ReaderGlobal);
-                form.RunInterceptor(true, true);
+                form.ApplyFilter(true, true);
             }
         }
 

@@ -18,7 +18,7 @@ namespace MusicTagWinApp.Instances
         /// Applies a bulk selection change: 0 selects every item, 1 clears every selection and 2
         /// inverts each item's selection; other values leave selection untouched.
         /// </summary>
-        private void MapInterceptor(int value, bool polinstall)
+        private void ChangeSelection(int value, bool polinstall)
         {
             bool r = DisablePage();
             if(ForgotPage())
@@ -30,7 +30,7 @@ namespace MusicTagWinApp.Instances
             // Selection events are detached for the duration of the loop so changing many items
             // does not run the single-item handler once per item; they are attached again further
             // down.
-            _ConsumerSystem.ItemSelectionChanged -= new ListViewItemSelectionChangedEventHandler(PopInterceptor);
+            _ConsumerSystem.ItemSelectionChanged -= new ListViewItemSelectionChangedEventHandler(ListItemSelectionChanged);
 
             foreach (var item in FieldLabelsAndHandlers)
             {
@@ -78,7 +78,7 @@ namespace MusicTagWinApp.Instances
             }
             // Reattached only after the loop, so the handler sees the finished selection rather
             // than each intermediate state.
-            _ConsumerSystem.ItemSelectionChanged += new ListViewItemSelectionChangedEventHandler(PopInterceptor);
+            _ConsumerSystem.ItemSelectionChanged += new ListViewItemSelectionChangedEventHandler(ListItemSelectionChanged);
             foreach (var item in FieldLabelsAndHandlers)
             {
                 if (!DisablePage())
@@ -92,16 +92,16 @@ namespace MusicTagWinApp.Instances
             {
                 if(polinstall)
                 {
-                    PatchInterceptor(true);
+                    ScheduleTotalsUpdate(true);
                 }
-                PopInterceptor(null, null);
+                ListItemSelectionChanged(null, null);
             }
             else
             {
-                PatchInterceptor(!polinstall);
+                ScheduleTotalsUpdate(!polinstall);
                 RegisterInterceptor();
             }
-            SelectInterceptor();
+            EnableSelectionCommands();
             MusicTag.Readers.InstanceObject.SetMapper(GetFieldComboBoxes().Values, (t) => { t.Refresh(); });
         }
 
@@ -158,7 +158,7 @@ namespace MusicTagWinApp.Instances
             // routine.
             if(_ConsumerSystem.Items.Count > 1)
             {
-                MapInterceptor(0, false);
+                ChangeSelection(0, false);
             }
             else if (_ConsumerSystem.Items.Count == 1)
             {
@@ -172,7 +172,7 @@ namespace MusicTagWinApp.Instances
             _ConsumerSystem.BeginUpdate();
             if (ForgotPage())
             {
-                MapInterceptor(1, false);
+                ChangeSelection(1, false);
             }
             _ConsumerSystem.EndUpdate();
         }
@@ -204,12 +204,12 @@ namespace MusicTagWinApp.Instances
                 // inverted across the whole list.
                 if (selectedNum == 1)
                 {
-                    MapInterceptor(1, false);
+                    ChangeSelection(1, false);
                     RunPage(lastItem, true);
                 }
                 else
                 {
-                    MapInterceptor(2, false);
+                    ChangeSelection(2, false);
                 }
             }
             else if (!ForgotPage())

@@ -184,7 +184,7 @@ namespace MusicTagWinApp.Instances
                 Application.DoEvents();
             }
 
-            owner.MapInterceptor(3, refreshStatusAllInfo);
+            owner.ChangeSelection(3, refreshStatusAllInfo);
             owner._ConsumerSystem.EndUpdate();
             MerchantSystemContainer frmProgress1 = exportCandidate.m_AttributeRules;
             frmProgress1?.PrepareSystem();

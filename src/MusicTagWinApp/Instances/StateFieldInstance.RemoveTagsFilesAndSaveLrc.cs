@@ -73,7 +73,7 @@ namespace MusicTagWinApp.Instances
 
             // Forces a collection after a batch that may have loaded many files' tag data.
             GC.Collect();
-            AddInterceptor(false, true, true, result);
+            RefreshSelectedTags(false, true, true, result);
         }
 
         private sealed class AttributeRegistry

@@ -117,7 +117,7 @@ namespace MusicTagWinApp.Instances
             }
             GC.Collect();
             sw.Stop();
-            AddInterceptor(false, true, true, result);
+            RefreshSelectedTags(false, true, true, result);
         }
 
         /// <summary>
@@ -347,10 +347,10 @@ namespace MusicTagWinApp.Instances
                 result.Item2 = true;
             }
             // DefineTag runs after all files are processed and before the progress window hands
-            // the result to DestroyInterceptor.
+            // the result to RefreshTags.
             WrapperTagListener.DefineTag();
             innerSw.Stop();
-            DestroyInterceptor(merchantGlobals.ToArray(), false, true, true, result, true);
+            RefreshTags(merchantGlobals.ToArray(), false, true, true, result, true);
         }
     }
 }

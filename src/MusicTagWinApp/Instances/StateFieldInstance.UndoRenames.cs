@@ -74,7 +74,7 @@ namespace MusicTagWinApp.Instances
             }
             // Cleared after the rows were matched: the renames just made back are not undone again.
             WrapperTagListener.DefineTag();
-            DestroyInterceptor(merchantGlobals.ToArray(), false, true, true, result, true);
+            RefreshTags(merchantGlobals.ToArray(), false, true, true, result, true);
         }
 
         private sealed partial class GetterStubSerializer
