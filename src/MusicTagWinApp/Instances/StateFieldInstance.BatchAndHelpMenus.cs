@@ -170,7 +170,7 @@ namespace MusicTagWinApp.Instances
         }
 
         /// <summary>
-        /// This writes the picture at index m_ParserField from the loaded item. When isi is true,
+        /// This writes the picture at index m_PictureIndex from the loaded item. When isi is true,
         /// the user picks the target in a save dialog and an existing file may be replaced. When
         /// isi is false, the picture goes next to the audio file and an existing file is never
         /// overwritten.
@@ -183,8 +183,8 @@ namespace MusicTagWinApp.Instances
                     List<ConfigDescriptorState.TestsRegistry> pictfields = m_MessageField["allpicturedata"] as List<ConfigDescriptorState.TestsRegistry>;
                     // An index past the end of the picture list is treated the same as having no
                     // picture.
-                    if (pictfields != null && m_ParserField < pictfields.Count) {
-                        var pict = pictfields[m_ParserField];
+                    if (pictfields != null && m_PictureIndex < pictfields.Count) {
+                        var pict = pictfields[m_PictureIndex];
                         string outdir = Path.GetDirectoryName((string)DisableValue(m_MessageField));
                         var outfilename = Path.GetFileNameWithoutExtension(m_MessageField.InsertRegistry());
                         // The extension comes from the picture's _ManagerRegistry, with ".jpg" as
@@ -403,7 +403,7 @@ namespace MusicTagWinApp.Instances
         {
             // The page is passed false before the update check starts. CheckStub is the callback
             // given to ConcatToken.
-            IncludePage(observerSystem, false);
+            SetItemEnabled(observerSystem, false);
             AccountGlobalService.ConcatToken(false, new Action(CheckStub));
         }
 

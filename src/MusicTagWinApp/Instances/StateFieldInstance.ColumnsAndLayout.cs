@@ -424,7 +424,7 @@ namespace MusicTagWinApp.Instances
 
             AllRows.Clear();
             ListItemSelectionChanged(null, null);
-            CollectInterceptor(null);
+            ShowTagInFields(null);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -79,7 +79,7 @@ namespace MusicTagWinApp.Instances
             var dict = dict_and_list.Item1;
             var list = dict_and_list.Item2;
 
-            ForgotInterceptor(c);
+            ResetComboBoxItems(c);
             c.Text = "";
 
             dict.Clear();
@@ -119,7 +119,7 @@ namespace MusicTagWinApp.Instances
         private void CheckStub() => observerSystem.Enabled = !(false);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void PrepareStub() => IncludePage(observerSystem, true);
+        private void PrepareStub() => SetItemEnabled(observerSystem, true);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool ForgotPage() => true;
@@ -224,7 +224,7 @@ namespace MusicTagWinApp.Instances
         internal static void PrintPage(object a) => ((ConfigDescriptorState)a).IncludeRules();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void IncludePage(object a, bool b) => ((ToolStripItem)a).Enabled = b;
+        internal static void SetItemEnabled(object a, bool b) => ((ToolStripItem)a).Enabled = b;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CancelPage(object a) => ((System.Windows.Forms.Timer)a).Start();

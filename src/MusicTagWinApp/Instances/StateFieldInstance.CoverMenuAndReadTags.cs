@@ -28,7 +28,7 @@ namespace MusicTagWinApp.Instances
                 // When the track has no picture list and several rows are selected, a new separate
                 // list is kept in m_UtilsField, so a picture can still be added for the whole
                 // selection.
-                List<ConfigDescriptorState.TestsRegistry> testsRegistryList = SetInterceptor();
+                List<ConfigDescriptorState.TestsRegistry> testsRegistryList = GetPictures();
                 if (testsRegistryList == null && this._ConsumerSystem.SelectedItems.Count > 1)
                 {
                     this.m_UtilsField = new List<ConfigDescriptorState.TestsRegistry>();
@@ -43,8 +43,8 @@ namespace MusicTagWinApp.Instances
                 testsRegistryList.Add(res);
                 // The current index is set to one less than SelectPage's result for the updated
                 // list.
-                this.m_ParserField = SelectPage(testsRegistryList) - 1;
-                this.FillInterceptor();
+                this.m_PictureIndex = SelectPage(testsRegistryList) - 1;
+                this.ShowCurrentPicture();
             }
             catch (Exception ex)
             {
@@ -192,22 +192,22 @@ namespace MusicTagWinApp.Instances
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CheckInterceptor(object ident, EventArgs caller)
         {
-            List<ConfigDescriptorState.TestsRegistry> testsRegistryList = this.SetInterceptor();
+            List<ConfigDescriptorState.TestsRegistry> testsRegistryList = this.GetPictures();
             if (testsRegistryList != null && testsRegistryList.Any<ConfigDescriptorState.TestsRegistry>())
             {
                 // Removes the picture at the current index and moves the selection back to the
                 // first picture. When the list is already empty and a stand-alone list for a
                 // multi-selection exists, that list is dropped and the resize toggle is reset, so
                 // the next save carries no picture change.
-                testsRegistryList.RemoveAt(this.m_ParserField);
-                this.m_ParserField = 0;
+                testsRegistryList.RemoveAt(this.m_PictureIndex);
+                this.m_PictureIndex = 0;
             }
             else if (this.m_UtilsField != null)
             {
                 this.m_UtilsField = (List<ConfigDescriptorState.TestsRegistry>) null;
                 this._WrapperField = false;
             }
-            this.FillInterceptor();
+            this.ShowCurrentPicture();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -218,7 +218,7 @@ namespace MusicTagWinApp.Instances
         {
             try
             {
-                ConfigDescriptorState.TestsRegistry testsRegistry = (this.m_MessageField["allpicturedata"] as List<ConfigDescriptorState.TestsRegistry>)[this.m_ParserField];
+                ConfigDescriptorState.TestsRegistry testsRegistry = (this.m_MessageField["allpicturedata"] as List<ConfigDescriptorState.TestsRegistry>)[this.m_PictureIndex];
                 // Preview needs a MIME type and positive dimensions. Otherwise nothing happens.
                 if (testsRegistry._ManagerRegistry == null || testsRegistry._ConfigRegistry <= 0 || testsRegistry.m_RuleRegistry <= 0)
                     return;
@@ -277,7 +277,7 @@ namespace MusicTagWinApp.Instances
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void PushInterceptor()
+        private void StoreColumnWidths()
         {
             foreach (ColumnHeader column in (ListView.ColumnHeaderCollection) this._ConsumerSystem.Columns)
             {
@@ -299,7 +299,7 @@ namespace MusicTagWinApp.Instances
         {
             // Current widths are stored first, so hiding columns in the dialog does not lose their
             // width.
-            this.PushInterceptor();
+            this.StoreColumnWidths();
             MusicTagWinApp.Common.SetterObject setterObject = new MusicTagWinApp.Common.SetterObject();
             if (setterObject.ShowDialog() != DialogResult.OK)
                 return;

@@ -1425,7 +1425,7 @@ namespace MusicTagWinApp.Instances
             this.m_GlobalSystem.Text = "...";
             this._SchemaSystem.SetToolTip(this.m_GlobalSystem, "Edit lyric");
             this.m_GlobalSystem.UseVisualStyleBackColor = true;
-            this.m_GlobalSystem.Click += new System.EventHandler(this.ReflectInterceptor);
+            this.m_GlobalSystem.Click += new System.EventHandler(this.EditLyricsClick);
             // 
             // m_WatcherSystem
             // 
@@ -2143,7 +2143,7 @@ namespace MusicTagWinApp.Instances
             this.objectSystem.TabIndex = 0;
             this.objectSystem.Text = "<";
             this.objectSystem.UseVisualStyleBackColor = true;
-            this.objectSystem.Click += new System.EventHandler(this.ConcatInterceptor);
+            this.objectSystem.Click += new System.EventHandler(this.PreviousPictureClick);
             // 
             // _FieldSystem
             // 
@@ -2163,7 +2163,7 @@ namespace MusicTagWinApp.Instances
             this.m_SystemSystem.TabIndex = 2;
             this.m_SystemSystem.Text = ">";
             this.m_SystemSystem.UseVisualStyleBackColor = true;
-            this.m_SystemSystem.Click += new System.EventHandler(this.MoveInterceptor);
+            this.m_SystemSystem.Click += new System.EventHandler(this.NextPictureClick);
             // 
             // connectionSystem
             // 

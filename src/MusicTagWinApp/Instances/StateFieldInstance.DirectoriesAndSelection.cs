@@ -330,7 +330,7 @@ namespace MusicTagWinApp.Instances
 						map.Add(colVal, 1);
 						list.Add((colVal, false));
 					});
-					CollectInterceptor(visitor);
+					ShowTagInFields(visitor);
 					// Selected totals are recomputed from the rows here because the
 					// single-selection path does not use the incremental adjustment.
 					UpdateTotals(true);
@@ -400,13 +400,13 @@ namespace MusicTagWinApp.Instances
 				m_FacadeField.Enabled = true;
 				_SerializerSystem.Enabled = true;
 				m_PrinterSystem.Enabled = true;
-				IncludePage(importerSystem, true);
+				SetItemEnabled(importerSystem, true);
 				m_ErrorSystem.Enabled = true;
 				_HelperSystem.Enabled = true;
 				m_AdvisorSystem.Enabled = true;
 				decoratorSystem.Enabled = true;
 				_ReponseSystem.Enabled = true;
-				IncludePage(_AlgoSystem, true);
+				SetItemEnabled(_AlgoSystem, true);
 				recordSystem.Enabled = true;
 				refField.Enabled = true;
 				_ProductSystem.Enabled = true;
@@ -415,18 +415,18 @@ namespace MusicTagWinApp.Instances
 				setterSystem.Enabled = true;
 				m_ServiceSystem.Enabled = true;
 				m_RepositoryTag.Enabled = true;
-				IncludePage(m_ClassSystem, true);
+				SetItemEnabled(m_ClassSystem, true);
 			}
 			else
 			{
 				m_FacadeField.Enabled = false;
 				_SerializerSystem.Enabled = false;
-				IncludePage(m_PrinterSystem, false);
+				SetItemEnabled(m_PrinterSystem, false);
 				importerSystem.Enabled = false;
 				m_ErrorSystem.Enabled = false;
 				_HelperSystem.Enabled = false;
 				m_AdvisorSystem.Enabled = false;
-				IncludePage(decoratorSystem, false);
+				SetItemEnabled(decoratorSystem, false);
 				_ReponseSystem.Enabled = false;
 				_AlgoSystem.Enabled = false;
 				recordSystem.Enabled = false;
@@ -436,8 +436,8 @@ namespace MusicTagWinApp.Instances
 				_ConfigSystem.Enabled = false;
 				setterSystem.Enabled = false;
 				m_ServiceSystem.Enabled = false;
-				IncludePage(m_RepositoryTag, false);
-				IncludePage(m_ClassSystem, false);
+				SetItemEnabled(m_RepositoryTag, false);
+				SetItemEnabled(m_ClassSystem, false);
 			}
 
 			if (cnt == 1)
@@ -446,9 +446,9 @@ namespace MusicTagWinApp.Instances
 				_ContextSystem.Enabled = true;
 				_DispatcherSystem.Enabled = true;
 				_ProcessSystem.Enabled = true;
-				IncludePage(_ParameterSystem, true);
+				SetItemEnabled(_ParameterSystem, true);
 				m_PolicySystem.Enabled = true;
-				IncludePage(valSystem, true);
+				SetItemEnabled(valSystem, true);
 				_IndexerSystem.Enabled = true;
 				_RegSystem.Enabled = true;
 				proxySystem.Enabled = true;
@@ -461,9 +461,9 @@ namespace MusicTagWinApp.Instances
 			{
 				_EventSystem.Enabled = false;
 				_ContextSystem.Enabled = false;
-				IncludePage(_DispatcherSystem, false);
+				SetItemEnabled(_DispatcherSystem, false);
 				_ProcessSystem.Enabled = false;
-				IncludePage(_ParameterSystem, false);
+				SetItemEnabled(_ParameterSystem, false);
 				m_PolicySystem.Enabled = false;
 				valSystem.Enabled = false;
 				_IndexerSystem.Enabled = false;
@@ -497,7 +497,7 @@ namespace MusicTagWinApp.Instances
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void DeleteInterceptor(object v, EventArgs cust)
 		{
-			CollectInterceptor(null);
+			ShowTagInFields(null);
 			CancelDescriptor();
 			InstantiatePage(_MappingSystem);
 		}

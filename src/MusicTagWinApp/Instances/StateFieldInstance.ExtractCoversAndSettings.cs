@@ -319,7 +319,7 @@ namespace MusicTagWinApp.Instances
         private async void SaveSettings(SchemaMapper form)
         {
             SerializerTagListener _SerializerTagListener = new SerializerTagListener { _ComposerRegistry = this };
-            PushInterceptor();
+            StoreColumnWidths();
             _SerializerTagListener.pageRegistry = new AppSettingData { ListViewFileSetting = GetListViewFileSetting() };
             _SerializerTagListener.filterTypeRegistry = infoTag.Tag as string;
             _SerializerTagListener.filterKeywordRegistry = m_AccountTag.Text;

@@ -207,7 +207,7 @@ namespace MusicTagWinApp.Instances
         /// multi-edit.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void CollectInterceptor(ConfigDescriptorState reference)
+        private void ShowTagInFields(ConfigDescriptorState reference)
         {
             StateFieldInstance.TaskMapperStructBuilder taskMapperStructBuilder = new StateFieldInstance.TaskMapperStructBuilder();
             taskMapperStructBuilder.m_WatcherRules = this;
@@ -219,25 +219,25 @@ namespace MusicTagWinApp.Instances
                 this.m_MessageField = taskMapperStructBuilder._ProxyRules;
                 InstanceObject.SetMapper(GetFieldComboBoxes(), new Action<KeyValuePair<string, ComboBox>>(taskMapperStructBuilder.SearchSpecification));
                 // The picture index is reset so a newly loaded track shows its first cover.
-                this.m_ParserField = 0;
-                this.FillInterceptor();
+                this.m_PictureIndex = 0;
+                this.ShowCurrentPicture();
                 return;
             }
             this.m_MessageField = null;
-            this.m_ParserField = 0;
+            this.m_PictureIndex = 0;
             if (this._ConsumerSystem.SelectedItems.Count <= 1)
             {
                 InstanceObject.SetMapper(GetFieldComboBoxes(), new Action<KeyValuePair<string, ComboBox>>(taskMapperStructBuilder.DestroySpecification));
-                this.ExcludeInterceptor();
+                this.ShowNoCover();
                 return;
             }
             InstanceObject.SetMapper(GetFieldComboBoxes(), new Action<KeyValuePair<string, ComboBox>>(taskMapperStructBuilder.AddSpecification));
             this.m_UtilsField = new List<ConfigDescriptorState.TestsRegistry>();
-            this.FillInterceptor();
+            this.ShowCurrentPicture();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void ForgotInterceptor(ComboBox spec)
+        private void ResetComboBoxItems(ComboBox spec)
         {
             // Lists of two items or fewer are left as they are.
             if (ResolvePage(spec.Items) <= 2)
@@ -252,7 +252,7 @@ namespace MusicTagWinApp.Instances
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void ExcludeInterceptor()
+        private void ShowNoCover()
         {
             // The placeholder is set only when a cover is shown; CenterImage marks that the
             // placeholder is already in place.
@@ -270,7 +270,7 @@ namespace MusicTagWinApp.Instances
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private List<ConfigDescriptorState.TestsRegistry> SetInterceptor()
+        private List<ConfigDescriptorState.TestsRegistry> GetPictures()
         {
             if (this.m_MessageField == null)
             {
@@ -280,12 +280,12 @@ namespace MusicTagWinApp.Instances
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void FillInterceptor()
+        private void ShowCurrentPicture()
         {
-            List<ConfigDescriptorState.TestsRegistry> list = this.SetInterceptor();
+            List<ConfigDescriptorState.TestsRegistry> list = this.GetPictures();
             if (list == null)
             {
-                this.ExcludeInterceptor();
+                this.ShowNoCover();
                 return;
             }
             // Paging controls appear only for more than one picture; for count 3 and index 0 the
@@ -293,13 +293,13 @@ namespace MusicTagWinApp.Instances
             this._TokenSystem.Visible = (SelectPage(list) > 1);
             if (this._TokenSystem.Visible)
             {
-                this._FieldSystem.Text = this.m_ParserField + 1 + "/" + list.Count;
-                this.objectSystem.Enabled = (this.m_ParserField > 0);
-                this.m_SystemSystem.Enabled = (this.m_ParserField < list.Count - 1);
+                this._FieldSystem.Text = this.m_PictureIndex + 1 + "/" + list.Count;
+                this.objectSystem.Enabled = (this.m_PictureIndex > 0);
+                this.m_SystemSystem.Enabled = (this.m_PictureIndex < list.Count - 1);
             }
-            if (this.m_ParserField >= 0 && this.m_ParserField < list.Count)
+            if (this.m_PictureIndex >= 0 && this.m_PictureIndex < list.Count)
             {
-                ConfigDescriptorState.TestsRegistry reference = list[this.m_ParserField];
+                ConfigDescriptorState.TestsRegistry reference = list[this.m_PictureIndex];
                 Image image = ConfigDescriptorState.RevertRules(reference);
                 // A picture that cannot be decoded leaves the previous display in place.
                 if (image == null)
@@ -319,35 +319,35 @@ namespace MusicTagWinApp.Instances
             // limit, such as "500x500" for a limit of 500, or "<keep>".
             if (this.m_UtilsField != null)
             {
-                this.ExcludeInterceptor();
+                this.ShowNoCover();
                 int pictureResolutionLimits = MusicTagWinApp.Properties.Settings.Default.PictureResolutionLimits;
                 this._ExpressionField.Text = (this._WrapperField ? string.Format("{0}x{1}", pictureResolutionLimits, pictureResolutionLimits) : "<keep>");
                 return;
             }
-            this.ExcludeInterceptor();
+            this.ShowNoCover();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void ConcatInterceptor(object setup, EventArgs reg)
+        private void PreviousPictureClick(object setup, EventArgs reg)
         {
             // Index 0 is the first picture; there is nothing before it.
-            if (this.m_ParserField <= 0)
+            if (this.m_PictureIndex <= 0)
             {
                 return;
             }
-            this.m_ParserField--;
-            this.FillInterceptor();
+            this.m_PictureIndex--;
+            this.ShowCurrentPicture();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void MoveInterceptor(object last, EventArgs token)
+        private void NextPictureClick(object last, EventArgs token)
         {
-            List<ConfigDescriptorState.TestsRegistry> list = this.SetInterceptor();
+            List<ConfigDescriptorState.TestsRegistry> list = this.GetPictures();
             // Advances only while a later picture exists.
-            if (list != null && this.m_ParserField < list.Count - 1)
+            if (list != null && this.m_PictureIndex < list.Count - 1)
             {
-                this.m_ParserField++;
-                this.FillInterceptor();
+                this.m_PictureIndex++;
+                this.ShowCurrentPicture();
             }
         }
 
@@ -376,7 +376,7 @@ namespace MusicTagWinApp.Instances
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void ReflectInterceptor(object init, EventArgs cust)
+        private void EditLyricsClick(object init, EventArgs cust)
         {
             // Lyrics editing needs a single loaded track.
             if (this.m_MessageField == null)

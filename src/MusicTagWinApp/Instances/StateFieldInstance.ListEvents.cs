@@ -451,23 +451,23 @@ namespace MusicTagWinApp.Instances
             m_RegistrySystem.Enabled = _ConsumerSystem.SelectedItems.Count > 0;
 
             _TaskTag.Enabled = false;
-            IncludePage(m_ContainerSystem, false);
+            SetItemEnabled(m_ContainerSystem, false);
             _ListenerSystem.Enabled = false;
             _ProccesorSystem.Enabled = false;
             _InfoSystem.Enabled = false;
-            IncludePage(m_ParamSystem, false);
+            SetItemEnabled(m_ParamSystem, false);
             _StateSystem.Enabled = false;
             // The cover-type entries are cleared and rebuilt each time the menu opens.
             ViewPage(_StateSystem.DropDownItems);
 
             if (m_MessageField != null || m_UtilsField != null)
             {
-                List<MusicTag.States.ConfigDescriptorState.TestsRegistry> matches = SetInterceptor();
+                List<MusicTag.States.ConfigDescriptorState.TestsRegistry> matches = GetPictures();
                 if (matches != null && matches.Count > 0)
                 {
                     m_ContainerSystem.Enabled = true;
-                    IncludePage(_ListenerSystem, true);
-                    IncludePage(_ProccesorSystem, true);
+                    SetItemEnabled(_ListenerSystem, true);
+                    SetItemEnabled(_ProccesorSystem, true);
                     _StateSystem.Enabled = true;
                     foreach (var match in MusicTag.States.ConfigDescriptorState.CallRegistry())
                     {
@@ -481,7 +481,7 @@ namespace MusicTagWinApp.Instances
                             singletonRules = source,
                         };
                         ToolStripMenuItem item = new(detail.singletonRules.m_InterpreterRules);
-                        detail.authenticationRules = matches[m_ParserField];
+                        detail.authenticationRules = matches[m_PictureIndex];
                         // The entry matching the current cover's type is marked as checked.
                         if (detail.authenticationRules.publisherRegistry == detail.singletonRules.m_InterpreterRules)
                         {

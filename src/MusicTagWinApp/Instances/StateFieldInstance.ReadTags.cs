@@ -286,7 +286,7 @@ namespace MusicTagWinApp.Instances
                 var map = configurationRules.GetFieldValueCounts()[key];
                 Dictionary<string, int> dictionary = map.Item1;
                 List<(string, bool)> valueTupleList = map.Item2;
-                configurationRules.ForgotInterceptor(comboBox);
+                configurationRules.ResetComboBoxItems(comboBox);
                 comboBox.Text = "";
                 dictionary.Clear();
                 valueTupleList.Clear();
@@ -406,7 +406,7 @@ namespace MusicTagWinApp.Instances
                 string key = init.Key;
                 ComboBox comboBox = init.Value;
                 List<(string, bool)> valueTupleList = this.m_WatcherRules.GetFieldValueCounts()[key].Item2;
-                this.m_WatcherRules.ForgotInterceptor(comboBox);
+                this.m_WatcherRules.ResetComboBoxItems(comboBox);
                 // A single file's value is shown directly; an empty value is only shown, never
                 // added as an item.
                 comboBox.Text = this._ProxyRules.CloneRegistry(init.Key);
@@ -461,7 +461,7 @@ namespace MusicTagWinApp.Instances
                 else
                 {
                     valueTupleList.Clear();
-                    this.m_WatcherRules.ForgotInterceptor(listenerMock.m_RoleRules);
+                    this.m_WatcherRules.ResetComboBoxItems(listenerMock.m_RoleRules);
                     if (dictionary.Count == 1 && dictionary.First<KeyValuePair<string, int>>().Key == "")
                     {
                         if (listenerMock.m_RoleRules.Text != "")
@@ -477,7 +477,7 @@ namespace MusicTagWinApp.Instances
                 string key = i.Key;
                 ComboBox comboBox = i.Value;
                 List<(string, bool)> valueTupleList = this.m_WatcherRules.GetFieldValueCounts()[key].Item2;
-                this.m_WatcherRules.ForgotInterceptor(comboBox);
+                this.m_WatcherRules.ResetComboBoxItems(comboBox);
                 comboBox.Text = "";
                 valueTupleList.Clear();
             }

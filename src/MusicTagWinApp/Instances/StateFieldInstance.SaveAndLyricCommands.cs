@@ -126,7 +126,7 @@ namespace MusicTagWinApp.Instances
                 // With neither list holding entries, the menu item and its related control are
                 // turned off.
                 expressionSystem.Enabled = false;
-                IncludePage(methodSystem, false);
+                SetItemEnabled(methodSystem, false);
             }
         }
 

@@ -39,7 +39,7 @@ namespace MusicTagWinApp.Instances
 		private ConfigDescriptorState m_MessageField;
 		private List<ConfigDescriptorState.TestsRegistry> m_UtilsField;
 		private bool _WrapperField;
-		private int m_ParserField;
+		private int m_PictureIndex;
 		private readonly ProductFieldInstance m_StatusField;
 		private bool callbackField;
 		private bool issuerField;
