@@ -286,22 +286,22 @@ namespace MusicTagWinApp.Instances
 
         private sealed class SerializerTagListener
         {
-            public AppSettingData pageRegistry;
-            public StateFieldInstance _ComposerRegistry;
+            public AppSettingData appSettingData;
+            public StateFieldInstance mainForm;
             public string filterTypeRegistry;
             public string filterKeywordRegistry;
 
-            internal void PrintBridge()
+            internal void SaveToFiles()
             {
                 // FileMode.Create truncates any earlier settings file so stale bytes never trail
                 // the new data.
                 using (FileStream stream = new FileStream(AppSettingData.AppSettingDataPath, FileMode.Create))
                 {
-                    new BinaryFormatter().Serialize(stream, pageRegistry);
+                    new BinaryFormatter().Serialize(stream, appSettingData);
                 }
 
-                Settings.Default.SortSetting = JsonConvert.SerializeObject(_ComposerRegistry.SortSetting);
-                Settings.Default.MainFormPosSizeInfo = JsonConvert.SerializeObject(_ComposerRegistry.MainFormPosSizeInfo);
+                Settings.Default.SortSetting = JsonConvert.SerializeObject(mainForm.SortSetting);
+                Settings.Default.MainFormPosSizeInfo = JsonConvert.SerializeObject(mainForm.MainFormPosSizeInfo);
                 Settings.Default.FilterListViewType = filterTypeRegistry;
                 Settings.Default.FilterListViewKeyword = filterKeywordRegistry;
                 // Stores a fixed version code with the other settings, so the value saved next to
@@ -318,9 +318,9 @@ namespace MusicTagWinApp.Instances
 
         private async void SaveSettings(SchemaMapper form)
         {
-            SerializerTagListener _SerializerTagListener = new SerializerTagListener { _ComposerRegistry = this };
+            SerializerTagListener _SerializerTagListener = new SerializerTagListener { mainForm = this };
             StoreColumnWidths();
-            _SerializerTagListener.pageRegistry = new AppSettingData { ListViewFileSetting = GetListViewFileSetting() };
+            _SerializerTagListener.appSettingData = new AppSettingData { ListViewFileSetting = GetListViewFileSetting() };
             _SerializerTagListener.filterTypeRegistry = infoTag.Tag as string;
             _SerializerTagListener.filterKeywordRegistry = m_AccountTag.Text;
             // Position and size are captured only while the window is visible, so a hidden window
@@ -333,7 +333,7 @@ namespace MusicTagWinApp.Instances
             }
 
             // The file writing runs off the UI thread; form.MoveRules runs only after it finishes.
-            await Task.Run(new Action(_SerializerTagListener.PrintBridge));
+            await Task.Run(new Action(_SerializerTagListener.SaveToFiles));
 
             form.MoveRules();
         }
