@@ -94,7 +94,7 @@ namespace MusicTagWinApp.Tests
             {
                 state.CountRules();
                 Assert.Empty((List<ConfigDescriptorState.TestsRegistry>)state["allpicturedata"]);
-                state["allpicturedata"] = new List<ConfigDescriptorState.TestsRegistry> { new ConfigDescriptorState.TestsRegistry { _ClientRegistry = png, publisherRegistry = "Front Cover" } };
+                state["allpicturedata"] = new List<ConfigDescriptorState.TestsRegistry> { new ConfigDescriptorState.TestsRegistry { Data = png, TypeName = "Front Cover" } };
                 Assert.True(state.DeleteRegistry());
             }
             using (var state = new ConfigDescriptorState(path))
@@ -103,10 +103,10 @@ namespace MusicTagWinApp.Tests
                 state.CountRules();
                 Assert.Equal(png, (byte[])state["picturedata"]);
                 var picture = ((List<ConfigDescriptorState.TestsRegistry>)state["allpicturedata"]).Single();
-                Assert.Equal(png, picture._ClientRegistry);
-                Assert.Equal("Front Cover", picture.publisherRegistry);
+                Assert.Equal(png, picture.Data);
+                Assert.Equal("Front Cover", picture.TypeName);
                 Assert.NotNull(ConfigDescriptorState.RevertRules(picture));
-                Assert.Equal(("image/png", 3, 2), (picture._ManagerRegistry, picture._ConfigRegistry, picture.m_RuleRegistry));
+                Assert.Equal(("image/png", 3, 2), (picture.MimeType, picture.Width, picture.Height));
                 state["allpicturedata"] = new List<ConfigDescriptorState.TestsRegistry>();
                 Assert.True(state.DeleteRegistry());
             }

@@ -23,12 +23,12 @@ namespace MusicTag.States
         /// </summary>
         public class TestsRegistry
         {
-            public byte[] _ClientRegistry;
-            public int _ConfigRegistry;
-            public int m_RuleRegistry;
-            public string _ManagerRegistry;
-            public string publisherRegistry;
-            public bool itemRegistry;
+            public byte[] Data;
+            public int Width;
+            public int Height;
+            public string MimeType;
+            public string TypeName;
+            public bool ConvertFailed;
         }
 
         private static readonly string[] m_TextRegistry = { "title", "artist", "album", "year", "trackstr", "discstr", "genre", "albumartist", "composer", "lyricist", "comment" };
@@ -128,9 +128,9 @@ namespace MusicTag.States
             m_ValueRegistry["haspicture"] = pictures.Length > 0;
             m_ValueRegistry["allpicturedata"] = pictures.Select(p => new TestsRegistry
             {
-                _ClientRegistry = p.Data.Data,
-                _ManagerRegistry = p.MimeType,
-                publisherRegistry = TypeText(p.Type)
+                Data = p.Data.Data,
+                MimeType = p.MimeType,
+                TypeName = TypeText(p.Type)
             }).ToList();
         });
 
@@ -223,10 +223,10 @@ namespace MusicTag.States
         {
             try
             {
-                Image image = Image.FromStream(new MemoryStream(picture._ClientRegistry));
-                picture._ConfigRegistry = image.Width;
-                picture.m_RuleRegistry = image.Height;
-                picture._ManagerRegistry = ImageCodecInfo.GetImageDecoders().FirstOrDefault(c => c.FormatID == image.RawFormat.Guid)?.MimeType;
+                Image image = Image.FromStream(new MemoryStream(picture.Data));
+                picture.Width = image.Width;
+                picture.Height = image.Height;
+                picture.MimeType = ImageCodecInfo.GetImageDecoders().FirstOrDefault(c => c.FormatID == image.RawFormat.Guid)?.MimeType;
                 return image;
             }
             catch (Exception)
@@ -342,17 +342,17 @@ namespace MusicTag.States
         {
             IPicture[] current = _FileRegistry.Tag.Pictures;
             return current.Length == pictures.Count && current.Zip(pictures, (c, p) =>
-                TypeText(c.Type) == p.publisherRegistry && c.Data.Data.SequenceEqual(p._ClientRegistry)).All(same => same);
+                TypeText(c.Type) == p.TypeName && c.Data.Data.SequenceEqual(p.Data)).All(same => same);
         }
 
         private static IPicture ToPicture(TestsRegistry picture)
         {
-            if (picture._ManagerRegistry == null)
+            if (picture.MimeType == null)
                 RevertRules(picture)?.Dispose();
-            return new Picture(new ByteVector(picture._ClientRegistry))
+            return new Picture(new ByteVector(picture.Data))
             {
-                Type = Enum.TryParse(picture.publisherRegistry?.Replace(" ", ""), out PictureType type) ? type : PictureType.FrontCover,
-                MimeType = picture._ManagerRegistry
+                Type = Enum.TryParse(picture.TypeName?.Replace(" ", ""), out PictureType type) ? type : PictureType.FrontCover,
+                MimeType = picture.MimeType
             };
         }
     }

@@ -1291,7 +1291,7 @@ namespace MusicTagWinApp.Adapter
 			{
 				try
 				{
-					string extension = DatabaseMapper.PublishContainer(info._ManagerRegistry, ".jpg");
+					string extension = DatabaseMapper.PublishContainer(info.MimeType, ".jpg");
 					bool deleteOldFile = false;
 					string oldFile = DatabaseMapper.OrderContainer(ReadAttribute());
 					string newFile = DatabaseMapper.ConnectContainer(ReadAttribute(), extension);
@@ -1302,7 +1302,7 @@ namespace MusicTagWinApp.Adapter
 					{
 						deleteOldFile = true;
 					}
-					File.WriteAllBytes(newFile, info._ClientRegistry);
+					File.WriteAllBytes(newFile, info.Data);
 					if (deleteOldFile)
 					{
 						File.Delete(oldFile);
@@ -1337,12 +1337,12 @@ namespace MusicTagWinApp.Adapter
 					byte[] data = File.ReadAllBytes(m_ValueStub);
 					List<ConfigDescriptorState.TestsRegistry> pictures = new List<ConfigDescriptorState.TestsRegistry>()
 					{
-						new ConfigDescriptorState.TestsRegistry() { _ClientRegistry = data, publisherRegistry = "Front Cover" }
+						new ConfigDescriptorState.TestsRegistry() { Data = data, TypeName = "Front Cover" }
 					};
 					StateFieldInstance.QueryInterceptor(pictures, false);
 					// The cover is used only if no picture is marked by the processing call.
 					// Otherwise null is returned and the cover is dropped.
-					if (!pictures.Exists(picture => picture.itemRegistry))
+					if (!pictures.Exists(picture => picture.ConvertFailed))
 					{
 						return pictures[0];
 					}

@@ -187,12 +187,12 @@ namespace MusicTagWinApp.Instances
                         var pict = pictfields[m_PictureIndex];
                         string outdir = Path.GetDirectoryName((string)DisableValue(m_MessageField));
                         var outfilename = Path.GetFileNameWithoutExtension(m_MessageField.InsertRegistry());
-                        // The extension comes from the picture's _ManagerRegistry, with ".jpg" as
+                        // The extension comes from the picture's MimeType, with ".jpg" as
                         // the fallback. For example, song.mp3 in C:\m gives C:\m\song.jpg.
-                        var outfile = outdir + "\\" + outfilename + DatabaseMapper.PublishContainer(pict._ManagerRegistry, ".jpg");
+                        var outfile = outdir + "\\" + outfilename + DatabaseMapper.PublishContainer(pict.MimeType, ".jpg");
 
                         if (isi) {
-                            var filter = DatabaseMapper.InterruptContainer(pict._ManagerRegistry);
+                            var filter = DatabaseMapper.InterruptContainer(pict.MimeType);
                             // A blank filter leaves the dialog's previous Filter in place.
                             if (!string.IsNullOrWhiteSpace(filter)) {
                                 m_ComparatorSystem.Filter = filter;
@@ -200,19 +200,19 @@ namespace MusicTagWinApp.Instances
                             m_ComparatorSystem.InitialDirectory = outdir;
                             m_ComparatorSystem.FileName = outfilename;
                             if (DialogResult.OK == m_ComparatorSystem.ShowDialog()) {
-                                File.WriteAllBytes(m_ComparatorSystem.FileName, pict._ClientRegistry);
+                                File.WriteAllBytes(m_ComparatorSystem.FileName, pict.Data);
                             }
                         }
                         else {
-                            // The automatic path writes only when _ManagerRegistry is non-null and
-                            // _ConfigRegistry and m_RuleRegistry are both positive. Otherwise it
+                            // The automatic path writes only when MimeType is non-null and
+                            // Width and Height are both positive. Otherwise it
                             // reports that there is no picture.
-                            if (pict._ManagerRegistry != null && pict._ConfigRegistry > 0 && pict.m_RuleRegistry > 0)
+                            if (pict.MimeType != null && pict.Width > 0 && pict.Height > 0)
                             {
                                 //輸出
                                 if (!File.Exists(outfile))
                                 {
-                                    File.WriteAllBytes(outfile, pict._ClientRegistry);
+                                    File.WriteAllBytes(outfile, pict.Data);
                                     DatabaseMapper.RestartContainer(Resources.ExcludeDic());
                                 }
                             }

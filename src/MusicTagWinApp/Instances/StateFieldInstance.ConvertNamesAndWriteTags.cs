@@ -185,7 +185,7 @@ namespace MusicTagWinApp.Instances
                 {
                     var allPictureData = apd as List<ConfigDescriptorState.TestsRegistry>;
                     QueryInterceptor(allPictureData, false);
-                    if (allPictureData.Exists(c => c.itemRegistry))
+                    if (allPictureData.Exists(c => c.ConvertFailed))
                     {
                         DatabaseMapper.InitContainer(MusicTagWinApp.Properties.Resources.StopMap());
                         _InstanceRules.ValidateToken(MusicTagWinApp.Properties.Resources.StopMap());
@@ -334,11 +334,11 @@ namespace MusicTagWinApp.Instances
                                         // then given.
                                         replaceAllPics.Add(new ConfigDescriptorState.TestsRegistry
                                         {
-                                            _ClientRegistry = (byte[])item._ClientRegistry.Clone(),
-                                            publisherRegistry = item.publisherRegistry,
-                                            _ManagerRegistry = item._ManagerRegistry,
-                                            _ConfigRegistry = item._ConfigRegistry,
-                                            m_RuleRegistry = item.m_RuleRegistry
+                                            Data = (byte[])item.Data.Clone(),
+                                            TypeName = item.TypeName,
+                                            MimeType = item.MimeType,
+                                            Width = item.Width,
+                                            Height = item.Height
                                         });
                                     }
 

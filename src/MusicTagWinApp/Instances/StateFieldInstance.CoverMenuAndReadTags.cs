@@ -59,8 +59,8 @@ namespace MusicTagWinApp.Instances
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void EnableInterceptor(string task, bool ismap = false) => this.FindInterceptor(new ConfigDescriptorState.TestsRegistry()
         {
-            _ClientRegistry = File.ReadAllBytes(task),
-            publisherRegistry = "Front Cover"
+            Data = File.ReadAllBytes(task),
+            TypeName = "Front Cover"
         }, ismap);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -107,7 +107,7 @@ namespace MusicTagWinApp.Instances
                 return;
             // The chosen picture is always stored as the front cover, whatever type it had in its
             // source track.
-            dialog.OrderSystem().publisherRegistry = "Front Cover";
+            dialog.OrderSystem().TypeName = "Front Cover";
             this.FindInterceptor(dialog.OrderSystem());
         }
 
@@ -220,13 +220,13 @@ namespace MusicTagWinApp.Instances
             {
                 ConfigDescriptorState.TestsRegistry testsRegistry = (this.m_MessageField["allpicturedata"] as List<ConfigDescriptorState.TestsRegistry>)[this.m_PictureIndex];
                 // Preview needs a MIME type and positive dimensions. Otherwise nothing happens.
-                if (testsRegistry._ManagerRegistry == null || testsRegistry._ConfigRegistry <= 0 || testsRegistry.m_RuleRegistry <= 0)
+                if (testsRegistry.MimeType == null || testsRegistry.Width <= 0 || testsRegistry.Height <= 0)
                     return;
                 // The temp file name's extension comes from the MIME type, so the shell opens the
                 // file with the matching image viewer.
-                string publishContainer = DatabaseMapper.PublishContainer(testsRegistry._ManagerRegistry, "");
+                string publishContainer = DatabaseMapper.PublishContainer(testsRegistry.MimeType, "");
                 string path = (string) CountPage(DatabaseMapper.CancelContainer(), "tempcover", publishContainer);
-                File.WriteAllBytes(path, testsRegistry._ClientRegistry);
+                File.WriteAllBytes(path, testsRegistry.Data);
                 Process.Start(path);
             }
             catch (Exception ex)
@@ -379,16 +379,16 @@ namespace MusicTagWinApp.Instances
                 itemDescriptorState1._StatusRules = testsRegistry;
                 StateFieldInstance.ReaderGlobalAttribute global = new StateFieldInstance.ReaderGlobalAttribute();
                 global.reponseRules = itemDescriptorState1;
-                // itemRegistry is reset before each picture, so a flag left over from an earlier
+                // ConvertFailed is reset before each picture, so a flag left over from an earlier
                 // run never carries over.
-                global.reponseRules._StatusRules.itemRegistry = false;
+                global.reponseRules._StatusRules.ConvertFailed = false;
                 // A picture can be left as it is only if it fits the byte limit, its MIME type is
                 // in the accepted list, and either any output format is allowed ("AUTO") or it is
                 // already JPEG.
-                global.serializerRules = global.reponseRules._StatusRules._ClientRegistry.Length <= global.reponseRules.m_CallbackRules._ParserRules && ConfigDescriptorState.ConnectRegistry().Contains<string>(global.reponseRules._StatusRules._ManagerRegistry) && (global.reponseRules.m_CallbackRules.m_WrapperRules == "AUTO" || global.reponseRules._StatusRules._ManagerRegistry == "image/jpeg");
+                global.serializerRules = global.reponseRules._StatusRules.Data.Length <= global.reponseRules.m_CallbackRules._ParserRules && ConfigDescriptorState.ConnectRegistry().Contains<string>(global.reponseRules._StatusRules.MimeType) && (global.reponseRules.m_CallbackRules.m_WrapperRules == "AUTO" || global.reponseRules._StatusRules.MimeType == "image/jpeg");
                 // Pictures are recompressed when they fail that check or when a resolution limit
                 // is set. A picture that passes with no resolution limit is skipped and keeps
-                // itemRegistry false.
+                // ConvertFailed false.
                 if (!global.serializerRules || global.reponseRules.m_CallbackRules.m_UtilsRules != 0)
                 {
                     global.issuerRules = null;
@@ -427,14 +427,14 @@ namespace MusicTagWinApp.Instances
                     try
                     {
                         Func<bool> func = new Func<bool>(global.CompareBridge);
-                        // itemRegistry ends up true when CompareBridge returns false.
-                        global.reponseRules._StatusRules.itemRegistry = !func();
+                        // ConvertFailed ends up true when CompareBridge returns false.
+                        global.reponseRules._StatusRules.ConvertFailed = !func();
                     }
                     catch (Exception ex)
                     {
                         // A thrown exception counts as a failure for this picture. The loop then
                         // goes on with the next one.
-                        global.reponseRules._StatusRules.itemRegistry = true;
+                        global.reponseRules._StatusRules.ConvertFailed = true;
                         Console.WriteLine("compress picture fail: " + ex.Message);
                     }
                     finally

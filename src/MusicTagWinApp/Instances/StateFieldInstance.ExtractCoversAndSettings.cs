@@ -146,15 +146,15 @@ namespace MusicTagWinApp.Instances
                                 {
                                     try
                                     {
-                                        var imgInfo = new ConfigDescriptorState.TestsRegistry { _ClientRegistry = imgBytes };
+                                        var imgInfo = new ConfigDescriptorState.TestsRegistry { Data = imgBytes };
                                         ConfigDescriptorState.RevertRules(imgInfo);
                                         // The picture counts as extracted only when RevertRules
                                         // produced a name and both of the other values are above
                                         // zero; anything else counts as skipped, not failed.
-                                        if (imgInfo._ManagerRegistry != null && imgInfo._ConfigRegistry > 0 && imgInfo.m_RuleRegistry > 0)
+                                        if (imgInfo.MimeType != null && imgInfo.Width > 0 && imgInfo.Height > 0)
                                         {
                                             // 產出圖檔
-                                            var outputFile = DatabaseMapper.PublishContainer(imgInfo._ManagerRegistry, ".jpg");
+                                            var outputFile = DatabaseMapper.PublishContainer(imgInfo.MimeType, ".jpg");
                                             // The original picture bytes are written as they are,
                                             // beside the audio file; an existing file with the
                                             // same name is overwritten.

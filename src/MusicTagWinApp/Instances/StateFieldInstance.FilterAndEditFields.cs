@@ -308,11 +308,11 @@ namespace MusicTagWinApp.Instances
                 }
                 this.m_ReaderField.Image = image;
                 this.m_ReaderField.SizeMode = PictureBoxSizeMode.Zoom;
-                this._ExpressionField.Text = reference._ManagerRegistry;
+                this._ExpressionField.Text = reference.MimeType;
                 AssetPage(this._MethodField, image.Width + "x" + image.Height);
                 // Size text is derived from the raw picture byte length.
-                this.procField.Text = (string)TestPage(reference._ClientRegistry.Length);
-                this.queueSystem.Text = reference.publisherRegistry;
+                this.procField.Text = (string)TestPage(reference.Data.Length);
+                this.queueSystem.Text = reference.TypeName;
                 return;
             }
             // In multi-edit with no picture at the index, the field shows either the resolution

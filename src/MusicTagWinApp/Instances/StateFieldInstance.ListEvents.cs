@@ -483,7 +483,7 @@ namespace MusicTagWinApp.Instances
                         ToolStripMenuItem item = new(detail.singletonRules.m_InterpreterRules);
                         detail.authenticationRules = matches[m_PictureIndex];
                         // The entry matching the current cover's type is marked as checked.
-                        if (detail.authenticationRules.publisherRegistry == detail.singletonRules.m_InterpreterRules)
+                        if (detail.authenticationRules.TypeName == detail.singletonRules.m_InterpreterRules)
                         {
                             PostPage(item, true);
                         }

@@ -95,7 +95,7 @@ namespace MusicTagWinApp.Instances
 			public MockRules singletonRules;
 			internal void DefineSpecification(object setup, EventArgs counter)
 			{
-				authenticationRules.publisherRegistry = singletonRules.m_InterpreterRules;
+				authenticationRules.TypeName = singletonRules.m_InterpreterRules;
 				singletonRules._TokenizerRules.queueSystem.Text = singletonRules.m_InterpreterRules;
 			}
 		}
@@ -145,10 +145,10 @@ namespace MusicTagWinApp.Instances
 				}
 				// MIME type and dimensions are written only after encoding succeeds, so a failed
 				// encode leaves the stored record unchanged.
-				reponseRules._StatusRules._ClientRegistry = data;
-				reponseRules._StatusRules._ManagerRegistry = "image/jpeg";
-				reponseRules._StatusRules._ConfigRegistry = issuerRules.Width;
-				reponseRules._StatusRules.m_RuleRegistry = issuerRules.Height;
+				reponseRules._StatusRules.Data = data;
+				reponseRules._StatusRules.MimeType = "image/jpeg";
+				reponseRules._StatusRules.Width = issuerRules.Width;
+				reponseRules._StatusRules.Height = issuerRules.Height;
 				return true;
 			}
 			internal bool AssetSpecification()
@@ -243,7 +243,7 @@ namespace MusicTagWinApp.Instances
 			}
 			internal bool CompareBridge()
 			{
-				using(var stream = new MemoryStream(reponseRules._StatusRules._ClientRegistry))
+				using(var stream = new MemoryStream(reponseRules._StatusRules.Data))
 				{
 					issuerRules = Image.FromStream(stream);
 					// A target size of 0 means keep the current dimensions; otherwise the image is
@@ -264,10 +264,10 @@ namespace MusicTagWinApp.Instances
 						{
 							return true;
 						}
-						bool supported = ConfigDescriptorState.ConnectRegistry().Contains(reponseRules._StatusRules._ManagerRegistry);
+						bool supported = ConfigDescriptorState.ConnectRegistry().Contains(reponseRules._StatusRules.MimeType);
 						// A MIME type outside the supported list, or a JPG target whose data is
 						// not JPEG, forces a re-encode at quality 85 before the size loop.
-						if((!supported || (reponseRules.m_CallbackRules.m_WrapperRules == "JPG" && reponseRules._StatusRules._ManagerRegistry != "image/jpeg")) && !_InvocationRules(85L))
+						if((!supported || (reponseRules.m_CallbackRules.m_WrapperRules == "JPG" && reponseRules._StatusRules.MimeType != "image/jpeg")) && !_InvocationRules(85L))
 						{
 							return false;
 						}
@@ -277,7 +277,7 @@ namespace MusicTagWinApp.Instances
 					// Loops until the encoded image bytes fit within the byte limit in
 					// m_CallbackRules._ParserRules; each pass must shrink the data or return
 					// false, so the loop cannot run forever.
-					while(reponseRules._StatusRules._ClientRegistry.Length > reponseRules.m_CallbackRules._ParserRules)
+					while(reponseRules._StatusRules.Data.Length > reponseRules.m_CallbackRules._ParserRules)
 					{
 						bool done;
 						if(reponseRules.m_CallbackRules.m_UtilsRules == 0)

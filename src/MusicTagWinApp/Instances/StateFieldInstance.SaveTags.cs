@@ -219,10 +219,10 @@ namespace MusicTagWinApp.Instances
                                 {
                                     List<ConfigDescriptorState.TestsRegistry> pic = lastPictureRead as List<ConfigDescriptorState.TestsRegistry>;
                                     QueryInterceptor(pic, true);
-                                    // Any picture with itemRegistry set after QueryInterceptor
+                                    // Any picture with ConvertFailed set after QueryInterceptor
                                     // makes the whole file fail, and the picture list is not
                                     // written to inst.
-                                    if (pic.Exists((MusicTag.States.ConfigDescriptorState.TestsRegistry c) => c.itemRegistry))
+                                    if (pic.Exists((MusicTag.States.ConfigDescriptorState.TestsRegistry c) => c.ConvertFailed))
                                     {
                                         action(Resources.WritePictureFailDueToRevertPictureModification);
                                         iFailedCount++;

@@ -271,11 +271,11 @@ namespace MusicTagWinApp.Listeners
             {
                 copy["allpicturedata"] = list.Select(p => new ConfigDescriptorState.TestsRegistry
                 {
-                    _ClientRegistry = (byte[])p._ClientRegistry.Clone(),
-                    publisherRegistry = p.publisherRegistry,
-                    _ManagerRegistry = p._ManagerRegistry,
-                    _ConfigRegistry = p._ConfigRegistry,
-                    m_RuleRegistry = p.m_RuleRegistry
+                    Data = (byte[])p.Data.Clone(),
+                    TypeName = p.TypeName,
+                    MimeType = p.MimeType,
+                    Width = p.Width,
+                    Height = p.Height
                 }).ToList();
             }
             return copy;
@@ -320,7 +320,7 @@ namespace MusicTagWinApp.Listeners
                 ScalarTag(listener.m_TransactionTag, "UPDATE history SET pictures = 1 WHERE serial = @p0", long.Parse(serial));
                 foreach (var p in (List<ConfigDescriptorState.TestsRegistry>)before["allpicturedata"])
                 {
-                    ScalarTag(listener.m_TransactionTag, "INSERT INTO picture(serial, data, mime, type, width, height) VALUES(@p0, @p1, @p2, @p3, @p4, @p5)", long.Parse(serial), p._ClientRegistry, p._ManagerRegistry, p.publisherRegistry, p._ConfigRegistry, p.m_RuleRegistry);
+                    ScalarTag(listener.m_TransactionTag, "INSERT INTO picture(serial, data, mime, type, width, height) VALUES(@p0, @p1, @p2, @p3, @p4, @p5)", long.Parse(serial), p.Data, p.MimeType, p.TypeName, p.Width, p.Height);
                 }
                 return null;
             }
@@ -367,11 +367,11 @@ namespace MusicTagWinApp.Listeners
                         {
                             list.Add(new ConfigDescriptorState.TestsRegistry
                             {
-                                _ClientRegistry = (byte[])reader["data"],
-                                _ManagerRegistry = reader["mime"] as string,
-                                publisherRegistry = reader["type"] as string,
-                                _ConfigRegistry = Convert.ToInt32(reader["width"]),
-                                m_RuleRegistry = Convert.ToInt32(reader["height"])
+                                Data = (byte[])reader["data"],
+                                MimeType = reader["mime"] as string,
+                                TypeName = reader["type"] as string,
+                                Width = Convert.ToInt32(reader["width"]),
+                                Height = Convert.ToInt32(reader["height"])
                             });
                         }
                     }
