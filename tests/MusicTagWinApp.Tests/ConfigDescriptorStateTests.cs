@@ -47,9 +47,9 @@ namespace MusicTagWinApp.Tests
             using (var state = new ConfigDescriptorState(path))
             {
                 Assert.True(state.TestRules());
-                state.CancelRules();
-                state.InvokeRules();
-                state.LogoutRules();
+                state.ReadTextFields();
+                state.ReadLyrics();
+                state.ReadAudioProperties();
                 Assert.Equal("00:01", state.CloneRegistry("durationinms"));
                 state["title"] = "Song";
                 state["artist"] = "A; B";
@@ -68,7 +68,7 @@ namespace MusicTagWinApp.Tests
             }
             using (var state = new ConfigDescriptorState(path))
             {
-                state.CancelRules();
+                state.ReadTextFields();
                 Assert.Equal("Writer", state["lyricist"]);
                 // The same value again changes nothing, so nothing is saved.
                 state["title"] = "Song";
@@ -92,20 +92,20 @@ namespace MusicTagWinApp.Tests
             }
             using (var state = new ConfigDescriptorState(path))
             {
-                state.CountRules();
+                state.ReadAllPictures();
                 Assert.Empty((List<ConfigDescriptorState.TestsRegistry>)state["allpicturedata"]);
                 state["allpicturedata"] = new List<ConfigDescriptorState.TestsRegistry> { new ConfigDescriptorState.TestsRegistry { Data = png, TypeName = "Front Cover" } };
                 Assert.True(state.DeleteRegistry());
             }
             using (var state = new ConfigDescriptorState(path))
             {
-                state.ChangeRules(false);
-                state.CountRules();
+                state.ReadCover(false);
+                state.ReadAllPictures();
                 Assert.Equal(png, (byte[])state["picturedata"]);
                 var picture = ((List<ConfigDescriptorState.TestsRegistry>)state["allpicturedata"]).Single();
                 Assert.Equal(png, picture.Data);
                 Assert.Equal("Front Cover", picture.TypeName);
-                Assert.NotNull(ConfigDescriptorState.RevertRules(picture));
+                Assert.NotNull(ConfigDescriptorState.DecodePicture(picture));
                 Assert.Equal(("image/png", 3, 2), (picture.MimeType, picture.Width, picture.Height));
                 state["allpicturedata"] = new List<ConfigDescriptorState.TestsRegistry>();
                 Assert.True(state.DeleteRegistry());

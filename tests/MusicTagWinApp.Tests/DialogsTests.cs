@@ -67,7 +67,7 @@ namespace MusicTagWinApp.Tests
             Assert.False(result.Item2);
             using (var state = new ConfigDescriptorState(path))
             {
-                state.CancelRules();
+                state.ReadTextFields();
                 Assert.Equal(new[] { "Song B", "Artist A", "7" }, new[] { "title", "artist", "trackstr" }.Select(state.CloneRegistry));
             }
 
@@ -98,7 +98,7 @@ namespace MusicTagWinApp.Tests
             using (var state = new ConfigDescriptorState(path))
             using (var dialog = new PredicateContainerConsumer())
             {
-                state.CancelRules();
+                state.ReadTextFields();
                 string read = state.CloneRegistry("title");
                 dialog.WriteMapper(state);
                 dialog.CustomizeMapper(new[] { "title" });

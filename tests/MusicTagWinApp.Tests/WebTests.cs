@@ -230,9 +230,9 @@ namespace MusicTagWinApp.Tests
             foreach (var (path, album, lyric) in new[] { (paths[0], "Test Album", "second line"), (paths[1], "Another Album", null) })
                 using (var state = new MusicTag.States.ConfigDescriptorState(path))
                 {
-                    state.CancelRules();
-                    state.InvokeRules();
-                    state.CountRules();
+                    state.ReadTextFields();
+                    state.ReadLyrics();
+                    state.ReadAllPictures();
                     Assert.Equal(album, state.CloneRegistry("album"));
                     Assert.Equal(lyric != null, (state.CloneRegistry("lyrics") ?? "").Contains(lyric ?? "\0"));
                     Assert.Single((List<MusicTag.States.ConfigDescriptorState.TestsRegistry>)state["allpicturedata"]);

@@ -11,7 +11,7 @@ using TagLib;
 namespace MusicTag.States
 {
     /// <summary>
-    /// Tags of one audio file, read through TagLib. The Rules steps read groups of values into the
+    /// Tags of one audio file, read through TagLib. The Read steps read groups of values into the
     /// key map, the indexer gives and takes them, and DeleteRegistry writes back the ones that
     /// differ from the file. The key map stays readable after Dispose.
     /// </summary>
@@ -81,7 +81,7 @@ namespace MusicTag.States
         }
 
         /// <summary>Reads the text fields and the tag types present on disk.</summary>
-        public void CancelRules() => ReadStep(() =>
+        public void ReadTextFields() => ReadStep(() =>
         {
             foreach (string key in m_TextRegistry)
                 m_ValueRegistry[key] = ReadText(key);
@@ -90,10 +90,10 @@ namespace MusicTag.States
         });
 
         /// <summary>Reads the lyrics.</summary>
-        public void InvokeRules() => ReadStep(() => m_ValueRegistry["lyrics"] = ReadText("lyrics"));
+        public void ReadLyrics() => ReadStep(() => m_ValueRegistry["lyrics"] = ReadText("lyrics"));
 
         /// <summary>Reads the audio properties.</summary>
-        public void LogoutRules() => ReadStep(() =>
+        public void ReadAudioProperties() => ReadStep(() =>
         {
             Properties p = _FileRegistry.Properties;
             m_ValueRegistry["durationinms"] = (int)p.Duration.TotalMilliseconds;
@@ -103,7 +103,7 @@ namespace MusicTag.States
         });
 
         /// <summary>Reads the codec description and returns it.</summary>
-        public string IncludeRules()
+        public string ReadCodec()
         {
             ReadStep(() => m_ValueRegistry["codec"] = _FileRegistry.Properties.Description);
             return this["codec"] as string;
@@ -113,7 +113,7 @@ namespace MusicTag.States
         /// Reads whether the file has a picture; without onlyFlag also the data of the front
         /// cover, or of the first picture.
         /// </summary>
-        public void ChangeRules(bool onlyFlag) => ReadStep(() =>
+        public void ReadCover(bool onlyFlag) => ReadStep(() =>
         {
             IPicture[] pictures = _FileRegistry.Tag.Pictures;
             m_ValueRegistry["haspicture"] = pictures.Length > 0;
@@ -122,7 +122,7 @@ namespace MusicTag.States
         });
 
         /// <summary>Reads every picture into "allpicturedata".</summary>
-        public void CountRules() => ReadStep(() =>
+        public void ReadAllPictures() => ReadStep(() =>
         {
             IPicture[] pictures = _FileRegistry.Tag.Pictures;
             m_ValueRegistry["haspicture"] = pictures.Length > 0;
@@ -219,7 +219,7 @@ namespace MusicTag.States
         /// Decodes the picture data and fills in width, height and MIME type. Null when the data is
         /// not a picture.
         /// </summary>
-        public static Image RevertRules(TestsRegistry picture)
+        public static Image DecodePicture(TestsRegistry picture)
         {
             try
             {
@@ -348,7 +348,7 @@ namespace MusicTag.States
         private static IPicture ToPicture(TestsRegistry picture)
         {
             if (picture.MimeType == null)
-                RevertRules(picture)?.Dispose();
+                DecodePicture(picture)?.Dispose();
             return new Picture(new ByteVector(picture.Data))
             {
                 Type = Enum.TryParse(picture.TypeName?.Replace(" ", ""), out PictureType type) ? type : PictureType.FrontCover,

@@ -1175,9 +1175,9 @@ namespace MusicTagWinApp.Adapter
 						if (state.TestRules())
 						{
 							TestError(state);
-							state.InvokeRules();
-							state.LogoutRules();
-							state.CountRules();
+							state.ReadLyrics();
+							state.ReadAudioProperties();
+							state.ReadAllPictures();
 							_AdvisorStub = WrapperTagListener.DestroyTag(state, true);
 						}
 						return state;
@@ -1188,7 +1188,7 @@ namespace MusicTagWinApp.Adapter
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private void TestError(ConfigDescriptorState instance)
 			{
-				instance.CancelRules();
+				instance.ReadTextFields();
 				_BroadcasterStub = instance["title"] as string;
 				_ServiceStub = instance["artist"] as string;
 			}
@@ -1621,7 +1621,7 @@ namespace MusicTagWinApp.Adapter
 
 			[MethodImpl(MethodImplOptions.NoInlining)] internal static void PopRole(object a, object b) => ((Page)a).ValidateToken((string)b);
 
-			[MethodImpl(MethodImplOptions.NoInlining)] internal static void SelectRole(object a) => ((ConfigDescriptorState)a).InvokeRules();
+			[MethodImpl(MethodImplOptions.NoInlining)] internal static void SelectRole(object a) => ((ConfigDescriptorState)a).ReadLyrics();
 
 			[MethodImpl(MethodImplOptions.NoInlining)] internal static object AssetRole() => Properties.Settings.Default;
 

@@ -41,13 +41,13 @@ namespace MusicTagWinApp.Common
                 {
                     if (!state.TestRules())
                         continue;
-                    state.CancelRules();
-                    state.InvokeRules();
-                    state.LogoutRules();
-                    state.CountRules();
+                    state.ReadTextFields();
+                    state.ReadLyrics();
+                    state.ReadAudioProperties();
+                    state.ReadAllPictures();
                     foreach (ConfigDescriptorState.TestsRegistry picture in state["allpicturedata"] as List<ConfigDescriptorState.TestsRegistry> ?? new List<ConfigDescriptorState.TestsRegistry>())
                     {
-                        Image image = ConfigDescriptorState.RevertRules(picture);
+                        Image image = ConfigDescriptorState.DecodePicture(picture);
                         if (image != null)
                             pictures.Add((image, Path.GetFileName(path) + "\n" + image.Width + "x" + image.Height, picture));
                     }

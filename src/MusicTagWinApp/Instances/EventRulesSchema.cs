@@ -94,7 +94,7 @@ namespace MusicTagWinApp.Instances
                             failed++;
                             continue;
                         }
-                        config.CancelRules();
+                        config.ReadTextFields();
                         ConfigDescriptorState before = WrapperTagListener.DestroyTag(config, false);
                         foreach (string key in m_KeysSchema.Where(k => match.Groups[k].Success))
                         {
@@ -166,7 +166,7 @@ namespace MusicTagWinApp.Instances
                                 failed++;
                                 continue;
                             }
-                            config.CancelRules();
+                            config.ReadTextFields();
                             newName = Regex.Replace(pattern, "<(\\w+)>", m => m_KeysSchema.Contains(m.Groups[1].Value) ? config.CloneRegistry(m.Groups[1].Value) ?? "" : m.Value);
                         }
                         newName = string.Concat(newName.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c)).Trim();

@@ -218,10 +218,10 @@ namespace MusicTagWinApp.Instances
         internal static bool MovePage(object a) => ((ListViewItem)a).Selected;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void RestartPage(object a) => ((ConfigDescriptorState)a).LogoutRules();
+        internal static void RestartPage(object a) => ((ConfigDescriptorState)a).ReadAudioProperties();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void PrintPage(object a) => ((ConfigDescriptorState)a).IncludeRules();
+        internal static void PrintPage(object a) => ((ConfigDescriptorState)a).ReadCodec();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetItemEnabled(object a, bool b) => ((ToolStripItem)a).Enabled = b;

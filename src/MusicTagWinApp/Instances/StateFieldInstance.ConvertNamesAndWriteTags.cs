@@ -245,8 +245,8 @@ namespace MusicTagWinApp.Instances
                         if (config.TestRules())
                         {
                             lastWriteTimeChanged = true;
-                            config.CancelRules();
-                            config.InvokeRules();
+                            config.ReadTextFields();
+                            config.ReadLyrics();
 
                             // cfg is a separate copy from the loaded tags. Picture changes go into
                             // cfg while text changes go into config, and both are passed to the
@@ -298,7 +298,7 @@ namespace MusicTagWinApp.Instances
                                             // pictures are loaded and moved into cfg.
                                             if (kv.Key == "allpicturedata")
                                             {
-                                                config.CountRules();
+                                                config.ReadAllPictures();
                                                 List<ConfigDescriptorState.TestsRegistry>
                                                     origAllPics =
                                                         config[
@@ -307,7 +307,7 @@ namespace MusicTagWinApp.Instances
                                                     origAllPics)
                                                 {
                                                     ConfigDescriptorState
-                                                        .RevertRules(item);
+                                                        .DecodePicture(item);
                                                 }
 
                                                 cfg[kv.Key] = origAllPics;
@@ -320,7 +320,7 @@ namespace MusicTagWinApp.Instances
 
                                 if ((!lyricAsValue) && _PublisherRules)
                                 {
-                                    config.CountRules();
+                                    config.ReadAllPictures();
                                     List<ConfigDescriptorState.TestsRegistry>
                                         origAllPics =
                                             config["allpicturedata"] as
@@ -328,7 +328,7 @@ namespace MusicTagWinApp.Instances
                                     var replaceAllPics = new List<ConfigDescriptorState.TestsRegistry>();
                                     foreach (var item in origAllPics)
                                     {
-                                        ConfigDescriptorState.RevertRules(item);
+                                        ConfigDescriptorState.DecodePicture(item);
                                         // The picture bytes are cloned, so the copy in cfg does
                                         // not share arrays with the list that QueryInterceptor is
                                         // then given.

@@ -305,11 +305,11 @@ namespace MusicTagWinApp.Instances
 				{
 					if (visitor.TestRules())
 					{
-						visitor.CancelRules();
+						visitor.ReadTextFields();
 						RestartPage(visitor);
 						PrintPage(visitor);
-						visitor.CountRules();
-						visitor.InvokeRules();
+						visitor.ReadAllPictures();
+						visitor.ReadLyrics();
 					}
 
 					CountDescriptor(chg, visitor);

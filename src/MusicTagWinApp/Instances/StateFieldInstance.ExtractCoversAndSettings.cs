@@ -138,7 +138,7 @@ namespace MusicTagWinApp.Instances
                     {
                         if (mp3R.TestRules())
                         {
-                            mp3R.ChangeRules(false);
+                            mp3R.ReadCover(false);
                             if (mp3R["haspicture"] is bool picFlag && picFlag)
                             {
                                 // 從AP1 tag抽出圖檔資訊
@@ -147,8 +147,8 @@ namespace MusicTagWinApp.Instances
                                     try
                                     {
                                         var imgInfo = new ConfigDescriptorState.TestsRegistry { Data = imgBytes };
-                                        ConfigDescriptorState.RevertRules(imgInfo);
-                                        // The picture counts as extracted only when RevertRules
+                                        ConfigDescriptorState.DecodePicture(imgInfo);
+                                        // The picture counts as extracted only when DecodePicture
                                         // produced a name and both of the other values are above
                                         // zero; anything else counts as skipped, not failed.
                                         if (imgInfo.MimeType != null && imgInfo.Width > 0 && imgInfo.Height > 0)

@@ -289,10 +289,10 @@ namespace MusicTagWinApp.Instances
                     {
                         if (_config.TestRules())
                         {
-                            _config.CancelRules();
-                            _config.LogoutRules();
-                            _config.ChangeRules(true);
-                            _config.InvokeRules();
+                            _config.ReadTextFields();
+                            _config.ReadAudioProperties();
+                            _config.ReadCover(true);
+                            _config.ReadLyrics();
                             // When this check is true the file counts as processed but no list row
                             // is added.
                             if (_config.RegisterRegistry())

@@ -300,7 +300,7 @@ namespace MusicTagWinApp.Instances
             if (this.m_PictureIndex >= 0 && this.m_PictureIndex < list.Count)
             {
                 ConfigDescriptorState.TestsRegistry reference = list[this.m_PictureIndex];
-                Image image = ConfigDescriptorState.RevertRules(reference);
+                Image image = ConfigDescriptorState.DecodePicture(reference);
                 // A picture that cannot be decoded leaves the previous display in place.
                 if (image == null)
                 {

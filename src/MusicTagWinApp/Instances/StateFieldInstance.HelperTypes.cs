@@ -405,9 +405,9 @@ namespace MusicTagWinApp.Instances
                                 _ModelRegistry++;
                                 continue;
                             }
-                            state.CancelRules();
-                            state.InvokeRules();
-                            state.CountRules();
+                            state.ReadTextFields();
+                            state.ReadLyrics();
+                            state.ReadAllPictures();
                             ConfigDescriptorState before = WrapperTagListener.DestroyTag(state, true);
                             if (state.ResetRegistry())
                             {

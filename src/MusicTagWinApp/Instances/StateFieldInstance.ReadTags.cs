@@ -52,9 +52,9 @@ namespace MusicTagWinApp.Instances
                         if (cfgManager.TestRules())
                         {
                             InterruptConnection(cfgManager);
-                            cfgManager.LogoutRules();
-                            cfgManager.ChangeRules(true);
-                            cfgManager.InvokeRules();
+                            cfgManager.ReadAudioProperties();
+                            cfgManager.ReadCover(true);
+                            cfgManager.ReadLyrics();
                         }
                         else
                         {
@@ -111,7 +111,7 @@ namespace MusicTagWinApp.Instances
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static void InterruptConnection(object a)
             {
-                ((ConfigDescriptorState) a).CancelRules();
+                ((ConfigDescriptorState) a).ReadTextFields();
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object PatchConnection(object a)

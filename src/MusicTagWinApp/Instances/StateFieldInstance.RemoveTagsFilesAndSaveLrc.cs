@@ -288,8 +288,8 @@ namespace MusicTagWinApp.Instances
                     // or the failure counter.
                     if (mwConfigState.TestRules())
                     {
-                        mwConfigState.CancelRules();
-                        mwConfigState.InvokeRules();
+                        mwConfigState.ReadTextFields();
+                        mwConfigState.ReadLyrics();
 
                             string lrc;
                         // Only a non-blank string under "lyrics" is written; a missing, non-string

@@ -200,8 +200,8 @@ namespace MusicTagWinApp.Instances
                                 // file that fails at the QueryTag or picture check still gets its
                                 // old time restored.
                                 needChangeTime = true;
-                                inst.CancelRules();
-                                inst.InvokeRules();
+                                inst.ReadTextFields();
+                                inst.ReadLyrics();
 
                                 WrapperTagListener.SetupTag(descriptor, inst);
 
