@@ -46,17 +46,17 @@ namespace MusicTagWinApp.Tests
             string path = Mp3();
             using (var state = new ConfigDescriptorState(path))
             {
-                Assert.True(state.TestRules());
+                Assert.True(state.IsOpened());
                 state.ReadTextFields();
                 state.ReadLyrics();
                 state.ReadAudioProperties();
-                Assert.Equal("00:01", state.CloneRegistry("durationinms"));
+                Assert.Equal("00:01", state.GetText("durationinms"));
                 state["title"] = "Song";
                 state["artist"] = "A; B";
                 state["trackstr"] = "3/12";
                 state["lyricist"] = "Writer";
                 state["lyrics"] = "[00:01.00]la\n[00:02.00]lu";
-                Assert.True(state.DeleteRegistry());
+                Assert.True(state.SaveChanges());
             }
             using (var file = TagLib.File.Create(path))
             {
@@ -72,7 +72,7 @@ namespace MusicTagWinApp.Tests
                 Assert.Equal("Writer", state["lyricist"]);
                 // The same value again changes nothing, so nothing is saved.
                 state["title"] = "Song";
-                Assert.False(state.DeleteRegistry());
+                Assert.False(state.SaveChanges());
                 Assert.True(state.ResetRegistry());
             }
             using (var file = TagLib.File.Create(path))
@@ -95,7 +95,7 @@ namespace MusicTagWinApp.Tests
                 state.ReadAllPictures();
                 Assert.Empty((List<ConfigDescriptorState.TestsRegistry>)state["allpicturedata"]);
                 state["allpicturedata"] = new List<ConfigDescriptorState.TestsRegistry> { new ConfigDescriptorState.TestsRegistry { Data = png, TypeName = "Front Cover" } };
-                Assert.True(state.DeleteRegistry());
+                Assert.True(state.SaveChanges());
             }
             using (var state = new ConfigDescriptorState(path))
             {
@@ -108,7 +108,7 @@ namespace MusicTagWinApp.Tests
                 Assert.NotNull(ConfigDescriptorState.DecodePicture(picture));
                 Assert.Equal(("image/png", 3, 2), (picture.MimeType, picture.Width, picture.Height));
                 state["allpicturedata"] = new List<ConfigDescriptorState.TestsRegistry>();
-                Assert.True(state.DeleteRegistry());
+                Assert.True(state.SaveChanges());
             }
             using (var file = TagLib.File.Create(path))
                 Assert.Empty(file.Tag.Pictures);
@@ -118,7 +118,7 @@ namespace MusicTagWinApp.Tests
         public void TextNotReadAsLatin1StaysAsItIsOnReDecoding()
         {
             using (var state = new ConfigDescriptorState(Mp3()))
-                Assert.Equal("中文标题", state.SelectRegistry("title", "GBK", "中文标题"));
+                Assert.Equal("中文标题", state.Redecode("title", "GBK", "中文标题"));
         }
 
         [Fact]
@@ -126,17 +126,17 @@ namespace MusicTagWinApp.Tests
         {
             using (var state = new ConfigDescriptorState(NewFile(".mp3", Encoding.ASCII.GetBytes("not audio"))))
             {
-                Assert.False(state.TestRules());
-                Assert.False(string.IsNullOrWhiteSpace(state.StopRegistry()));
-                Assert.False(state.DeleteRegistry());
+                Assert.False(state.IsOpened());
+                Assert.False(string.IsNullOrWhiteSpace(state.GetError()));
+                Assert.False(state.SaveChanges());
             }
         }
 
         [Fact]
         public void DurationTextShowsHoursOnlyFromOneHour()
         {
-            Assert.Equal("01:05", ConfigDescriptorState.ForgotRegistry(65000));
-            Assert.Equal("1:02:03", ConfigDescriptorState.ForgotRegistry(3723000));
+            Assert.Equal("01:05", ConfigDescriptorState.FormatDuration(65000));
+            Assert.Equal("1:02:03", ConfigDescriptorState.FormatDuration(3723000));
         }
     }
 }

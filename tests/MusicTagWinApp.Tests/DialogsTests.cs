@@ -68,7 +68,7 @@ namespace MusicTagWinApp.Tests
             using (var state = new ConfigDescriptorState(path))
             {
                 state.ReadTextFields();
-                Assert.Equal(new[] { "Song B", "Artist A", "7" }, new[] { "title", "artist", "trackstr" }.Select(state.CloneRegistry));
+                Assert.Equal(new[] { "Song B", "Artist A", "7" }, new[] { "title", "artist", "trackstr" }.Select(state.GetText));
             }
 
             var setting = new ListViewFileSetting();
@@ -99,7 +99,7 @@ namespace MusicTagWinApp.Tests
             using (var dialog = new PredicateContainerConsumer())
             {
                 state.ReadTextFields();
-                string read = state.CloneRegistry("title");
+                string read = state.GetText("title");
                 dialog.WriteMapper(state);
                 dialog.CustomizeMapper(new[] { "title" });
                 dialog.AwakeMapper(new[] { read });
@@ -112,7 +112,7 @@ namespace MusicTagWinApp.Tests
                 Assert.Equal("中文", gb.SubItems[1].Text);
                 gb.Selected = true;
                 // The main form looks the chosen row up in the same list and decodes the field with it.
-                Assert.Equal("中文", state.SelectRegistry("title", ListStubSerializer.CancelRegistry()[dialog.ListMapper()], read));
+                Assert.Equal("中文", state.Redecode("title", ListStubSerializer.CancelRegistry()[dialog.ListMapper()], read));
             }
             File.Delete(path);
         }

@@ -198,7 +198,7 @@ namespace MusicTagWinApp.Tests
                 {
                     state["title"] = f.Item2;
                     state["artist"] = f.Item3;
-                    Assert.True(state.DeleteRegistry());
+                    Assert.True(state.SaveChanges());
                 }
                 return path;
             }).ToArray();
@@ -233,8 +233,8 @@ namespace MusicTagWinApp.Tests
                     state.ReadTextFields();
                     state.ReadLyrics();
                     state.ReadAllPictures();
-                    Assert.Equal(album, state.CloneRegistry("album"));
-                    Assert.Equal(lyric != null, (state.CloneRegistry("lyrics") ?? "").Contains(lyric ?? "\0"));
+                    Assert.Equal(album, state.GetText("album"));
+                    Assert.Equal(lyric != null, (state.GetText("lyrics") ?? "").Contains(lyric ?? "\0"));
                     Assert.Single((List<MusicTag.States.ConfigDescriptorState.TestsRegistry>)state["allpicturedata"]);
                     Assert.Single(Directory.GetFiles(dir, Path.GetFileNameWithoutExtension(path) + ".*").Where(f => !f.EndsWith(".mp3")));
                 }

@@ -89,8 +89,8 @@ namespace MusicTag.Composer
             Text += " - " + System.IO.Path.GetFileName(path);
             foreach (ConfigDescriptorState entry in WrapperTagListener.ListTag(path))
             {
-                var item = new ListViewItem(entry.CloneRegistry("time"));
-                item.SubItems.AddRange(WrapperTagListener.importerObject.Select(k => entry.CloneRegistry(k) ?? "").ToArray());
+                var item = new ListViewItem(entry.GetText("time"));
+                item.SubItems.AddRange(WrapperTagListener.importerObject.Select(k => entry.GetText(k) ?? "").ToArray());
                 item.Tag = entry;
                 m_ListAccount.Items.Add(item);
             }

@@ -100,7 +100,7 @@ namespace MusicTag.Consumers
                 // separators.
                 for (int index = 0; index < this.InitMapper().Length; index++)
                 {
-                    var text = this.ResetMapper().SelectRegistry(this.InitMapper()[index], name, this.ViewMapper()[index]);
+                    var text = this.ResetMapper().Redecode(this.InitMapper()[index], name, this.ViewMapper()[index]);
                     if (string.IsNullOrEmpty(text))
                     {
                         continue;

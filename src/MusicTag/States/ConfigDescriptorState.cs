@@ -12,7 +12,7 @@ namespace MusicTag.States
 {
     /// <summary>
     /// Tags of one audio file, read through TagLib. The Read steps read groups of values into the
-    /// key map, the indexer gives and takes them, and DeleteRegistry writes back the ones that
+    /// key map, the indexer gives and takes them, and SaveChanges writes back the ones that
     /// differ from the file. The key map stays readable after Dispose.
     /// </summary>
     internal class ConfigDescriptorState : IDisposable
@@ -61,23 +61,23 @@ namespace MusicTag.States
         }
 
         /// <summary>True when TagLib opened the file; stays true after Dispose.</summary>
-        public bool TestRules() => m_LoadedRegistry;
+        public bool IsOpened() => m_LoadedRegistry;
 
         /// <summary>The reason of the last failure to open, read or save, or null.</summary>
-        public string StopRegistry() => _MessageRegistry;
+        public string GetError() => _MessageRegistry;
 
         /// <summary>True when a read step failed after the file was opened.</summary>
-        public bool RegisterRegistry() => m_BrokenRegistry;
+        public bool HasReadError() => m_BrokenRegistry;
 
-        public string InsertRegistry() => (string)m_ValueRegistry["filepath"];
+        public string GetPath() => (string)m_ValueRegistry["filepath"];
 
-        public bool ComputeRegistry(string key, out object value) => m_ValueRegistry.TryGetValue(key, out value);
+        public bool TryGetValue(string key, out object value) => m_ValueRegistry.TryGetValue(key, out value);
 
         /// <summary>The value of a key as display text; the duration is formatted.</summary>
-        public string CloneRegistry(string key)
+        public string GetText(string key)
         {
             object value = this[key];
-            return key == "durationinms" && value is int ms ? ForgotRegistry(ms) : value?.ToString();
+            return key == "durationinms" && value is int ms ? FormatDuration(ms) : value?.ToString();
         }
 
         /// <summary>Reads the text fields and the tag types present on disk.</summary>
@@ -136,9 +136,9 @@ namespace MusicTag.States
 
         /// <summary>
         /// Writes the text fields, lyrics and pictures whose values differ from the file. True when
-        /// the file was changed; false when nothing differed or the save failed (see StopRegistry).
+        /// the file was changed; false when nothing differed or the save failed (see GetError).
         /// </summary>
-        public bool DeleteRegistry()
+        public bool SaveChanges()
         {
             try
             {
@@ -170,7 +170,7 @@ namespace MusicTag.States
 
         /// <summary>
         /// Removes every tag from the file. True when the file had tags and was saved; false when it
-        /// had none or the save failed (see StopRegistry).
+        /// had none or the save failed (see GetError).
         /// </summary>
         public bool ResetRegistry()
         {
@@ -194,26 +194,26 @@ namespace MusicTag.States
         /// ID3v2 Latin-1 frames). Text holding characters beyond Latin-1 was not read that way and
         /// comes back unchanged. With no text, the value read for the key is used.
         /// </summary>
-        public string SelectRegistry(string key, string encoding, string text)
+        public string Redecode(string key, string encoding, string text)
         {
-            text = text ?? CloneRegistry(key) ?? "";
+            text = text ?? GetText(key) ?? "";
             if (text.Any(c => c > '\u00FF'))
                 return text;
             return Encoding.GetEncoding(encoding).GetString(_LatinRegistry.GetBytes(text));
         }
 
         /// <summary>Duration text: "mm:ss", or "h:mm:ss" from one hour on.</summary>
-        public static string ForgotRegistry(long ms)
+        public static string FormatDuration(long ms)
         {
             TimeSpan t = TimeSpan.FromMilliseconds(ms);
             return t.TotalHours >= 1 ? $"{(long)t.TotalHours}:{t:mm\\:ss}" : $"{t:mm\\:ss}";
         }
 
         /// <summary>The picture type texts, e.g. "Front Cover".</summary>
-        public static IEnumerable<string> CallRegistry() => Enum.GetValues(typeof(PictureType)).Cast<PictureType>().Select(TypeText);
+        public static IEnumerable<string> PictureTypeTexts() => Enum.GetValues(typeof(PictureType)).Cast<PictureType>().Select(TypeText);
 
         /// <summary>The MIME types a picture may keep without being converted.</summary>
-        public static List<string> ConnectRegistry() => new List<string> { "image/jpeg", "image/png" };
+        public static List<string> AcceptedMimeTypes() => new List<string> { "image/jpeg", "image/png" };
 
         /// <summary>
         /// Decodes the picture data and fills in width, height and MIME type. Null when the data is

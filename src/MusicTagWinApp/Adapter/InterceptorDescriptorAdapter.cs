@@ -1172,7 +1172,7 @@ namespace MusicTagWinApp.Adapter
 				{
 					using (ConfigDescriptorState state = new ConfigDescriptorState(ReadAttribute()))
 					{
-						if (state.TestRules())
+						if (state.IsOpened())
 						{
 							TestError(state);
 							state.ReadLyrics();
@@ -1196,7 +1196,7 @@ namespace MusicTagWinApp.Adapter
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private bool CancelError(ConfigDescriptorState value)
 			{
-				if (!value.DeleteRegistry())
+				if (!value.SaveChanges())
 				{
 					return false;
 				}
@@ -1230,7 +1230,7 @@ namespace MusicTagWinApp.Adapter
 				using (ConfigDescriptorState state = new ConfigDescriptorState(ReadAttribute()))
 				{
 					exporter.authenticationContainer = state;
-					if (state.TestRules())
+					if (state.IsOpened())
 					{
 						TestError(state);
 						SelectRole(state);
@@ -1264,7 +1264,7 @@ namespace MusicTagWinApp.Adapter
 						}
 						else
 						{
-							error = state.StopRegistry() ?? Properties.Resources.PopDecorator();
+							error = state.GetError() ?? Properties.Resources.PopDecorator();
 						}
 					}
 					else
@@ -1657,7 +1657,7 @@ namespace MusicTagWinApp.Adapter
 					Stopwatch stopwatch = new Stopwatch();
 					stopwatch.Start();
 					template.workerContainer = regContainer.CreateError();
-					if (!template.workerContainer.TestRules())
+					if (!template.workerContainer.IsOpened())
 					{
 						regContainer._ManagerStub = (string)RegisterObserver(template.workerContainer);
 					}
@@ -1810,7 +1810,7 @@ namespace MusicTagWinApp.Adapter
 				}
 
 				[MethodImpl(MethodImplOptions.NoInlining)]
-				internal static object RegisterObserver(object a) => ((ConfigDescriptorState)a).StopRegistry();
+				internal static object RegisterObserver(object a) => ((ConfigDescriptorState)a).GetError();
 
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				internal static void CallObserver(object a) => Monitor.Exit(a);

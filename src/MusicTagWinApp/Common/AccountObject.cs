@@ -39,7 +39,7 @@ namespace MusicTagWinApp.Common
                     continue;
                 using (ConfigDescriptorState state = new ConfigDescriptorState(path))
                 {
-                    if (!state.TestRules())
+                    if (!state.IsOpened())
                         continue;
                     state.ReadTextFields();
                     state.ReadLyrics();

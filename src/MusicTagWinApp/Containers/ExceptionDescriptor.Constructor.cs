@@ -24,8 +24,8 @@ namespace MusicTagWinApp.Containers
             this.artist = IsBlank(artist) ? "" : (string)TrimText(artist);
             this.album = IsBlank(album) ? "" : (string)TrimText(album);
             info = comment;
-            if (IsBlank(this.title) && ident != null && FileExists(new FileInfo(ident.InsertRegistry())))
-                this.title = Path.GetFileNameWithoutExtension(ident.InsertRegistry());
+            if (IsBlank(this.title) && ident != null && FileExists(new FileInfo(ident.GetPath())))
+                this.title = Path.GetFileNameWithoutExtension(ident.GetPath());
             Match key = Regex.Match(comment ?? "", @"163 key\(Don't modify\):(\S+)");
             if (!key.Success)
                 return;

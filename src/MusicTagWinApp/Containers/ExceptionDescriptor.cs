@@ -66,11 +66,11 @@ namespace MusicTagWinApp.Containers
 
         /// <summary>
         /// Arguments run left to right: title, artist, album, then comment. ReadTag makes the same
-        /// CloneRegistry call, so all four tags are read alike. A null ident throws
+        /// GetText call, so all four tags are read alike. A null ident throws
         /// NullReferenceException before the chained constructor runs.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public ExceptionDescriptor(ConfigDescriptorState ident) : this(ident, (string)ReadTag(ident,"title"), (string)ReadTag(ident, "artist"), ident.CloneRegistry("album"), ident.CloneRegistry("comment"))
+        public ExceptionDescriptor(ConfigDescriptorState ident) : this(ident, (string)ReadTag(ident,"title"), (string)ReadTag(ident, "artist"), ident.GetText("album"), ident.GetText("comment"))
         {
         }
 
@@ -139,7 +139,7 @@ namespace MusicTagWinApp.Containers
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ReadTag(object a, object b)
         {
-            return ((ConfigDescriptorState)a).CloneRegistry((string)b);
+            return ((ConfigDescriptorState)a).GetText((string)b);
         }
     }
 }

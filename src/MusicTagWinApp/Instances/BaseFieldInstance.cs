@@ -108,7 +108,7 @@ namespace MusicTagWinApp.Instances
         private void ImportDescriptor(object sender, EventArgs e)
         {
             ConfigDescriptorState state = m_StateField.SortAccount();
-            string lyric = StartMapper(state.InsertRegistry(), state, this);
+            string lyric = StartMapper(state.GetPath(), state, this);
             if (lyric != null)
             {
                 m_TextField.Text = LineDescriptor(lyric);

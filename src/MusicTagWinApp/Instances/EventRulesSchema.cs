@@ -88,9 +88,9 @@ namespace MusicTagWinApp.Instances
                     {
                         DatabaseMapper.DestroyContainer(fi, canCancelFileReadonly);
                         config = new ConfigDescriptorState(fi.FullName);
-                        if (!config.TestRules())
+                        if (!config.IsOpened())
                         {
-                            page.ValidateToken(fi.Name + ": " + config.StopRegistry());
+                            page.ValidateToken(fi.Name + ": " + config.GetError());
                             failed++;
                             continue;
                         }
@@ -100,7 +100,7 @@ namespace MusicTagWinApp.Instances
                         {
                             config[key] = match.Groups[key].Value.Trim();
                         }
-                        if (!config.DeleteRegistry())
+                        if (!config.SaveChanges())
                         {
                             same++;
                             continue;
@@ -160,14 +160,14 @@ namespace MusicTagWinApp.Instances
                         string newName;
                         using (var config = new ConfigDescriptorState(path))
                         {
-                            if (!config.TestRules())
+                            if (!config.IsOpened())
                             {
-                                page.ValidateToken(name + ": " + config.StopRegistry());
+                                page.ValidateToken(name + ": " + config.GetError());
                                 failed++;
                                 continue;
                             }
                             config.ReadTextFields();
-                            newName = Regex.Replace(pattern, "<(\\w+)>", m => m_KeysSchema.Contains(m.Groups[1].Value) ? config.CloneRegistry(m.Groups[1].Value) ?? "" : m.Value);
+                            newName = Regex.Replace(pattern, "<(\\w+)>", m => m_KeysSchema.Contains(m.Groups[1].Value) ? config.GetText(m.Groups[1].Value) ?? "" : m.Value);
                         }
                         newName = string.Concat(newName.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c)).Trim();
                         if (newName.Length == 0 || newName + Path.GetExtension(path) == name)

@@ -100,14 +100,14 @@ namespace MusicTagWinApp.Instances
             }
             else if (_ConsumerSystem.SelectedItems.Count == 1) {
                 //排除選取(單一)                            
-                if (m_MessageField != null && m_MessageField.TestRules() && File.Exists(m_MessageField.InsertRegistry()) && !string.IsNullOrWhiteSpace(m_IdentifierField.Text))
+                if (m_MessageField != null && m_MessageField.IsOpened() && File.Exists(m_MessageField.GetPath()) && !string.IsNullOrWhiteSpace(m_IdentifierField.Text))
                 {
                     // Any I/O or encoding failure is shown in a message box and stops only this
                     // save. The handler keeps running.
                     try {
                         //排除歌詞
                         var currFile = new UtilsObject();
-                        FileInfo fi = new FileInfo(m_MessageField.InsertRegistry());
+                        FileInfo fi = new FileInfo(m_MessageField.GetPath());
 
                         // The directory is set before the file name. The path below is built from
                         // RemoveTag plus a name derived from the same currFile.
@@ -136,7 +136,7 @@ namespace MusicTagWinApp.Instances
                     }
                 }
                 else {
-                    // This is reached when there is no loaded item, the item fails TestRules, its
+                    // This is reached when there is no loaded item, the item fails IsOpened, its
                     // file is missing, or the lyric text is blank.
                     DatabaseMapper.ReflectContainer(Resources.RemoveDic());
                 }
@@ -177,7 +177,7 @@ namespace MusicTagWinApp.Instances
         /// </summary>
         private void SetStub(bool isi)
         {
-            if (m_MessageField != null && m_MessageField.TestRules() && File.Exists(m_MessageField.InsertRegistry()))
+            if (m_MessageField != null && m_MessageField.IsOpened() && File.Exists(m_MessageField.GetPath()))
             {
                 try {
                     List<ConfigDescriptorState.TestsRegistry> pictfields = m_MessageField["allpicturedata"] as List<ConfigDescriptorState.TestsRegistry>;
@@ -186,7 +186,7 @@ namespace MusicTagWinApp.Instances
                     if (pictfields != null && m_PictureIndex < pictfields.Count) {
                         var pict = pictfields[m_PictureIndex];
                         string outdir = Path.GetDirectoryName((string)DisableValue(m_MessageField));
-                        var outfilename = Path.GetFileNameWithoutExtension(m_MessageField.InsertRegistry());
+                        var outfilename = Path.GetFileNameWithoutExtension(m_MessageField.GetPath());
                         // The extension comes from the picture's MimeType, with ".jpg" as
                         // the fallback. For example, song.mp3 in C:\m gives C:\m\song.jpg.
                         var outfile = outdir + "\\" + outfilename + DatabaseMapper.PublishContainer(pict.MimeType, ".jpg");

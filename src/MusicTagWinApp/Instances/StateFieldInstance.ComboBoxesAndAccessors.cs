@@ -242,7 +242,7 @@ namespace MusicTagWinApp.Instances
         internal static void CalcPage(object a, object b) => ((System.Windows.Forms.Control)a).TextChanged += (EventHandler)b;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool QueryPage(object a) => ((ConfigDescriptorState)a).TestRules();
+        internal static bool QueryPage(object a) => ((ConfigDescriptorState)a).IsOpened();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int ResolvePage(object a) => ((ComboBox.ObjectCollection)a).Count;
@@ -350,7 +350,7 @@ namespace MusicTagWinApp.Instances
         internal static bool ForgotValue(object a) => File.Exists((string)a);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object DisableValue(object a) => ((ConfigDescriptorState)a).InsertRegistry();
+        internal static object DisableValue(object a) => ((ConfigDescriptorState)a).GetPath();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static DialogResult CompareValue(object a) => ((System.Windows.Forms.CommonDialog)a).ShowDialog();

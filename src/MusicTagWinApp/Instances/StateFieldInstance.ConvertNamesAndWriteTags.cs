@@ -242,7 +242,7 @@ namespace MusicTagWinApp.Instances
 
                         // Only files whose tags loaded take part. A file that fails here counts as
                         // unchanged and its write time is not touched.
-                        if (config.TestRules())
+                        if (config.IsOpened())
                         {
                             lastWriteTimeChanged = true;
                             config.ReadTextFields();
@@ -353,7 +353,7 @@ namespace MusicTagWinApp.Instances
                             {
                                 skipped = true;
                             }
-                            else if (config.DeleteRegistry())
+                            else if (config.SaveChanges())
                             {
                                 // A lyric file is written only when the save option is on and the
                                 // lyrics contain text other than whitespace. If writing it fails,
@@ -456,7 +456,7 @@ namespace MusicTagWinApp.Instances
                 // present already.
                 if (counter == "menuStrip1.Batch.ImportLrcFile")
                 {
-                    string ls = BaseFieldInstance.StartMapper(i.InsertRegistry(), i, null);
+                    string ls = BaseFieldInstance.StartMapper(i.GetPath(), i, null);
                     if (ls != null && !string.IsNullOrWhiteSpace(ls))
                     {
                         i["lyrics"] = ls;

@@ -385,7 +385,7 @@ namespace MusicTagWinApp.Instances
                 // A picture can be left as it is only if it fits the byte limit, its MIME type is
                 // in the accepted list, and either any output format is allowed ("AUTO") or it is
                 // already JPEG.
-                global.serializerRules = global.reponseRules._StatusRules.Data.Length <= global.reponseRules.m_CallbackRules._ParserRules && ConfigDescriptorState.ConnectRegistry().Contains<string>(global.reponseRules._StatusRules.MimeType) && (global.reponseRules.m_CallbackRules.m_WrapperRules == "AUTO" || global.reponseRules._StatusRules.MimeType == "image/jpeg");
+                global.serializerRules = global.reponseRules._StatusRules.Data.Length <= global.reponseRules.m_CallbackRules._ParserRules && ConfigDescriptorState.AcceptedMimeTypes().Contains<string>(global.reponseRules._StatusRules.MimeType) && (global.reponseRules.m_CallbackRules.m_WrapperRules == "AUTO" || global.reponseRules._StatusRules.MimeType == "image/jpeg");
                 // Pictures are recompressed when they fail that check or when a resolution limit
                 // is set. A picture that passes with no resolution limit is skipped and keeps
                 // ConvertFailed false.

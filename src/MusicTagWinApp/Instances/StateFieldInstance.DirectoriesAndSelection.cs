@@ -117,13 +117,13 @@ namespace MusicTagWinApp.Instances
 			// Reads the all-rows totals cached in the Tag when UpdateTotals last ran over
 			// every row; falls back to zero when no tuple has been stored yet.
 			var (allDuration, allSize) = adapterSystem.Tag is ValueTuple<long, long> allTotals ? allTotals : (0L, 0L);
-			DestroyPage(adapterSystem, $"{_ConsumerSystem.Items.Count} ({MusicTag.States.ConfigDescriptorState.ForgotRegistry(allDuration)} | {DatabaseMapper.ChangeRegistry(allSize)})");
+			DestroyPage(adapterSystem, $"{_ConsumerSystem.Items.Count} ({MusicTag.States.ConfigDescriptorState.FormatDuration(allDuration)} | {DatabaseMapper.ChangeRegistry(allSize)})");
 
 			// The selected totals come back through PushPage, not straight from _FacadeSystem.Tag,
 			// and are re-rendered with the same "count (duration | size)" format UpdateTotals
 			// uses.
 			var (selectedDuration, selectedSize) = PushPage(_FacadeSystem) is ValueTuple<long, long> selectedTotals ? selectedTotals : (0L, 0L);
-			_FacadeSystem.Text = $"{_ConsumerSystem.SelectedItems.Count} ({MusicTag.States.ConfigDescriptorState.ForgotRegistry(selectedDuration)} | {DatabaseMapper.ChangeRegistry(selectedSize)})";
+			_FacadeSystem.Text = $"{_ConsumerSystem.SelectedItems.Count} ({MusicTag.States.ConfigDescriptorState.FormatDuration(selectedDuration)} | {DatabaseMapper.ChangeRegistry(selectedSize)})";
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -174,13 +174,13 @@ namespace MusicTagWinApp.Instances
 					}
 				}
 
-				adapterSystem.Text = $"{_ConsumerSystem.Items.Count} ({MusicTag.States.ConfigDescriptorState.ForgotRegistry(totalDuration)} | {DatabaseMapper.ChangeRegistry(totalSize)})";
+				adapterSystem.Text = $"{_ConsumerSystem.Items.Count} ({MusicTag.States.ConfigDescriptorState.FormatDuration(totalDuration)} | {DatabaseMapper.ChangeRegistry(totalSize)})";
 				// Cached as (duration, size) so CancelDescriptor can redraw the label without
 				// rescanning rows.
 				adapterSystem.Tag = (totalDuration, totalSize);
 			}
 
-			_FacadeSystem.Text = $"{_ConsumerSystem.SelectedItems.Count} ({MusicTag.States.ConfigDescriptorState.ForgotRegistry(selectedDuration)} | {DatabaseMapper.ChangeRegistry(selectedSize)})";
+			_FacadeSystem.Text = $"{_ConsumerSystem.SelectedItems.Count} ({MusicTag.States.ConfigDescriptorState.FormatDuration(selectedDuration)} | {DatabaseMapper.ChangeRegistry(selectedSize)})";
 			_FacadeSystem.Tag = (selectedDuration, selectedSize);
 		}
 
@@ -194,10 +194,10 @@ namespace MusicTagWinApp.Instances
 			{
 				// Values from the dictionary, the file-system fields, win; a tag value is read
 				// only when the key is absent and the tag object reports itself readable through
-				// TestRules.
-				if (!dir.TryGetValue(v.Name, out string item) && token != null && token.TestRules())
+				// IsOpened.
+				if (!dir.TryGetValue(v.Name, out string item) && token != null && token.IsOpened())
 				{
-					item = token.CloneRegistry(v.Name);
+					item = token.GetText(v.Name);
 				}
 				if (item == null)
 				{
@@ -234,7 +234,7 @@ namespace MusicTagWinApp.Instances
 
 			// A row is shown red when its tags could not be read and returns to the normal window
 			// color once they can; the checks avoid re-setting an unchanged color.
-			if (token != null && token.TestRules())
+			if (token != null && token.IsOpened())
 			{
 				if (listItem.ForeColor == Color.Red)
 				{
@@ -250,7 +250,7 @@ namespace MusicTagWinApp.Instances
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void CountDescriptor(ListViewItem value, MusicTag.States.ConfigDescriptorState visitor)
 		{
-			FileInfo fileInfo = new FileInfo(visitor.InsertRegistry());
+			FileInfo fileInfo = new FileInfo(visitor.GetPath());
 			ChangeDescriptor(value, visitor, StartDescriptor(fileInfo));
 		}
 
@@ -303,7 +303,7 @@ namespace MusicTagWinApp.Instances
 				var chg = _ConsumerSystem.SelectedItems[0];
 				using (var visitor = new MusicTag.States.ConfigDescriptorState(chg.Tag as string))
 				{
-					if (visitor.TestRules())
+					if (visitor.IsOpened())
 					{
 						visitor.ReadTextFields();
 						RestartPage(visitor);

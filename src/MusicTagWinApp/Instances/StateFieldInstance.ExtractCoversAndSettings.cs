@@ -136,7 +136,7 @@ namespace MusicTagWinApp.Instances
 
                     using (ConfigDescriptorState mp3R = new ConfigDescriptorState(_CodeRegistry.templateRegistry))
                     {
-                        if (mp3R.TestRules())
+                        if (mp3R.IsOpened())
                         {
                             mp3R.ReadCover(false);
                             if (mp3R["haspicture"] is bool picFlag && picFlag)
@@ -254,7 +254,7 @@ namespace MusicTagWinApp.Instances
 
             internal void InsertBridge(string init)
             {
-                _TokenizerRegistry.GetFieldComboBoxes()[init].Text = interpreterRegistry.CloneRegistry(init);
+                _TokenizerRegistry.GetFieldComboBoxes()[init].Text = interpreterRegistry.GetText(init);
             }
 
         }

@@ -156,9 +156,9 @@ namespace MusicTagWinApp.Instances
                         // tags; values still missing become empty strings.
                         if (!specialProps.TryGetValue(column.Name, out var value))
                         {
-                            if (config != null && config.TestRules())
+                            if (config != null && config.IsOpened())
                             {
-                                value = config.CloneRegistry(column.Name);
+                                value = config.GetText(column.Name);
                             }
                         }
 
@@ -208,7 +208,7 @@ namespace MusicTagWinApp.Instances
 
                     if (item != null)
                     {
-                        if (config == null || !config.TestRules())
+                        if (config == null || !config.IsOpened())
                         {
                             item.ForeColor = Color.Red;
                         }
@@ -287,7 +287,7 @@ namespace MusicTagWinApp.Instances
                     var props = _ProducerRules.StartDescriptor(m_AccountRules);
                     using (var _config = new ConfigDescriptorState(filePath))
                     {
-                        if (_config.TestRules())
+                        if (_config.IsOpened())
                         {
                             _config.ReadTextFields();
                             _config.ReadAudioProperties();
@@ -295,7 +295,7 @@ namespace MusicTagWinApp.Instances
                             _config.ReadLyrics();
                             // When this check is true the file counts as processed but no list row
                             // is added.
-                            if (_config.RegisterRegistry())
+                            if (_config.HasReadError())
                             {
                                 infoRules++;
                                 continue;
@@ -304,7 +304,7 @@ namespace MusicTagWinApp.Instances
                         else
                         {
                             this._RequestRules.ValidateToken(m_AccountRules.Name);
-                            this._RequestRules.ValidateToken(_config.StopRegistry());
+                            this._RequestRules.ValidateToken(_config.GetError());
                         }
 
                         infos.Add((_config, props, filePath));

@@ -399,9 +399,9 @@ namespace MusicTagWinApp.Instances
                         DateTime lastWriteTime = _ListenerRegistry.LastWriteTime;
                         using (ConfigDescriptorState state = new ConfigDescriptorState(path))
                         {
-                            if (!state.TestRules())
+                            if (!state.IsOpened())
                             {
-                                ForgotBridge(path, state.StopRegistry());
+                                ForgotBridge(path, state.GetError());
                                 _ModelRegistry++;
                                 continue;
                             }
@@ -419,9 +419,9 @@ namespace MusicTagWinApp.Instances
                                     ForgotBridge(path, message);
                                 }
                             }
-                            else if (state.StopRegistry() != null)
+                            else if (state.GetError() != null)
                             {
-                                ForgotBridge(path, state.StopRegistry());
+                                ForgotBridge(path, state.GetError());
                                 _ModelRegistry++;
                                 continue;
                             }

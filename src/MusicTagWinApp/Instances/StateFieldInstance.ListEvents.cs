@@ -469,7 +469,7 @@ namespace MusicTagWinApp.Instances
                     SetItemEnabled(_ListenerSystem, true);
                     SetItemEnabled(_ProccesorSystem, true);
                     _StateSystem.Enabled = true;
-                    foreach (var match in MusicTag.States.ConfigDescriptorState.CallRegistry())
+                    foreach (var match in MusicTag.States.ConfigDescriptorState.PictureTypeTexts())
                     {
                         MockRules source = new()
                         {

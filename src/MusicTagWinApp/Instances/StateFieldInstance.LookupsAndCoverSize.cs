@@ -264,7 +264,7 @@ namespace MusicTagWinApp.Instances
 						{
 							return true;
 						}
-						bool supported = ConfigDescriptorState.ConnectRegistry().Contains(reponseRules._StatusRules.MimeType);
+						bool supported = ConfigDescriptorState.AcceptedMimeTypes().Contains(reponseRules._StatusRules.MimeType);
 						// A MIME type outside the supported list, or a JPG target whose data is
 						// not JPEG, forces a re-encode at quality 85 before the size loop.
 						if((!supported || (reponseRules.m_CallbackRules.m_WrapperRules == "JPG" && reponseRules._StatusRules.MimeType != "image/jpeg")) && !_InvocationRules(85L))

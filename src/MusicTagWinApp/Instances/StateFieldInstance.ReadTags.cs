@@ -46,10 +46,10 @@ namespace MusicTagWinApp.Instances
                     // batch; whatever handles the batch gets an already disposed object.
                     using (ConfigDescriptorState cfgManager = new ConfigDescriptorState(fullName))
                     {
-                        // When TestRules is false, the file name and the StopRegistry result are
+                        // When IsOpened is false, the file name and the GetError result are
                         // both added to _ProductRules; FlushSpecification shows that collection if
                         // it is not empty.
-                        if (cfgManager.TestRules())
+                        if (cfgManager.IsOpened())
                         {
                             InterruptConnection(cfgManager);
                             cfgManager.ReadAudioProperties();
@@ -116,7 +116,7 @@ namespace MusicTagWinApp.Instances
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object PatchConnection(object a)
             {
-                return ((ConfigDescriptorState) a).StopRegistry();
+                return ((ConfigDescriptorState) a).GetError();
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static void ListConnection(object a, object b)
@@ -409,7 +409,7 @@ namespace MusicTagWinApp.Instances
                 this.m_WatcherRules.ResetComboBoxItems(comboBox);
                 // A single file's value is shown directly; an empty value is only shown, never
                 // added as an item.
-                comboBox.Text = this._ProxyRules.CloneRegistry(init.Key);
+                comboBox.Text = this._ProxyRules.GetText(init.Key);
                 if (!string.IsNullOrWhiteSpace(comboBox.Text))
                     comboBox.Items.Add((object) comboBox.Text);
                 else if (comboBox.Text == "")

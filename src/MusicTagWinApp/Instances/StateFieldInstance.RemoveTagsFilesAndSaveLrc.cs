@@ -284,9 +284,9 @@ namespace MusicTagWinApp.Instances
                 {
                     Action<string> onException = indexerContainerCandidate.ConnectBridge;
 
-                    // Files that fail TestRules are counted as skipped; they never reach the write
+                    // Files that fail IsOpened are counted as skipped; they never reach the write
                     // or the failure counter.
-                    if (mwConfigState.TestRules())
+                    if (mwConfigState.IsOpened())
                     {
                         mwConfigState.ReadTextFields();
                         mwConfigState.ReadLyrics();

@@ -300,7 +300,7 @@ namespace MusicTagWinApp.Instances
         {
             if (m_MessageField != null)
             {
-                if (m_MessageField.TestRules())
+                if (m_MessageField.IsOpened())
                 {
                     // The button's Tag names the field to edit and must match a key in the field
                     // map, or the indexer throws.
@@ -315,7 +315,7 @@ namespace MusicTagWinApp.Instances
                     {
                         // The chosen converter is looked up by the dialog's result key and applied
                         // to the field's current text, replacing it.
-                        GetFieldComboBoxes()[tag].Text = m_MessageField.SelectRegistry(tag, ListStubSerializer.CancelRegistry()[tagEditFrm.ListMapper()], GetFieldComboBoxes()[tag].Text);
+                        GetFieldComboBoxes()[tag].Text = m_MessageField.Redecode(tag, ListStubSerializer.CancelRegistry()[tagEditFrm.ListMapper()], GetFieldComboBoxes()[tag].Text);
                     }
                 }
             }
@@ -360,7 +360,7 @@ namespace MusicTagWinApp.Instances
                         {
                             // Every listed field is converted with the same chosen converter in
                             // one pass.
-                            GetFieldComboBoxes()[item].Text = m_MessageField.SelectRegistry(item, ListStubSerializer.CancelRegistry()[tagEditFrm.ListMapper()], GetFieldComboBoxes()[item].Text);
+                            GetFieldComboBoxes()[item].Text = m_MessageField.Redecode(item, ListStubSerializer.CancelRegistry()[tagEditFrm.ListMapper()], GetFieldComboBoxes()[item].Text);
                         }
                     }
                 }
@@ -397,7 +397,7 @@ namespace MusicTagWinApp.Instances
             if (m_MessageField != null)
             {
                 TestAccountComp frmSetting = new TestAccountComp();
-                frmSetting.RunTag(m_MessageField.InsertRegistry());
+                frmSetting.RunTag(m_MessageField.GetPath());
 
                 if (frmSetting.ShowDialog() == DialogResult.OK)
                 {

@@ -27,9 +27,9 @@ namespace MusicTagWinApp.Instances
                 {
                     res = Resources.Successfully;
                 }
-                if (!string.IsNullOrWhiteSpace(m_PropertyRules.StopRegistry()))
+                if (!string.IsNullOrWhiteSpace(m_PropertyRules.GetError()))
                 {
-                    res = m_PropertyRules.StopRegistry();
+                    res = m_PropertyRules.GetError();
                 }
                 DatabaseMapper.InitContainer(paramsRules._RuleRules + ": " + res);
                 paramsRules.itemRules._InstanceRules.ValidateToken(paramsRules.itemRules.m_ProccesorRules.Name);
@@ -178,7 +178,7 @@ namespace MusicTagWinApp.Instances
                         using (ConfigDescriptorState inst = new ConfigDescriptorState(text))
                         {
                             // Reports one file's outcome. A null result means success, and a
-                            // non-blank StopRegistry() message on the instance replaces whatever
+                            // non-blank GetError() message on the instance replaces whatever
                             // text was passed in.
                             Action<string> action = delegate (string res)
                             {
@@ -186,15 +186,15 @@ namespace MusicTagWinApp.Instances
                                 {
                                     res = Resources.Successfully;
                                 }
-                                if (!string.IsNullOrWhiteSpace(inst.StopRegistry()))
+                                if (!string.IsNullOrWhiteSpace(inst.GetError()))
                                 {
-                                    res = inst.StopRegistry();
+                                    res = inst.GetError();
                                 }
                                 DatabaseMapper.InitContainer(text + ": " + res);
                                 innerResult.ValidateToken(fi.Name);
                                 innerResult.ValidateToken(res);
                             };
-                            if (inst.TestRules())
+                            if (inst.IsOpened())
                             {
                                 // needChangeTime is set before the steps that can fail, so even a
                                 // file that fails at the QueryTag or picture check still gets its
@@ -215,7 +215,7 @@ namespace MusicTagWinApp.Instances
                                     continue;
                                 }
 
-                                if (descriptor.ComputeRegistry("allpicturedata", out object lastPictureRead))
+                                if (descriptor.TryGetValue("allpicturedata", out object lastPictureRead))
                                 {
                                     List<ConfigDescriptorState.TestsRegistry> pic = lastPictureRead as List<ConfigDescriptorState.TestsRegistry>;
                                     QueryInterceptor(pic, true);
@@ -231,9 +231,9 @@ namespace MusicTagWinApp.Instances
                                     inst["allpicturedata"] = pic;
                                 }
 
-                                // Only a true DeleteRegistry() counts as a change; otherwise the
-                                // file is counted as kept, the same as when TestRules() is false.
-                                if (inst.DeleteRegistry())
+                                // Only a true SaveChanges() counts as a change; otherwise the
+                                // file is counted as kept, the same as when IsOpened() is false.
+                                if (inst.SaveChanges())
                                 {
                                     if (MusicTagWinApp.Properties.Settings.Default.SaveLrcWhileSaveTags)
                                     {

@@ -258,11 +258,11 @@ namespace MusicTagWinApp.Listeners
         /// </summary>
         internal static ConfigDescriptorState DestroyTag(ConfigDescriptorState state, bool pictures)
         {
-            var copy = new ConfigDescriptorState(state.InsertRegistry());
+            var copy = new ConfigDescriptorState(state.GetPath());
             copy.Dispose();
             foreach (string key in importerObject)
             {
-                if (state.ComputeRegistry(key, out object value))
+                if (state.TryGetValue(key, out object value))
                 {
                     copy[key] = value;
                 }
@@ -296,7 +296,7 @@ namespace MusicTagWinApp.Listeners
                 {
                     m_UndoTag.Add((serial, path));
                 }
-                bool pictures = before.ComputeRegistry("allpicturedata", out _) && after.ComputeRegistry("allpicturedata", out _);
+                bool pictures = before.TryGetValue("allpicturedata", out _) && after.TryGetValue("allpicturedata", out _);
                 return (null, pictures ? serial.ToString() : null);
             }
             catch (Exception ex)
@@ -337,7 +337,7 @@ namespace MusicTagWinApp.Listeners
         {
             foreach (string key in importerObject)
             {
-                if (entry.ComputeRegistry(key, out object value))
+                if (entry.TryGetValue(key, out object value))
                 {
                     state[key] = value;
                 }
