@@ -25,7 +25,7 @@ namespace MusicTagWinApp.Tests
         [Fact]
         public void UndoGivesTheLatestSaveFirst()
         {
-            WrapperTagListener.DefineTag();
+            WrapperTagListener.StartOperation();
             using (var listener = new WrapperTagListener(true))
             {
                 foreach (string title in new[] { "first", "second", "third" })
@@ -35,11 +35,11 @@ namespace MusicTagWinApp.Tests
                     Assert.Null(WrapperTagListener.PushTag("/tmp/" + title + ".mp3", before, before, listener).Item1);
                 }
             }
-            Assert.True(WrapperTagListener.RateTag());
-            Assert.Equal(new[] { "third", "second", "first" }, WrapperTagListener.SortTag().Select(s => s["title"]));
-            WrapperTagListener.DefineTag();
-            Assert.False(WrapperTagListener.RateTag());
-            WrapperTagListener.OrderTag();
+            Assert.True(WrapperTagListener.CanUndo());
+            Assert.Equal(new[] { "third", "second", "first" }, WrapperTagListener.GetUndoEntries().Select(s => s["title"]));
+            WrapperTagListener.StartOperation();
+            Assert.False(WrapperTagListener.CanUndo());
+            WrapperTagListener.EndSession();
         }
 
         [Fact]
@@ -53,8 +53,8 @@ namespace MusicTagWinApp.Tests
                 var before = new ConfigDescriptorState(old);
                 before["title"] = "kept";
                 WrapperTagListener.PushTag(old, before, before, listener);
-                WrapperTagListener.DefineTag(); // a save, then a rename: only the rename is to undo
-                WrapperTagListener.PrepareTag(old, renamed, listener);
+                WrapperTagListener.StartOperation(); // a save, then a rename: only the rename is to undo
+                WrapperTagListener.AddUndoRename(old, renamed, listener);
             }
             var files = new ListViewFileSetting();
             files.ResetListSet();
@@ -64,7 +64,7 @@ namespace MusicTagWinApp.Tests
                 typeof(StateFieldInstance).GetField("_ComposerField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, files);
                 Type jobType = typeof(StateFieldInstance).GetNestedType("GetterStubSerializer", BindingFlags.NonPublic);
                 object job = Activator.CreateInstance(jobType);
-                jobType.GetField("tokenRegistry").SetValue(job, WrapperTagListener.CancelTag);
+                jobType.GetField("tokenRegistry").SetValue(job, WrapperTagListener.LastRenames);
                 jobType.GetField("procRules").SetValue(job, new System.Threading.CancellationTokenSource());
                 jobType.GetField("descriptorRegistry").SetValue(job, new Page());
                 jobType.GetField("m_InterceptorRegistry").SetValue(job, form);
@@ -75,18 +75,18 @@ namespace MusicTagWinApp.Tests
             Assert.False(File.Exists(renamed));
             Assert.Equal(new[] { old }, files.ToAnyFilePathList());
             Assert.Equal("kept", WrapperTagListener.ListTag(old).Single()["title"]);
-            WrapperTagListener.OrderTag();
+            WrapperTagListener.EndSession();
         }
 
         [Fact]
         public void RunNotClosedIsReportedAtNextStartOnce()
         {
-            Assert.Null(WrapperTagListener.FindTag());
-            WrapperTagListener.OrderTag();
-            Assert.Null(WrapperTagListener.FindTag()); // the clean run before is not reported
-            Assert.Equal(WrapperTagListener.m_PathTag, WrapperTagListener.FindTag()); // this run never closed
-            Assert.Null(WrapperTagListener.FindTag());
-            WrapperTagListener.OrderTag();
+            Assert.Null(WrapperTagListener.StartSession());
+            WrapperTagListener.EndSession();
+            Assert.Null(WrapperTagListener.StartSession()); // the clean run before is not reported
+            Assert.Equal(WrapperTagListener.m_PathTag, WrapperTagListener.StartSession()); // this run never closed
+            Assert.Null(WrapperTagListener.StartSession());
+            WrapperTagListener.EndSession();
         }
 
         const string Lrc = "[ti:Song]\r\n[00:10.5]two\r\n[00:01.00][00:20]one\r\n[00:05.00]\r\n";

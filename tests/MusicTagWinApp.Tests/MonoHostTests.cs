@@ -30,8 +30,8 @@ namespace MusicTagWinApp.Tests
         public void ColumnClickSortsByTheColumnAndMovesTheSortArrowToIt()
         {
             UiThread.Use();
-            MusicTagWinApp.Listeners.WrapperTagListener.FindTag();
-            MusicTagWinApp.Listeners.WrapperTagListener.OrderTag();
+            MusicTagWinApp.Listeners.WrapperTagListener.StartSession();
+            MusicTagWinApp.Listeners.WrapperTagListener.EndSession();
             using (var form = new StateFieldInstance())
             {
                 form.Show();
@@ -54,8 +54,8 @@ namespace MusicTagWinApp.Tests
         public void RightClickOnTheListHeaderOpensTheColumnsMenuForTheColumnUnderIt()
         {
             UiThread.Use();
-            MusicTagWinApp.Listeners.WrapperTagListener.FindTag();
-            MusicTagWinApp.Listeners.WrapperTagListener.OrderTag();
+            MusicTagWinApp.Listeners.WrapperTagListener.StartSession();
+            MusicTagWinApp.Listeners.WrapperTagListener.EndSession();
             using (var form = new StateFieldInstance())
             {
                 form.Show();
@@ -104,8 +104,8 @@ namespace MusicTagWinApp.Tests
             Marshal.StructureToPtr(data, lParam, false);
             UiThread.Use();
             // The run before this one ended cleanly.
-            MusicTagWinApp.Listeners.WrapperTagListener.FindTag();
-            MusicTagWinApp.Listeners.WrapperTagListener.OrderTag();
+            MusicTagWinApp.Listeners.WrapperTagListener.StartSession();
+            MusicTagWinApp.Listeners.WrapperTagListener.EndSession();
             using (var form = new StateFieldInstance())
             {
                 try

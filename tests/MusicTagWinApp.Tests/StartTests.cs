@@ -21,8 +21,8 @@ namespace MusicTagWinApp.Tests
             // As under Application.Run, the form's awaits come back to the UI thread.
             UiThread.Use();
             // The run before this one ended cleanly.
-            WrapperTagListener.FindTag();
-            WrapperTagListener.OrderTag();
+            WrapperTagListener.StartSession();
+            WrapperTagListener.EndSession();
             var form = new StateFieldInstance(files);
             form.Show();
             list = (ListView)typeof(StateFieldInstance).GetField("_ConsumerSystem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);

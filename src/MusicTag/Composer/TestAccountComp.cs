@@ -34,7 +34,7 @@ namespace MusicTag.Composer
             m_ListAccount.Name = "listView1";
             m_ListAccount.View = View.Details;
             m_ListAccount.Columns.Add("Time", 150);
-            foreach (string key in WrapperTagListener.importerObject)
+            foreach (string key in WrapperTagListener.HistoryKeys)
             {
                 m_ListAccount.Columns.Add(MusicTagWinApp.Properties.Resources.ExcludeProducer.GetString(key), 90);
             }
@@ -90,7 +90,7 @@ namespace MusicTag.Composer
             foreach (ConfigDescriptorState entry in WrapperTagListener.ListTag(path))
             {
                 var item = new ListViewItem(entry.GetText("time"));
-                item.SubItems.AddRange(WrapperTagListener.importerObject.Select(k => entry.GetText(k) ?? "").ToArray());
+                item.SubItems.AddRange(WrapperTagListener.HistoryKeys.Select(k => entry.GetText(k) ?? "").ToArray());
                 item.Tag = entry;
                 m_ListAccount.Items.Add(item);
             }

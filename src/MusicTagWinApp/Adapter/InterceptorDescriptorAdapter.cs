@@ -2418,7 +2418,7 @@ namespace MusicTagWinApp.Adapter
 
 			[MethodImpl(MethodImplOptions.NoInlining)] internal static bool SortIterator() => false;
 
-			[MethodImpl(MethodImplOptions.NoInlining)] internal static void InterruptIterator() => WrapperTagListener.DefineTag();
+			[MethodImpl(MethodImplOptions.NoInlining)] internal static void InterruptIterator() => WrapperTagListener.StartOperation();
 
 			[MethodImpl(MethodImplOptions.NoInlining)] internal static bool PatchIterator(object a) => ((AccountDescriptorAdapter)a).SetupError();
 

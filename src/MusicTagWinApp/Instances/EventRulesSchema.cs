@@ -71,7 +71,7 @@ namespace MusicTagWinApp.Instances
             await Task.Run(() =>
             {
                 var listener = new WrapperTagListener(true);
-                WrapperTagListener.DefineTag();
+                WrapperTagListener.StartOperation();
                 for (; pos < paths.Length && !cancel.IsCancellationRequested; pos++)
                 {
                     var fi = new FileInfo(Path.GetFullPath(paths[pos]));
@@ -150,7 +150,7 @@ namespace MusicTagWinApp.Instances
             await Task.Run(() =>
             {
                 var listener = new WrapperTagListener(true);
-                WrapperTagListener.DefineTag();
+                WrapperTagListener.StartOperation();
                 for (; pos < items.Length && !cancel.IsCancellationRequested; pos++)
                 {
                     string path = Path.GetFullPath(items[pos].Item1);
@@ -177,8 +177,8 @@ namespace MusicTagWinApp.Instances
                         }
                         string newPath = Path.Combine(Path.GetDirectoryName(path), newName + Path.GetExtension(path));
                         File.Move(path, newPath);
-                        WrapperTagListener.PrepareTag(path, newPath, listener);
-                        WrapperTagListener.ValidateTag(path, newPath);
+                        WrapperTagListener.AddUndoRename(path, newPath, listener);
+                        WrapperTagListener.FollowRename(path, newPath);
                         lock (setting)
                         {
                             setting.UpdateForAnyFile(path, newPath);

@@ -104,7 +104,7 @@ namespace MusicTagWinApp.Instances
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static void TestConnection(object a, object b)
             {
-                WrapperTagListener.ValidateTag((string)a, (string)b);
+                WrapperTagListener.FollowRename((string)a, (string)b);
             }
         }
 
@@ -204,7 +204,7 @@ namespace MusicTagWinApp.Instances
                 Func<ConfigDescriptorState, bool, bool> afterEach = m_ConfigRules ?? (m_ConfigRules = FillBridge);
 
                 WrapperTagListener globalTempFile = new WrapperTagListener(true);
-                WrapperTagListener.DefineTag();
+                WrapperTagListener.StartOperation();
 
                 // The loop index is a field, so progress reports read the same position the loop
                 // is using.

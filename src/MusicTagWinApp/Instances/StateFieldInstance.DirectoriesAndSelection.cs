@@ -477,9 +477,9 @@ namespace MusicTagWinApp.Instances
 				singletonSystem.Enabled = false;
 			}
 
-			// These two commands depend on WrapperTagListener.RateTag rather than on the
+			// These two commands depend on WrapperTagListener.CanUndo rather than on the
 			// selection.
-			expressionSystem.Enabled = MusicTagWinApp.Listeners.WrapperTagListener.RateTag();
+			expressionSystem.Enabled = MusicTagWinApp.Listeners.WrapperTagListener.CanUndo();
 			methodSystem.Enabled = expressionSystem.Enabled;
 		}
 

@@ -311,8 +311,8 @@ namespace MusicTagWinApp.Instances
                 // Settings are saved only after every field above is assigned, so one save holds a
                 // consistent snapshot.
                 Settings.Default.Save();
-                WrapperTagListener.DefineTag();
-                WrapperTagListener.OrderTag();
+                WrapperTagListener.StartOperation();
+                WrapperTagListener.EndSession();
             }
         }
 

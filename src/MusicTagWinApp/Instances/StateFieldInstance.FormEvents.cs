@@ -114,7 +114,7 @@ namespace MusicTagWinApp.Instances
             this.observerSystem.Enabled = false;
             MusicTag.Services.AccountGlobalService.ConcatToken(true, this.PrepareStub);
 
-            string fileName = Listeners.WrapperTagListener.FindTag();
+            string fileName = Listeners.WrapperTagListener.StartSession();
             if (fileName != null)
             {
                 this.issuerField = true;
@@ -244,9 +244,9 @@ namespace MusicTagWinApp.Instances
 
                             this.GetListViewFileSetting().UpdateForAnyFile(c.messageRegistry, c.utilsRegistry);
 
-                            MusicTagWinApp.Listeners.WrapperTagListener.DefineTag();
+                            MusicTagWinApp.Listeners.WrapperTagListener.StartOperation();
                             PushValue(this, new Action(c.StopBridge));
-                            MusicTagWinApp.Listeners.WrapperTagListener.ValidateTag(c.messageRegistry, c.utilsRegistry);
+                            MusicTagWinApp.Listeners.WrapperTagListener.FollowRename(c.messageRegistry, c.utilsRegistry);
                             if (this.requestTag.Enabled)
                             {
                                 this.requestTag.Stop();

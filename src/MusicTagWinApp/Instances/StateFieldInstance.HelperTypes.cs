@@ -388,7 +388,7 @@ namespace MusicTagWinApp.Instances
             internal void InitBridge()
             {
                 WrapperTagListener listener = new WrapperTagListener(true);
-                WrapperTagListener.DefineTag();
+                WrapperTagListener.StartOperation();
                 for (; _ComparatorRegistry < accountRegistry.Length && !registryRegistry.IsCancellationRequested; _ComparatorRegistry++)
                 {
                     string path = Path.GetFullPath(accountRegistry[_ComparatorRegistry]._TestsGlobal);
@@ -521,7 +521,7 @@ namespace MusicTagWinApp.Instances
             {
                 using (WrapperTagListener listener = new WrapperTagListener(false))
                 {
-                    WrapperTagListener.PrepareTag(messageRegistry, utilsRegistry, listener);
+                    WrapperTagListener.AddUndoRename(messageRegistry, utilsRegistry, listener);
                 }
             }
         }

@@ -356,7 +356,7 @@ namespace MusicTagWinApp.Instances
 			internal void PatchBridge()
 			{
 				var listener = new WrapperTagListener(true);
-				WrapperTagListener.DefineTag();
+				WrapperTagListener.StartOperation();
 				// _ContextRules is the resume index and the counters persist, so a run stopped by
 				// cancellation keeps its renamed, failed and unchanged totals.
 				while(_ContextRules < mappingRules.Length)
@@ -384,7 +384,7 @@ namespace MusicTagWinApp.Instances
 							// counts the file as failed and reports its message, and the loop
 							// continues with the next file.
 							File.Move(builder.m_ConsumerRules, newPath);
-							WrapperTagListener.PrepareTag(builder.m_ConsumerRules, newPath, listener);
+							WrapperTagListener.AddUndoRename(builder.m_ConsumerRules, newPath, listener);
 							TestConnection(builder.m_ConsumerRules, newPath);
 							// The new path is recorded only on success, so Item2 stays unset for
 							// failed or unchanged files.

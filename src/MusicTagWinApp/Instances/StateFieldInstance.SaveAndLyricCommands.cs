@@ -103,18 +103,18 @@ namespace MusicTagWinApp.Instances
         {
             // The first list wins: when it has entries the second list is not offered, even if it
             // has entries too.
-            if (MusicTagWinApp.Listeners.WrapperTagListener.SortTag().Any())
+            if (MusicTagWinApp.Listeners.WrapperTagListener.GetUndoEntries().Any())
             {
-                if (DatabaseMapper.VisitContainer($"{string.Format(Resources.SortMap(), MusicTagWinApp.Listeners.WrapperTagListener.SortTag().Count)}{"\n"}{MusicTagWinApp.Listeners.WrapperTagListener.ResolveTag()}"))
+                if (DatabaseMapper.VisitContainer($"{string.Format(Resources.SortMap(), MusicTagWinApp.Listeners.WrapperTagListener.GetUndoEntries().Count)}{"\n"}{MusicTagWinApp.Listeners.WrapperTagListener.UndoFileNames()}"))
                 {
                     MerchantSystemContainer frmProgress = new MerchantSystemContainer(GetTaskbarProgress());
                     LogoutInterceptor(frmProgress);
                     frmProgress.CheckSystem();
                 }
             }
-            else if (MusicTagWinApp.Listeners.WrapperTagListener.CancelTag.Any())
+            else if (MusicTagWinApp.Listeners.WrapperTagListener.LastRenames.Any())
             {
-                if (DatabaseMapper.VisitContainer($"{string.Format(Resources.AssetMap(), MusicTagWinApp.Listeners.WrapperTagListener.CancelTag.Count)}{"\n"}{MusicTagWinApp.Listeners.WrapperTagListener.AssetTag()}"))
+                if (DatabaseMapper.VisitContainer($"{string.Format(Resources.AssetMap(), MusicTagWinApp.Listeners.WrapperTagListener.LastRenames.Count)}{"\n"}{MusicTagWinApp.Listeners.WrapperTagListener.UndoRenameNames()}"))
                 {
                     MerchantSystemContainer frmProgress = new MerchantSystemContainer(GetTaskbarProgress());
                     ChangeInterceptor(frmProgress);
@@ -407,7 +407,7 @@ namespace MusicTagWinApp.Instances
                     // stored settings are left unchanged.
                     registry.interpreterRegistry = frmSetting.PatchTag();
 
-                    InstanceObject.SetMapper<string>(WrapperTagListener.importerObject, registry.InsertBridge);
+                    InstanceObject.SetMapper<string>(WrapperTagListener.HistoryKeys, registry.InsertBridge);
                 }
             }
         }

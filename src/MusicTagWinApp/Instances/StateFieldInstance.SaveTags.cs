@@ -134,7 +134,7 @@ namespace MusicTagWinApp.Instances
                 }
             });
             // 包含 MusicTag.States.ConfigDescriptorState 实例的列表
-            List<ConfigDescriptorState> descriptorStates = WrapperTagListener.SortTag();
+            List<ConfigDescriptorState> descriptorStates = WrapperTagListener.GetUndoEntries();
             int iChangeTagsCount = 0;
             int iKeepFileTagsCount = 0;
             int iFailedCount = 0;
@@ -346,9 +346,9 @@ namespace MusicTagWinApp.Instances
                 result.Item1 = innerResult.ToString();
                 result.Item2 = true;
             }
-            // DefineTag runs after all files are processed and before the progress window hands
+            // StartOperation runs after all files are processed and before the progress window hands
             // the result to RefreshTags.
-            WrapperTagListener.DefineTag();
+            WrapperTagListener.StartOperation();
             innerSw.Stop();
             RefreshTags(merchantGlobals.ToArray(), false, true, true, result, true);
         }

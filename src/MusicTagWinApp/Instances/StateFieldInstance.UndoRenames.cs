@@ -24,7 +24,7 @@ namespace MusicTagWinApp.Instances
             undo.m_InterceptorRegistry = this;
             undo.procRules = new CancellationTokenSource();
             undo.m_ObjectRegistry.SortSystem(undo.ReflectBridge);
-            undo.tokenRegistry = WrapperTagListener.CancelTag;
+            undo.tokenRegistry = WrapperTagListener.LastRenames;
             undo._QueueRegistry = 0;
             undo._SystemRegistry = 0;
             undo._TagRegistry = 0;
@@ -73,7 +73,7 @@ namespace MusicTagWinApp.Instances
                 result.Item2 = true;
             }
             // Cleared after the rows were matched: the renames just made back are not undone again.
-            WrapperTagListener.DefineTag();
+            WrapperTagListener.StartOperation();
             RefreshTags(merchantGlobals.ToArray(), false, true, true, result, true);
         }
 
@@ -105,7 +105,7 @@ namespace MusicTagWinApp.Instances
                         {
                             fieldRegistry.MoveTo(restore);
                             m_InterceptorRegistry.GetListViewFileSetting().UpdateForAnyFile(current, restore);
-                            WrapperTagListener.PrepareTag(current, restore, listener);
+                            WrapperTagListener.AddUndoRename(current, restore, listener);
                             _SystemRegistry++;
                             continue;
                         }

@@ -20,7 +20,7 @@ namespace MusicTagWinApp.Listeners
         /// <summary>
         /// The text fields each history entry keeps.
         /// </summary>
-        internal static readonly string[] importerObject = { "title", "artist", "album", "year", "trackstr", "discstr", "genre", "albumartist", "composer", "lyricist", "comment", "lyrics" };
+        internal static readonly string[] HistoryKeys = { "title", "artist", "album", "year", "trackstr", "discstr", "genre", "albumartist", "composer", "lyricist", "comment", "lyrics" };
 
         /// <summary>
         /// The store, in the settings folder unless set before the first use.
@@ -105,7 +105,7 @@ namespace MusicTagWinApp.Listeners
         /// still there, that run did not end cleanly: the mark is cleared and the store's path
         /// returned. Also the path when the store can't be opened.
         /// </summary>
-        internal static string FindTag()
+        internal static string StartSession()
         {
             lock (m_LockTag)
             {
@@ -130,7 +130,7 @@ namespace MusicTagWinApp.Listeners
         /// <summary>
         /// At a clean exit: clears the mark of this run and closes the store.
         /// </summary>
-        internal static void OrderTag()
+        internal static void EndSession()
         {
             lock (m_LockTag)
             {
@@ -143,7 +143,7 @@ namespace MusicTagWinApp.Listeners
         /// <summary>
         /// Starts a new operation: the undo lists of the last one are dropped.
         /// </summary>
-        internal static void DefineTag()
+        internal static void StartOperation()
         {
             lock (m_LockTag)
             {
@@ -152,7 +152,7 @@ namespace MusicTagWinApp.Listeners
             }
         }
 
-        internal static bool RateTag()
+        internal static bool CanUndo()
         {
             lock (m_LockTag)
             {
@@ -163,7 +163,7 @@ namespace MusicTagWinApp.Listeners
         /// <summary>
         /// The renames of the last operation, as a copy: (path to restore, current path, failed).
         /// </summary>
-        internal static List<(string, string, bool)> CancelTag
+        internal static List<(string, string, bool)> LastRenames
         {
             get
             {
@@ -178,7 +178,7 @@ namespace MusicTagWinApp.Listeners
         /// The tags the last operation replaced, the latest first, each with its "filepath" and
         /// "tags_history_serial"; the pictures are read by <see cref="QueryTag"/>.
         /// </summary>
-        internal static List<ConfigDescriptorState> SortTag()
+        internal static List<ConfigDescriptorState> GetUndoEntries()
         {
             lock (m_LockTag)
             {
@@ -234,7 +234,7 @@ namespace MusicTagWinApp.Listeners
         /// <summary>
         /// The files whose tags the undo would put back.
         /// </summary>
-        internal static string ResolveTag()
+        internal static string UndoFileNames()
         {
             lock (m_LockTag)
             {
@@ -245,7 +245,7 @@ namespace MusicTagWinApp.Listeners
         /// <summary>
         /// The renames the undo would put back.
         /// </summary>
-        internal static string AssetTag()
+        internal static string UndoRenameNames()
         {
             lock (m_LockTag)
             {
@@ -260,7 +260,7 @@ namespace MusicTagWinApp.Listeners
         {
             var copy = new ConfigDescriptorState(state.GetPath());
             copy.Dispose();
-            foreach (string key in importerObject)
+            foreach (string key in HistoryKeys)
             {
                 if (state.TryGetValue(key, out object value))
                 {
@@ -290,7 +290,7 @@ namespace MusicTagWinApp.Listeners
         {
             try
             {
-                var tags = importerObject.Where(k => before[k] != null).ToDictionary(k => k, k => before[k].ToString());
+                var tags = HistoryKeys.Where(k => before[k] != null).ToDictionary(k => k, k => before[k].ToString());
                 long serial = (long)ScalarTag(listener.m_TransactionTag, "INSERT INTO history(path, time, tags) VALUES(@p0, @p1, @p2); SELECT last_insert_rowid();", path, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), JsonConvert.SerializeObject(tags));
                 lock (m_LockTag)
                 {
@@ -335,7 +335,7 @@ namespace MusicTagWinApp.Listeners
         /// </summary>
         internal static void SetupTag(ConfigDescriptorState entry, ConfigDescriptorState state)
         {
-            foreach (string key in importerObject)
+            foreach (string key in HistoryKeys)
             {
                 if (entry.TryGetValue(key, out object value))
                 {
@@ -416,7 +416,7 @@ namespace MusicTagWinApp.Listeners
         /// <summary>
         /// A rename the undo can put back; the file's history follows it.
         /// </summary>
-        internal static void PrepareTag(string oldPath, string newPath, WrapperTagListener listener)
+        internal static void AddUndoRename(string oldPath, string newPath, WrapperTagListener listener)
         {
             ScalarTag(listener.m_TransactionTag, "UPDATE history SET path = @p1 WHERE path = @p0", oldPath, newPath);
             lock (m_LockTag)
@@ -428,7 +428,7 @@ namespace MusicTagWinApp.Listeners
         /// <summary>
         /// A file was renamed: its history and undo entries follow it.
         /// </summary>
-        internal static void ValidateTag(string oldPath, string newPath)
+        internal static void FollowRename(string oldPath, string newPath)
         {
             lock (m_LockTag)
             {
