@@ -1178,7 +1178,7 @@ namespace MusicTagWinApp.Adapter
 							state.ReadLyrics();
 							state.ReadAudioProperties();
 							state.ReadAllPictures();
-							_AdvisorStub = WrapperTagListener.DestroyTag(state, true);
+							_AdvisorStub = WrapperTagListener.CopyTags(state, true);
 						}
 						return state;
 					}
@@ -1207,7 +1207,7 @@ namespace MusicTagWinApp.Adapter
 				{
 					SortError(result.Item1);
 				}
-				string warning = WrapperTagListener.InstantiateTag(_AdvisorStub, result.Item2, RevertError().tagWriter);
+				string warning = WrapperTagListener.PushPictures(_AdvisorStub, result.Item2, RevertError().tagWriter);
 				if (warning != null)
 				{
 					SortError(warning);

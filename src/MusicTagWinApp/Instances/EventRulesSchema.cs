@@ -95,7 +95,7 @@ namespace MusicTagWinApp.Instances
                             continue;
                         }
                         config.ReadTextFields();
-                        ConfigDescriptorState before = WrapperTagListener.DestroyTag(config, false);
+                        ConfigDescriptorState before = WrapperTagListener.CopyTags(config, false);
                         foreach (string key in m_KeysSchema.Where(k => match.Groups[k].Success))
                         {
                             config[key] = match.Groups[key].Value.Trim();
@@ -106,7 +106,7 @@ namespace MusicTagWinApp.Instances
                             continue;
                         }
                         var (error, serial) = WrapperTagListener.PushTag(fi.FullName, before, config, listener);
-                        error = error ?? WrapperTagListener.InstantiateTag(before, serial, listener);
+                        error = error ?? WrapperTagListener.PushPictures(before, serial, listener);
                         if (error != null)
                         {
                             page.ValidateToken(fi.Name + ": " + error);

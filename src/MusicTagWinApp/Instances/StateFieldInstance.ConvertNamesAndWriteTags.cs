@@ -252,7 +252,7 @@ namespace MusicTagWinApp.Instances
                             // cfg while text changes go into config, and both are passed to the
                             // save.
                             ConfigDescriptorState cfg =
-                                WrapperTagListener.DestroyTag(config, false);
+                                WrapperTagListener.CopyTags(config, false);
 
                             // Only one mode runs for each file. Text conversion comes first, then
                             // lyric handling, and only after those the plain field assignment.
@@ -390,7 +390,7 @@ namespace MusicTagWinApp.Instances
                                     disp(item);
                                 }
 
-                                item = WrapperTagListener.InstantiateTag(cfg, msg, globalTempFile);
+                                item = WrapperTagListener.PushPictures(cfg, msg, globalTempFile);
 
                                 if (item != null)
                                 {

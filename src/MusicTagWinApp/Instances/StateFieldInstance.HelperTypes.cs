@@ -408,13 +408,13 @@ namespace MusicTagWinApp.Instances
                             state.ReadTextFields();
                             state.ReadLyrics();
                             state.ReadAllPictures();
-                            ConfigDescriptorState before = WrapperTagListener.DestroyTag(state, true);
+                            ConfigDescriptorState before = WrapperTagListener.CopyTags(state, true);
                             if (state.ResetRegistry())
                             {
                                 // A history failure is reported, but the tags are removed all the
                                 // same.
                                 var (message, serial) = WrapperTagListener.PushTag(path, before, state, listener);
-                                if ((message = message ?? WrapperTagListener.InstantiateTag(before, serial, listener)) != null)
+                                if ((message = message ?? WrapperTagListener.PushPictures(before, serial, listener)) != null)
                                 {
                                     ForgotBridge(path, message);
                                 }

@@ -132,8 +132,8 @@ namespace MusicTagWinApp.Instances
                             // lands in the catch and increments the failure counter instead.
                             int lpFileInfoSetOkNum = _ProductRegistry;
                             _ProductRegistry = lpFileInfoSetOkNum + 1;
-                            WrapperTagListener.NewTag(tag, wrapperTagListener);
-                            WrapperTagListener.GetTag(tag);
+                            WrapperTagListener.DeleteFileHistory(tag, wrapperTagListener);
+                            WrapperTagListener.ForgetFile(tag);
                         }
                         else
                         {

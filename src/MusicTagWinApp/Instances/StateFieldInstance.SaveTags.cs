@@ -262,7 +262,7 @@ namespace MusicTagWinApp.Instances
                                     string obj = descriptor["tags_history_serial"] as string;
                                     if (obj != null)
                                     {
-                                        WrapperTagListener.SearchTag(obj, wrapperTag);
+                                        WrapperTagListener.DeleteEntry(obj, wrapperTag);
                                     }
 
                                     action(null);

@@ -256,7 +256,7 @@ namespace MusicTagWinApp.Listeners
         /// <summary>
         /// A copy of the text fields of the tags, and with pictures also a copy of the pictures.
         /// </summary>
-        internal static ConfigDescriptorState DestroyTag(ConfigDescriptorState state, bool pictures)
+        internal static ConfigDescriptorState CopyTags(ConfigDescriptorState state, bool pictures)
         {
             var copy = new ConfigDescriptorState(state.GetPath());
             copy.Dispose();
@@ -284,7 +284,7 @@ namespace MusicTagWinApp.Listeners
         /// <summary>
         /// After a save: keeps the tags the file had before it as a history entry and puts it on
         /// the undo list. Gives (error, serial); the serial is set when the save changed pictures,
-        /// so that <see cref="InstantiateTag"/> keeps the pictures of before.
+        /// so that <see cref="PushPictures"/> keeps the pictures of before.
         /// </summary>
         internal static (string, string) PushTag(string path, ConfigDescriptorState before, ConfigDescriptorState after, WrapperTagListener listener)
         {
@@ -309,7 +309,7 @@ namespace MusicTagWinApp.Listeners
         /// Keeps the pictures of before with the history entry the serial names. Gives an error
         /// text, or null.
         /// </summary>
-        internal static string InstantiateTag(ConfigDescriptorState before, string serial, WrapperTagListener listener)
+        internal static string PushPictures(ConfigDescriptorState before, string serial, WrapperTagListener listener)
         {
             if (serial == null)
             {
@@ -388,7 +388,7 @@ namespace MusicTagWinApp.Listeners
         /// <summary>
         /// After an undo put the entry's tags back: the entry is no longer history.
         /// </summary>
-        internal static void SearchTag(string serial, WrapperTagListener listener)
+        internal static void DeleteEntry(string serial, WrapperTagListener listener)
         {
             ScalarTag(listener.m_TransactionTag, "DELETE FROM picture WHERE serial = @p0; DELETE FROM history WHERE serial = @p0", long.Parse(serial));
         }
@@ -396,7 +396,7 @@ namespace MusicTagWinApp.Listeners
         /// <summary>
         /// A file was deleted: its history goes with it.
         /// </summary>
-        internal static void NewTag(string path, WrapperTagListener listener)
+        internal static void DeleteFileHistory(string path, WrapperTagListener listener)
         {
             ScalarTag(listener.m_TransactionTag, "DELETE FROM picture WHERE serial IN (SELECT serial FROM history WHERE path = @p0); DELETE FROM history WHERE path = @p0", path);
         }
@@ -404,7 +404,7 @@ namespace MusicTagWinApp.Listeners
         /// <summary>
         /// A file was deleted: the undo lists no longer name it.
         /// </summary>
-        internal static void GetTag(string path)
+        internal static void ForgetFile(string path)
         {
             lock (m_LockTag)
             {
