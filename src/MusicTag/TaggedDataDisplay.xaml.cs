@@ -215,7 +215,7 @@ namespace MusicTag
             popupButtons.Children.Add(buttonPopupYes);
 
             buttonPopupNo = new Button();
-            buttonPopupNo.Click += new RoutedEventHandler(RemoveArtwork);
+            buttonPopupNo.Click += new RoutedEventHandler(OnPopupNoClick);
             popupButtons.Children.Add(buttonPopupNo);
 
             popupPanel.Children.Add(popupButtons);
@@ -581,7 +581,7 @@ namespace MusicTag
         private void ClosePopup()
         {
             // Closing the popup goes through the same handler as the popup's No button.
-            RemoveArtwork(this, null);
+            OnPopupNoClick(this, null);
         }
 
         /// <summary>

@@ -117,10 +117,10 @@ namespace MusicTag
             }
         }
 
-        private void SetRevertArtworkEnabled(bool _e)
+        private void SetRevertArtworkEnabled(bool enabled)
         {
             // The double conversion gives back the same bool that was passed in.
-            this.buttonRevertArtwork.IsEnabled = (((_e) ? 1 : 0) != 0);
+            this.buttonRevertArtwork.IsEnabled = (((enabled) ? 1 : 0) != 0);
         }
 
         private void OnArtworkMouseDown(object sender, MouseButtonEventArgs e)
@@ -156,12 +156,12 @@ namespace MusicTag
         private void UpdateArtworkButtons(object sender, KeyEventArgs e)
         {
             var _context = new TextBoxKeyContext();
-            _context.wv = this;
-            _context.wu = sender as TextBox;
+            _context.Owner = this;
+            _context.EditedTextBox = sender as TextBox;
 
-            if (_context.wu != null && this.dataContainers != null)
+            if (_context.EditedTextBox != null && this.dataContainers != null)
             {
-                this.dataContainers.ForEach(_context.ww);
+                this.dataContainers.ForEach(_context.ApplyTextToSelectedMatch);
             }
 
             if (this.connectionStatus)
@@ -179,9 +179,9 @@ namespace MusicTag
             this.buttonLoadArtwork.IsEnabled = (this.currentFile != null) ? !this.currentFile.IsReadOnly : false;
         }
 
-        private void SaveCustomTag(CustomTagValue _e)
+        private void SaveCustomTag(CustomTagValue tagValue)
         {
-            if (((_e)) == null) return;
+            if (((tagValue)) == null) return;
             if (this.dataContainers == null)
             {
                 return;
@@ -238,7 +238,7 @@ namespace MusicTag
 
                 // Each file with a resolved id gets the same tag value, so one edit applies to
                 // every selected track.
-                _manager.UpdateCustomTag(_e, _trackFile.DatabaseTrackId);
+                _manager.UpdateCustomTag(tagValue, _trackFile.DatabaseTrackId);
             }
         }
 
@@ -349,24 +349,24 @@ namespace MusicTag
         private void SetArtworkImage(System.Drawing.Image artworkImage)
         {
             var _context = new ArtworkLoadContext();
-            _context.wx = this;
-            _context.wy = artworkImage;
+            _context.Owner = this;
+            _context.Artwork = artworkImage;
 
             try
             {
                 // The preview is drawn at a fixed 74 by 74 size.
-                ImageToBitmapSource.SetImageSourceUsingImage(_context.wy, this.imageArtwork, new System.Drawing.Size(74, 74));
+                ImageToBitmapSource.SetImageSourceUsingImage(_context.Artwork, this.imageArtwork, new System.Drawing.Size(74, 74));
 
                 this.SetArtworkMode(StatusText.bvb(2345));
 
                 // The first pass collects the containers whose matches must be resolved. The
-                // second pass uses the resolved ids, with xb starting at 0, to apply the image to
+                // second pass uses the resolved ids, with NextResolvedIndex starting at 0, to apply the image to
                 // each container.
-                _context.wz = new List<TaggedMusicDataContainer>();
-                this.dataContainers.ForEach(_context.xc);
-                _context.xa = this.ResolveManualMatches(_context.wz);
-                _context.xb = 0;
-                this.dataContainers.ForEach(_context.xd);
+                _context.UnmatchedContainers = new List<TaggedMusicDataContainer>();
+                this.dataContainers.ForEach(_context.CollectUnmatched);
+                _context.ResolvedTrackIds = this.ResolveManualMatches(_context.UnmatchedContainers);
+                _context.NextResolvedIndex = 0;
+                this.dataContainers.ForEach(_context.ApplyArtwork);
 
                 // Revert is enabled only after the image has been applied to every container. If
                 // any step throws, the catch blocks below clear the preview instead.

@@ -122,10 +122,10 @@ namespace MusicTag
         /// </summary>
         private sealed class TextBoxKeyContext
         {
-            public TaggedDataDisplayUserControl wv;
-            public TextBox wu;
+            public TaggedDataDisplayUserControl Owner;
+            public TextBox EditedTextBox;
 
-            internal void ww(TaggedMusicDataContainer container)
+            internal void ApplyTextToSelectedMatch(TaggedMusicDataContainer container)
             {
                 if (container.TMFile == null || container.ReleasesList == null)
                     return;
@@ -134,28 +134,28 @@ namespace MusicTag
                     return;
 
                 TagLib.Tag tag = container.ReleasesList[index];
-                string text = wu.Text;
+                string text = EditedTextBox.Text;
                 string[] list = string.IsNullOrWhiteSpace(text) ? new string[0] : new[] { text };
                 uint number = 0;
                 bool isNumber = text.Trim().Length == 0 || uint.TryParse(text.Trim(), out number);
                 bool changed;
 
-                if (wu == wv.textBoxTitle) { changed = (tag.Title ?? "") != text; tag.Title = text; }
-                else if (wu == wv.textBoxArtist) { changed = (tag.FirstPerformer ?? "") != text; tag.Performers = list; }
-                else if (wu == wv.textBoxAlbum) { changed = (tag.Album ?? "") != text; tag.Album = text; }
-                else if (wu == wv.textBoxAlbumArtist) { changed = (tag.FirstAlbumArtist ?? "") != text; tag.AlbumArtists = list; }
-                else if (wu == wv.textBoxGenre) { changed = (tag.FirstGenre ?? "") != text; tag.Genres = list; }
-                else if (wu == wv.textBoxComposer) { changed = (tag.FirstComposer ?? "") != text; tag.Composers = list; }
-                else if (wu == wv.textBoxComments) { changed = (tag.Comment ?? "") != text; tag.Comment = text; }
-                else if (wu == wv.textBoxLyrics) { changed = (tag.Lyrics ?? "") != text; tag.Lyrics = text; }
-                else if (wu == wv.textBoxCopyright) { changed = (tag.Copyright ?? "") != text; tag.Copyright = text; }
+                if (EditedTextBox == Owner.textBoxTitle) { changed = (tag.Title ?? "") != text; tag.Title = text; }
+                else if (EditedTextBox == Owner.textBoxArtist) { changed = (tag.FirstPerformer ?? "") != text; tag.Performers = list; }
+                else if (EditedTextBox == Owner.textBoxAlbum) { changed = (tag.Album ?? "") != text; tag.Album = text; }
+                else if (EditedTextBox == Owner.textBoxAlbumArtist) { changed = (tag.FirstAlbumArtist ?? "") != text; tag.AlbumArtists = list; }
+                else if (EditedTextBox == Owner.textBoxGenre) { changed = (tag.FirstGenre ?? "") != text; tag.Genres = list; }
+                else if (EditedTextBox == Owner.textBoxComposer) { changed = (tag.FirstComposer ?? "") != text; tag.Composers = list; }
+                else if (EditedTextBox == Owner.textBoxComments) { changed = (tag.Comment ?? "") != text; tag.Comment = text; }
+                else if (EditedTextBox == Owner.textBoxLyrics) { changed = (tag.Lyrics ?? "") != text; tag.Lyrics = text; }
+                else if (EditedTextBox == Owner.textBoxCopyright) { changed = (tag.Copyright ?? "") != text; tag.Copyright = text; }
                 else if (!isNumber) return;
-                else if (wu == wv.textBoxYear) { changed = tag.Year != number; tag.Year = number; }
-                else if (wu == wv.textBoxTrackNumber) { changed = tag.Track != number; tag.Track = number; }
-                else if (wu == wv.textBoxTrackCount) { changed = tag.TrackCount != number; tag.TrackCount = number; }
-                else if (wu == wv.textBoxDiscNumber) { changed = tag.Disc != number; tag.Disc = number; }
-                else if (wu == wv.textBoxDiscCount) { changed = tag.DiscCount != number; tag.DiscCount = number; }
-                else if (wu == wv.textBoxBeatsPerMinute) { changed = tag.BeatsPerMinute != number; tag.BeatsPerMinute = number; }
+                else if (EditedTextBox == Owner.textBoxYear) { changed = tag.Year != number; tag.Year = number; }
+                else if (EditedTextBox == Owner.textBoxTrackNumber) { changed = tag.Track != number; tag.Track = number; }
+                else if (EditedTextBox == Owner.textBoxTrackCount) { changed = tag.TrackCount != number; tag.TrackCount = number; }
+                else if (EditedTextBox == Owner.textBoxDiscNumber) { changed = tag.Disc != number; tag.Disc = number; }
+                else if (EditedTextBox == Owner.textBoxDiscCount) { changed = tag.DiscCount != number; tag.DiscCount = number; }
+                else if (EditedTextBox == Owner.textBoxBeatsPerMinute) { changed = tag.BeatsPerMinute != number; tag.BeatsPerMinute = number; }
                 else return;
 
                 if (changed)
@@ -168,45 +168,45 @@ namespace MusicTag
 
         /// <summary>
         /// Applies a loaded or pasted artwork image to each displayed file: files without a
-        /// database row get one first (wz collects them; ResolveManualMatches gives each file
+        /// database row get one first (UnmatchedContainers collects them; ResolveManualMatches gives each file
         /// its row), then the image is stored for each file's selected match.
         /// </summary>
         private sealed class ArtworkLoadContext
         {
-            public TaggedDataDisplayUserControl wx;
-            public System.Drawing.Image wy;
-            public List<TaggedMusicDataContainer> wz;
-            public List<int> xa;
-            public int xb;
+            public TaggedDataDisplayUserControl Owner;
+            public System.Drawing.Image Artwork;
+            public List<TaggedMusicDataContainer> UnmatchedContainers;
+            public List<int> ResolvedTrackIds;
+            public int NextResolvedIndex;
 
-            internal void xc(TaggedMusicDataContainer container)
+            internal void CollectUnmatched(TaggedMusicDataContainer container)
             {
                 if (container.TMFile != null && container.TMFile.DatabaseTrackId == -1)
-                    wz.Add(container);
+                    UnmatchedContainers.Add(container);
             }
 
-            internal void xd(TaggedMusicDataContainer container)
+            internal void ApplyArtwork(TaggedMusicDataContainer container)
             {
                 TaggedMusicFile file = container.TMFile;
                 if (file == null)
                     return;
                 if (file.DatabaseTrackId == -1)
                 {
-                    if (xa == null || xb >= xa.Count)
+                    if (ResolvedTrackIds == null || NextResolvedIndex >= ResolvedTrackIds.Count)
                         return;
-                    file.DatabaseTrackId = xa[xb++];
+                    file.DatabaseTrackId = ResolvedTrackIds[NextResolvedIndex++];
                 }
 
-                container.ModifiedCoverArt = wx.imageArtwork.Source;
+                container.ModifiedCoverArt = Owner.imageArtwork.Source;
                 container.DidChangeCoverArtImage = true;
                 file.SetArtworkOnly = !file.ManualChanges;
                 file.IsFileModified = true;
-                if (wx.coverArtReceivedHandler != null)
+                if (Owner.coverArtReceivedHandler != null)
                 {
                     DatabaseEventArguments args = new DatabaseEventArguments();
                     args.DFI = new DatabaseFileIdentifier(file.DatabaseTrackId, file.SelectedMatchIndex);
-                    args.CoverArt = wy;
-                    wx.coverArtReceivedHandler(wx, args);
+                    args.CoverArt = Artwork;
+                    Owner.coverArtReceivedHandler(Owner, args);
                 }
             }
         }

@@ -241,12 +241,12 @@ namespace MusicTag
                     // requested.
                     if (this.currentTags != null && this.currentTags.Count > this.currentFile.SelectedMatchIndex)
                     {
-                        Tag bbb = this.currentTags[this.currentFile.SelectedMatchIndex];
+                        Tag matchTag = this.currentTags[this.currentFile.SelectedMatchIndex];
                         this.commentText = StatusText.Get(2058);
                         this.SetArtworkMode(StatusText.Get(2063));
                         // The grids stay disabled until the asynchronous artwork request completes
                         // elsewhere.
-                        ArtworkRequest arte = new ArtworkRequest(bbb.FirstPerformer, bbb.Title, bbb.Album, bbb.MusicBrainzReleaseId, tag, savelist[0]);
+                        ArtworkRequest arte = new ArtworkRequest(matchTag.FirstPerformer, matchTag.Title, matchTag.Album, matchTag.MusicBrainzReleaseId, tag, savelist[0]);
                         this.artworkManager.RequestArtwork(arte);
                     }
                 }
@@ -350,10 +350,10 @@ namespace MusicTag
                     {
                         if (tmdc.ReleasesList.Count > tmfile.SelectedMatchIndex)
                         {
-                            Tag bbb = tmdc.ReleasesList[tmfile.SelectedMatchIndex];
+                            Tag matchTag = tmdc.ReleasesList[tmfile.SelectedMatchIndex];
                             // A request needs a title plus either an album or a performer; other
                             // matches are skipped with no artwork request.
-                            if (!String.IsNullOrWhiteSpace(bbb.Title) && (!String.IsNullOrWhiteSpace(bbb.Album) || !String.IsNullOrWhiteSpace(bbb.FirstPerformer)))
+                            if (!String.IsNullOrWhiteSpace(matchTag.Title) && (!String.IsNullOrWhiteSpace(matchTag.Album) || !String.IsNullOrWhiteSpace(matchTag.FirstPerformer)))
                             {
                                 tmfile.SetArtworkOnly = false;
                                 tmfile.IsFileModified = true;
@@ -363,7 +363,7 @@ namespace MusicTag
                                 {
                                     this.SetArtworkMode(StatusText.Get(2063));
                                 }
-                                ArtworkRequest arte = new ArtworkRequest(bbb.FirstPerformer, bbb.Title, bbb.Album, bbb.MusicBrainzReleaseId, tag, tmdc);
+                                ArtworkRequest arte = new ArtworkRequest(matchTag.FirstPerformer, matchTag.Title, matchTag.Album, matchTag.MusicBrainzReleaseId, tag, tmdc);
                                 this.artworkManager.RequestArtwork(arte);
                             }
                         }
@@ -413,19 +413,19 @@ namespace MusicTag
         /// <summary>
         /// Discards the artwork selected for the displayed files and restores the original artwork, if there is any.
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="x"></param>
-        private void RemoveArtwork(object e, RoutedEventArgs x)
+        private void OnPopupNoClick(object sender, RoutedEventArgs e)
         {
             string MMS = StatusText.Get(2129);
             this.SetArtworkMode(MMS);
             // The artwork shown before any selection is restored if one was kept; otherwise the
             // image is cleared.
-            ImageSource eee = this.artworkSource;
-            if (eee != null)
+            ImageSource keptArtwork = this.artworkSource;
+            if (keptArtwork != null)
             {
                 // restore the cover art displayed
-                this.imageArtwork.Source = eee;
+                this.imageArtwork.Source = keptArtwork;
                 this.SetArtworkMode(StatusText.Get(2137));
 
             }
