@@ -10,7 +10,7 @@ internal partial class CoverArtFinder {
     /// album go to the primary list, releases that hold a track titled like the track to the
     /// secondary list.
     /// </summary>
-    private void nu(
+    private void SearchReleaseIds(
         string track,
         string artistId,
         string album) {

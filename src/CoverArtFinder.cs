@@ -17,7 +17,7 @@ internal partial class CoverArtFinder {
     private bool isBusy;
 
     /// <summary>
-    /// Filled by nu for the current lookup and emptied before ResolveCoverUrl returns, so each call
+    /// Filled by SearchReleaseIds for the current lookup and emptied before ResolveCoverUrl returns, so each call
     /// starts with empty lists.
     /// </summary>
     private List<string> primaryIds;
@@ -77,7 +77,7 @@ internal partial class CoverArtFinder {
         }
 
         // Must run after the artist id is known, since it fills the id lists walked below.
-        nu(track, artistId, album);
+        SearchReleaseIds(track, artistId, album);
 
         string result = null;
 

@@ -126,7 +126,7 @@ namespace MusicTag
 
         void OnFingerprintingTimedOut()
         {
-            servicesControl.rg();
+            servicesControl.ShowStartFailure();
         }
 
         void mName_About_Click(object sender, RoutedEventArgs e)

@@ -30,7 +30,7 @@ namespace MusicTag
         /// <summary>
         /// The services did not start in time: the waiting ends and the failure is shown.
         /// </summary>
-        public void rg()
+        public void ShowStartFailure()
         {
             progress.IsIndeterminate = false;
             progress.Visibility = Visibility.Collapsed;
