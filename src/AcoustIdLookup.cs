@@ -145,7 +145,7 @@ internal class AcoustIdLookup
             return;
 
         string url = string.Concat(new object[] { StringTable.bvb(9240), key, StringTable.bvb(9314), duration, StringTable.bvb(9309), fingerprint });
-        string response = MBHelper.ato(url, "");
+        string response = MBHelper.DownloadString(url, "");
         if (DebugEnabled || string.IsNullOrWhiteSpace(response))
             return;
 
@@ -257,7 +257,7 @@ internal class AcoustIdLookup
 
         // Same request as in FindBestMatch, with duration converted to text explicitly.
         string url = string.Concat(new string[] { StringTable.bvb(9351), key, StringTable.bvb(9425), duration.ToString(), StringTable.bvb(9420), fingerprint });
-        string response = MBHelper.ato(url, "");
+        string response = MBHelper.DownloadString(url, "");
         if (DebugEnabled || string.IsNullOrWhiteSpace(response))
             return;
 
@@ -323,7 +323,7 @@ internal class AcoustIdLookup
         if (rec != null && rec.Releases[0] != null && rec.Releases[0].Release_Title != null)
         {
             albumTitle = rec.Releases[0].Release_Title;
-            encodedAlbum = MBHelper.atq(albumTitle);
+            encodedAlbum = MBHelper.EscapeQuery(albumTitle);
         }
 
         url = string.Concat(new string[] { serviceUrl, StringTable.bvb(9485), EscapeQuery(releaseQuery), StringTable.bvb(9576), artistQuery });
@@ -341,8 +341,8 @@ internal class AcoustIdLookup
         else
             url += StringTable.bvb(8812);
 
-        // ato receives the current empty response as its second argument.
-        response = MBHelper.ato(url, response);
+        // DownloadString receives the current empty response as its second argument.
+        response = MBHelper.DownloadString(url, response);
 
         if (response != "")
         {
@@ -524,7 +524,7 @@ internal class AcoustIdLookup
         });
         url = string.Concat(url, StringTable.bvb(8475), fullinquiry ? StringTable.bvb(8453) : StringTable.bvb(8451));
 
-        string response = MBHelper.ato(url, null);
+        string response = MBHelper.DownloadString(url, null);
 
         // Blank and error-marked responses take the same fallback; only the reported error type
         // differs.
@@ -744,9 +744,9 @@ internal class AcoustIdLookup
             response = "";
             artistId = "";
             url = serviceUrl + StringTable.bvb(24274) + EscapeQuery(artistName);
-            response = context.ato(url, null);
+            response = context.DownloadString(url, null);
 
-            // An empty response means no id; a null response from ato would throw at Contains.
+            // An empty response means no id; a null response from DownloadString would throw at Contains.
             if (response == "")
                 return null;
 
@@ -803,10 +803,10 @@ internal class AcoustIdLookup
             if (DebugEnabled || artistId == null)
                 return null;
 
-            url = string.Concat(new string[] { serviceUrl, StringTable.bvb(24442), artistId, StringTable.bvb(24411), context.atq(title) });
+            url = string.Concat(new string[] { serviceUrl, StringTable.bvb(24442), artistId, StringTable.bvb(24411), context.EscapeQuery(title) });
             url += StringTable.bvb(24498);
             url += StringTable.bvb(24491);
-            response = context.ato(url, null);
+            response = context.DownloadString(url, null);
 
             if (response == "")
                 return null;
@@ -831,7 +831,7 @@ internal class AcoustIdLookup
             // When no reference was found recordingRef is still empty and the request is made with
             // it.
             url = serviceUrl + StringTable.bvb(24530) + recordingRef + StringTable.bvb(24525);
-            response = context.ato(url, null);
+            response = context.DownloadString(url, null);
 
             if (response == "")
                 return null;

@@ -18,7 +18,7 @@ namespace was.fingerprint
         /// <summary>
         /// Returns the body of the answer to a GET on url, or fallback when the request fails.
         /// </summary>
-        public string ato(string url, string fallback)
+        public string DownloadString(string url, string fallback)
         {
             try
             {
@@ -39,7 +39,7 @@ namespace was.fingerprint
         /// <summary>
         /// Escapes a text for use in a query string.
         /// </summary>
-        public string atq(string text)
+        public string EscapeQuery(string text)
         {
             return Uri.EscapeDataString(text ?? "");
         }
