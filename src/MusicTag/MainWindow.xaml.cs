@@ -159,17 +159,17 @@ namespace MusicTag
 
         void mMenu_File_AddFiles_Click(object sender, RoutedEventArgs e)
         {
-            musicTagControl.RaiseFilesChanged();
+            musicTagControl.AddFiles();
         }
 
         void mMenu_File_RemoveFilesFromList_Click(object sender, RoutedEventArgs e)
         {
-            musicTagControl.RaiseSelectionChanged();
+            musicTagControl.RemoveSelectedFiles();
         }
 
         void mMenu_File_ScanFolders_Click(object sender, RoutedEventArgs e)
         {
-            musicTagControl.RaiseRefreshRequested();
+            musicTagControl.BrowseForFolder();
         }
 
         void mMenu_File_Exit_Click(object sender, RoutedEventArgs e)
@@ -179,12 +179,12 @@ namespace MusicTag
 
         void mMenu_Tags_WriteTagChangesToFile_Click(object sender, RoutedEventArgs e)
         {
-            musicTagControl.ShowAllFiles();
+            musicTagControl.SaveAllChanges();
         }
 
         void mMenu_Tags_WriteSelectedTagChangesToFile_Click(object sender, RoutedEventArgs e)
         {
-            musicTagControl.ShowSelectedFiles();
+            musicTagControl.SaveSelectedChanges();
         }
 
         void mMenu_Tags_RemoveTags_Click(object sender, RoutedEventArgs e)

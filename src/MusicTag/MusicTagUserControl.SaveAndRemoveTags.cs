@@ -30,7 +30,7 @@ namespace MusicTag
 
         private void OnSaveOnCloseClick(object sender, RoutedEventArgs e)
         {
-            FilterUnchangedFiles();
+            SaveAllChangesBeforeClose();
             popupSaveOnClose.IsOpen = false;
         }
 

@@ -234,7 +234,7 @@ namespace MusicTag
         /// This entry point reuses the click handler with null event args, so the handler must not
         /// read them.
         /// </summary>
-        internal void RaiseFilesChanged()
+        internal void AddFiles()
         {
             OnAddFilesClick(this, null);
         }
@@ -242,7 +242,7 @@ namespace MusicTag
         /// <summary>
         /// Same pattern; the selected-click handler is called without event args.
         /// </summary>
-        internal void RaiseSelectionChanged()
+        internal void RemoveSelectedFiles()
         {
             OnProcessSelectedClick(this, null);
         }
@@ -302,7 +302,7 @@ namespace MusicTag
         /// <summary>
         /// The browse handler gets a null argument here as well.
         /// </summary>
-        internal void RaiseRefreshRequested()
+        internal void BrowseForFolder()
         {
             OnBrowseFolderClick(this, null);
         }
@@ -329,7 +329,7 @@ namespace MusicTag
             ProcessMusicFiles(files);
         }
 
-        internal void ShowAllFiles()
+        internal void SaveAllChanges()
         {
             dataDisplay.CheckForChanges();
             // Same as above, but over every file rather than the selection.
@@ -338,7 +338,7 @@ namespace MusicTag
             ProcessMusicFiles(files);
         }
 
-        internal void ShowSelectedFiles()
+        internal void SaveSelectedChanges()
         {
             dataDisplay.CheckForChanges();
             IEnumerable<TaggedMusicFile> files = listBoxFiles.SelectedItems.Cast<TaggedMusicFile>()
@@ -348,10 +348,10 @@ namespace MusicTag
 
         private void OnShowSelectedClick(object sender, RoutedEventArgs e)
         {
-            ShowSelectedFiles();
+            SaveSelectedChanges();
         }
 
-        internal void FilterUnchangedFiles()
+        internal void SaveAllChangesBeforeClose()
         {
             dataDisplay.CheckForChanges();
             // The result goes to the save preparation rather than to the display.
