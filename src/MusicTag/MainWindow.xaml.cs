@@ -348,7 +348,7 @@ namespace MusicTag
 
         void mMenu_View_LoadAllFiles_Click(object sender, RoutedEventArgs e)
         {
-            musicTagControl.CanClose();
+            musicTagControl.ApplyAllFilesView();
         }
 
         void mMenu_View_LoadPartiallyTaggedFile_Click(object sender, RoutedEventArgs e)
@@ -356,7 +356,7 @@ namespace MusicTag
             // The View filters act like radio items. A filter that applies stays checked and the
             // method returns; otherwise the filter is unchecked and All Files becomes checked
             // instead.
-            if (musicTagControl.CanSaveChanges() == false)
+            if (musicTagControl.ApplyPartiallyTaggedView() == false)
             {
                 menuViewPartiallyTaggedFiles.IsChecked = false;
             }
@@ -370,7 +370,7 @@ namespace MusicTag
 
         void mMenu_View_LoadUntaggedFiles_Click(object sender, RoutedEventArgs e)
         {
-            if (musicTagControl.CanRemoveTags() == false)
+            if (musicTagControl.ApplyUntaggedView() == false)
             {
                 menuViewUntaggedFiles.IsChecked = false;
             }
@@ -384,7 +384,7 @@ namespace MusicTag
 
         void mMenu_View_LoadModifiedFiles_Click(object sender, RoutedEventArgs e)
         {
-            if (musicTagControl.CanDownload2() == false)
+            if (musicTagControl.ApplyModifiedView() == false)
             {
                 menuViewModifiedFiles.IsChecked = false;
             }
@@ -398,11 +398,11 @@ namespace MusicTag
 
         /// <summary>
         /// All four View items are enabled or disabled together each time the submenu opens, based
-        /// on IsReadyToDownload.
+        /// on CanChangeView.
         /// </summary>
         void Settings_Opened(object sender, RoutedEventArgs e)
         {
-            bool val = musicTagControl.IsReadyToDownload();
+            bool val = musicTagControl.CanChangeView();
             menuViewAllFiles.IsEnabled = val;
             menuViewPartiallyTaggedFiles.IsEnabled = val;
             menuViewUntaggedFiles.IsEnabled = val;
@@ -411,9 +411,9 @@ namespace MusicTag
 
         void ViewLoadedAsAllFiles(object sender, EventArgs e)
         {
-            // All Files is checked only when CanClose returns true; otherwise its check state is
+            // All Files is checked only when ApplyAllFilesView returns true; otherwise its check state is
             // left as it was.
-            if (musicTagControl.CanClose() == true)
+            if (musicTagControl.ApplyAllFilesView() == true)
             {
                 menuViewAllFiles.IsChecked = true;
             }

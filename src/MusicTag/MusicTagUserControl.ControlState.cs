@@ -161,7 +161,7 @@ namespace MusicTag
         /// <summary>
         /// The "untagged" pass: only files missing all four checked items stay visible.
         /// </summary>
-        private void ProcessAllFiles2()
+        private void MarkUntaggedFiles()
         {
             if (cancelRequested)
             {

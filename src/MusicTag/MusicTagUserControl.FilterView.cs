@@ -165,7 +165,7 @@ namespace MusicTag
             gridFilterDescription.BeginAnimation(FrameworkElement.HeightProperty, doubleAnimation);
         }
 
-        private void ProcessAllFiles()
+        private void MarkPartiallyTaggedFiles()
         {
             if (cancelRequested)
             {
@@ -174,7 +174,7 @@ namespace MusicTag
             else
             {
                 // ToList takes a snapshot, so the loop does not run over the collection directly.
-                taggedFiles.ToList().ForEach(UpdateFileVisibility);
+                taggedFiles.ToList().ForEach(MarkPartiallyTaggedVisible);
                 this.Dispatcher.Invoke((DispatcherPriority)ValueProvider.bvf(16), new Action(ResetView));
             }
         }
@@ -184,7 +184,7 @@ namespace MusicTag
         /// artist (Performers), album, title and cover art. Example: missing album and art gives a
         /// count of 2, so visible; missing all four gives 4, so hidden; missing none is hidden too.
         /// </summary>
-        private void UpdateFileVisibility(TaggedMusicFile tmf)
+        private void MarkPartiallyTaggedVisible(TaggedMusicFile tmf)
         {
             // Each file checks the cancel flag, so a cancel stops the remaining files in the
             // ForEach without interrupting the current one.

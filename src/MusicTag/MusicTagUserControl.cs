@@ -157,7 +157,7 @@ namespace MusicTag
         /// <summary>
         /// Filters the file list.
         /// </summary>
-        private void ApplyFileFilter()
+        private void ShowFullyTaggedFiles()
         {
             // Skipped entirely while cancelling or stopping, so the current view is not replaced
             // mid-shutdown.
@@ -170,7 +170,7 @@ namespace MusicTag
             SetControlsEnabled(false);
             SetTagEditingState(true);
 
-            // Shows only files whose FullyTagged is true. ApplySearchFilter shows the opposite
+            // Shows only files whose FullyTagged is true. ShowNotFullyTaggedFiles shows the opposite
             // set.
             fileListView.Filter = ((Object o) =>
             {
@@ -191,7 +191,7 @@ namespace MusicTag
         /// <summary>
         /// Starts processing of all files.
         /// </summary>
-        private void CheckFileCount()
+        private void StartPartiallyTaggedScan()
         {
             Int32 count = taggedFiles.Count();
 
@@ -209,16 +209,16 @@ namespace MusicTag
             SetTagEditingState(true);
             SetFilteringVisibility(true);
 
-            Thread worker = new Thread(ProcessAllFiles);
+            Thread worker = new Thread(MarkPartiallyTaggedFiles);
             worker.Start();
         }
 
         /// <summary>
         /// Starts the second processing of all files.
         /// </summary>
-        private void ReportFileCount()
+        private void StartUntaggedScan()
         {
-            // Same guard as CheckFileCount, but this starts the second processing pass.
+            // Same guard as StartPartiallyTaggedScan, but this starts the second processing pass.
             Int32 count = taggedFiles.Count();
 
             if (count <= 0 || isStopping == true)
@@ -233,14 +233,14 @@ namespace MusicTag
             SetTagEditingState(true);
             SetFilteringVisibility(true);
 
-            Thread worker = new Thread(ProcessAllFiles2);
+            Thread worker = new Thread(MarkUntaggedFiles);
             worker.Start();
         }
 
         /// <summary>
         /// Filters the file list by tagging state.
         /// </summary>
-        private void ApplySearchFilter()
+        private void ShowNotFullyTaggedFiles()
         {
             // A cancel re-enables the controls before returning, so the UI is not left locked.
             if (cancelRequested == true)
@@ -291,19 +291,19 @@ namespace MusicTag
             // selection change.
             if (currentMode == StatusText.bvb(68))
             {
-                ReportFileCount();
+                StartUntaggedScan();
                 return;
             }
 
             if (currentMode == StatusText.bvb(75))
             {
-                CheckFileCount();
+                StartPartiallyTaggedScan();
                 return;
             }
 
             if (currentMode == StatusText.bvb(179))
             {
-                ApplySearchFilter();
+                ShowNotFullyTaggedFiles();
                 return;
             }
 

@@ -247,19 +247,19 @@ namespace MusicTag
             OnProcessSelectedClick(this, null);
         }
 
-        internal bool CanClose()
+        internal bool ApplyAllFilesView()
         {
             // This always returns true. The filter and the mode change only happen when no
             // processing is running, so a busy control is never refiltered.
             if (!isProcessing)
             {
                 currentMode = StatusText.bvb(544);
-                ApplyFileFilter();
+                ShowFullyTaggedFiles();
             }
             return true;
         }
 
-        internal bool CanSaveChanges()
+        internal bool ApplyPartiallyTaggedView()
         {
             // An empty list returns false before the mode is touched, so the current mode stays
             // unchanged on a no-op.
@@ -270,11 +270,11 @@ namespace MusicTag
 
             // The mode is set before the count check, which runs under the new mode.
             currentMode = StatusText.bvb(548);
-            CheckFileCount();
+            StartPartiallyTaggedScan();
             return true;
         }
 
-        internal bool CanRemoveTags()
+        internal bool ApplyUntaggedView()
         {
             if (taggedFiles.Count() <= 0)
                 return false;
@@ -282,20 +282,20 @@ namespace MusicTag
                 return false;
 
             currentMode = StatusText.bvb(556);
-            ReportFileCount();
+            StartUntaggedScan();
             return true;
         }
 
-        internal bool CanDownload2()
+        internal bool ApplyModifiedView()
         {
             if (taggedFiles.Count() <= 0)
                 return false;
             if (isProcessing)
                 return false;
 
-            // Same order as the save check: set the mode, then filter.
+            // Same order as the partially tagged view: set the mode, then filter.
             currentMode = StatusText.bvb(531);
-            ApplySearchFilter();
+            ShowNotFullyTaggedFiles();
             return true;
         }
 
@@ -308,9 +308,9 @@ namespace MusicTag
         }
 
         /// <summary>
-        /// Same guards as the other Can checks, but the mode and the filter are left untouched.
+        /// Same guards as the view methods above, but the mode and the filter are left untouched.
         /// </summary>
-        internal bool IsReadyToDownload()
+        internal bool CanChangeView()
         {
             if (taggedFiles.Count() == 0)
                 return false;
