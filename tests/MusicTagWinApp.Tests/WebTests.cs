@@ -118,7 +118,7 @@ namespace MusicTagWinApp.Tests
             if (source != SOURCE.Lastfm)
                 Assert.Equal("Morning Light", found[0].Title);
             string path = Path.Combine(web.Folder, "got-" + source);
-            Assert.Equal(DlStatus.END, found[0].MapComparator().NewAccount()(cts, path, 100000).Item1);
+            Assert.Equal(DlStatus.END, found[0].GetCover().NewAccount()(cts, path, 100000).Item1);
             Assert.Equal(web.Cover, File.ReadAllBytes(path));
             Assert.Empty(CreatorListenerMock.ListObject(source, false, new List<TokenSystemRole>(), 0, Song("Nothing Like It", "Nobody", "Zzyzx"), cts));
         }
@@ -131,9 +131,9 @@ namespace MusicTagWinApp.Tests
             found.AddRange(CreatorListenerMock.ListObject(SOURCE.QQ, false, found, 0, song, cts));
             found.AddRange(CreatorListenerMock.ListObject(SOURCE.QQ, false, found, 1, song, cts));
             Assert.Single(found); // the second search leaves out what the first found
-            Assert.Null(found[0].SelectComparator());
+            Assert.Null(found[0].GetYear());
             Assert.Equal("2011", CreatorListenerMock.PrepareObject(found[0], cts));
-            Assert.Contains("first line", found[0].LoginComparator().ReflectAccount()(cts).Lyric);
+            Assert.Contains("first line", found[0].GetLyric().ReflectAccount()(cts).Lyric);
         }
 
         [Fact]

@@ -1443,7 +1443,7 @@ namespace MusicTagWinApp.Adapter
 					if (!FillAttribute().IsCancellationRequested && needLyric)
 					{
 						Action<TokenSystemRole> takeLyric = new Action<TokenSystemRole>(search.ResetTest);
-						if (best.LoginComparator() != null)
+						if (best.GetLyric() != null)
 						{
 							takeLyric(best);
 						}
@@ -1453,7 +1453,7 @@ namespace MusicTagWinApp.Adapter
 							// A second result donates lyrics or a cover only when its title,
 							// artist and album equal the best match's, so data from a different
 							// song is not mixed in.
-							if (second != null && second.LoginComparator() != null && second.Title == best.Title && second.Artist == best.Artist && second.Album == best.Album)
+							if (second != null && second.GetLyric() != null && second.Title == best.Title && second.Artist == best.Artist && second.Album == best.Album)
 							{
 								takeLyric(second);
 							}
@@ -1462,14 +1462,14 @@ namespace MusicTagWinApp.Adapter
 					if (!FillAttribute().IsCancellationRequested && needCover)
 					{
 						Func<TokenSystemRole, bool> takeCover = new Func<TokenSystemRole, bool>(search.WriteTest);
-						if (best.MapComparator() != null)
+						if (best.GetCover() != null)
 						{
 							takeCover(best);
 						}
 						if (!FillAttribute().IsCancellationRequested && !search._StatusContainer.ContainsKey("coverFile"))
 						{
 							TokenSystemRole second = search.wrapperContainer.Count > 1 ? search.wrapperContainer[1] : null;
-							if (second != null && second.MapComparator() != null && second.Title == best.Title && second.Artist == best.Artist && second.Album == best.Album && takeCover(second))
+							if (second != null && second.GetCover() != null && second.Title == best.Title && second.Artist == best.Artist && second.Album == best.Album && takeCover(second))
 							{
 								// When the cover comes from the second result, that result becomes
 								// the source of the text tags too, so the tags match the art.
@@ -1479,11 +1479,11 @@ namespace MusicTagWinApp.Adapter
 					}
 					if (!FillAttribute().IsCancellationRequested && needTextTags)
 					{
-						if (string.IsNullOrWhiteSpace(best.SelectComparator()))
+						if (string.IsNullOrWhiteSpace(best.GetYear()))
 						{
 							if (GetError().Any(key => key == "year"))
 							{
-								best.RegisterComparator(CreatorListenerMock.PrepareObject(best, FillAttribute()));
+								best.SetYear(CreatorListenerMock.PrepareObject(best, FillAttribute()));
 							}
 						}
 						search._StatusContainer.Add("textTags", new Dictionary<string, object>()
@@ -1491,7 +1491,7 @@ namespace MusicTagWinApp.Adapter
 							{ "title", (best.Title ?? "").Trim() },
 							{ "artist", (best.Artist ?? "").Trim() },
 							{ "album", (best.Album ?? "").Trim() },
-							{ "year", (best.SelectComparator() ?? "").Trim() },
+							{ "year", (best.GetYear() ?? "").Trim() },
 							{ "track", best.Track },
 							{ "trackstr", best.Track > 0 ? best.Track.ToString() : "" },
 							{ "disc", best.Disc },
@@ -1950,7 +1950,7 @@ namespace MusicTagWinApp.Adapter
 				internal void ResetTest(TokenSystemRole spec)
 				{
 					GlobalDescriptorAdapter lyric;
-					if ((lyric = spec.LoginComparator().ReflectAccount().Invoke(m_ParserContainer.FillAttribute())) != null && lyric.AddComparator())
+					if ((lyric = spec.GetLyric().ReflectAccount().Invoke(m_ParserContainer.FillAttribute())) != null && lyric.AddComparator())
 					{
 						_StatusContainer.Add("lyric", lyric.RemoveAccount());
 					}
@@ -1960,7 +1960,7 @@ namespace MusicTagWinApp.Adapter
 				internal bool WriteTest(TokenSystemRole param)
 				{
 					const string coverFile = "coverFile";
-					System.ValueTuple<string, ContextRulesSchema.SetterDescriptorState> entry = m_ParserContainer.MoveAttribute().QueryError(param.MapComparator().PublishAccount());
+					System.ValueTuple<string, ContextRulesSchema.SetterDescriptorState> entry = m_ParserContainer.MoveAttribute().QueryError(param.GetCover().PublishAccount());
 					m_ParserContainer._ParamsStub = entry.Item1;
 					ContextRulesSchema.SetterDescriptorState targetCandidate = entry.Item2;
 
@@ -1998,7 +1998,7 @@ namespace MusicTagWinApp.Adapter
 
 				[MethodImpl(MethodImplOptions.NoInlining)] internal static SOURCE PublishObserver(object a) => ((SourceItem)a).Src;
 
-				[MethodImpl(MethodImplOptions.NoInlining)] internal static object ReadObserver(object a) => ((TokenSystemRole)a).MapComparator();
+				[MethodImpl(MethodImplOptions.NoInlining)] internal static object ReadObserver(object a) => ((TokenSystemRole)a).GetCover();
 				#endregion
 			}
 
@@ -2016,12 +2016,12 @@ namespace MusicTagWinApp.Adapter
 					{
 						return;
 					}
-					if (issuerContainer.m_PageContainer[config.SortListener()] <= 0)
+					if (issuerContainer.m_PageContainer[config.GetSource()] <= 0)
 					{
 						return;
 					}
 					_CallbackContainer.Add(config);
-					issuerContainer.m_PageContainer[config.SortListener()]--;
+					issuerContainer.m_PageContainer[config.GetSource()]--;
 					issuerContainer.m_UtilsContainer--;
 				}
 
@@ -2091,7 +2091,7 @@ namespace MusicTagWinApp.Adapter
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				internal bool ViewTest(SourceItem def)
 				{
-					return def.Src == _AttrContainer.SortListener();
+					return def.Src == _AttrContainer.GetSource();
 				}
 
 				#region ROLE

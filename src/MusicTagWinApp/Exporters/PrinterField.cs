@@ -345,7 +345,7 @@ namespace MusicTagWinApp.Exporters
           ExceptionDescriptor visitor,
           CancellationTokenSource pool)
         {
-            SOURCE key1 = key.SortListener();
+            SOURCE key1 = key.GetSource();
             switch (key1)
             {
                 case SOURCE.Music163:
@@ -364,7 +364,7 @@ namespace MusicTagWinApp.Exporters
                     using (RegistryDescriptorAdapter kuwoMusicSearcher = new RegistryDescriptorAdapter(pool))
                         return kuwoMusicSearcher.PostModel(key);
                 case SOURCE.MiniLyrics:
-                    return key.LoginComparator();
+                    return key.GetLyric();
                 default:
                     return (GlobalDescriptorAdapter) null;
             }
@@ -467,7 +467,7 @@ namespace MusicTagWinApp.Exporters
                     // Drops candidates with the same key as the first direct-ID hit, so that song
                     // is not listed twice.
                     if (FlushDescriptor() != null && FlushDescriptor().Count > 0)
-                        tokenSystemRoleList.RemoveAll(cti => cti.CancelListener() == FlushDescriptor()[0].GetComparator());
+                        tokenSystemRoleList.RemoveAll(cti => cti.GetId() == FlushDescriptor()[0].GetComparator());
                     // Each candidate is scored against the current title, artist and album before
                     // the list-wide step that follows.
                     foreach (TokenSystemRole tokenSystemRole in tokenSystemRoleList)
@@ -476,7 +476,7 @@ namespace MusicTagWinApp.Exporters
                     List<GlobalDescriptorAdapter> found = new List<GlobalDescriptorAdapter>();
                     foreach (TokenSystemRole candidate in tokenSystemRoleList)
                     {
-                        SourceItem sourceItem = GlobalDescriptorAdapter.InstantiateComparator().Find(s => s.Src == candidate.SortListener());
+                        SourceItem sourceItem = GlobalDescriptorAdapter.InstantiateComparator().Find(s => s.Src == candidate.GetSource());
                         // Each ResetDescriptor call is a separate fetch. Checking the budget first
                         // means no fetch is made once the global or per-source limit is used up.
                         if (!RemoveDescriptor().IsCancellationRequested && remaining > 0 && limits[sourceItem] > 0)

@@ -153,7 +153,7 @@ namespace MusicTagWinApp.Instances
             if (dictionary["album"])
                 iq(this.configField, (object) tokenSystemRole.Album);
             if (dictionary["year"])
-                iq(this.itemField, (object) tokenSystemRole.SelectComparator());
+                iq(this.itemField, (object) tokenSystemRole.GetYear());
             if (dictionary["trackstr"])
                 iq(this._FieldTag, (object) tokenSystemRole.Track);
             if (dictionary["discstr"])
@@ -163,14 +163,14 @@ namespace MusicTagWinApp.Instances
             if (dictionary["comment"])
                 iq(this._AdvisorField, (object) tokenSystemRole.Comment);
             if (dictionary["lyrics"])
-                iq(this.m_IdentifierField, (object) tokenSystemRole.LoginComparator()?.RemoveAccount());
+                iq(this.m_IdentifierField, (object) tokenSystemRole.GetLyric()?.RemoveAccount());
             // The online picture is used only if its path points to an existing file. It then
             // replaces the current pictures instead of being added.
-            if (dictionary["picture"] && tokenSystemRole.MapComparator() != null && (!string.IsNullOrWhiteSpace(tokenSystemRole.MapComparator().OrderAccount()) && File.Exists(tokenSystemRole.MapComparator().OrderAccount())))
-                this.EnableInterceptor(tokenSystemRole.MapComparator().OrderAccount(), true);
+            if (dictionary["picture"] && tokenSystemRole.GetCover() != null && (!string.IsNullOrWhiteSpace(tokenSystemRole.GetCover().OrderAccount()) && File.Exists(tokenSystemRole.GetCover().OrderAccount())))
+                this.EnableInterceptor(tokenSystemRole.GetCover().OrderAccount(), true);
             // A schema lookup runs only when the year is requested and the online result gave no
             // year.
-            if (!dictionary["year"] || !string.IsNullOrWhiteSpace(tokenSystemRole.SelectComparator()))
+            if (!dictionary["year"] || !string.IsNullOrWhiteSpace(tokenSystemRole.GetYear()))
                 return;
             SchemaMapper schemaMapper = new SchemaMapper(this.GetTaskbarProgress());
             schemaMapper.ReflectRules(MusicTagWinApp.Properties.Resources.CountMap());

@@ -61,7 +61,7 @@ namespace MusicTagWinApp.Listeners
             {
                 foreach (TokenSystemRole candidate in found)
                 {
-                    ListViewItem row = new ListViewItem(ErrorContainerConsumer.PrepareComparator(candidate.SortListener())) { Tag = candidate };
+                    ListViewItem row = new ListViewItem(ErrorContainerConsumer.PrepareComparator(candidate.GetSource())) { Tag = candidate };
                     row.SubItems.AddRange(new[] { candidate.Title, candidate.Artist, candidate.Album, candidate.Track > 0 ? candidate.Track.ToString() : "" });
                     list.Items.Add(row);
                 }
@@ -76,9 +76,9 @@ namespace MusicTagWinApp.Listeners
         protected override bool Accept(object row)
         {
             chosen = (TokenSystemRole)row;
-            if (chosen.LoginComparator()?.ReflectAccount() != null)
-                chosen.InitComparator(chosen.LoginComparator().ReflectAccount().Invoke(cancel));
-            FilterDescriptor picture = chosen.MapComparator();
+            if (chosen.GetLyric()?.ReflectAccount() != null)
+                chosen.SetLyric(chosen.GetLyric().ReflectAccount().Invoke(cancel));
+            FilterDescriptor picture = chosen.GetCover();
             string path = DatabaseMapper.CancelContainer() + "webCover";
             if (picture != null && picture.NewAccount().Invoke(cancel, path, 100000).Item1 == DlStatus.END)
                 picture.FindAccount(path);
@@ -151,7 +151,7 @@ namespace MusicTagWinApp.Listeners
         /// </summary>
         public static string PrepareObject(TokenSystemRole candidate, CancellationTokenSource cts)
         {
-            using (WebSearcher searcher = WebSearcher.For(candidate.SortListener(), cts))
+            using (WebSearcher searcher = WebSearcher.For(candidate.GetSource(), cts))
                 return searcher?.YearOf(candidate);
         }
     }

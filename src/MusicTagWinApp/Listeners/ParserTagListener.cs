@@ -53,7 +53,7 @@ namespace MusicTagWinApp.Listeners
             }
             CreatorListenerMock.FlushObject(found, song);
             List<(Image, string, object)> pictures = new List<(Image, string, object)>();
-            foreach (FilterDescriptor picture in found.Select(c => c.MapComparator()).Where(p => p != null).GroupBy(p => p.PublishAccount()).Select(g => g.First()))
+            foreach (FilterDescriptor picture in found.Select(c => c.GetCover()).Where(p => p != null).GroupBy(p => p.PublishAccount()).Select(g => g.First()))
             {
                 string path = DatabaseMapper.CancelContainer() + "webPicture" + pictures.Count;
                 if (cancel.IsCancellationRequested || picture.NewAccount().Invoke(cancel, path, 100000).Item1 != DlStatus.END)

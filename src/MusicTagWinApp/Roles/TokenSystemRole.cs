@@ -65,27 +65,27 @@ namespace MusicTagWinApp.Roles
         /// them in that index order.
         /// </summary>
         private readonly float[] m_ExporterMapper = new float[3];
-        public float[] AssetListener()
+        public float[] GetScores()
         {
             return m_ExporterMapper;
         }
 
         private SOURCE m_IndexerMapper;
-        public void CreateListener(SOURCE instance)
+        public void SetSource(SOURCE instance)
         {
             m_IndexerMapper = instance;
         }
-        public SOURCE SortListener()
+        public SOURCE GetSource()
         {
             return m_IndexerMapper;
         }
 
         private string expressionMapper;
-        public void IncludeListener(string reference)
+        public void SetId(string reference)
         {
             expressionMapper = reference;
         }
-        public string CancelListener()
+        public string GetId()
         {
             return expressionMapper;
         }
@@ -111,11 +111,11 @@ namespace MusicTagWinApp.Roles
         }
 
         private string _TokenDescriptor;
-        public void RegisterComparator(string last)
+        public void SetYear(string last)
         {
             _TokenDescriptor = last;
         }
-        public string SelectComparator()
+        public string GetYear()
         {
             return _TokenDescriptor;
         }
@@ -138,11 +138,11 @@ namespace MusicTagWinApp.Roles
             return _FieldDescriptor;
         }
         private string _SystemDescriptor;
-        public void ExcludeComparator(string init)
+        public void SetAlias(string init)
         {
             _SystemDescriptor = init;
         }
-        public string ForgotComparator()
+        public string GetAlias()
         {
             return _SystemDescriptor;
         }
@@ -183,21 +183,21 @@ namespace MusicTagWinApp.Roles
         }
 
         private FilterDescriptor m_StubDescriptor;
-        public void ResetComparator(FilterDescriptor param)
+        public void SetCover(FilterDescriptor param)
         {
             m_StubDescriptor = param;
         }
-        public FilterDescriptor MapComparator()
+        public FilterDescriptor GetCover()
         {
             return m_StubDescriptor;
         }
 
         private GlobalDescriptorAdapter _GlobalDescriptor;
-        public void InitComparator(GlobalDescriptorAdapter instance)
+        public void SetLyric(GlobalDescriptorAdapter instance)
         {
             _GlobalDescriptor = instance;
         }
-        public GlobalDescriptorAdapter LoginComparator()
+        public GlobalDescriptorAdapter GetLyric()
         {
             return _GlobalDescriptor;
         }
@@ -268,13 +268,13 @@ namespace MusicTagWinApp.Roles
         {
             // Scores this candidate's Title, Artist and Album against the three given strings and
             // writes the results into its own score array.
-            StopListener(spec, map, consumer, Title, Artist, Album, ForgotComparator(),AssetListener());
+            StopListener(spec, map, consumer, Title, Artist, Album, GetAlias(),GetScores());
         }
 
         /// <summary>
         /// The first, third and fifth arguments are the file's own title, artist and album. The
         /// fourth to seventh are the candidate's title, artist, album and the extra text from
-        /// ForgotComparator. Scores are written into def6, which needs at least 3 elements.
+        /// GetAlias. Scores are written into def6, which needs at least 3 elements.
         /// </summary>
         public static void StopListener(string init, string token, string tag, string x2, string last3, string v4, string init5,float[] def6)
         {
@@ -334,8 +334,8 @@ namespace MusicTagWinApp.Roles
         {
             key.Sort((lhs, rhs) =>
              {
-                 float[] lv = lhs.AssetListener();
-                 float[] rv = rhs.AssetListener();
+                 float[] lv = lhs.GetScores();
+                 float[] rv = rhs.GetScores();
                  for (int i = 0; i < lv.Length; i++)
                  {
                      if (lv[i] < rv[i])
@@ -378,7 +378,7 @@ namespace MusicTagWinApp.Roles
                 var n = res2[0];
                 // Runs only when the file has an artist and the current top candidate's artist
                 // score is below 0.8.
-                if (map.Any() && n.AssetListener()[1] < 0.8f)
+                if (map.Any() && n.GetScores()[1] < 0.8f)
                 {
                     // exactList and combiList always start with the current top candidate, n, so
                     // index 0 of exactList is n until RateListener re-sorts it.
@@ -422,8 +422,8 @@ namespace MusicTagWinApp.Roles
                         var u = DestroyListener(n.Title);
                         {
                             // Candidate titles are compared after PostContainer folds in the
-                            // ForgotComparator text.
-                            var s = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(n.ForgotComparator(), n.Title));
+                            // GetAlias text.
+                            var s = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(n.GetAlias(), n.Title));
                             {
                                 var ar = DestroyListener(n.Artist);
                                 {
@@ -431,10 +431,10 @@ namespace MusicTagWinApp.Roles
                                     //找到相似度最高，并且歌曲名、专辑名都符合的结果
                                     foreach (var l in exactList)
                                     {
-                                        if (l != n && l.AssetListener()[1] >= 0.8)
+                                        if (l != n && l.GetScores()[1] >= 0.8)
                                         {
                                             var ib = DestroyListener(l.Title);
-                                            var ie = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.ForgotComparator(), l.Title));
+                                            var ie = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.GetAlias(), l.Title));
                                             var int_ = DestroyListener(l.Album);
                                             if (SetupListener(ie, item) && int_.Any() && dir.Any() && SetupListener(int_, dir))
                                             {
@@ -455,10 +455,10 @@ namespace MusicTagWinApp.Roles
                                     {
                                         foreach (var l in exactList)
                                         {
-                                            if (l != n && l.AssetListener()[1] >= 0.8)
+                                            if (l != n && l.GetScores()[1] >= 0.8)
                                             {
                                                 var rb = DestroyListener(l.Title);
-                                                if (SetupListener(DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.ForgotComparator(), l.Title)), item))
+                                                if (SetupListener(DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.GetAlias(), l.Title)), item))
                                                 {
                                                     var newPredicate = InstantiateListener(item, rb) ? DefineListener(res2, l) : l;
                                                     newPredicate = newPredicate ?? l;
@@ -476,7 +476,7 @@ namespace MusicTagWinApp.Roles
                                         if (l != n && l.EnableComparator() == 2)
                                         {
                                             var cb = DestroyListener(l.Title);
-                                            var cf = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.ForgotComparator(), l.Title));
+                                            var cf = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.GetAlias(), l.Title));
                                             var db = DestroyListener(l.Artist);
                                             var eb = DestroyListener(l.Album);
                                             // Artist and album must be equal after normalising,
@@ -498,7 +498,7 @@ namespace MusicTagWinApp.Roles
                                             if (l != n && l.EnableComparator() < 2)
                                             {
                                                 var gb = DestroyListener(l.Title);
-                                                var hb = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.ForgotComparator(), l.Title));
+                                                var hb = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.GetAlias(), l.Title));
                                                 var mb = DestroyListener(l.Artist);
                                                 var ob = DestroyListener(l.Album);
                                                 if (ob.Any() && SetupListener(ob, dir) && mb == map && SetupListener(hb, item) && !InstantiateListener(item, gb))
@@ -517,7 +517,7 @@ namespace MusicTagWinApp.Roles
                                         if (SetupListener(DestroyListener(l.Artist), map))
                                         {
                                             var pb = DestroyListener(l.Title);
-                                            var qb = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.ForgotComparator(), l.Title));
+                                            var qb = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.GetAlias(), l.Title));
                                             var sb = DestroyListener(l.Album);
                                             if (sb.Any() && SetupListener(qb, item) && SetupListener(sb, dir))
                                             {
@@ -538,7 +538,7 @@ namespace MusicTagWinApp.Roles
                                             if (SetupListener(DestroyListener(l.Artist), map))
                                             {
                                                 var vb = DestroyListener(l.Title);
-                                                if (SetupListener(DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.ForgotComparator(), l.Title)), item))
+                                                if (SetupListener(DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.GetAlias(), l.Title)), item))
                                                 {
                                                     var newPredicate = InstantiateListener(item, vb) ? DefineListener(res2, l) : l;
                                                     newPredicate = newPredicate ?? l;
@@ -554,7 +554,7 @@ namespace MusicTagWinApp.Roles
                                         // exactList was re-sorted, so index 0 is the best artist
                                         // match. It can differ from n.
                                         var wb = exactList[0];
-                                        if (!hasMatched && wb != n && wb.AssetListener()[1] >= 0.8 && !SetupListener(s, item) && n.AssetListener()[0] < 0.8)
+                                        if (!hasMatched && wb != n && wb.GetScores()[1] >= 0.8 && !SetupListener(s, item) && n.GetScores()[0] < 0.8)
                                         {
                                             var c = DestroyListener(wb.Title);
                                             var newPredicate = InstantiateListener(item, c) ? DefineListener(res2, wb) : wb;
@@ -578,7 +578,7 @@ namespace MusicTagWinApp.Roles
                                                     if (l != n)
                                                     {
                                                         var d = DestroyListener(l.Title);
-                                                        var g = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.ForgotComparator(), l.Title));
+                                                        var g = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.GetAlias(), l.Title));
                                                         var h = DestroyListener(l.Artist);
                                                         var b = DestroyListener(l.Album);
                                                         // A candidate is skipped when its title or album
@@ -586,7 +586,7 @@ namespace MusicTagWinApp.Roles
                                                         // forceMatch and has the higher title score, unless
                                                         // n's own title is an instrumental.
                                                         if (!SetupListener(g, item) || !b.Any() || !dir.Any() || !SetupListener(b, dir)
-                                                            || !InstantiateListener(item, u) && forceMatch && n.AssetListener()[0] > l.AssetListener()[0])
+                                                            || !InstantiateListener(item, u) && forceMatch && n.GetScores()[0] > l.GetScores()[0])
                                                         {
                                                             continue;
                                                         }
@@ -615,7 +615,7 @@ namespace MusicTagWinApp.Roles
                                                 }
                                                 if (forceMatch == false && !SetupListener(ar, map))
                                                 {
-                                                    if (!dir.Any() || !divi.Any() || n.AssetListener()[2] < 0.8 && !SetupListener(divi, dir))
+                                                    if (!dir.Any() || !divi.Any() || n.GetScores()[2] < 0.8 && !SetupListener(divi, dir))
                                                     {
                                                         foreach (var l in similarList)
                                                         {
@@ -627,16 +627,16 @@ namespace MusicTagWinApp.Roles
                                                                 break;
                                                             }
                                                             var a = DestroyListener(l.Title);
-                                                            var e = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.ForgotComparator(), l.Title));
+                                                            var e = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.GetAlias(), l.Title));
                                                             var f = DestroyListener(l.Artist);
                                                             if (SetupListener(e, item))
                                                             {
-                                                                if (!SetupListener(s, item) && n.AssetListener()[0] < 0.8 || l.AssetListener()[0] >= 0.8)
+                                                                if (!SetupListener(s, item) && n.GetScores()[0] < 0.8 || l.GetScores()[0] >= 0.8)
                                                                 {
                                                                     // Skips a candidate whose artist doesn't fit when n
                                                                     // already has a fair artist score (0.5 or more) that
                                                                     // is higher than this candidate's.
-                                                                    if (!SetupListener(f, map) && n.AssetListener()[1] >= 0.5 && l.AssetListener()[1] < n.AssetListener()[1])
+                                                                    if (!SetupListener(f, map) && n.GetScores()[1] >= 0.5 && l.GetScores()[1] < n.GetScores()[1])
                                                                     {
                                                                         continue;
                                                                     }
@@ -662,27 +662,27 @@ namespace MusicTagWinApp.Roles
                         }
                     }
                 }
-                else if (map.Any() && n.AssetListener()[1] >= 0.8)
+                else if (map.Any() && n.GetScores()[1] >= 0.8)
                 {
                     //歌曲名为文件名，专辑名不一致，正确标签中的艺术家符合，正确标签中的歌曲名不一定和原数据一致
-                    var of = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(n.ForgotComparator(), n.Title));
+                    var of = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(n.GetAlias(), n.Title));
                     var og = DestroyListener(n.Album);
                     // The top candidate's artist is a good match but its album differs from the
                     // file's. Look for another candidate that fits artist, album and title at
                     // least as well on album score.
-                    if ((SetupListener(of, item) || n.AssetListener()[0] >= 0.8) && (dir.Any() && og.Any() && !SetupListener(og, dir) && n.AssetListener()[2] < 0.8))
+                    if ((SetupListener(of, item) || n.GetScores()[0] >= 0.8) && (dir.Any() && og.Any() && !SetupListener(og, dir) && n.GetScores()[2] < 0.8))
                     {
                         foreach (var l in res2)
                         {
                             var px = DestroyListener(l.Title);
-                            var oj = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.ForgotComparator(), l.Title));
+                            var oj = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.GetAlias(), l.Title));
                             var ol = DestroyListener(l.Artist);
                             var om = DestroyListener(l.Album);
                             if (l != n && om.Any() && SetupListener(oj, item))
                             {
-                                if (l.AssetListener()[0] >= 0.8 || oj.Contains(of))
+                                if (l.GetScores()[0] >= 0.8 || oj.Contains(of))
                                 {
-                                    if (SetupListener(ol, map) && l.AssetListener()[1] >= 0.8 && SetupListener(om, dir) && l.AssetListener()[2] >= n.AssetListener()[2] && !InstantiateListener(item, px))
+                                    if (SetupListener(ol, map) && l.GetScores()[1] >= 0.8 && SetupListener(om, dir) && l.GetScores()[2] >= n.GetScores()[2] && !InstantiateListener(item, px))
                                     {
                                         PushListener(res2, l);
                                         hasMatched = true;
@@ -696,16 +696,16 @@ namespace MusicTagWinApp.Roles
                 else if (!map.Any())
                 {
                     //只有曲目
-                    var ow = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(n.ForgotComparator(), n.Title));
+                    var ow = DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(n.GetAlias(), n.Title));
 
                     // The file has no artist. Replace the top candidate only if its title score is
                     // low and its title text doesn't fit the file title either.
-                    if (n.AssetListener()[0] < 0.5 && !SetupListener(ow, item))
+                    if (n.GetScores()[0] < 0.5 && !SetupListener(ow, item))
                     {
                         foreach (var l in res2)
                         {
                             //歌曲名为文件名
-                            if (l != n && l.ConnectComparator() == 0 && l.EnableComparator() < 2 && SetupListener(DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.ForgotComparator(), l.Title)), item))
+                            if (l != n && l.ConnectComparator() == 0 && l.EnableComparator() < 2 && SetupListener(DestroyListener(MusicTagWinApp.Instances.DatabaseMapper.PostContainer(l.GetAlias(), l.Title)), item))
                             {
                                 PushListener(res2, l);
                                 hasMatched = true;
@@ -924,7 +924,7 @@ namespace MusicTagWinApp.Roles
                         return t;
                     }
                     return upper;
-                })(ident.AssetListener());
+                })(ident.GetScores());
             float[] ado = new Func<float[],float[]>(adapter=>{ 
                     if (adapter.Length >= 2) {
                         float[] a = new float[adapter.Length];
@@ -935,7 +935,7 @@ namespace MusicTagWinApp.Roles
                         return a;
                     }
                     return adapter;
-                })(col.AssetListener());
+                })(col.GetScores());
                 for (int ao = 0; ao < ap.Length; ao++)
                 {
                     if (ap[ao] < ado[ao])

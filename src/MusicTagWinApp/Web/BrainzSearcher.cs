@@ -30,12 +30,12 @@ namespace MusicTagWinApp.Web
                 JToken medium = release?["media"]?.FirstOrDefault();
                 string artist = string.Concat((item["artist-credit"] ?? new JArray()).Select(a => (string)a["name"] + (string)a["joinphrase"]));
                 TokenSystemRole song = Song((string)item["id"], (string)item["title"], artist, (string)release?["title"]);
-                song.RegisterComparator(Year((string)release?["date"]));
+                song.SetYear(Year((string)release?["date"]));
                 int.TryParse((string)medium?["track"]?.FirstOrDefault()?["number"], out int track);
                 song.Track = track;
                 song.Disc = (int?)medium?["position"] ?? 0;
                 if (release != null)
-                    song.ResetComparator(Picture("https://coverartarchive.org/release/" + (string)release["id"] + "/front-500"));
+                    song.SetCover(Picture("https://coverartarchive.org/release/" + (string)release["id"] + "/front-500"));
                 found.Add(song);
             }
             return found;

@@ -38,15 +38,15 @@ namespace MusicTagWinApp.Web
             foreach (JToken item in songs ?? new JArray())
             {
                 TokenSystemRole song = Song((string)item["id"], (string)item["name"], string.Join("/", (item["ar"] ?? new JArray()).Select(a => (string)a["name"])), (string)item["al"]?["name"]);
-                song.ExcludeComparator(string.Join(" ", (item["alia"] ?? new JArray()).Select(a => (string)a)));
+                song.SetAlias(string.Join(" ", (item["alia"] ?? new JArray()).Select(a => (string)a)));
                 song.UpdateComparator((string)item["al"]?["id"]);
                 song.Track = (int?)item["no"] ?? 0;
                 int.TryParse((string)item["cd"], out int disc);
                 song.Disc = disc;
                 long publish = (long?)item["publishTime"] ?? 0L;
                 if (publish > 0)
-                    song.RegisterComparator(DateTimeOffset.FromUnixTimeMilliseconds(publish).Year.ToString());
-                song.ResetComparator(Picture((string)item["al"]?["picUrl"]));
+                    song.SetYear(DateTimeOffset.FromUnixTimeMilliseconds(publish).Year.ToString());
+                song.SetCover(Picture((string)item["al"]?["picUrl"]));
                 found.Add(song);
             }
             return found;
@@ -54,7 +54,7 @@ namespace MusicTagWinApp.Web
 
         protected override GlobalDescriptorAdapter LyricOf(TokenSystemRole song)
         {
-            JObject data = GetJson("https://music.163.com/api/song/lyric?id=" + Escape(song.CancelListener()) + "&lv=-1&tv=-1");
+            JObject data = GetJson("https://music.163.com/api/song/lyric?id=" + Escape(song.GetId()) + "&lv=-1&tv=-1");
             string lyric = (string)data?["lrc"]?["lyric"];
             return string.IsNullOrWhiteSpace(lyric) ? null : Lyric(song, lyric, (string)data["tlyric"]?["lyric"]);
         }

@@ -25,11 +25,11 @@ namespace MusicTagWinApp.Web
             foreach (JToken item in data?["results"] ?? new JArray())
             {
                 TokenSystemRole song = Song((string)item["trackId"], (string)item["trackName"], (string)item["artistName"], (string)item["collectionName"]);
-                song.RegisterComparator(Year((string)item["releaseDate"]));
+                song.SetYear(Year((string)item["releaseDate"]));
                 song.RunComparator((string)item["primaryGenreName"]);
                 song.Track = (int?)item["trackNumber"] ?? 0;
                 song.Disc = (int?)item["discNumber"] ?? 0;
-                song.ResetComparator(Picture(((string)item["artworkUrl100"])?.Replace("100x100", "600x600")));
+                song.SetCover(Picture(((string)item["artworkUrl100"])?.Replace("100x100", "600x600")));
                 found.Add(song);
             }
             return found;

@@ -28,7 +28,7 @@ namespace MusicTagWinApp.Web
             {
                 TokenSystemRole song = Song((string)item["url"], "", (string)item["artist"], (string)item["name"]);
                 // The largest image comes last.
-                song.ResetComparator(Picture((item["image"] ?? new JArray()).Select(i => (string)i["#text"]).LastOrDefault(u => !string.IsNullOrEmpty(u))));
+                song.SetCover(Picture((item["image"] ?? new JArray()).Select(i => (string)i["#text"]).LastOrDefault(u => !string.IsNullOrEmpty(u))));
                 found.Add(song);
             }
             return found;

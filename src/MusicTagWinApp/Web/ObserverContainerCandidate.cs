@@ -37,7 +37,7 @@ namespace MusicTagWinApp.Web
 
         protected override GlobalDescriptorAdapter LyricOf(TokenSystemRole song)
         {
-            string content = (string)GetJson("http://lyrics.kugou.com/download?ver=1&client=pc&id=" + Escape(song.CancelListener()) + "&accesskey=" + Escape(song.PatchComparator()) + "&fmt=lrc&charset=utf8")?["content"];
+            string content = (string)GetJson("http://lyrics.kugou.com/download?ver=1&client=pc&id=" + Escape(song.GetId()) + "&accesskey=" + Escape(song.PatchComparator()) + "&fmt=lrc&charset=utf8")?["content"];
             if (string.IsNullOrEmpty(content))
                 return null;
             string lyric = Encoding.UTF8.GetString(Convert.FromBase64String(content));

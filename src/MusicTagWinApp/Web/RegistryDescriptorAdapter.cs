@@ -29,7 +29,7 @@ namespace MusicTagWinApp.Web
                 TokenSystemRole song = Song(((string)item["MUSICRID"] ?? "").Replace("MUSIC_", ""), (string)item["SONGNAME"], (string)item["ARTIST"], (string)item["ALBUM"]);
                 string pic = (string)item["web_albumpic_short"];
                 if (!string.IsNullOrEmpty(pic))
-                    song.ResetComparator(Picture("http://img1.kwcdn.kuwo.cn/star/albumcover/" + (pic.StartsWith("120/") ? "500/" + pic.Substring(4) : pic)));
+                    song.SetCover(Picture("http://img1.kwcdn.kuwo.cn/star/albumcover/" + (pic.StartsWith("120/") ? "500/" + pic.Substring(4) : pic)));
                 found.Add(song);
             }
             return found;
@@ -40,7 +40,7 @@ namespace MusicTagWinApp.Web
         /// </summary>
         protected override GlobalDescriptorAdapter LyricOf(TokenSystemRole song)
         {
-            JObject data = GetJson("http://m.kuwo.cn/newh5/singles/songinfoandlrc?musicId=" + Escape(song.CancelListener()));
+            JObject data = GetJson("http://m.kuwo.cn/newh5/singles/songinfoandlrc?musicId=" + Escape(song.GetId()));
             StringBuilder lyric = new StringBuilder();
             foreach (JToken line in data?["data"]?["lrclist"] ?? new JArray())
             {

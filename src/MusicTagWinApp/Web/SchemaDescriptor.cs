@@ -28,7 +28,7 @@ namespace MusicTagWinApp.Web
             {
                 TokenSystemRole song = Song((string)item["song_id"], (string)item["song_name"], (string)item["artist_name"], (string)item["album_name"]);
                 song.CloneComparator((string)item["lyric"]);
-                song.ResetComparator(Picture((string)item["album_logo"]));
+                song.SetCover(Picture((string)item["album_logo"]));
                 found.Add(song);
             }
             return found;

@@ -31,7 +31,7 @@ namespace MusicTagWinApp.Web
                 string albumMid = (string)item["albummid"];
                 song.UpdateComparator(albumMid);
                 if (!string.IsNullOrEmpty(albumMid))
-                    song.ResetComparator(Picture("https://y.gtimg.cn/music/photo_new/T002R500x500M000" + albumMid + ".jpg"));
+                    song.SetCover(Picture("https://y.gtimg.cn/music/photo_new/T002R500x500M000" + albumMid + ".jpg"));
                 found.Add(song);
             }
             return found;
@@ -39,7 +39,7 @@ namespace MusicTagWinApp.Web
 
         protected override GlobalDescriptorAdapter LyricOf(TokenSystemRole song)
         {
-            JObject data = GetJson("https://c.y.qq.com/lyric/fcgi-bin/fcg_query_lyric_new.fcg?songmid=" + Escape(song.CancelListener()) + "&format=json&nobase64=1", Referer);
+            JObject data = GetJson("https://c.y.qq.com/lyric/fcgi-bin/fcg_query_lyric_new.fcg?songmid=" + Escape(song.GetId()) + "&format=json&nobase64=1", Referer);
             string lyric = WebUtility.HtmlDecode((string)data?["lyric"] ?? "");
             return string.IsNullOrWhiteSpace(lyric) ? null : Lyric(song, lyric, WebUtility.HtmlDecode((string)data["trans"] ?? ""));
         }

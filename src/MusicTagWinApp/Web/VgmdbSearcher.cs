@@ -39,10 +39,10 @@ namespace MusicTagWinApp.Web
                     {
                         JToken names = tracks[t]["names"];
                         TokenSystemRole song = Song(link + "/" + (d + 1) + "/" + (t + 1), (string)names?["English"] ?? (string)names?.First?.First, artist, (string)album["name"]);
-                        song.RegisterComparator(Year((string)album["release_date"]));
+                        song.SetYear(Year((string)album["release_date"]));
                         song.Disc = d + 1;
                         song.Track = t + 1;
-                        song.ResetComparator(Picture((string)album["picture_full"]));
+                        song.SetCover(Picture((string)album["picture_full"]));
                         found.Add(song);
                     }
                 }

@@ -48,7 +48,7 @@ namespace MusicTagWinApp.Web
         /// <summary>
         /// The year of a song when the search result did not name it.
         /// </summary>
-        public virtual string YearOf(TokenSystemRole song) => song.SelectComparator();
+        public virtual string YearOf(TokenSystemRole song) => song.GetYear();
 
         /// <summary>
         /// The searcher of a source, or null for a source that has none.
@@ -150,8 +150,8 @@ namespace MusicTagWinApp.Web
         protected TokenSystemRole Song(string id, string title, string artist, string album)
         {
             TokenSystemRole song = new TokenSystemRole { Title = title, Artist = artist, Album = album };
-            song.CreateListener(Source);
-            song.IncludeListener(id);
+            song.SetSource(Source);
+            song.SetId(id);
             return song;
         }
 
@@ -162,11 +162,11 @@ namespace MusicTagWinApp.Web
         {
             GlobalDescriptorAdapter result = new GlobalDescriptorAdapter();
             result.CompareAccount(Source);
-            result.SortComparator(song.CancelListener());
+            result.SortComparator(song.GetId());
             result.CancelComparator(song.Title);
             result.LogoutComparator(song.Artist);
             result.StartComparator(song.Album);
-            result.SelectAccount(song.ForgotComparator());
+            result.SelectAccount(song.GetAlias());
             result.Lyric = lyric;
             result.SetAccount(translation);
             return result;
@@ -218,7 +218,7 @@ namespace MusicTagWinApp.Web
             {
                 if (cancel.IsCancellationRequested)
                     break;
-                if (listed != null && listed.Any(l => l.DeleteAccount() == Source && l.GetComparator() == song.CancelListener()))
+                if (listed != null && listed.Any(l => l.DeleteAccount() == Source && l.GetComparator() == song.GetId()))
                     continue;
                 GlobalDescriptorAdapter lyric = LyricOf(song);
                 if (lyric == null || !lyric.AddComparator())
@@ -241,12 +241,12 @@ namespace MusicTagWinApp.Web
             List<TokenSystemRole> found = new List<TokenSystemRole>();
             foreach (TokenSystemRole song in songs)
             {
-                if (listed.Concat(chosen).Concat(found).Any(c => c.SortListener() == Source && c.CancelListener() == song.CancelListener()))
+                if (listed.Concat(chosen).Concat(found).Any(c => c.GetSource() == Source && c.GetId() == song.GetId()))
                     continue;
                 song.OrderComparator(kind);
                 song.PostComparator(page);
                 song.CallComparator(found.Count);
-                if (HasLyrics && song.LoginComparator() == null)
+                if (HasLyrics && song.GetLyric() == null)
                     LyricLater(song);
                 found.Add(song);
             }
@@ -265,7 +265,7 @@ namespace MusicTagWinApp.Web
                 using (WebSearcher searcher = For(source, cts))
                     return searcher.LyricOf(song);
             });
-            song.InitComparator(lyric);
+            song.SetLyric(lyric);
             return lyric;
         }
 
