@@ -292,9 +292,9 @@ namespace MusicTagWinApp.Adapter
 
         public void DestroyComparator(String first, String ord, String tag)
         {
-            // DefineComparator returns the score array itself, not a copy, so StopListener
+            // DefineComparator returns the score array itself, not a copy, so Score
             // receives the same array the sort later reads.
-            MusicTagWinApp.Roles.TokenSystemRole.StopListener(first, ord, tag, TestComparator(), InvokeComparator(), CountComparator(), PopAccount(), DefineComparator());
+            MusicTagWinApp.Roles.TokenSystemRole.Score(first, ord, tag, TestComparator(), InvokeComparator(), CountComparator(), PopAccount(), DefineComparator());
         }
 
         public void SetupComparator(Containers.ExceptionDescriptor reference)

@@ -1551,9 +1551,9 @@ namespace MusicTagWinApp.Adapter
 						}
 						foreach (TokenSystemRole song in songs)
 						{
-							song.PrintListener(descriptor.Title, descriptor.Artist, descriptor.Album);
+							song.ScoreAgainst(descriptor.Title, descriptor.Artist, descriptor.Album);
 						}
-						TokenSystemRole.DisableListener(songs);
+						TokenSystemRole.SortByScores(songs);
 						foreach (TokenSystemRole song in songs)
 						{
 							ImporterContainer matcher = new ImporterContainer();

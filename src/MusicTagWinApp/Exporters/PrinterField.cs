@@ -471,8 +471,8 @@ namespace MusicTagWinApp.Exporters
                     // Each candidate is scored against the current title, artist and album before
                     // the list-wide step that follows.
                     foreach (TokenSystemRole tokenSystemRole in tokenSystemRoleList)
-                        tokenSystemRole.PrintListener(AwakeDescriptor().Title, AwakeDescriptor().Artist, AwakeDescriptor().Album);
-                    TokenSystemRole.DisableListener(tokenSystemRoleList);
+                        tokenSystemRole.ScoreAgainst(AwakeDescriptor().Title, AwakeDescriptor().Artist, AwakeDescriptor().Album);
+                    TokenSystemRole.SortByScores(tokenSystemRoleList);
                     List<GlobalDescriptorAdapter> found = new List<GlobalDescriptorAdapter>();
                     foreach (TokenSystemRole candidate in tokenSystemRoleList)
                     {

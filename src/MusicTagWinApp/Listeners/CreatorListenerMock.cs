@@ -131,9 +131,9 @@ namespace MusicTagWinApp.Listeners
         public static void FlushObject(List<TokenSystemRole> candidates, ExceptionDescriptor song)
         {
             foreach (TokenSystemRole candidate in candidates)
-                candidate.PrintListener(song.Title, song.Artist, song.Album);
-            TokenSystemRole.DisableListener(candidates);
-            TokenSystemRole.CheckListener(song.Title, song.Artist, song.Album, candidates);
+                candidate.ScoreAgainst(song.Title, song.Artist, song.Album);
+            TokenSystemRole.SortByScores(candidates);
+            TokenSystemRole.PutBestMatchFirst(song.Title, song.Artist, song.Album, candidates);
         }
 
         /// <summary>
@@ -142,8 +142,8 @@ namespace MusicTagWinApp.Listeners
         public static void OrderObject(List<TokenSystemRole> candidates, ExceptionDescriptor song)
         {
             foreach (TokenSystemRole candidate in candidates)
-                candidate.PrintListener(song.Title, song.Artist, song.Album);
-            TokenSystemRole.RateListener(candidates);
+                candidate.ScoreAgainst(song.Title, song.Artist, song.Album);
+            TokenSystemRole.SortByArtistScore(candidates);
         }
 
         /// <summary>

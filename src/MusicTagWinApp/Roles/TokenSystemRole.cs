@@ -61,7 +61,7 @@ namespace MusicTagWinApp.Roles
         }
 
         /// <summary>
-        /// Three scores filled by StopListener: [0] title, [1] artist, [2] album. The sorts compare
+        /// Three scores filled by Score: [0] title, [1] artist, [2] album. The sorts compare
         /// them in that index order.
         /// </summary>
         private readonly float[] m_ExporterMapper = new float[3];
@@ -264,11 +264,11 @@ namespace MusicTagWinApp.Roles
             return accountDescriptor;
         }
 
-        public void PrintListener(string spec, string map, string consumer)
+        public void ScoreAgainst(string spec, string map, string consumer)
         {
             // Scores this candidate's Title, Artist and Album against the three given strings and
             // writes the results into its own score array.
-            StopListener(spec, map, consumer, Title, Artist, Album, GetAlias(),GetScores());
+            Score(spec, map, consumer, Title, Artist, Album, GetAlias(),GetScores());
         }
 
         /// <summary>
@@ -276,7 +276,7 @@ namespace MusicTagWinApp.Roles
         /// fourth to seventh are the candidate's title, artist, album and the extra text from
         /// GetAlias. Scores are written into def6, which needs at least 3 elements.
         /// </summary>
-        public static void StopListener(string init, string token, string tag, string x2, string last3, string v4, string init5,float[] def6)
+        public static void Score(string init, string token, string tag, string x2, string last3, string v4, string init5,float[] def6)
         {
             // Null fields become empty strings, so the normalising below never sees null.
             string recA = x2 ?? "";
@@ -330,7 +330,7 @@ namespace MusicTagWinApp.Roles
         /// Orders candidates by scores, highest first: title, then artist, then album. Remaining
         /// ties go by the three integer keys, ascending.
         /// </summary>
-        public static void DisableListener(List<TokenSystemRole> key)
+        public static void SortByScores(List<TokenSystemRole> key)
         {
             key.Sort((lhs, rhs) =>
              {
@@ -364,7 +364,7 @@ namespace MusicTagWinApp.Roles
         /// item, map and dir are the file's title, artist and album. An empty list is left alone.
         /// Passes stop at the first match.
         /// </summary>
-        public static void CheckListener(string item, string map, string dir, List<TokenSystemRole> res2)
+        public static void PutBestMatchFirst(string item, string map, string dir, List<TokenSystemRole> res2)
         {
             if (res2.Any())
             {
@@ -381,7 +381,7 @@ namespace MusicTagWinApp.Roles
                 if (map.Any() && n.GetScores()[1] < 0.8f)
                 {
                     // exactList and combiList always start with the current top candidate, n, so
-                    // index 0 of exactList is n until RateListener re-sorts it.
+                    // index 0 of exactList is n until SortByArtistScore re-sorts it.
                     var exactList = new List<TokenSystemRole>();
                     var similarList = new List<TokenSystemRole>();
                     var combiList = new List<TokenSystemRole> { };
@@ -417,7 +417,7 @@ namespace MusicTagWinApp.Roles
                     #endregion
                     // Sorts by artist score first (the first two scores are swapped), so passes
                     // through exactList try the best artist match first.
-                    RateListener(exactList);
+                    SortByArtistScore(exactList);
                     {
                         var u = DestroyListener(n.Title);
                         {
@@ -907,7 +907,7 @@ namespace MusicTagWinApp.Roles
             return null;
         }
         #region 匹配结果主排序
-        public static void RateListener(List<TokenSystemRole> res)
+        public static void SortByArtistScore(List<TokenSystemRole> res)
         {
 
             res.Sort(new Comparison<TokenSystemRole>((ident, col) =>
