@@ -97,7 +97,7 @@ namespace MusicTagWinApp.Tests
         public void LyricSourceFindsTheLyricOrNothing(SOURCE source)
         {
             var found = PrinterField.ManageDescriptor(source, false, Song("Morning Light", "Test Band"), int.MaxValue, new List<GlobalDescriptorAdapter>(), 0, cts, false);
-            Assert.Equal("Morning Light", found.Single().TestComparator());
+            Assert.Equal("Morning Light", found.Single().GetTitle());
             Assert.Contains("[00:04.00]second line", found.Single().Lyric);
             Assert.Empty(PrinterField.ManageDescriptor(source, false, Song("Nothing Like It", "Test Band"), int.MaxValue, new List<GlobalDescriptorAdapter>(), 0, cts, false));
         }
@@ -151,7 +151,7 @@ namespace MusicTagWinApp.Tests
             var song = Song("Renamed Title", "", "", "163 key(Don't modify):" + key);
             Assert.Equal(7L, song.CancelAccount.Item1);
             var found = PrinterField.ManageDescriptor(SOURCE.Music163, true, song, int.MaxValue, new List<GlobalDescriptorAdapter>(), 0, cts, false);
-            Assert.Equal("7", found.Single().GetComparator());
+            Assert.Equal("7", found.Single().GetId());
         }
 
         /// <summary>

@@ -52,48 +52,48 @@ namespace MusicTagWinApp.Adapter
 
         private string _PredicateDescriptor { get; set; }
 
-        public string GetComparator()
+        public string GetId()
         {
             return _PredicateDescriptor;
         }
 
-        public void SortComparator(String init)
+        public void SetId(String init)
         {
             _PredicateDescriptor = init;
         }
 
         private string errorDescriptor { get; set; }
 
-        public string TestComparator()
+        public string GetTitle()
         {
             return errorDescriptor;
         }
 
-        public void CancelComparator(String key)
+        public void SetTitle(String key)
         {
             errorDescriptor = key;
         }
 
         private string attributeDescriptor { get; set; }
 
-        public string InvokeComparator()
+        public string GetArtist()
         {
             return attributeDescriptor;
         }
 
-        public void LogoutComparator(String asset)
+        public void SetArtist(String asset)
         {
             attributeDescriptor = asset;
         }
 
         private string _SpecificationDescriptor { get; set; }
 
-        public string CountComparator()
+        public string GetAlbum()
         {
             return _SpecificationDescriptor;
         }
 
-        public void StartComparator(String v)
+        public void SetAlbum(String v)
         {
             _SpecificationDescriptor = v;
         }
@@ -112,12 +112,12 @@ namespace MusicTagWinApp.Adapter
 
         private SOURCE m_RepositoryDescriptor { get; set; }
 
-        public SOURCE DeleteAccount()
+        public SOURCE GetSource()
         {
             return m_RepositoryDescriptor;
         }
 
-        public void CompareAccount(SOURCE config)
+        public void SetSource(SOURCE config)
         {
             m_RepositoryDescriptor = config;
         }
@@ -217,7 +217,7 @@ namespace MusicTagWinApp.Adapter
             return strategyDescriptor;
         }
 
-        public string RemoveAccount()
+        public string FormatLyric()
         {
             Properties.Settings _settings = Properties.Settings.Default;
             String lyricOriginal;
@@ -277,7 +277,7 @@ namespace MusicTagWinApp.Adapter
             // is dropped.
             return lyricOriginal;
         }
-        public bool AddComparator()
+        public bool HasLyric()
         {
             Properties.Settings _settings = Properties.Settings.Default;
             // When only the translation is wanted, either text counts as a result; otherwise Lyric
@@ -294,7 +294,7 @@ namespace MusicTagWinApp.Adapter
         {
             // DefineComparator returns the score array itself, not a copy, so Score
             // receives the same array the sort later reads.
-            MusicTagWinApp.Roles.TokenSystemRole.Score(first, ord, tag, TestComparator(), InvokeComparator(), CountComparator(), PopAccount(), DefineComparator());
+            MusicTagWinApp.Roles.TokenSystemRole.Score(first, ord, tag, GetTitle(), GetArtist(), GetAlbum(), PopAccount(), DefineComparator());
         }
 
         public void SetupComparator(Containers.ExceptionDescriptor reference)

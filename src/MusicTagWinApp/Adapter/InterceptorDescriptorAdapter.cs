@@ -1592,9 +1592,9 @@ namespace MusicTagWinApp.Adapter
 					{
 						best = best.ReflectAccount().Invoke(FillAttribute());
 					}
-					if (best != null && best.AddComparator())
+					if (best != null && best.HasLyric())
 					{
-						result.Add("lyric", best.RemoveAccount());
+						result.Add("lyric", best.FormatLyric());
 					}
 				}
 				return result;
@@ -1950,9 +1950,9 @@ namespace MusicTagWinApp.Adapter
 				internal void ResetTest(TokenSystemRole spec)
 				{
 					GlobalDescriptorAdapter lyric;
-					if ((lyric = spec.GetLyric().ReflectAccount().Invoke(m_ParserContainer.FillAttribute())) != null && lyric.AddComparator())
+					if ((lyric = spec.GetLyric().ReflectAccount().Invoke(m_ParserContainer.FillAttribute())) != null && lyric.HasLyric())
 					{
-						_StatusContainer.Add("lyric", lyric.RemoveAccount());
+						_StatusContainer.Add("lyric", lyric.FormatLyric());
 					}
 				}
 

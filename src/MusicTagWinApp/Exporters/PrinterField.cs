@@ -467,7 +467,7 @@ namespace MusicTagWinApp.Exporters
                     // Drops candidates with the same key as the first direct-ID hit, so that song
                     // is not listed twice.
                     if (FlushDescriptor() != null && FlushDescriptor().Count > 0)
-                        tokenSystemRoleList.RemoveAll(cti => cti.GetId() == FlushDescriptor()[0].GetComparator());
+                        tokenSystemRoleList.RemoveAll(cti => cti.GetId() == FlushDescriptor()[0].GetId());
                     // Each candidate is scored against the current title, artist and album before
                     // the list-wide step that follows.
                     foreach (TokenSystemRole tokenSystemRole in tokenSystemRoleList)
@@ -552,17 +552,17 @@ namespace MusicTagWinApp.Exporters
                     // Picks the icon. Index 0 is the .lrc image and index 1 the .txt image,
                     // following the order in FillDescriptor. Xiami results are judged by their
                     // ComputeAccount value, and other results by the file extension (.lrc or not).
-                    // A result with a null file name gets the lrc icon when AddComparator is true.
-                    if (descriptorAdapter.DeleteAccount() == SOURCE.Xiami)
+                    // A result with a null file name gets the lrc icon when HasLyric is true.
+                    if (descriptorAdapter.GetSource() == SOURCE.Xiami)
                         listViewItem1.ImageIndex = descriptorAdapter.ComputeAccount() <= 0L ? 1 : 0;
-                    else if (descriptorAdapter.ResolveComparator() == null && descriptorAdapter.AddComparator())
+                    else if (descriptorAdapter.ResolveComparator() == null && descriptorAdapter.HasLyric())
                         listViewItem1.ImageIndex = 0;
                     else
                         listViewItem1.ImageIndex = descriptorAdapter.ResolveComparator() == null || !descriptorAdapter.ResolveComparator().ToLower().EndsWith(".lrc") ? 1 : 0;
-                    listViewItem1.SubItems.Add(ErrorContainerConsumer.PrepareComparator((Enum) descriptorAdapter.DeleteAccount()));
-                    listViewItem1.SubItems.Add(descriptorAdapter.TestComparator());
-                    listViewItem1.SubItems.Add(descriptorAdapter.InvokeComparator());
-                    listViewItem1.SubItems.Add(descriptorAdapter.CountComparator());
+                    listViewItem1.SubItems.Add(ErrorContainerConsumer.PrepareComparator((Enum) descriptorAdapter.GetSource()));
+                    listViewItem1.SubItems.Add(descriptorAdapter.GetTitle());
+                    listViewItem1.SubItems.Add(descriptorAdapter.GetArtist());
+                    listViewItem1.SubItems.Add(descriptorAdapter.GetAlbum());
                     ListViewItem listViewItem2 = listViewItem1;
                     // The Tag keeps the result object so that ConnectDescriptor can return the
                     // chosen hit after OK.

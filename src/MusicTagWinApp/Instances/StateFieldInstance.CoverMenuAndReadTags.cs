@@ -163,7 +163,7 @@ namespace MusicTagWinApp.Instances
             if (dictionary["comment"])
                 iq(this._AdvisorField, (object) tokenSystemRole.Comment);
             if (dictionary["lyrics"])
-                iq(this.m_IdentifierField, (object) tokenSystemRole.GetLyric()?.RemoveAccount());
+                iq(this.m_IdentifierField, (object) tokenSystemRole.GetLyric()?.FormatLyric());
             // The online picture is used only if its path points to an existing file. It then
             // replaces the current pictures instead of being added.
             if (dictionary["picture"] && tokenSystemRole.GetCover() != null && (!string.IsNullOrWhiteSpace(tokenSystemRole.GetCover().OrderAccount()) && File.Exists(tokenSystemRole.GetCover().OrderAccount())))

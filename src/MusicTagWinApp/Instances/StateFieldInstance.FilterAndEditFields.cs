@@ -420,7 +420,7 @@ namespace MusicTagWinApp.Instances
             // a further form is built and shown.
             if (lyricInfo.ReflectAccount() == null)
             {
-                this.m_IdentifierField.Text = lyricInfo.RemoveAccount();
+                this.m_IdentifierField.Text = lyricInfo.FormatLyric();
                 return;
             }
             MusicTagWinApp.Common.SchemaMapper schemaMapper = new MusicTagWinApp.Common.SchemaMapper(GetTaskbarProgress());

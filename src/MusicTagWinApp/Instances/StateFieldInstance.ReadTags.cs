@@ -527,7 +527,7 @@ namespace MusicTagWinApp.Instances
             internal string InstantiateSpecification()
             {
                 // A null result from the delegate call comes back as an empty string.
-                return this.m_CodeRules.ReflectAccount().Invoke(this.schemaRules)?.RemoveAccount() ?? "";}
+                return this.m_CodeRules.ReflectAccount().Invoke(this.schemaRules)?.FormatLyric() ?? "";}
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static bool InvokeConnection()
             {

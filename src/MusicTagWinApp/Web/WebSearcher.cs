@@ -161,11 +161,11 @@ namespace MusicTagWinApp.Web
         protected GlobalDescriptorAdapter Lyric(TokenSystemRole song, string lyric, string translation = null)
         {
             GlobalDescriptorAdapter result = new GlobalDescriptorAdapter();
-            result.CompareAccount(Source);
-            result.SortComparator(song.GetId());
-            result.CancelComparator(song.Title);
-            result.LogoutComparator(song.Artist);
-            result.StartComparator(song.Album);
+            result.SetSource(Source);
+            result.SetId(song.GetId());
+            result.SetTitle(song.Title);
+            result.SetArtist(song.Artist);
+            result.SetAlbum(song.Album);
             result.SelectAccount(song.GetAlias());
             result.Lyric = lyric;
             result.SetAccount(translation);
@@ -218,10 +218,10 @@ namespace MusicTagWinApp.Web
             {
                 if (cancel.IsCancellationRequested)
                     break;
-                if (listed != null && listed.Any(l => l.DeleteAccount() == Source && l.GetComparator() == song.GetId()))
+                if (listed != null && listed.Any(l => l.GetSource() == Source && l.GetId() == song.GetId()))
                     continue;
                 GlobalDescriptorAdapter lyric = LyricOf(song);
-                if (lyric == null || !lyric.AddComparator())
+                if (lyric == null || !lyric.HasLyric())
                     continue;
                 lyric.ResetAccount(page);
                 lyric.InitAccount(found.Count);
