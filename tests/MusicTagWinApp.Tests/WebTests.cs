@@ -96,10 +96,10 @@ namespace MusicTagWinApp.Tests
         [InlineData(SOURCE.MiniLyrics)]
         public void LyricSourceFindsTheLyricOrNothing(SOURCE source)
         {
-            var found = PrinterField.ManageDescriptor(source, false, Song("Morning Light", "Test Band"), int.MaxValue, new List<GlobalDescriptorAdapter>(), 0, cts, false);
+            var found = PrinterField.SearchLyrics(source, false, Song("Morning Light", "Test Band"), int.MaxValue, new List<GlobalDescriptorAdapter>(), 0, cts, false);
             Assert.Equal("Morning Light", found.Single().GetTitle());
             Assert.Contains("[00:04.00]second line", found.Single().Lyric);
-            Assert.Empty(PrinterField.ManageDescriptor(source, false, Song("Nothing Like It", "Test Band"), int.MaxValue, new List<GlobalDescriptorAdapter>(), 0, cts, false));
+            Assert.Empty(PrinterField.SearchLyrics(source, false, Song("Nothing Like It", "Test Band"), int.MaxValue, new List<GlobalDescriptorAdapter>(), 0, cts, false));
         }
 
         [Theory]
@@ -112,15 +112,15 @@ namespace MusicTagWinApp.Tests
         [InlineData(SOURCE.Brainz)]
         public void TagSourceFindsTheSongAndItsCoverOrNothing(SOURCE source)
         {
-            var found = CreatorListenerMock.ListObject(source, false, new List<TokenSystemRole>(), 0, Song("Morning Light", "Test Band", "Test Album"), cts).ToList();
-            CreatorListenerMock.FlushObject(found, Song("Morning Light", "Test Band", "Test Album"));
+            var found = CreatorListenerMock.SearchSource(source, false, new List<TokenSystemRole>(), 0, Song("Morning Light", "Test Band", "Test Album"), cts).ToList();
+            CreatorListenerMock.RankCandidates(found, Song("Morning Light", "Test Band", "Test Album"));
             Assert.Equal(("Test Band", "Test Album"), (found[0].Artist, found[0].Album));
             if (source != SOURCE.Lastfm)
                 Assert.Equal("Morning Light", found[0].Title);
             string path = Path.Combine(web.Folder, "got-" + source);
             Assert.Equal(DlStatus.END, found[0].GetCover().NewAccount()(cts, path, 100000).Item1);
             Assert.Equal(web.Cover, File.ReadAllBytes(path));
-            Assert.Empty(CreatorListenerMock.ListObject(source, false, new List<TokenSystemRole>(), 0, Song("Nothing Like It", "Nobody", "Zzyzx"), cts));
+            Assert.Empty(CreatorListenerMock.SearchSource(source, false, new List<TokenSystemRole>(), 0, Song("Nothing Like It", "Nobody", "Zzyzx"), cts));
         }
 
         [Fact]
@@ -128,8 +128,8 @@ namespace MusicTagWinApp.Tests
         {
             var song = Song("Morning Light", "Test Band", "Test Album");
             var found = new List<TokenSystemRole>();
-            found.AddRange(CreatorListenerMock.ListObject(SOURCE.QQ, false, found, 0, song, cts));
-            found.AddRange(CreatorListenerMock.ListObject(SOURCE.QQ, false, found, 1, song, cts));
+            found.AddRange(CreatorListenerMock.SearchSource(SOURCE.QQ, false, found, 0, song, cts));
+            found.AddRange(CreatorListenerMock.SearchSource(SOURCE.QQ, false, found, 1, song, cts));
             Assert.Single(found); // the second search leaves out what the first found
             Assert.Null(found[0].GetYear());
             Assert.Equal("2011", CreatorListenerMock.PrepareObject(found[0], cts));
@@ -150,7 +150,7 @@ namespace MusicTagWinApp.Tests
             }
             var song = Song("Renamed Title", "", "", "163 key(Don't modify):" + key);
             Assert.Equal(7L, song.CancelAccount.Item1);
-            var found = PrinterField.ManageDescriptor(SOURCE.Music163, true, song, int.MaxValue, new List<GlobalDescriptorAdapter>(), 0, cts, false);
+            var found = PrinterField.SearchLyrics(SOURCE.Music163, true, song, int.MaxValue, new List<GlobalDescriptorAdapter>(), 0, cts, false);
             Assert.Equal("7", found.Single().GetId());
         }
 

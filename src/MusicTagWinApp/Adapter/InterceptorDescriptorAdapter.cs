@@ -1396,7 +1396,7 @@ namespace MusicTagWinApp.Adapter
 					if ((first = sources.Find(new Predicate<SourceItem>(search.MapTest))) != null)
 					{
 						search._ComposerContainer = new List<TokenSystemRole>();
-						search._ComposerContainer.AddRange(CreatorListenerMock.ListObject(first.Src, false, search.wrapperContainer, index++, search.messageContainer, FillAttribute()));
+						search._ComposerContainer.AddRange(CreatorListenerMock.SearchSource(first.Src, false, search.wrapperContainer, index++, search.messageContainer, FillAttribute()));
 						collect(true);
 					}
 				}
@@ -1407,7 +1407,7 @@ namespace MusicTagWinApp.Adapter
 					{
 						if (!FillAttribute().IsCancellationRequested && source.Enabled && !source.IsOther && search.m_PageContainer[source.Src] > 0)
 						{
-							search._ComposerContainer.AddRange(CreatorListenerMock.ListObject(source.Src, false, search.wrapperContainer, index++, search.messageContainer, FillAttribute()));
+							search._ComposerContainer.AddRange(CreatorListenerMock.SearchSource(source.Src, false, search.wrapperContainer, index++, search.messageContainer, FillAttribute()));
 						}
 					}
 					collect(true);
@@ -1419,7 +1419,7 @@ namespace MusicTagWinApp.Adapter
 					{
 						if (!FillAttribute().IsCancellationRequested && source.Enabled && source.IsOther && search.m_PageContainer[source.Src] > 0)
 						{
-							search._ComposerContainer.AddRange(CreatorListenerMock.ListObject(source.Src, false, search.wrapperContainer, index++, search.messageContainer, FillAttribute()));
+							search._ComposerContainer.AddRange(CreatorListenerMock.SearchSource(source.Src, false, search.wrapperContainer, index++, search.messageContainer, FillAttribute()));
 						}
 					}
 					collect(false);
@@ -1431,7 +1431,7 @@ namespace MusicTagWinApp.Adapter
 					{
 						if (!FillAttribute().IsCancellationRequested && source.Enabled && source.IsOther && search.m_PageContainer[source.Src] > 0)
 						{
-							search._ComposerContainer.AddRange(CreatorListenerMock.PublishObject(source.Src, search.wrapperContainer, index++, search.messageContainer, FillAttribute()));
+							search._ComposerContainer.AddRange(CreatorListenerMock.SearchSourceByTitle(source.Src, search.wrapperContainer, index++, search.messageContainer, FillAttribute()));
 						}
 					}
 					collect(false);
@@ -1533,7 +1533,7 @@ namespace MusicTagWinApp.Adapter
 					SourceItem first;
 					if ((first = sources.Find(new Predicate<SourceItem>(quota.RemoveTest))) != null)
 					{
-						take(first, PrinterField.ManageDescriptor(first.Src, true, descriptor, indexOftoken, lyrics, 0, FillAttribute(), false), lyrics);
+						take(first, PrinterField.SearchLyrics(first.Src, true, descriptor, indexOftoken, lyrics, 0, FillAttribute(), false), lyrics);
 					}
 				}
 				if (!lyrics.Any())
@@ -1546,7 +1546,7 @@ namespace MusicTagWinApp.Adapter
 						{
 							if (!FillAttribute().IsCancellationRequested && source.Enabled)
 							{
-								songs.AddRange(PrinterField.MapDescriptor(source.Src, descriptor, index++, FillAttribute(), false));
+								songs.AddRange(PrinterField.SearchCandidates(source.Src, descriptor, index++, FillAttribute(), false));
 							}
 						}
 						foreach (TokenSystemRole song in songs)
@@ -1562,7 +1562,7 @@ namespace MusicTagWinApp.Adapter
 							if (!FillAttribute().IsCancellationRequested && quota._SerializerContainer > 0 && quota.writerContainer[source] > 0)
 							{
 								GlobalDescriptorAdapter lyric;
-								if ((lyric = PrinterField.WriteDescriptor(matcher._AttrContainer, descriptor, FillAttribute())) != null)
+								if ((lyric = PrinterField.FetchLyric(matcher._AttrContainer, descriptor, FillAttribute())) != null)
 								{
 									take(source, new List<GlobalDescriptorAdapter>() { lyric }, lyrics);
 								}
@@ -1575,7 +1575,7 @@ namespace MusicTagWinApp.Adapter
 						{
 							if (!FillAttribute().IsCancellationRequested && source.Enabled && quota._SerializerContainer > 0 && quota.writerContainer[source] > 0)
 							{
-								take(source, PrinterField.ManageDescriptor(source.Src, false, descriptor, indexOftoken, lyrics, index++, FillAttribute(), false), lyrics);
+								take(source, PrinterField.SearchLyrics(source.Src, false, descriptor, indexOftoken, lyrics, index++, FillAttribute(), false), lyrics);
 							}
 						}
 						foreach (GlobalDescriptorAdapter lyric in lyrics)
@@ -1931,9 +1931,9 @@ namespace MusicTagWinApp.Adapter
 					DicDescriptorAdapter accessor = new DicDescriptorAdapter();
 					accessor.issuerContainer = this;
 					if (includevalue)
-						CreatorListenerMock.FlushObject(_ComposerContainer, messageContainer);
+						CreatorListenerMock.RankCandidates(_ComposerContainer, messageContainer);
 					else
-						CreatorListenerMock.OrderObject(_ComposerContainer, messageContainer);
+						CreatorListenerMock.RankAlbumCandidates(_ComposerContainer, messageContainer);
 
 					accessor._CallbackContainer = new List<TokenSystemRole>();
 					_ComposerContainer.ForEach(new Action<TokenSystemRole>(accessor.LoginTest));

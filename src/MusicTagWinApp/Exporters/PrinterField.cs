@@ -80,7 +80,7 @@ namespace MusicTagWinApp.Exporters
             return _ProxyField;
         }
 
-        public GlobalDescriptorAdapter ConnectDescriptor()
+        public GlobalDescriptorAdapter GetSelectedLyric()
         {
             // Assumes a row is selected, which the OK handler checks before closing with OK.
             // Calling this with no selection throws.
@@ -245,7 +245,7 @@ namespace MusicTagWinApp.Exporters
         {
             // Passes int.MaxValue as the cap, so each source's own ceiling (15, 8 or 5) is what
             // applies.
-            return ManageDescriptor(reference, issecond, AwakeDescriptor(), int.MaxValue, state, num_param2, RemoveDescriptor(), calcselection3);
+            return SearchLyrics(reference, issecond, AwakeDescriptor(), int.MaxValue, state, num_param2, RemoveDescriptor(), calcselection3);
         }
 
         /// <summary>
@@ -253,7 +253,7 @@ namespace MusicTagWinApp.Exporters
         /// and artist with spaces trimmed. Each searcher is disposed after its call, and any source
         /// not listed returns an empty list.
         /// </summary>
-        public static List<GlobalDescriptorAdapter> ManageDescriptor(
+        public static List<GlobalDescriptorAdapter> SearchLyrics(
           SOURCE last,
           bool regneeded,
           ExceptionDescriptor state,
@@ -291,14 +291,14 @@ namespace MusicTagWinApp.Exporters
 
         private List<TokenSystemRole> VisitDescriptor(SOURCE source, int connectionY, bool isutil)
         {
-            return MapDescriptor(source, AwakeDescriptor(), connectionY, RemoveDescriptor(), isutil);
+            return SearchCandidates(source, AwakeDescriptor(), connectionY, RemoveDescriptor(), isutil);
         }
 
         /// <summary>
         /// Gets lightweight candidates without resolving their lyrics. Each call passes fresh empty
         /// lists for accumulation, so calls share no state.
         /// </summary>
-        public static List<TokenSystemRole> MapDescriptor(
+        public static List<TokenSystemRole> SearchCandidates(
           SOURCE def,
           ExceptionDescriptor pred,
           int rule_Position,
@@ -332,7 +332,7 @@ namespace MusicTagWinApp.Exporters
 
         private GlobalDescriptorAdapter ResetDescriptor(TokenSystemRole reference)
         {
-            return WriteDescriptor(reference, AwakeDescriptor(), RemoveDescriptor());
+            return FetchLyric(reference, AwakeDescriptor(), RemoveDescriptor());
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace MusicTagWinApp.Exporters
         /// MiniLyrics candidates convert directly, without a new searcher, and any other source
         /// returns null.
         /// </summary>
-        public static GlobalDescriptorAdapter WriteDescriptor(
+        public static GlobalDescriptorAdapter FetchLyric(
           TokenSystemRole key,
           ExceptionDescriptor visitor,
           CancellationTokenSource pool)
@@ -564,7 +564,7 @@ namespace MusicTagWinApp.Exporters
                     listViewItem1.SubItems.Add(descriptorAdapter.GetArtist());
                     listViewItem1.SubItems.Add(descriptorAdapter.GetAlbum());
                     ListViewItem listViewItem2 = listViewItem1;
-                    // The Tag keeps the result object so that ConnectDescriptor can return the
+                    // The Tag keeps the result object so that GetSelectedLyric can return the
                     // chosen hit after OK.
                     listViewItem2.Tag = (object) descriptorAdapter;
                     _ProducerField.Items.Add(listViewItem2);

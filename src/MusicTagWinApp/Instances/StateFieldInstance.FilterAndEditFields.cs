@@ -415,7 +415,7 @@ namespace MusicTagWinApp.Instances
             {
                 return;
             }
-            GlobalDescriptorAdapter lyricInfo = printerField2.ConnectDescriptor();
+            GlobalDescriptorAdapter lyricInfo = printerField2.GetSelectedLyric();
             // A result without the value from ReflectAccount only sets the lyrics text; otherwise
             // a further form is built and shown.
             if (lyricInfo.ReflectAccount() == null)

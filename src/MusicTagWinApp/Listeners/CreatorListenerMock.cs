@@ -53,9 +53,9 @@ namespace MusicTagWinApp.Listeners
                 foreach (SourceItem item in TokenSystemRole.InsertListener())
                 {
                     if (!cancel.IsCancellationRequested && (source.HasValue ? item.Src == source : item.Enabled))
-                        found.AddRange(ListObject(item.Src, true, found, page++, song, cancel));
+                        found.AddRange(SearchSource(item.Src, true, found, page++, song, cancel));
                 }
-                FlushObject(found, song);
+                RankCandidates(found, song);
                 return found;
             }, found =>
             {
@@ -104,7 +104,7 @@ namespace MusicTagWinApp.Listeners
         /// The candidates of one source, leaving out those already in chosen. With byId, 163 Music
         /// looks up the song the file's 163 key names instead of searching.
         /// </summary>
-        public static IEnumerable<TokenSystemRole> ListObject(SOURCE src, bool byId, List<TokenSystemRole> chosen, int page, ExceptionDescriptor song, CancellationTokenSource cts)
+        public static IEnumerable<TokenSystemRole> SearchSource(SOURCE src, bool byId, List<TokenSystemRole> chosen, int page, ExceptionDescriptor song, CancellationTokenSource cts)
         {
             int max = new SourceItem(src, 0, true).GetWebSearchItemsLimit();
             using (WebSearcher searcher = WebSearcher.For(src, cts))
@@ -118,7 +118,7 @@ namespace MusicTagWinApp.Listeners
         /// <summary>
         /// The second way of searching a source: by the title alone.
         /// </summary>
-        public static IEnumerable<TokenSystemRole> PublishObject(SOURCE src, List<TokenSystemRole> chosen, int page, ExceptionDescriptor song, CancellationTokenSource cts)
+        public static IEnumerable<TokenSystemRole> SearchSourceByTitle(SOURCE src, List<TokenSystemRole> chosen, int page, ExceptionDescriptor song, CancellationTokenSource cts)
         {
             using (WebSearcher searcher = WebSearcher.For(src, cts))
                 return searcher.Candidates(Query(src, song, true), new SourceItem(src, 0, true).GetWebSearchItemsLimit(), 1, page, chosen, new List<TokenSystemRole>());
@@ -128,7 +128,7 @@ namespace MusicTagWinApp.Listeners
         /// Ranks candidates by title, then artist, then album score, and puts the most plausible
         /// one first.
         /// </summary>
-        public static void FlushObject(List<TokenSystemRole> candidates, ExceptionDescriptor song)
+        public static void RankCandidates(List<TokenSystemRole> candidates, ExceptionDescriptor song)
         {
             foreach (TokenSystemRole candidate in candidates)
                 candidate.ScoreAgainst(song.Title, song.Artist, song.Album);
@@ -139,7 +139,7 @@ namespace MusicTagWinApp.Listeners
         /// <summary>
         /// Ranks candidates of the album databases: artist score first.
         /// </summary>
-        public static void OrderObject(List<TokenSystemRole> candidates, ExceptionDescriptor song)
+        public static void RankAlbumCandidates(List<TokenSystemRole> candidates, ExceptionDescriptor song)
         {
             foreach (TokenSystemRole candidate in candidates)
                 candidate.ScoreAgainst(song.Title, song.Artist, song.Album);

@@ -49,9 +49,9 @@ namespace MusicTagWinApp.Listeners
             foreach (SourceItem item in FilterDescriptor.AwakeAccount())
             {
                 if (!cancel.IsCancellationRequested && (source.HasValue ? item.Src == source : item.Enabled))
-                    found.AddRange(CreatorListenerMock.ListObject(item.Src, true, found, page++, song, cancel));
+                    found.AddRange(CreatorListenerMock.SearchSource(item.Src, true, found, page++, song, cancel));
             }
-            CreatorListenerMock.FlushObject(found, song);
+            CreatorListenerMock.RankCandidates(found, song);
             List<(Image, string, object)> pictures = new List<(Image, string, object)>();
             foreach (FilterDescriptor picture in found.Select(c => c.GetCover()).Where(p => p != null).GroupBy(p => p.PublishAccount()).Select(g => g.First()))
             {
