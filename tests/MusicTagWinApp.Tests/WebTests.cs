@@ -225,7 +225,7 @@ namespace MusicTagWinApp.Tests
             // The run goes on on this thread's message loop, as on the main form.
             UiThread.Use();
             var progress = new MerchantSystemContainer(null);
-            dialog.CompareObject(paths, progress, false, r => { });
+            dialog.MatchFiles(paths, progress, false, r => { });
             progress.CheckSystem();
             foreach (var (path, album, lyric) in new[] { (paths[0], "Test Album", "second line"), (paths[1], "Another Album", null) })
                 using (var state = new MusicTag.States.ConfigDescriptorState(path))

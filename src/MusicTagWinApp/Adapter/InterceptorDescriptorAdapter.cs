@@ -351,7 +351,7 @@ namespace MusicTagWinApp.Adapter
 		#region websearch
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal async void CompareObject(string[] paths, MerchantSystemContainer frmProgress, bool canCancelFileReadonly, Action<(string, bool)> finallyCallback)
+		internal async void MatchFiles(string[] paths, MerchantSystemContainer frmProgress, bool canCancelFileReadonly, Action<(string, bool)> finallyCallback)
 		{
 			InterpreterComparatorImporter importer = new InterpreterComparatorImporter();
 			importer.tagGlobal = frmProgress;
@@ -404,7 +404,7 @@ namespace MusicTagWinApp.Adapter
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal bool RunObject()
+		internal bool SavesToFileOnly()
 		{
 			if (CollectObject.Any())
 			{

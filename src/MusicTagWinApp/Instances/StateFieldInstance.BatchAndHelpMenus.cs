@@ -251,9 +251,9 @@ namespace MusicTagWinApp.Instances
                 MerchantGlobal[] allAccountInfo = GetSelectedFiles();
                 var cht_toggle = false;
                 // AskToWriteReadOnlyFiles returns null when the user cancels, which aborts the whole
-                // operation. If RunObject is true, that question is skipped and cht_toggle stays
+                // operation. If SavesToFileOnly is true, that question is skipped and cht_toggle stays
                 // false.
-                if (!configDlg.RunObject())
+                if (!configDlg.SavesToFileOnly())
                 {
                     var chtRslt = AskToWriteReadOnlyFiles(allAccountInfo);
                     if (!chtRslt.HasValue)
@@ -262,7 +262,7 @@ namespace MusicTagWinApp.Instances
                 }
 
                 var output = new MerchantSystemContainer(GetTaskbarProgress());
-                configDlg.CompareObject(allAccountInfo.Select(ki => ki._TestsGlobal).ToArray(), output, cht_toggle, new Action<(string To, bool IsExist)>(StopStub));
+                configDlg.MatchFiles(allAccountInfo.Select(ki => ki._TestsGlobal).ToArray(), output, cht_toggle, new Action<(string To, bool IsExist)>(StopStub));
                 output.CheckSystem();
             }
         }
