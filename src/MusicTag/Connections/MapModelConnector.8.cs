@@ -216,13 +216,13 @@ namespace MusicTag.Connections
             if (worker.advisorIdentifier.Length > 1)
             {
                 message = (string.Format(Resources.ConnectConnection() +
-                                         $"\n{Resources.MoveConnection()}", worker.globalIdentifier,
-                    worker.m_CustomerIdentifier, worker.m_InfoIdentifier)
+                                         $"\n{Resources.CalculateConnection()}", worker._IteratorIdentifier,
+                    worker.globalIdentifier, worker.m_CustomerIdentifier, worker.m_InfoIdentifier)
                            + "\n" + worker.paramsIdentifier, false);
             }
             else //从前小于总数大于0的现象已基本搞清楚
             {
-                message = worker.globalIdentifier > 0
+                message = worker._IteratorIdentifier > 0
                     ? (Resources.ConnectConnection(), false)
                     : (worker.paramsIdentifier.ToString(), true);
             }
@@ -400,8 +400,7 @@ namespace MusicTag.Connections
                                     var encodingName = Settings.Default.SaveLrcFileDefaultEncoding;
                                     File.WriteAllText(IdentifierMock.ValidateInterceptor(status.itemIdentifier, tagMessage), lyrics,
                                         Encoding.GetEncoding(encodingName));
-                                    // _IteratorIdentifier counts the lyric files written, but the
-                                    // summary in GetModel does not show it.
+                                    // _IteratorIdentifier counts the lyric files written.
                                     _IteratorIdentifier++;
                                 }
                                 catch (Exception e)
