@@ -254,11 +254,10 @@ namespace MusicTag
             if (list.Count > 0)
                 UpdateProgressTotal(list.Count, StatusText.bvb(865));
 
-            // This query is deferred. It runs only at the ToList call below, after the loop has
-            // set DownloadTagsAttempted on every file in the list, so moving that call or the loop
-            // changes which paths are sent.
+            // The paths are taken before the loop below sets DownloadTagsAttempted on every file in
+            // the list, so files not attempted in an earlier run are sent.
             IEnumerable<string> filePaths = list.Cast<TaggedMusicFile>().Where(fileOut => !fileOut.DownloadTagsAttempted && !fileOut.SetArtworkOnly 
-            && !fileOut.IsReadOnly && !fileOut.IsCorrupted && fileOut.IsVisible).Select(fileOut => fileOut.FilePath);
+            && !fileOut.IsReadOnly && !fileOut.IsCorrupted && fileOut.IsVisible).Select(fileOut => fileOut.FilePath).ToList();
             List<int> offlineDatabaseTrackIdList = new List<int>();
             foreach (TaggedMusicFile file in list)
             {
@@ -271,7 +270,7 @@ namespace MusicTag
                 {
                     if (!file.SetArtworkOnly)
                         continue;
-                    if (file.IsReadOnly || file.IsCorrupted || !file.IsVisible)
+                    if (!file.IsReadOnly && !file.IsCorrupted && file.IsVisible)
                         continue;
                 }
                 file.SetArtworkOnly = false;
