@@ -89,16 +89,6 @@ namespace MusicTagWinApp.Structs
             public string m_ConfigParams;
             public ContextParams()
             {
-                // When ResetEvent throws, the exception is not rethrown; ValidateEvent handles it
-                // instead.
-                try
-                {
-                    ResetEvent();
-                }
-                catch (Exception)
-                {
-                    ValidateEvent();
-                }
             }
             internal void ResetEvent()
             {
