@@ -104,7 +104,9 @@ namespace MusicTag.Consumers {
         public DialogResult ShowDialog(IWin32Window owner, bool multiSelect, bool showSaveBesideCheckBox = true) {
             // Windows Vista and later report a major version of 6 or higher. Only those get the
             // Shell item dialog with multi-select and the check box; older systems get the classic
-            // folder browser, which ignores both flags.
+            // folder browser, which ignores both flags. Each showing starts with an empty list, so
+            // only this call's picks are returned.
+            MapTag().Clear();
             return ((Version)GetOSVersion(Environment.OSVersion)).Major >= 6 ? ShowVistaDialog(owner, multiSelect, showSaveBesideCheckBox) : ShowLegacyDialog(owner);
         }
 
@@ -122,8 +124,6 @@ namespace MusicTag.Consumers {
                 }
                 if (dialog.ShowDialog(owner) != DialogResult.OK)
                     return DialogResult.Cancel;
-                // The path is appended to the shared list, so it collects alongside paths from
-                // earlier calls.
                 MapTag().Add(dialog.SelectedPath);
                 return DialogResult.OK;
             }
@@ -190,8 +190,7 @@ namespace MusicTag.Consumers {
                     }
                 }
             }
-            // Selected paths are appended, never cleared, so paths from earlier calls on the same
-            // instance stay in the list and count toward this test.
+            // The list was cleared when the dialog was asked for, so only this call's paths count.
             if (MapTag().Any()) {
                 bool also = false;
                 var customize = m_IFileAdvanced2;
