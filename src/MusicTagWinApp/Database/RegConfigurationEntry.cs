@@ -111,7 +111,9 @@ namespace MusicTagWinApp.Database
         public DialogResult ForgotSetter(IWin32Window i, bool iscaller)
         {
             // Major version 6 and above get the COM dialog, which has the check box and
-            // multi-select. Earlier systems get FolderBrowserDialog, which has neither.
+            // multi-select. Earlier systems get FolderBrowserDialog, which has neither. Each showing
+            // starts with an empty list, so only this call's picks are returned.
+            SortSetter().Clear();
             if (Environment.OSVersion.Version.Major >= 6)
                 return PostSetter(i, iscaller);
             return LoginSetter(i);
@@ -172,8 +174,8 @@ namespace MusicTagWinApp.Database
                             }
                         }
                     }
-                    // Any() looks at the whole list, so entries left from an earlier call can make
-                    // this OK even when no path was read this time.
+                    // The list was cleared when the dialog was asked for, so only this call's
+                    // paths count.
                     if (SortSetter ().Any ())
                     {
                         // The check box is read only on success, so a cancel keeps the previous
