@@ -64,7 +64,9 @@ namespace MusicTagWinApp.Configurations
             bool rejecttemp = true)
         {
             // Major version 6 means Vista or later, where the COM file dialog exists; older
-            // systems get the classic browser.
+            // systems get the classic browser. Each showing starts with an empty list, so only this
+            // call's picks are returned.
+            NewAdapter().Clear();
             if (Environment.OSVersion.Version.Major >= 6)
             {
                 return ShowVistaDialog(reference, iscont, rejecttemp);
@@ -150,8 +152,8 @@ namespace MusicTagWinApp.Configurations
                             }
                         }
 
-                        // Any() counts paths from earlier calls too, so OK can come back even when
-                        // this call added none.
+                        // The list was cleared when the dialog was asked for, so only this call's
+                        // paths count.
                         if (NewAdapter().Any())
                         {
                                 bool val = false;
