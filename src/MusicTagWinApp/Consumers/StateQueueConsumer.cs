@@ -76,6 +76,8 @@ namespace MusicTagWinApp.Consumers
         /// </summary>
         public DialogResult InstantiateMapping(IWin32Window task, bool isivk)
         {
+            // Each showing starts with an empty list, so only this call's picks are returned.
+            PrepareMapping().Clear();
             if (Environment.OSVersion.Version.Major >= 6)
             {
                 return OrderMapping(task, isivk);
