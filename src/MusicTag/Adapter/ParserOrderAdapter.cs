@@ -57,7 +57,9 @@ namespace MusicTag.Adapter
         {
             // Major version 6 or higher takes the COM folder picker; anything older falls back to
             // FolderBrowserDialog, which never shows the extra checkbox and always returns a
-            // single folder.
+            // single folder. Each showing starts with an empty list, so only this call's picks are
+            // returned.
+            RestartTokenizer().Clear();
             if (Environment.OSVersion.Version.Major >= 6)   // Version on Windows XP is 5.1
                 return ShowVistaDialog(owner, allowMulti, showAddition);
             else
@@ -125,8 +127,8 @@ namespace MusicTag.Adapter
                         // call throws.
                         try
                         {
-                            // Names are appended to the same list on every run, so folders from
-                            // earlier runs stay in the list unless the caller clears it.
+                            // The list was cleared when the dialog was asked for, so it holds
+                            // only this run's folders.
                             RestartTokenizer().Add(Marshal.PtrToStringAuto(PTRPath));
                         }
                         finally
