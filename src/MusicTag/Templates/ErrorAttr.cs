@@ -76,7 +76,9 @@ namespace MusicTag.Templates
 		public DialogResult LoginItem(IWin32Window asset, bool updateresult, bool istag = true)
 		{
 			// Major version 6 and above uses the COM dialog with multi-select and the checkbox;
-			// older systems fall back to FolderBrowserDialog, which ignores both flags.
+			// older systems fall back to FolderBrowserDialog, which ignores both flags. Each showing
+			// starts with an empty list, so only this call's picks are returned.
+			CollectMethod().Clear();
 			if (Environment.OSVersion.Version.Major >= 6)
 			{
 				return ShowVistaFolderDialog(asset, updateresult, istag);
@@ -171,8 +173,6 @@ namespace MusicTag.Templates
 				{
 					return DialogResult.Cancel;
 				}
-				// Paths are appended, so a second call on the same instance keeps the earlier
-				// selection in the list.
 				CollectMethod().Add((string)CreateProducer(folderBrowserDialog));
 				return DialogResult.OK;
 			}
