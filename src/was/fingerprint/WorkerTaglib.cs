@@ -96,12 +96,13 @@ namespace was.fingerprint
                     return;
                 }
 
-                // Check file extension and proceed only with the listed file types
-                if (filePath.Contains(".m4a") == false &&
-                    filePath.Contains(".mp3") == false &&
-                    filePath.Contains(".oga") == false &&
-                    filePath.Contains(".ogg") == false &&
-                    filePath.Contains(".flac") == false)
+                // Check file extension and proceed only with the listed file types, in any case
+                string extension = System.IO.Path.GetExtension(filePath).ToLower();
+                if (extension != ".m4a" &&
+                    extension != ".mp3" &&
+                    extension != ".oga" &&
+                    extension != ".ogg" &&
+                    extension != ".flac")
                 {
                     if (StartShutdown == false)
                         m_debugAndFail.ErrorHandler(m_filePath, "Invalid audio file", ErrorTypes.INVALID_AUDIO_FILE, DebugInfo.ERROR, null, true, m_filePath);
