@@ -161,6 +161,25 @@ namespace MusicTagWinApp.Tests
         }
 
         [Fact]
+        public void FolderPickerShownAgainGivesOnlyTheNewPick()
+        {
+            string one = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pick-" + Guid.NewGuid().ToString("N"))).FullName;
+            string two = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pick-" + Guid.NewGuid().ToString("N"))).FullName;
+            var picker = new DecoratorContainerConsumer();
+            using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                // The picker opens at the initial folder; accepting it picks that folder.
+                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.DialogResult = DialogResult.OK);
+                timer.Start();
+                picker.SetInitialDirectory(one);
+                Assert.Equal(DialogResult.OK, picker.ShowDialog(null, true, false));
+                picker.SetInitialDirectory(two);
+                Assert.Equal(DialogResult.OK, picker.ShowDialog(null, true, false));
+            }
+            Assert.Equal(new[] { two }, picker.MapTag());
+        }
+
+        [Fact]
         public void OptionsSavesTheChangedOptions()
         {
             Settings settings = Settings.Default;
