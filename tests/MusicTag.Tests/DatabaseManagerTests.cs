@@ -72,6 +72,19 @@ public class DatabaseManagerTests
     }
 
     [Fact]
+    public void AFileWithAnUpperCaseExtensionIsReadForDownload()
+    {
+        string path = TestAudio.Mp3(TestAudio.NewFolder(), "loud.MP3");
+        string read = null;
+        WorkerTaglib worker = new WorkerTaglib(new DebugAndFailHandler());
+        worker.OnTagReceived += (sender, e) => read = e.FilePath;
+        worker.readFileTags(path);
+        for (int i = 0; i < 100 && read == null; i++)
+            Thread.Sleep(50);
+        Assert.Equal(path, read);
+    }
+
+    [Fact]
     public void EditOfAStoredMatchReplacesItInPlace()
     {
         DatabaseManager database = new DatabaseManager();
