@@ -623,8 +623,8 @@ namespace MusicTagWinApp.Roles
                 }
                 if (_Model == 0)
                 {
-                    // The comparer is picked from the first row's or first cell's exact type, so
-                    // all rows are assumed to share that type.
+                    // The comparer is picked from the first row's exact type or the first cell's
+                    // type, so all rows are assumed to share that type.
                     if (Items[0].GetType() == typeof(IdentifierContainerCandidate))
                         this.ListViewItemSorter = new InterpreterStub(token.Column, Sorting);
                     else
